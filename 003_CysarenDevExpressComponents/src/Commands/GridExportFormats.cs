@@ -1,0 +1,30 @@
+using System;
+
+namespace Cysaren.DevExpressComponents.Commands
+{
+    [Flags]
+    public enum GridExportFormats
+    {
+        /// <summary>
+        /// Each format owns one bit so formats combine with OR; CSV and TXT use the two highest
+        /// values, 0x8000 and 0x10000.
+        /// </summary>
+        CSV = 0x8000,
+        HTML = 0x1,
+        MHT = 0x2,
+        PDF = 0x4,
+        RTF = 0x8,
+        TXT = 0x10000,
+        XLS = 0x10,
+        XLSX = 0x20,
+        XPS = 0x40,
+        BMP = 0x80,
+        EMF = 0x100,
+        GIF = 0x200,
+        ICO = 0x400,
+        JPEG = 0x800,
+        PNG = 0x1000,
+        TIFF = 0x2000,
+        WMF = 0x4000
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+using Cysaren.DataModel.Interfaces;
+using Cysaren.ServerSentinel.Net;
+
+namespace Cysaren.ServerSentinel
+{
+    /// <summary>
+    /// Exposes both the loaded credential and its Guid, so a reference can be kept while the
+    /// credential itself is not loaded.
+    /// </summary>
+    public interface IHasCredentialReadOnly<out TCredential> : IDescriptive where TCredential : CredentialBase
+    {
+        TCredential Credential { get; }
+        Guid? CredentialGuid { get; }
+    }
+
+    public interface IHasCredential<TCredential> : IHasCredentialReadOnly<TCredential>, IDescriptive where TCredential : CredentialBase
+    {
+        /// <summary>
+        /// These members hide the read-only ones with setters; code holding the read-only view
+        /// still reads the same values.
+        /// </summary>
+        new TCredential Credential { get; set; }
+        new Guid? CredentialGuid { get; set; }
+    }
+}

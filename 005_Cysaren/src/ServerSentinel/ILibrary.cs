@@ -1,0 +1,27 @@
+using System.ComponentModel.Composition;
+using System.Windows;
+using Cysaren.ServerSentinel.Metadata;
+using Cysaren.ServerSentinel.Persistence;
+
+namespace Cysaren.ServerSentinel
+{
+    /// <summary>
+    /// InheritedExport makes MEF export every implementing class without an attribute of its own.
+    /// </summary>
+    [InheritedExport]
+    public interface ILibrary
+    {
+        IDatabaseMigrater DatabaseMigrater { get; }
+        IXmlConfigurationUpdater XmlConfigurationUpdater { get; }
+        /// <summary>
+        /// Updaters differ per backend, so one is asked for the provider currently in use.
+        /// </summary>
+        IDatabaseUpdater GetDatabaseUpdater(PersistenceProvider pPersistenceProvider);
+        /// <summary>
+        /// Supplies a WPF template for editing a property described by metadata.
+        /// </summary>
+        DataTemplate GetDataTemplate(IPropertyMetadata pPropertyMetadata);
+        void Initialize();
+        void Shutdown();
+    }
+}

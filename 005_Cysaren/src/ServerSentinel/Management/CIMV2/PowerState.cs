@@ -1,0 +1,15 @@
+namespace Cysaren.ServerSentinel.Management.CIMV2
+{
+    /// <summary>
+    /// Numbering starts at one; zero is not a defined state.
+    /// </summary>
+    public enum PowerState
+    {
+        FullPower = 1,
+        PowerSaveLowPowerMode = 2,
+        PowerSaveStandby = 3,
+        PowerSaveOther = 4,
+        PowerCycle = 5,
+        PowerOff = 6
+    }
+}

@@ -1,0 +1,11 @@
+namespace Cysaren.ServerSentinel.Management
+{
+    public enum EventMode
+    {
+        /// <summary>
+        /// Asynchronous is zero and so is the default delivery mode.
+        /// </summary>
+        Asynchronous,
+        SemiSynchronous
+    }
+}

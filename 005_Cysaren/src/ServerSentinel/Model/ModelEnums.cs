@@ -1,0 +1,7 @@
+namespace Cysaren.ServerSentinel.Model
+{
+  /// <summary>
+  /// exception carries the failure of the current item and is null when none occurred.
+  /// </summary>
+  public delegate void ProgressDelegate(int itemsProcessed, int totalItems, System.Exception exception);
+}

@@ -1,0 +1,17 @@
+using Cysaren.ServerSentinel.ApplicationSettings;
+
+namespace Cysaren.ServerSentinel
+{
+    public class HarddiskLibrary : LibraryBase
+    {
+        #region Construction
+
+
+        public HarddiskLibrary()
+        {
+        }
+
+
+        #endregion //Construction
+    }
+}

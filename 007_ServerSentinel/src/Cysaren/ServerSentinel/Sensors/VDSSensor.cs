@@ -1,0 +1,22 @@
+using Cysaren.ServerSentinel.SensorLibraryApi;
+using Cysaren.ServerSentinel.VDS.COM.Enumerations;
+using NHibernate.Mapping.ByCode.Conformist;
+using System;
+
+namespace Cysaren.ServerSentinel.Sensors
+{
+    public class VDSSensorData : SensorData
+    {
+        public Health Health { get; set; }
+
+    }
+    public class VdsSensorDataMapping : UnionSubclassMapping<VDSSensorData>
+    {
+        public VdsSensorDataMapping()
+        {
+            // Stored as the enum member name, so renaming a Health member breaks reading existing
+            // rows.
+            Property(x => x.Health, m => m.Type<NHibernate.Type.EnumStringType<Health>>());
+        }
+    }
+}

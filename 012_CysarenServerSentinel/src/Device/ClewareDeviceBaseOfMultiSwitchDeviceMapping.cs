@@ -1,0 +1,12 @@
+using Cysaren.ResourceUtils;
+using Cysaren.ServerSentinel.Cleware;
+
+namespace Cysaren.ServerSentinel.Device
+{
+    /// <summary>
+    /// Binds the shared Cleware base mapping to MultiSwitchDevice.
+    /// </summary>
+    public class ClewareDeviceBaseOfMultiSwitchDeviceMapping : ClewareDeviceBaseOfTDeviceMapping<MultiSwitchDevice>
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using Cysaren.ResourceUtils;
+using Cysaren.Storage;
+
+namespace Cysaren.ServerSentinel.Device
+{
+    /// <summary>
+    /// Provides the mapping for the ClewareIO16Device type.
+    /// </summary>
+    public class ClewareIO16DeviceMapping : ClewareSubClassMapping<ClewareIO16Device>
+    {
+    }
+}

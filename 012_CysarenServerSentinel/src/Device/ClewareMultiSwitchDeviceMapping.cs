@@ -1,0 +1,12 @@
+using Cysaren.ResourceUtils;
+using Cysaren.Storage;
+
+namespace Cysaren.ServerSentinel.Device
+{
+    /// <summary>
+    /// Provides the mapping for the ClewareMultiSwitchDevice type.
+    /// </summary>
+    public class ClewareMultiSwitchDeviceMapping : ClewareSubClassMapping<ClewareMultiSwitchDevice>
+    {
+    }
+}

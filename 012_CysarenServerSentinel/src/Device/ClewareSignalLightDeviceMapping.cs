@@ -1,0 +1,13 @@
+using Cysaren.ResourceUtils;
+using Cysaren.Storage;
+using System.Linq.Expressions;
+
+namespace Cysaren.ServerSentinel.Device
+{
+    /// <summary>
+    /// Provides the mapping for the ClewareSignalLightDevice type.
+    /// </summary>
+    public class ClewareSignalLightDeviceMapping : ClewareSubClassMapping<ClewareSignalLightDevice>
+    {
+    }
+}

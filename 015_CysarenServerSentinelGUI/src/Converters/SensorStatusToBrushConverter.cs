@@ -1,0 +1,45 @@
+using System;
+using System.Globalization;
+using System.Windows.Media;
+using System.Windows.Data;
+
+using Cysaren.DataModel.Sensors;
+
+namespace Cysaren.ServerSentinel.GUI.Converters
+{
+    /// <summary>
+    /// The brushes are set from XAML per instance; a brush left unset comes back as null, as does
+    /// any status outside Ok, Warning and Error.
+    /// </summary>
+    [ValueConversion(typeof(SensorStatus), typeof(Brush))]
+    class SensorStatusToBrushConverter : IValueConverter
+    {
+        public Brush ErrorBrush { get; set; }
+
+        public Brush OkBrush { get; set; }
+
+        public Brush WarningBrush { get; set; }
+
+        public object Convert(object pValue, Type pTargetType, object pParameter, CultureInfo pCulture)
+        {
+            // A null or non-SensorStatus value does not throw; it returns null like an unknown
+            // status.
+            switch (pValue as SensorStatus?)
+            {
+                case SensorStatus.Ok:
+                    return OkBrush;
+                case SensorStatus.Warning:
+                    return WarningBrush;
+                case SensorStatus.Error:
+                    return ErrorBrush;
+                default:
+                    return null;
+            }
+        }
+
+        public object ConvertBack(object pValue, Type pTargetType, object pParameter, CultureInfo pCulture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+}

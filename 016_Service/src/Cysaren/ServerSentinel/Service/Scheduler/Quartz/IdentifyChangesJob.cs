@@ -1,0 +1,30 @@
+using Cysaren.DataModel.Service;
+using Cysaren.Diagnostics.Logging;
+using Cysaren.ServerSentinel.Configuration;
+using Quartz;
+using System;
+
+namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
+{
+    [DisallowConcurrentExecution]
+    public class IdentifyChangesJob: IJob
+    {
+        private static readonly ILog _logger =
+            LogManager.GetLogger(typeof (IdentifyChangesJob));
+
+        public void Execute(IJobExecutionContext pContext) {
+            try {
+
+                WatchConfig.Instance.SensorRepository.Update(true);
+                Settings.Reload();
+            }
+            catch (Exception ex) {
+                _logger.Error(
+                    "Exception while identifying configuration changes.",
+                    ex);
+                throw(new JobExecutionException(ex));
+            }
+        }
+
+    }
+}
