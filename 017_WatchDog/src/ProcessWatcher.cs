@@ -103,7 +103,10 @@ internal class ProcessWatcher
                 // not the process has exited.
                 do
                 {
+                    Stopwatch lSecond = Stopwatch.StartNew();
                     b = proc.WaitForExit(1000);
+                    // Under Mono the wait returns at once for a process that is not a child: sleep out the second.
+                    if (!b && lSecond.ElapsedMilliseconds < 1000) Thread.Sleep(1000 - (int)lSecond.ElapsedMilliseconds);
                     _broken_for++;
                 }
                 while (!b && _broken_for <= 60);

@@ -1,0 +1,90 @@
+// Stand-in for the Windows service manager: a service is registered by name as a file
+// <name>.service in the folder given by JAM_SERVICES_DIR (default: ~/.config/Jam/Services) that
+// holds the path of its exe; it runs under mono-service with the lock file <name>.lock holding its pid.
+using System;
+using System.Diagnostics;
+using System.IO;
+
+namespace Jam.ServiceProcess
+{
+	/// <summary>
+	/// The registered services and their processes.
+	/// </summary>
+	internal static class ServiceRegistry
+	{
+		/// <summary>
+		/// The folder that holds the registrations and the lock files.
+		/// </summary>
+		internal static string Folder
+		{
+			get
+			{
+				string lFolder = Environment.GetEnvironmentVariable("JAM_SERVICES_DIR");
+				if (string.IsNullOrEmpty(lFolder))
+					lFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Jam", "Services");
+				Directory.CreateDirectory(lFolder);
+				return lFolder;
+			}
+		}
+
+		private static string RegistrationFile(string pServiceName) { return Path.Combine(Folder, pServiceName + ".service"); }
+
+		private static string LockFile(string pServiceName) { return Path.Combine(Folder, pServiceName + ".lock"); }
+
+		internal static bool IsRegistered(string pServiceName)
+		{
+			return !string.IsNullOrEmpty(pServiceName) && File.Exists(RegistrationFile(pServiceName));
+		}
+
+		/// <summary>
+		/// Returns the pid of the running service, or 0 when it does not run.
+		/// </summary>
+		internal static int GetRunningProcessId(string pServiceName)
+		{
+			int lPid;
+			string lLockFile = LockFile(pServiceName);
+			if (!File.Exists(lLockFile))
+				return 0;
+			string lText;
+			using (var lStream = new FileStream(lLockFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+			using (var lReader = new StreamReader(lStream))
+				lText = lReader.ReadToEnd().Trim();
+			if (!int.TryParse(lText, out lPid))
+				return 0;
+			try
+			{
+				using (Process lProcess = Process.GetProcessById(lPid))
+					return lProcess.HasExited ? 0 : lPid;
+			}
+			catch (ArgumentException)
+			{
+				return 0;
+			}
+		}
+
+		/// <summary>
+		/// Starts the registered exe under mono-service.
+		/// </summary>
+		internal static void Start(string pServiceName)
+		{
+			string lExe = File.ReadAllText(RegistrationFile(pServiceName)).Trim();
+			var lStartInfo = new ProcessStartInfo("mono-service",
+				"-l:\"" + LockFile(pServiceName) + "\" -n:\"" + pServiceName + "\" -d:\"" + Path.GetDirectoryName(Path.GetFullPath(lExe)) + "\" \"" + lExe + "\"")
+			{
+				UseShellExecute = false
+			};
+			using (Process.Start(lStartInfo)) { }
+		}
+
+		/// <summary>
+		/// Ends the service process with SIGTERM, on which mono-service stops the service.
+		/// </summary>
+		internal static void Stop(string pServiceName)
+		{
+			int lPid = GetRunningProcessId(pServiceName);
+			if (lPid > 0)
+				using (Process lKill = Process.Start(new ProcessStartInfo("kill", lPid.ToString()) { UseShellExecute = false }))
+					lKill.WaitForExit();
+		}
+	}
+}
