@@ -30,6 +30,17 @@ namespace Briderix.Snmp {
 			return reportMessage;
 		}
 
+		/// <summary>
+		/// Returns the report this engine owes the sender of <paramref name="request"/> (discovery,
+		/// time window, unknown user, wrong digest ...), or null when the request needs none.
+		/// </summary>
+		public ReportMessage GetReport(RequestMessage request) {
+			if (request == null || request.Security == null || request.Security.ReportFlag == ReportType.None) {
+				return null;
+			}
+			return CreateReport(request);
+		}
+
 		internal ReportMessage CreateReport(RequestMessage request) {
 			ReportMessage reportMessage = null;
 			switch(request.Security.ReportFlag) {

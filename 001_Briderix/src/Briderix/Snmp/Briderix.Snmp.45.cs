@@ -426,14 +426,11 @@ namespace Briderix.Snmp
       // + 2 = 4 bytes skipped.
       byte[] encoded = this.Encode();
       int offset = 2;
-      if (encoded.Length > 130)
+      if ((encoded[1] & 0x80) != 0)
       {
-        long length = encoded.Length;
-        while (length > 0)
-        {
-          length >>= 8;
-          offset++;
-        }
+        // Long form: the count of length octets is in the low bits (contents of 253 to 255 octets
+        // took 4 header bytes when counted from the whole encoding's size).
+        offset += encoded[1] & 0x7f;
       }
       byte[] ret = new byte[encoded.Length - offset];
       Array.Copy(encoded, offset, ret, 0, ret.Length);
@@ -721,6 +718,14 @@ namespace Briderix.Snmp.SimpleType
     /// </summary>
     /// <param name="value">The Value to use.</param>
     public OctetString(string value) : base(value) { }
+
+    /// <summary>
+    /// The number of octets in Value.
+    /// </summary>
+    public int ValueLength
+    {
+      get { return this.Value == null ? 0 : this.Value.Length; }
+    }
 
     internal override TaggedType CopyTagged()
     {

@@ -151,7 +151,7 @@ namespace Briderix.Snmp {
 			return packet.Encode();
 		}
 
-		internal void DecodeMessage(Sequence message, byte[] data, int dataLength, IPEndPoint remoteEndPoint, Security requestSecurity, SnmpBase session) {
+		internal void DecodeMessage(Sequence message, byte[] data, int dataLength, System.Net.IPEndPoint remoteEndPoint, Security requestSecurity, SnmpBase session) {
 			Sequence header = (Sequence)message[1];
 			this.Id = ((Integer)header[0]).Value;
 			this.maxMessageSize = ((Integer)header[1]).Value;

@@ -11,7 +11,7 @@ namespace Briderix.Snmp {
 	[Serializable()]
 	public class SessionSecurity { 
 		public AuthoritativeEngine AuthoritativeEngine;
-		public SafeDictionary<IPEndPoint, Engine> EngineCache = new SafeDictionary<IPEndPoint, Engine>();
+		public SafeDictionary<System.Net.IPEndPoint, Engine> EngineCache = new SafeDictionary<System.Net.IPEndPoint, Engine>();
 		public TrapUserList TrapUsers = new TrapUserList();
 
 		public SessionSecurity() {

@@ -487,6 +487,14 @@ namespace Briderix.Snmp
         }
 
         /// <summary>
+        /// Raises the <see cref="Log"/> event for a message an <see cref="SnmpSocket"/> of this entity sent or received.
+        /// </summary>
+        internal void RaiseMessageReceivedEvent(MessageBase message)
+        {
+            NotifyLog(message);
+        }
+
+        /// <summary>
         /// Runs a worker on a thread-pool thread with a socket bound to any local IPv4 address and port.
         /// </summary>
         /// <param name="worker">The method to run.</param>
