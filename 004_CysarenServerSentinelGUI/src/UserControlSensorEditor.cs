@@ -17,7 +17,6 @@ using Cysaren.DataModel.Interfaces;
 using Cysaren.DataModel.Sensors;
 using Cysaren.DataModel.Utils;
 using Jam.Diagnostics;
-using Jam.Diagnostics.ExceptionHandling;
 using Jam.Diagnostics.Logging;
 using Cysaren.ExtensionMethods;
 using Jam.Forms;

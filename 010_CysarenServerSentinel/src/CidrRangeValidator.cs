@@ -2,13 +2,13 @@ using System;
 using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Sensors;
 using Cysaren.ServerSentinel.SNMP.Adapter;
-using Cysaren.Validation;
+using Jam.Validation;
 
 /// <summary>
 /// Accepts any input that IPAddressRange can parse and otherwise returns the CIDR notation message
 /// with the input filled in.
 /// </summary>
-internal class CidrRangeValidator : Cysaren.Validation.IPAddressValidator
+internal class CidrRangeValidator : Jam.Validation.IPAddressValidator
 {
 	public override ValidationResult Validate(String pInput)
 	{

@@ -1,6 +1,6 @@
 using System;
 using Cysaren.ServerSentinel.Sensors;
-using Cysaren.Validation;
+using Jam.Validation;
 
 /// <summary>
 /// Checks only that there are four dot-separated parts, not their values.

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using System.Linq;
-using Cysaren.Diagnostics.Logging;
+using Jam.Diagnostics.Logging;
 using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel;
 using Cysaren.ServerSentinel.Actions;

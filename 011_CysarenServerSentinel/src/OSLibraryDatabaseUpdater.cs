@@ -3,7 +3,7 @@ namespace Cysaren.ServerSentinel
 	using System;
 	using System.Data;
 	using System.Linq;
-	using Diagnostics.Logging;
+	using Jam.Diagnostics.Logging;
 	using NHibernate;
 	using NHibernate.Dialect;
 	using Persistence;

@@ -13,6 +13,7 @@ using Cysaren.ServerSentinel.Notification;
 using Cysaren.ServerSentinel.Persistence;
 using Cysaren.ServerSentinel.Sensors;
 using Cysaren.DataModel.Service;
+using Jam;
 using Jam.Diagnostics.Logging;
 using Cysaren.DataModel;
 
@@ -79,7 +80,7 @@ namespace Cysaren.ServerSentinel
                     // A message box is shown only when not running as a service, since a service
                     // has no user to see it.
                     if (!WatchConfig.IsService)
-                        ErrorMessageBox.Show(Properties.Resources.abq.FormatString(device.SerialNumber) + Environment.NewLine + ex.Message);
+                        Jam.Forms.ErrorMessageBox.Show(Properties.Resources.abq.FormatString(device.SerialNumber) + Environment.NewLine + ex.Message);
                 }
             }
         }

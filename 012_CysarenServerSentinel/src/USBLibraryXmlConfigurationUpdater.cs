@@ -5,7 +5,7 @@ namespace Cysaren.ServerSentinel
 	using System.Linq;
 	using System.Xml.Linq;
 
-	using Cysaren.Diagnostics.Logging;
+	using Jam.Diagnostics.Logging;
 	using Cysaren.ExtensionMethods;
 	using Cysaren.ServerSentinel.Cleware;
 	using Cysaren.ServerSentinel.Device;

@@ -1,7 +1,8 @@
 using System;
 using System.ServiceModel;
 using System.Threading;
-using Cysaren.Diagnostics.Logging;
+using Jam.Diagnostics.Logging;
+using Jam.ServiceModel;
 using Cysaren.DataModel.Actions;
 using Cysaren.DataModel.CodeGeneration;
 using Cysaren.DataModel.Interfaces;

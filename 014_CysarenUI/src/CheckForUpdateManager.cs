@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 
-using JamUtilsCore;
+using static Jam.JamUtilsCore;
 
 using Cysaren.ExtensionMethods;
 using Jam.Security;

@@ -13,6 +13,7 @@ namespace Cysaren.ServerSentinel.GUI
 
 	using Cysaren.ServerSentinel.Core.Configuration;
 	using Cysaren.ServerSentinel.Core.Diagnostics;
+	using Jam.Utils;
 
 	#endregion
 

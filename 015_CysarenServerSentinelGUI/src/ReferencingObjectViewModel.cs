@@ -3,7 +3,7 @@ using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Group;
 using Cysaren.ServerSentinel.GUI.Commands;
 using Cysaren.ServerSentinel.Sensors;
-using Cysaren.Utils;
+using Jam.Utils;
 using System;
 using System.Drawing;
 using System.Text;

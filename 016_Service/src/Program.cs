@@ -1,11 +1,11 @@
 using System;
 using System.ServiceProcess;
 using System.Threading;
-using Cysaren;
+using Jam;
 using Cysaren.ServerSentinel.Service;
-using Cysaren.ServiceProcess;
-using Cysaren.Utils;
-using Cysaren.Win32Wrapper;
+using Jam.ServiceProcess;
+using Jam.Utils;
+using Jam.Win32Wrapper;
 
 static class Program
 {
@@ -15,7 +15,7 @@ static class Program
 	[STAThread]
 	public static int Main(string[] pArgs)
 	{
-	    CysarenUtilsCore.IsService = true;
+	    JamUtilsCore.IsService = true;
 
 	    if (!CommandLineParser.ContainsParam("/noservice")) {
 	        var result = Service.HandleServiceExeParams();

@@ -1,10 +1,10 @@
 using System;
 using System.Net;
 using System.ServiceModel;
-using Cysaren.Diagnostics.Logging;
+using Jam.Diagnostics.Logging;
 using Cysaren.ServerSentinel.Service.Wcf;
 using Cysaren.ServerSentinel.Wcf;
-using Cysaren.ServiceModel;
+using Jam.ServiceModel;
 
 class ServiceHostManager {
     private static readonly Lazy<ServiceHostManager>

@@ -14,9 +14,9 @@ namespace Cysaren.DevExpressComponents.Behaviors
     using System.Windows.Media.Imaging;
     using DevExpress.Xpf.Bars;
     using ExtensionMethods;
-    using JamUtilsCore;
+    using static Jam.JamUtilsCore;
     using UI.TaskDialogs;
-    using Win32Wrapper;
+    using Jam.Win32Wrapper;
 
     public class NotifyIconBehavior : Behavior< Window >, IDisposable
     {

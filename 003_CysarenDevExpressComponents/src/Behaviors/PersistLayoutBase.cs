@@ -12,7 +12,6 @@ using DevExpress.Xpf.Grid;
 using Jam;
 using System.ComponentModel;
 using System.Xml;
-using Jam.Utils.Extensions;
 
 namespace Cysaren.DevExpressComponents.Behaviors
 {

@@ -4,7 +4,7 @@ namespace Cysaren.DevExpressComponents.Commands
 	using DevExpress.Xpf.Charts;
 	using DevExpress.Xpf.Printing;
 	using ExtensionMethods;
-	using IO;
+	using Jam.IO;
 	using Microsoft.Win32;
 	using System;
 	using System.Collections;

@@ -5,7 +5,7 @@ using BrightIdeasSoftware;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Cysaren.Utils;
+using Jam.Utils;
 
 namespace Cysaren.ServerSentinel.GUI.Components
 {

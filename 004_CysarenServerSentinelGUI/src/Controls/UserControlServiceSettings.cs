@@ -1,5 +1,5 @@
 using Cysaren.ServerSentinel.Configuration;
-using Cysaren.Diagnostics.Logging;
+using Jam.Diagnostics.Logging;
 using Cysaren.ExtensionMethods;
 using System;
 using System.Configuration;

@@ -10,10 +10,10 @@ using Cysaren.Data;
 using Cysaren.DataModel.Editors;
 using Cysaren.DataModel.Interfaces;
 using Cysaren.DataModel.UserControls;
-using Cysaren.Diagnostics.Logging;
+using Jam.Diagnostics.Logging;
 using Cysaren.DataModel.DbSettings;
-using Cysaren.Forms;
-using Cysaren.Shell;
+using Jam.Forms;
+using Jam.Shell;
 using Cysaren.ServerSentinel.Configuration;
 using Cysaren.ServerSentinel.GUI.Properties;
 
@@ -25,7 +25,7 @@ namespace Cysaren.ServerSentinel.GUI.DbSettings
   /// </summary>
   public class ConfigureMsSQLSettings : UserControl, IConfigureDbSettings, INotifyValidSettings
   {
-    private static readonly Cysaren.Diagnostics.Logging.ILog Log = Cysaren.Diagnostics.Logging.LogManager.GetLogger(typeof (ConfigureMsSQLSettings));
+    private static readonly Jam.Diagnostics.Logging.ILog Log = Jam.Diagnostics.Logging.LogManager.GetLogger(typeof (ConfigureMsSQLSettings));
     public event EventHandler<SettingsChangedEventArgs> SettingsChangedValid;
 
     public event EventHandler<SettingsChangedEventArgs> SettingsChangedInvalid;
@@ -41,7 +41,7 @@ namespace Cysaren.ServerSentinel.GUI.DbSettings
     private System.Windows.Forms.Label labelHost;
     private System.Windows.Forms.Button buttonTestConnection;
     private System.Windows.Forms.ToolTip toolTip;
-    private CysarenComboBox comboBoxDatabase;
+    private JamComboBox comboBoxDatabase;
     private System.Windows.Forms.Label labelInformationLine;
     private System.Windows.Forms.PictureBox pictureBoxActivityIndicator;
     private System.Windows.Forms.Label labelAuthentication;
@@ -574,7 +574,7 @@ namespace Cysaren.ServerSentinel.GUI.DbSettings
       this.buttonTestConnection = new System.Windows.Forms.Button();
       this.toolTip = new System.Windows.Forms.ToolTip(this.components);
       this.serverComputerDatabaseHost = new ServerComputerComboBox();
-      this.comboBoxDatabase = new CysarenComboBox();
+      this.comboBoxDatabase = new JamComboBox();
       this.labelInformationLine = new System.Windows.Forms.Label();
       this.pictureBoxActivityIndicator = new System.Windows.Forms.PictureBox();
       this.labelAuthentication = new System.Windows.Forms.Label();

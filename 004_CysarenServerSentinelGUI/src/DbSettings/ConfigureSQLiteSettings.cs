@@ -5,7 +5,7 @@ using Cysaren.DataModel.DbSettings;
 using Cysaren.DataModel.Editors;
 using Cysaren.DataModel.Interfaces;
 using Cysaren.ServerSentinel.GUI.Properties;
-using Cysaren.Shell;
+using Jam.Shell;
 
 namespace Cysaren.ServerSentinel.GUI.DbSettings
 {

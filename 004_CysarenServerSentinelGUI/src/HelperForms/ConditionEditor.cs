@@ -2,7 +2,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Cysaren.DataModel;
 using Cysaren.ServerSentinel.Conditions;
-using Cysaren.Utils;
+using Jam.Utils;
 
 namespace Cysaren.ServerSentinel.GUI.HelperForms
 {

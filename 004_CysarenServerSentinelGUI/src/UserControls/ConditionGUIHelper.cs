@@ -3,9 +3,9 @@ using System.Globalization;
 using System.Reflection;
 using System.Windows.Forms;
 using Cysaren.DataModel.Attributes;
-using Cysaren.Diagnostics.Logging;
+using Jam.Diagnostics.Logging;
 using Cysaren.ExtensionMethods;
-using Cysaren.Forms;
+using Jam.Forms;
 using Cysaren.ServerSentinel.Conditions;
 using Cysaren.ServerSentinel.GUI.Controls.Condition;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Windows.Forms;
-using Jam.ConfigService;
 using Cysaren.DataModel;
 using Cysaren.DataModel.DependencyInjection;
 using Cysaren.DataModel.Utils;
@@ -19,7 +18,6 @@ using Cysaren.ServerSentinel.Notification.Message.Utils;
 using Cysaren.ServerSentinel.Persistance;
 using Cysaren.ServerSentinel.Sensors;
 using Cysaren.ServerSentinel.Services.Responses;
-using Jam.Utils.Wpf;
 using Action = Cysaren.ServerSentinel.Actions.Action;
 
 namespace Cysaren.ServerSentinel.GUI.UserControls

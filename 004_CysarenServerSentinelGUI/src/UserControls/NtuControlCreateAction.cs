@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using System.Windows.Interop;
 using Cysaren.DataModel;
 using Cysaren.DataModel.UserControls;
+using Jam.Forms;
 using Cysaren.ServerSentinel.Actions;
 using Cysaren.ServerSentinel.Conditions;
 using Cysaren.ServerSentinel.Configuration;

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 using System.Security.AccessControl;
 using System.Security.Principal;
 using System.Threading;
-using Cysaren.Diagnostics.Logging;
+using Jam.Diagnostics.Logging;
 using Microsoft.Win32.SafeHandles;
 
 namespace Cysaren.DataModel {

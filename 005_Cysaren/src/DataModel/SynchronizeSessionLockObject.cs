@@ -1,5 +1,5 @@
 using System;
-using Cysaren.Utils;
+using Jam.Utils;
 
 namespace Cysaren.DataModel {
   /// <summary>

@@ -1,5 +1,4 @@
 using Cysaren.DataModel.Sensors;
-using Jam.Helpers;
 using System;
 
 namespace Cysaren.ExtensionMethods

@@ -84,7 +84,7 @@ namespace Cysaren.ServerSentinel
     }
 
     #region Persistence
-    public object NullSafeGet(System.Data.IDataReader pDataReader, string[] pNames, ISessionImplementor pSession, object pOwner)
+    public object NullSafeGet(System.Data.Common.DbDataReader pDataReader, string[] pNames, ISessionImplementor pSession, object pOwner)
     {
       var mappedProperties = new Dictionary<PropertyInfo, object>();
 
@@ -107,7 +107,7 @@ namespace Cysaren.ServerSentinel
       return CreateInstance(mappedProperties, discriminator);
     }
 
-    public void NullSafeSet(System.Data.IDbCommand pCommand, object pValue, int pIndex, bool[] pSetTable, ISessionImplementor pSession)
+    public void NullSafeSet(System.Data.Common.DbCommand pCommand, object pValue, int pIndex, bool[] pSetTable, ISessionImplementor pSession)
     {
       // A null value writes no parameters, leaving the command's slots for these columns unset.
       if (pValue == null)

@@ -7,14 +7,14 @@ namespace Cysaren.ServerSentinel
     using System.Linq;
     using Actions;
     using Configuration;
-    using Diagnostics.Logging;
+    using Jam.Diagnostics.Logging;
     using ExtensionMethods;
     using LumiSoft.Net;
     using NHibernate;
     using NHibernate.Dialect;
     using NHibernate.Linq;
     using Persistence;
-    using Text;
+    using Jam.Text;
 
     public class CoreDatabaseUpdaterV3 : IDatabaseUpdater
     {

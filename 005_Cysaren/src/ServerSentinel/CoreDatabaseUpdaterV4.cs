@@ -8,7 +8,7 @@ using System.Xml;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Sensors;
 using Cysaren.DataModel.Utils.Enums;
-using Cysaren.Diagnostics.Logging;
+using Jam.Diagnostics.Logging;
 using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Actions;
 using Cysaren.ServerSentinel.Conditions;

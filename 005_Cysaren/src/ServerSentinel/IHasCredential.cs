@@ -14,6 +14,16 @@ namespace Cysaren.ServerSentinel
         Guid? CredentialGuid { get; }
     }
 
+    /// <summary>
+    /// An object that logs in with one <see cref="Net.Credential"/>; the Guid is what XML stores
+    /// for the reference.
+    /// </summary>
+    public interface IHasCredential : IDescriptive
+    {
+        Credential Credential { get; set; }
+        Guid? CredentialGuid { get; set; }
+    }
+
     public interface IHasCredential<TCredential> : IHasCredentialReadOnly<TCredential>, IDescriptive where TCredential : CredentialBase
     {
         /// <summary>

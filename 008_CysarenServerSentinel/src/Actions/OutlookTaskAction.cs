@@ -2,14 +2,14 @@ using Independentsoft.Exchange;
 
 using Cysaren.Data;
 using Cysaren.DataModel.Actions;
-using Cysaren.Diagnostics.Logging;
+using Jam.Diagnostics.Logging;
 using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Attributes;
 using Cysaren.ServerSentinel.Conditions;
 using Cysaren.ServerSentinel.Net;
 using Cysaren.ServerSentinel.Sensors;
 using Cysaren.DataModel.Attributes;
-using Cysaren.Xml.Serialization;
+using Jam.Xml.Serialization;
 
 using NHibernate.Mapping.Attributes;
 using NHibernate.Type;

@@ -1,6 +1,6 @@
-using Cysaren.Observables;
+using Jam.Observables;
 using Cysaren.ServerSentinel.Metadata;
-using Cysaren.Validation;
+using Jam.Validation;
 
 using System;
 using System.Linq;

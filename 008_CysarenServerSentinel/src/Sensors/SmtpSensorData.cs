@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System.Runtime.Serialization;
+using Jam.ComponentModel;
 using Jam.ResourceUtils;
 using Jam.TemplateEngine;
 using LumiSoft.Net.SMTP;

@@ -5,7 +5,7 @@ namespace Cysaren.ServerSentinel.SensorControls
 	using System.Drawing ;
 	using System.Windows.Forms ;
 	using DataModel.Editors ;
-	using Forms ;
+	using Jam.Forms ;
 	using Sensors ;
 
 	/// <summary>
@@ -296,7 +296,7 @@ namespace Cysaren.ServerSentinel.SensorControls
 		private Control[] sentinelControls;
 		private System.Windows.Forms.ToolTip toolTip1;
 		private System.Windows.Forms.Label labelSource;
-		private Forms.ExtendedPanel extendedPanelXapOptions;
+		private Jam.Forms.ExtendedPanel extendedPanelXapOptions;
 		private PropertyGrid propertyGridSensorData1;
 		private System.Windows.Forms.Label labelRecentValues;
 		private Jam.Forms.JamComboBox jamComboBoxMessageFilter;

@@ -1,5 +1,5 @@
 using Cysaren.ServerSentinel.Metadata;
-using Cysaren.Validation;
+using Jam.Validation;
 
 namespace Cysaren.ServerSentinel.Actions
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using Cysaren.ExtensionMethods;
-using Cysaren.Validation;
+using Jam.Validation;
 
 namespace Cysaren.ServerSentinel.Sensors
 {

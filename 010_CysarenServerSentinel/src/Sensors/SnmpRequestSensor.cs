@@ -21,7 +21,7 @@ using Cysaren.ServerSentinel.SNMP;
 using Cysaren.ServerSentinel.SNMP.Adapter;
 using Cysaren.ServerSentinel.SNMP.Enum;
 using Cysaren.ServerSentinel.Sensors.General;
-using Cysaren.TemplateEngine;
+using Jam.TemplateEngine;
 using NHibernate.Mapping.Attributes;
 using NHibernate.Type;
 

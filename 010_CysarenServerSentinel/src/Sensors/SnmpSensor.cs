@@ -174,7 +174,7 @@ namespace Cysaren.ServerSentinel.Sensors
     [System.Runtime.Serialization.DataContract]
     public class SnmpSensorData : SensorData, IGenerateSubClassInterface, IMergeGenerator
     {
-        private static readonly Diagnostics.Logging.ILog log = Diagnostics.Logging.LogManager.GetLogger(typeof(SnmpSensorData));
+        private static readonly Jam.Diagnostics.Logging.ILog log = Jam.Diagnostics.Logging.LogManager.GetLogger(typeof(SnmpSensorData));
 
         private string codeGeneratorSpecification;
         [System.Runtime.Serialization.DataMember]

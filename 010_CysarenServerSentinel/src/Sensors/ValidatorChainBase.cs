@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using Cysaren.ExtensionMethods;
-using Cysaren.Validation;
+using Jam.Validation;
 
 namespace Cysaren.ServerSentinel.Sensors
 {

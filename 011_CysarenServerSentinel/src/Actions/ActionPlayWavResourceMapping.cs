@@ -4,7 +4,7 @@ namespace Cysaren.ServerSentinel.Actions
     /// Binds the sound action's type and its SoundToPlay member to localized display text and to
     /// icons at three sizes.
     /// </summary>
-    public class ActionPlayWavResourceMapping : ResourceUtils.ResourceMapping<ActionPlayWav>
+    public class ActionPlayWavResourceMapping : Jam.ResourceUtils.ResourceMapping<ActionPlayWav>
 	{
         public ActionPlayWavResourceMapping()
         {

@@ -3,7 +3,7 @@ namespace Cysaren.ServerSentinel.Actions
     /// <summary>
     /// Gives the speech action its display name, description, three icon sizes and member labels.
     /// </summary>
-    public class ActionSpeechSynthesisResourceMapping : ResourceUtils.ResourceMapping<ActionSpeechSynthesis>
+    public class ActionSpeechSynthesisResourceMapping : Jam.ResourceUtils.ResourceMapping<ActionSpeechSynthesis>
 	{
         public ActionSpeechSynthesisResourceMapping()
         {

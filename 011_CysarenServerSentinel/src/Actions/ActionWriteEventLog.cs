@@ -4,7 +4,7 @@ using Cysaren.DataModel.Actions;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Service;
 using Cysaren.ExtensionMethods;
-using Cysaren.Net;
+using Jam.Net;
 using Cysaren.ServerSentinel.Attributes;
 using Cysaren.ServerSentinel.Conditions;
 using Cysaren.ServerSentinel.Group;

@@ -15,7 +15,7 @@ namespace Cysaren.ServerSentinel.Actions
                 metadata.Property(y => y.UncHost, prop => {
                     prop.AdditionalSettings = new HostSettings();
                     // An empty host fails validation with error severity.
-                    prop.AddValidation(Validation.Validators.HostnameValidatorWithEmptyCheck, Observables.ValidationSeverity.Error);
+                    prop.AddValidation(Jam.Validation.Validators.HostnameValidatorWithEmptyCheck, Jam.Observables.ValidationSeverity.Error);
                 });
             });
 

@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Security;
 using System.ServiceProcess;
-using Jam.Threading;
 using Jam.Utils;
 
 namespace Cysaren.ServerSentinel.Actions

@@ -3,6 +3,7 @@ using Cysaren.DataModel;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Management;
 using Jam.Diagnostics.Logging;
+using Jam.Utils;
 using NHibernate.Mapping.Attributes;
 
 namespace Cysaren.ServerSentinel.Actions

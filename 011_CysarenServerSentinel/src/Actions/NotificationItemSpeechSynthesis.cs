@@ -3,7 +3,7 @@ namespace Cysaren.ServerSentinel.Actions
   using System.Speech.Synthesis;
   using DataModel.Service;
   using DataModel.Attributes;
-  using Diagnostics.Logging;
+  using Jam.Diagnostics.Logging;
   using ExtensionMethods;
 
   using NHibernate.Mapping.Attributes;

@@ -1,6 +1,6 @@
 namespace Cysaren.ServerSentinel.Actions
 {
-  using ResourceUtils;
+  using Jam.ResourceUtils;
 
   /// <summary>
   /// Defines resource information for the <see cref="ShutdownOperation"/>.

@@ -32,7 +32,7 @@ namespace Cysaren.ServerSentinel.Actions
                                                          this.OnPropertyChanged(z => z.UncHost, (z) => { y.ItemsSource = null; });
                                                          y.ItemsSource = GetSolutionNames(Action.UncHost, Action.Credential, false, Action.ServiceName);
 
-                                                         y.AddValidation(Validation.Validators.StringIsNotNullOrEmptyValidator, WindowsServiceManagementActionResources.Validation_ServiceName_NotEmpty);
+                                                         y.AddValidation(Jam.Validation.Validators.StringIsNotNullOrEmptyValidator, WindowsServiceManagementActionResources.Validation_ServiceName_NotEmpty);
 
                                                          y.AdditionalSettings = new Metadata.ServiceSettings();
                                                      });

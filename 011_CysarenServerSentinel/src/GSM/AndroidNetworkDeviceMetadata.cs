@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Linq.Expressions;
 using Jam.Observables;
-using Jam.Serialization;
 using Cysaren.ServerSentinel.Devices;
 using Cysaren.ServerSentinel.Metadata;
 using Jam.Validation;

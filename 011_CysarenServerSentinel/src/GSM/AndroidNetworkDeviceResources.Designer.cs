@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Runtime.CompilerServices;
-using Jam.Overloads;
 
 namespace Cysaren.ServerSentinel.GSM
 {

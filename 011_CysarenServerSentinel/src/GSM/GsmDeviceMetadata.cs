@@ -5,7 +5,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Net.Mail;
 using System.Windows;
-using Jam.ModuleUtils;
 using Jam.Net;
 using Cysaren.ServerSentinel.Devices;
 using Cysaren.ServerSentinel.Metadata;

@@ -5,8 +5,8 @@ using System.Data;
 using System.Windows.Forms;
 
 using Cysaren.DataModel.Editors;
-using Cysaren.Forms;
-using Cysaren.Net;
+using Jam.Forms;
+using Jam.Net;
 using Cysaren.ServerSentinel.Sensors;
 using System.Drawing.Drawing2D;
 
@@ -24,7 +24,7 @@ namespace Cysaren.ServerSentinel.SensorControls
 		private Control [] mSentinelControl;
 
 		private System.ComponentModel.IContainer components;
-		private Cysaren.Forms.ExtendedPanel extendedPanelWmiOptions;
+		private Jam.Forms.ExtendedPanel extendedPanelWmiOptions;
 		private System.Windows.Forms.ToolTip toolTip1;
 		private System.Windows.Forms.TableLayoutPanel tableLayoutPanelWMIOptions;
 		private System.Windows.Forms.Label labelUncHost;
@@ -208,7 +208,7 @@ namespace Cysaren.ServerSentinel.SensorControls
 			// For the local host the credential is disabled and cleared on the sensor, because
 			// credentials are used only for remote hosts; otherwise the control's selection is
 			// copied back into the sensor.
-			if (Cysaren.Net.Network.IsLocalHost(pSensor.UncHost, true))
+			if (Jam.Net.Network.IsLocalHost(pSensor.UncHost, true))
 			{
 				this.credentialUserControl.Enabled = false;
 				pSensor.Credential = null;
@@ -265,7 +265,7 @@ namespace Cysaren.ServerSentinel.SensorControls
 					System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(EditSensorWmi));
 					System.Drawing.Drawing2D.GraphicsPath graphicsPath1 = new System.Drawing.Drawing2D.GraphicsPath();
 					System.Drawing.Drawing2D.GraphicsPath graphicsPath2 = new System.Drawing.Drawing2D.GraphicsPath();
-					this.extendedPanelWmiOptions = new Cysaren.Forms.ExtendedPanel();
+					this.extendedPanelWmiOptions = new Jam.Forms.ExtendedPanel();
 					this.tableLayoutPanelWMIOptions = new System.Windows.Forms.TableLayoutPanel();
 					this.m_HostComboBoxUnc = new Cysaren.DataModel.UserControls.ServerComputerComboBox();
 					this.labelUncHost = new System.Windows.Forms.Label();

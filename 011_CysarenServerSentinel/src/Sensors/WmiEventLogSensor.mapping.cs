@@ -1,7 +1,7 @@
  namespace Cysaren.ServerSentinel.Sensors
 {
 
-	using Cysaren.ResourceUtils;
+	using Jam.ResourceUtils;
 
 	/// <summary>
 	/// Supplies the localized type name, description, icons and per-setting labels shown to users

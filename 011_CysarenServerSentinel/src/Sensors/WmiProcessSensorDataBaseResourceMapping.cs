@@ -1,6 +1,6 @@
 namespace Cysaren.ServerSentinel.Sensors
 {
-	using Cysaren.ResourceUtils;
+	using Jam.ResourceUtils;
 
 	/// <summary>
 	/// Supplies localized labels for the process measurement fields shared by

@@ -1,6 +1,6 @@
 namespace Cysaren.ServerSentinel.Sensors
 {
-	using Cysaren.ResourceUtils;
+	using Jam.ResourceUtils;
 
 	/// <summary>
 	/// Gives WmiProcessSensorData its own type name and description; field labels come from the

@@ -5,7 +5,7 @@ namespace Cysaren.ServerSentinel.Sensors
 	/// the settings editor can label them.
 	/// </summary>
 	public class WmiSensorResourceMapping :
-		Cysaren.ResourceUtils.ResourceMapping<WmiSensor>
+		Jam.ResourceUtils.ResourceMapping<WmiSensor>
 	{
 		public WmiSensorResourceMapping()
 		{

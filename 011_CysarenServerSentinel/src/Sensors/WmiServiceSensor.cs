@@ -8,7 +8,6 @@ using System.Runtime.Serialization;
 using NHibernate.Mapping.Attributes;
 
 using Cysaren.ServerSentinel.Properties;
-using Jam.Utilities;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Interfaces;
 using Cysaren.DataModel.Sensors;

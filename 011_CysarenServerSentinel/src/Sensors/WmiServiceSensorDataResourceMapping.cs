@@ -5,7 +5,7 @@ namespace Cysaren.ServerSentinel.Sensors
 	/// field of WmiServiceSensorData.
 	/// </summary>
 	public class WmiServiceSensorDataResourceMapping :
-		Cysaren.ResourceUtils.ResourceMapping<WmiServiceSensorData>
+		Jam.ResourceUtils.ResourceMapping<WmiServiceSensorData>
 	{
 		public WmiServiceSensorDataResourceMapping()
 		{

@@ -5,7 +5,7 @@ namespace Cysaren.ServerSentinel.Sensors
 	/// ServiceName.
 	/// </summary>
 	public class WmiServiceSensorResourceMapping :
-		Cysaren.ResourceUtils.ResourceMapping<WmiServiceSensor>
+		Jam.ResourceUtils.ResourceMapping<WmiServiceSensor>
 	{
 		public WmiServiceSensorResourceMapping()
 		{

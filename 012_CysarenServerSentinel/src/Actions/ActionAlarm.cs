@@ -90,7 +90,7 @@ namespace Cysaren.ServerSentinel.Actions
 		}
 	}
 	
-    public class ActionAlarmResourceMapping : ResourceUtils.ResourceMapping<ActionAlarm>
+    public class ActionAlarmResourceMapping : Jam.ResourceUtils.ResourceMapping<ActionAlarm>
     {
 		public ActionAlarmResourceMapping() : base()
 		{

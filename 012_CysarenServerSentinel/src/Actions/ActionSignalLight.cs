@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
-using Cysaren.Diagnostics.Logging;
+using Jam.Diagnostics.Logging;
 using Cysaren.ServerSentinel.Cleware;
 using Cysaren.ServerSentinel.Device;
 using Cysaren.SharedResources;
@@ -17,7 +17,6 @@ using Cysaren.DataModel.Actions;
 using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Conditions;
 using Cysaren.ServerSentinel.Configuration;
-using Cysaren.Utils.ExtensionMethods;
 
 namespace Cysaren.ServerSentinel.Actions
 {

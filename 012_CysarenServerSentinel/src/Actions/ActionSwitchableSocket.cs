@@ -7,7 +7,7 @@ using Cysaren.DataModel;
 using Cysaren.DataModel.Actions;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Exceptions;
-using Cysaren.Diagnostics.Logging;
+using Jam.Diagnostics.Logging;
 using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Attributes;
 using Cysaren.ServerSentinel.Cleware;

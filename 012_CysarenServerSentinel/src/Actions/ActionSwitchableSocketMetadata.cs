@@ -1,8 +1,8 @@
-using Cysaren.Observables;
+using Jam.Observables;
 using Cysaren.SharedResources;
 using Cysaren.ServerSentinel.Device;
 using Cysaren.ServerSentinel.Metadata;
-using Cysaren.Validation;
+using Jam.Validation;
 
 namespace Cysaren.ServerSentinel.Actions
 {

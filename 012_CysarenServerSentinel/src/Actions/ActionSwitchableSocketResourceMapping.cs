@@ -1,5 +1,5 @@
 using System.Drawing;
-using Cysaren.ResourceUtils;
+using Jam.ResourceUtils;
 using Cysaren.SharedResources;
 
 namespace Cysaren.ServerSentinel.Actions

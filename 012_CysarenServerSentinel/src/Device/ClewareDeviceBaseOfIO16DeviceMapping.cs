@@ -1,4 +1,4 @@
-using Cysaren.ResourceUtils;
+using Jam.ResourceUtils;
 using Cysaren.ServerSentinel.Cleware;
 
 namespace Cysaren.ServerSentinel.Device

@@ -1,4 +1,4 @@
-using Cysaren.ResourceUtils;
+using Jam.ResourceUtils;
 
 namespace Cysaren.ServerSentinel.Device
 {

@@ -1,6 +1,6 @@
 using Cysaren.ExtensionMethods;
-using Cysaren.ObservableObjects;
-using Cysaren.Observables;
+using Jam.Observables;
+using Jam.Observables;
 using Cysaren.ServerSentinel.Cleware;
 using Cysaren.ServerSentinel.Devices;
 using Cysaren.ServerSentinel.Metadata;

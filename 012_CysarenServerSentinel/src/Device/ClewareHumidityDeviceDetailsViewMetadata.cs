@@ -1,5 +1,5 @@
 using Cysaren.DataModel.Attributes;
-using Cysaren.Observables;
+using Jam.Observables;
 using Cysaren.ServerSentinel.Devices;
 using Cysaren.ServerSentinel.Metadata;
 using System;

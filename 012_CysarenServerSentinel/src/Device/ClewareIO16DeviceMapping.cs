@@ -1,4 +1,4 @@
-using Cysaren.ResourceUtils;
+using Jam.ResourceUtils;
 using Cysaren.Storage;
 
 namespace Cysaren.ServerSentinel.Device

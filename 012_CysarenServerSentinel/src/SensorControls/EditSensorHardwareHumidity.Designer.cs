@@ -133,7 +133,7 @@ namespace Cysaren.ServerSentinel.SensorControls {
                 comboBoxClewareDevices.UpdateComboBox();
         }
 
-        private Forms.ExtendedPanel extendedPanelClewareOptions;
+        private Jam.Forms.ExtendedPanel extendedPanelClewareOptions;
         private System.Windows.Forms.Label labelUsername;
         private ComboBoxClewareDevices comboBoxClewareDevices;
 

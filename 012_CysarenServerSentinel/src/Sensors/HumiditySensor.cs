@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing.Design;
 using Cysaren.DataModel.Attributes;
-using Cysaren.Forms.Design;
+using Jam.Forms;
 using Cysaren.ServerSentinel.Attributes;
 using Cysaren.ServerSentinel.Conditions;
 using Cysaren.ServerSentinel.Device;

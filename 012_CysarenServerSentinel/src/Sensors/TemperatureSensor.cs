@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing.Design;
 using System.Globalization;
 using Cysaren.DataModel.Attributes;
-using Cysaren.Forms.Design;
+using Jam.Forms;
 using Cysaren.ServerSentinel.Attributes;
 using Cysaren.ServerSentinel.Conditions;
 using Cysaren.ServerSentinel.Device;

@@ -7,8 +7,9 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Media.Imaging;
 using Cysaren.ExtensionMethods;
+using Jam;
 using Jam.Win32Wrapper;
-using JamUtilsCore;
+using static Jam.JamUtilsCore;
 
 namespace Cysaren.UI.Controls
 {

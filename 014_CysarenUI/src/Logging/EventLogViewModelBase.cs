@@ -14,7 +14,6 @@ namespace Cysaren.UI.Logging
     using System.Windows.Input;
     using System.Windows.Threading;
     using Jam.Diagnostics.Logging.WindowsEventLog;
-    using Jam.Exceptions;
     using Jam.Forms;
     using Jam.IO;
     using Jam.Observables;

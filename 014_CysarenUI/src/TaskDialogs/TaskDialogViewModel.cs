@@ -5,7 +5,7 @@ using System.Windows.Media.Imaging;
 using Cysaren.ExtensionMethods;
 using Cysaren.UI.Commands;
 
-using JamUtilsCore;
+using static Jam.JamUtilsCore;
 
 namespace Cysaren.UI.TaskDialogs
 {

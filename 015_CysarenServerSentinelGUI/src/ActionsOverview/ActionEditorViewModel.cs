@@ -8,12 +8,12 @@ namespace Cysaren.ServerSentinel.GUI.ActionsOverview
 	using Conditions;
 	using DataModel.Attributes;
 	using DataModel.Service;
-	using Diagnostics.Logging;
+	using Jam.Diagnostics.Logging;
 	using ExtensionMethods.IntPtrExtensions;
-	using FeatureToggling;
+	using Jam.FeatureToggling;
 	using Cysaren.ServerSentinel.GUI.NotificationService;
 	using Sensors;
-	using TemplateEngine;
+	using Jam.TemplateEngine;
 	using UI.Commands;
 	using Wcf;
 	using DataModel.CodeGeneration;

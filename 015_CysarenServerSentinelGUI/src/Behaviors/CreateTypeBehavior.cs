@@ -18,7 +18,7 @@ using Cysaren.DataModel.Service.WatchConfig;
 using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Attributes;
 using Cysaren.UI.Commands;
-using Cysaren.Utils;
+using Jam.Utils;
 using Image = System.Drawing.Image;
 
 namespace Cysaren.ServerSentinel.GUI.Behaviors

@@ -1,5 +1,5 @@
 using Cysaren.DataModel.Service;
-using Cysaren.Diagnostics.Logging;
+using Jam.Diagnostics.Logging;
 using Cysaren.ServerSentinel.Actions;
 using Cysaren.ServerSentinel.Conditions;
 using Cysaren.ServerSentinel.Devices;

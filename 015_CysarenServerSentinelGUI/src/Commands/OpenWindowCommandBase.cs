@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using Cysaren.Diagnostics.Logging;
+using Jam.Diagnostics.Logging;
 
 namespace Cysaren.ServerSentinel.GUI.Commands
 {

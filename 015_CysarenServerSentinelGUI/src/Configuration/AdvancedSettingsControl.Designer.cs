@@ -40,7 +40,7 @@ namespace Cysaren.ServerSentinel.GUI.Configuration
             this.labelMB2 = new System.Windows.Forms.Label();
             this.sizeLabel = new System.Windows.Forms.Label();
             this.timeLabel = new System.Windows.Forms.Label();
-            this.timespanPicker = new Cysaren.Forms.UserControls.TimespanPicker();
+            this.timespanPicker = new Jam.Forms.UserControls.TimespanPicker();
             this.tableLayoutPanelSettings.SuspendLayout();
             this.groupBoxSOS.SuspendLayout();
             this.groupBoxMaxWaitTime.SuspendLayout();
@@ -189,7 +189,7 @@ namespace Cysaren.ServerSentinel.GUI.Configuration
 		private System.Windows.Forms.NumericUpDown numericUpDownTimeout;
 		private System.Windows.Forms.Label labelMS;
 		private System.Windows.Forms.GroupBox groupBoxRestart;
-		private Cysaren.Forms.UserControls.TimespanPicker timespanPicker;
+		private Jam.Forms.UserControls.TimespanPicker timespanPicker;
 		private System.Windows.Forms.Label sizeLabel;
 		private System.Windows.Forms.NumericUpDown numericUpDownServiceRestart;
 		private System.Windows.Forms.Label timeLabel;

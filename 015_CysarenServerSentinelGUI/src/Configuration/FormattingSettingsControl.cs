@@ -10,18 +10,18 @@ namespace Cysaren.ServerSentinel.GUI.Configuration
     {
         private IContainer components;
         private TableLayoutPanel tableLayoutPanelFormatting;
-        private Forms.EnumComboBox enumComboBoxFormattingModeChartView;
+        private Jam.Forms.EnumComboBox enumComboBoxFormattingModeChartView;
         private Label labelModeChartView;
         private Label labelDecimals;
         private Label labelLimit;
         private Label label2;
         private Label labelModeListView;
         private Label labelTargetSizeUnit;
-        private Forms.EnumComboBox enumComboBoxFormattingModeListView;
+        private Jam.Forms.EnumComboBox enumComboBoxFormattingModeListView;
         private NumericUpDown numericUpDownNumberOfDecimals;
         private NumericUpDown numericUpDownFormattingLimit;
-        private Forms.EnumComboBox enumComboBoxTargetTimeUnit;
-        private Forms.EnumComboBox enumComboBoxTargetSizeUnit;
+        private Jam.Forms.EnumComboBox enumComboBoxTargetTimeUnit;
+        private Jam.Forms.EnumComboBox enumComboBoxTargetSizeUnit;
 
         /// <summary>
         /// Builds the panel that edits the value-formatting options in
@@ -115,18 +115,18 @@ namespace Cysaren.ServerSentinel.GUI.Configuration
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FormattingSettingsControl));
             this.tableLayoutPanelFormatting = new System.Windows.Forms.TableLayoutPanel();
-            this.enumComboBoxFormattingModeChartView = new Cysaren.Forms.EnumComboBox();
+            this.enumComboBoxFormattingModeChartView = new Jam.Forms.EnumComboBox();
             this.labelModeChartView = new System.Windows.Forms.Label();
             this.labelDecimals = new System.Windows.Forms.Label();
             this.labelLimit = new System.Windows.Forms.Label();
             this.label2 = new System.Windows.Forms.Label();
             this.labelModeListView = new System.Windows.Forms.Label();
             this.labelTargetSizeUnit = new System.Windows.Forms.Label();
-            this.enumComboBoxFormattingModeListView = new Cysaren.Forms.EnumComboBox();
+            this.enumComboBoxFormattingModeListView = new Jam.Forms.EnumComboBox();
             this.numericUpDownNumberOfDecimals = new System.Windows.Forms.NumericUpDown();
             this.numericUpDownFormattingLimit = new System.Windows.Forms.NumericUpDown();
-            this.enumComboBoxTargetTimeUnit = new Cysaren.Forms.EnumComboBox();
-            this.enumComboBoxTargetSizeUnit = new Cysaren.Forms.EnumComboBox();
+            this.enumComboBoxTargetTimeUnit = new Jam.Forms.EnumComboBox();
+            this.enumComboBoxTargetSizeUnit = new Jam.Forms.EnumComboBox();
             this.tableLayoutPanelFormatting.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.numericUpDownNumberOfDecimals)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.numericUpDownFormattingLimit)).BeginInit();
@@ -216,7 +216,7 @@ namespace Cysaren.ServerSentinel.GUI.Configuration
             // 
             resources.ApplyResources(this.enumComboBoxTargetTimeUnit, "enumComboBoxTargetTimeUnit");
             this.enumComboBoxTargetTimeUnit.DropDownWidthAutoAdjust = false;
-            this.enumComboBoxTargetTimeUnit.EnumType = typeof(Cysaren.Utils.TimeUnit);
+            this.enumComboBoxTargetTimeUnit.EnumType = typeof(Jam.Text.TimeUnit);
             this.enumComboBoxTargetTimeUnit.FormattingEnabled = true;
             this.enumComboBoxTargetTimeUnit.Items.AddRange(new object[] {
             resources.GetString("enumComboBoxTargetTimeUnit.Items"),
@@ -231,7 +231,7 @@ namespace Cysaren.ServerSentinel.GUI.Configuration
             // 
             resources.ApplyResources(this.enumComboBoxTargetSizeUnit, "enumComboBoxTargetSizeUnit");
             this.enumComboBoxTargetSizeUnit.DropDownWidthAutoAdjust = false;
-            this.enumComboBoxTargetSizeUnit.EnumType = typeof(Cysaren.Utils.ByteUnit);
+            this.enumComboBoxTargetSizeUnit.EnumType = typeof(Jam.Text.ByteUnit);
             this.enumComboBoxTargetSizeUnit.FormattingEnabled = true;
             this.enumComboBoxTargetSizeUnit.Items.AddRange(new object[] {
             resources.GetString("enumComboBoxTargetSizeUnit.Items"),

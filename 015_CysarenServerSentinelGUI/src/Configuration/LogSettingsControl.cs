@@ -21,11 +21,11 @@ namespace Cysaren.ServerSentinel.GUI.Configuration
 
         private TableLayoutPanel commonTableLayoutPanel;
 
-        private Forms.EnumComboBox commonLogLevelEnumComboBox;
+        private Jam.Forms.EnumComboBox commonLogLevelEnumComboBox;
 
         private NumericUpDown commonMaxBackupsNumericUpDown;
 
-        private Forms.EnumComboBox nhibernateLogLevelEnumComboBox;
+        private Jam.Forms.EnumComboBox nhibernateLogLevelEnumComboBox;
 
         private NumericUpDown commonMaxFileSizeNumericUpDown;
 
@@ -59,7 +59,7 @@ namespace Cysaren.ServerSentinel.GUI.Configuration
 
         private Label nhibernateSqlLogLevelLabel;
 
-        private Forms.EnumComboBox nhibernateSqlLogLevelEnumComboBox;
+        private Jam.Forms.EnumComboBox nhibernateSqlLogLevelEnumComboBox;
 
         #endregion
 

@@ -1,4 +1,4 @@
-using Cysaren.ResourceUtils;
+using Jam.ResourceUtils;
 using System;
 
 namespace Cysaren.ServerSentinel.GUI.Configuration

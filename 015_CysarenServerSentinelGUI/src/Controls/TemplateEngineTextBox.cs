@@ -9,13 +9,13 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Cysaren.ComponentModel;
+using Jam.ComponentModel;
 using Cysaren.ExtensionMethods;
 using Cysaren.Properties;
 using Cysaren.ServerSentinel.Sensors;
 using Cysaren.UI.Commands;
-using Cysaren.Utils;
-using Cysaren.TemplateEngine;
+using Jam.Utils;
+using Jam.TemplateEngine;
 
 #endregion
 

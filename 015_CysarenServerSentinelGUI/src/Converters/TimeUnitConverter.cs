@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 using System.Windows.Data;
-using Cysaren.Utils;
+using Jam.Utils;
 
 namespace Cysaren.ServerSentinel.GUI.Converters
 {

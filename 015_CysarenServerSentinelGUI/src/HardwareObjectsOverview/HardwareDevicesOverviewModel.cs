@@ -23,7 +23,6 @@ using Action=Cysaren.ServerSentinel.Actions.Action;
 using Cysaren.DataModel.Interfaces;
 using Cysaren.DataModel.Service.Taskbar;
 using Binding = System.Windows.Data.Binding;
-using Jam.Presentation.Converter;
 
 namespace Cysaren.ServerSentinel.GUI.HardwareObjectsOverview
 {

@@ -10,7 +10,7 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview
   using Cysaren.ServerSentinel.GUI.Commands;
   using Cysaren.ServerSentinel.Group;
   using Cysaren.ServerSentinel.Sensors;
-  using Cysaren.Utils;
+  using Jam.Utils;
 
   public sealed class GroupViewModel : RowViewModelBase, IEditableViewModel<SensorGroup>
   {

@@ -4,14 +4,14 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview
    using DataModel.Attributes;
    using DataModel.Sensors;
    using DataModel.Service;
-   using Diagnostics.Logging;
+   using Jam.Diagnostics.Logging;
    using ExtensionMethods;
-   using FeatureToggling;
+   using Jam.FeatureToggling;
    using HelperForms;
    using Cysaren.DataModel;
    using Cysaren.DataModel.Interfaces;
    using NotificationService;
-   using Observables;
+   using Jam.Observables;
    using System;
    using System.Collections.Generic;
    using System.Linq;

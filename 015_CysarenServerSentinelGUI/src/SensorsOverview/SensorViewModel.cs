@@ -8,14 +8,14 @@ using Cysaren.DataModel.Sensors;
 using Cysaren.DataModel.StateInformations;
 using Cysaren.DevelopmentSupport;
 using Cysaren.ExtensionMethods;
-using Cysaren.Observables;
+using Jam.Observables;
 using Cysaren.ServerSentinel.Configuration;
 using Cysaren.ServerSentinel.Group;
 using Cysaren.ServerSentinel.GUI.Commands;
 using Cysaren.ServerSentinel.GUI.Resources;
 using Cysaren.ServerSentinel.Sensors;
 using Cysaren.ServerSentinel.SensorControls;
-using Cysaren.Utils;
+using Jam.Utils;
 
 namespace Cysaren.ServerSentinel.GUI.SensorsOverview
 {

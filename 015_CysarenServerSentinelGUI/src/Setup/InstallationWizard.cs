@@ -12,7 +12,7 @@ using Cysaren.ServerSentinel.Core;
 using Cysaren.ServerSentinel.DatabaseMigration.Forms;
 using Cysaren.ServerSentinel.GUI.UserControls;
 using log4net;
-using Jam.ActiveDirectory;
+using Jam.Forms.ActiveDirectory;
 using Cysaren.DataModel.Service;
 using Jam.Forms;
 using Jam.Forms.Wizard;

@@ -1,9 +1,13 @@
 // Stand-in for the Windows service manager: a service is registered by name as a file
-// <name>.service in the folder given by JAM_SERVICES_DIR (default: ~/.config/Jam/Services) that
-// holds the path of its exe; it runs under mono-service with the lock file <name>.lock holding its pid.
+// <name>.service in the folder given by JAM_SERVICES_DIR (default: ~/.config/Jam/Services) whose
+// first line holds the path of its exe (further lines: key=value settings such as the start mode
+// and the account); it runs under mono-service with the lock file <name>.lock holding its pid.
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.ServiceProcess;
 
 namespace Jam.ServiceProcess
 {
@@ -62,12 +66,61 @@ namespace Jam.ServiceProcess
 			}
 		}
 
+		#region Registration
+
+		/// <summary>
+		/// Registers <paramref name="pExe"/> as the service <paramref name="pServiceName"/> with the
+		/// start mode <paramref name="pStartMode"/> and the account <paramref name="pAccount"/> (may be empty).
+		/// </summary>
+		internal static void Register(string pServiceName, string pExe, ServiceStartMode pStartMode, string pAccount)
+		{
+			if (string.IsNullOrEmpty(pServiceName))
+				throw new ArgumentException("A service needs a name.", nameof(pServiceName));
+			var lLines = new List<string> { Path.GetFullPath(pExe), StartModeKey + "=" + pStartMode };
+			if (!string.IsNullOrEmpty(pAccount))
+				lLines.Add(AccountKey + "=" + pAccount);
+			File.WriteAllLines(RegistrationFile(pServiceName), lLines);
+		}
+
+		/// <summary>
+		/// Removes the registration of the service <paramref name="pServiceName"/>.
+		/// </summary>
+		internal static void Unregister(string pServiceName)
+		{
+			File.Delete(RegistrationFile(pServiceName));
+		}
+
+		/// <summary>
+		/// Returns the start mode recorded for the service; Automatic when none is recorded.
+		/// </summary>
+		internal static ServiceStartMode GetStartMode(string pServiceName)
+		{
+			ServiceStartMode lMode;
+			string lValue = ReadSetting(pServiceName, StartModeKey);
+			return lValue != null && Enum.TryParse(lValue, true, out lMode) ? lMode : ServiceStartMode.Automatic;
+		}
+
+		private const string StartModeKey = "StartMode";
+
+		private const string AccountKey = "Account";
+
+		private static string ReadSetting(string pServiceName, string pKey)
+		{
+			string lPrefix = pKey + "=";
+			return File.ReadAllLines(RegistrationFile(pServiceName)).Skip(1)
+				.Where(l => l.StartsWith(lPrefix, StringComparison.OrdinalIgnoreCase))
+				.Select(l => l.Substring(lPrefix.Length).Trim())
+				.FirstOrDefault();
+		}
+
+		#endregion
+
 		/// <summary>
 		/// Starts the registered exe under mono-service.
 		/// </summary>
 		internal static void Start(string pServiceName)
 		{
-			string lExe = File.ReadAllText(RegistrationFile(pServiceName)).Trim();
+			string lExe = File.ReadAllLines(RegistrationFile(pServiceName)).First().Trim();
 			var lStartInfo = new ProcessStartInfo("mono-service",
 				"-l:\"" + LockFile(pServiceName) + "\" -n:\"" + pServiceName + "\" -d:\"" + Path.GetDirectoryName(Path.GetFullPath(lExe)) + "\" \"" + lExe + "\"")
 			{

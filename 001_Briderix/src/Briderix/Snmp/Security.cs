@@ -215,6 +215,7 @@ namespace Briderix.Snmp {
 			if (this.User.SecurityLevel != this.Level && this.ReportFlag == ReportType.None) {
 				this.ReportFlag = ReportType.UnsupportedSecurityLevel;
 			}
+			// A wrong digest is reported before the time window (RFC 3414, 3.2 steps 6 and 7).
 			switch (this.Level) {
 				case SecurityLevel.None:
 					Sequence scopedPdu = (Sequence)message[3];
@@ -227,12 +228,12 @@ namespace Briderix.Snmp {
 					this.ContextId = ((OctetString)authScopedPdu[0]).Value;
 					this.ContextName = ((OctetString)authScopedPdu[1]).Value;
 					this.Pdu = (PduSequence)authScopedPdu[2];
-					if (!VerifyAuthentication(data, dataLength, authParams) && this.ReportFlag == ReportType.None) {
+					if (!VerifyAuthentication(data, dataLength, authParams) && (this.ReportFlag == ReportType.None || this.ReportFlag == ReportType.NotInTimeWindow)) {
 						this.ReportFlag = ReportType.AuthenticationFailed;
 					}
 				break;
 				case SecurityLevel.AuthPriv:
-					if (!VerifyAuthentication(data, dataLength, authParams) && this.ReportFlag == ReportType.None) {
+					if (!VerifyAuthentication(data, dataLength, authParams) && (this.ReportFlag == ReportType.None || this.ReportFlag == ReportType.NotInTimeWindow)) {
 						this.ReportFlag = ReportType.AuthenticationFailed;
 					}
 					OctetString encPdu = (OctetString)message[3];

@@ -18,7 +18,7 @@ namespace Cysaren.DataModel.ActionControls
     /// Wizard step that edits the message template of a notification action and offers sensor,
     /// condition and action variables for insertion.
     /// </summary>
-    public class AssistanceStepNotificationTemplate : AssistanceStep, IRequireReturnKey
+    public class AssistanceStepNotificationTemplate : AssistanceStep, Jam.Forms.IRequireReturnKey
     {
         #region Constructors
 

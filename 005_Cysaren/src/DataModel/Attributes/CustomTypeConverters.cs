@@ -11,7 +11,6 @@ using Cysaren.ServerSentinel.Converter;
 using Cysaren.ServerSentinel.Core;
 using Cysaren.ServerSentinel.Properties;
 using Cysaren.ServerSentinel.Sensors;
-using Cysaren.ServerSentinel.UIExtensions;
 using Jam.Utils;
 
 namespace Cysaren.DataModel.Attributes

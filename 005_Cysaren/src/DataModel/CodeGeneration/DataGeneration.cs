@@ -124,7 +124,7 @@ namespace Cysaren.DataModel.CodeGeneration
         public GeneratedValueList(string pValue)
         {
             GeneratedValue xItem = null;
-            Utils.StringCollectionEx list = new Utils.StringCollectionEx(pValue, new string[] { cSeparator });
+            Jam.Utils.StringCollectionEx list = new Jam.Utils.StringCollectionEx(pValue, new string[] { cSeparator });
             foreach (string valueString in list)
             {
                 xItem = new GeneratedValue();
@@ -218,7 +218,7 @@ namespace Cysaren.DataModel.CodeGeneration
 
         public string ToString()
         {
-            Utils.StringCollectionEx list = new Utils.StringCollectionEx();
+            Jam.Utils.StringCollectionEx list = new Jam.Utils.StringCollectionEx();
             // None keeps empty fields, so an empty Value still takes its slot and Type stays third
             // when parsed back.
             list.TextStringSplitOptions = System.StringSplitOptions.None;
@@ -276,7 +276,7 @@ namespace Cysaren.DataModel.CodeGeneration
         public void AssignValue(string pValue)
         {
             // None keeps empty parts, so "k|VALUE||VALUE|t" still puts "t" into Type.
-            Utils.StringCollectionEx list2 = new Utils.StringCollectionEx(pValue, new string[] { cSeparator }, System.StringSplitOptions.None);
+            Jam.Utils.StringCollectionEx list2 = new Jam.Utils.StringCollectionEx(pValue, new string[] { cSeparator }, System.StringSplitOptions.None);
             try
             {
                 int iCount = list2.Count;

@@ -3,7 +3,7 @@ namespace Cysaren.DataModel.Database
   using System;
   using System.Data;
   using System.Globalization;
-  using Diagnostics.Logging;
+  using Jam.Diagnostics.Logging;
   using ServerSentinel.Model;
   using Management;
   using NHibernate;

@@ -1,10 +1,11 @@
 namespace Cysaren.DataModel.Database
 {
   using System;
-  using Diagnostics.Logging;
+  using Jam.Diagnostics.Logging;
   using Logging;
   using NHibernate;
   using Service;
+  using ServerSentinel.Model;
 
   public class DatabaseOperationSaveActionLog : DatabaseOperation
   {

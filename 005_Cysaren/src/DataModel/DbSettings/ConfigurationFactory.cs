@@ -5,9 +5,9 @@ namespace Cysaren.DataModel.DbSettings
   using System.IO;
   using System.Xml;
   using System.Xml.Serialization;
-  using Diagnostics.Logging;
+  using Jam.Diagnostics.Logging;
   using ServerSentinel.Properties;
-  using Reflection;
+  using Jam.Reflection;
   using ExtensionMethods;
   using ServerSentinel.Configuration;
 

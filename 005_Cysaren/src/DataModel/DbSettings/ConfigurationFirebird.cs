@@ -114,7 +114,7 @@ namespace Cysaren.DataModel.DbSettings
         {
             get
             {
-                return "NHibernate.Driver.FirebirdNetProviderDriverEx";
+                return typeof(NHibernate.Driver.FirebirdNetProviderDriverEx).AssemblyQualifiedName;
             }
         }
 

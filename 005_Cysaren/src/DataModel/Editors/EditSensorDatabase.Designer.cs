@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Cysaren.Forms;
+using Jam.Forms;
 using Cysaren.ExtensionMethods;
 
 namespace Cysaren.DataModel.Editors
@@ -168,7 +168,7 @@ namespace Cysaren.DataModel.Editors
 			this._myPanel.DirectionCtrlColor = System.Drawing.Color.DarkGray;
 			this._myPanel.DirectionCtrlHoverColor = System.Drawing.Color.Orange;
 			this._myPanel.BorderColor = System.Drawing.Color.Gray;
-			this._myPanel.BufferPaintCornerStyle = Cysaren.Forms.CornerStyle.Rounded;
+			this._myPanel.BufferPaintCornerStyle = Jam.Forms.CornerStyle.Rounded;
 			graphicsPath1.FillMode = System.Drawing.Drawing2D.FillMode.Alternate;
 			this._myPanel.GraphicPath = graphicsPath1;
 			this._myPanel.Name = "_myPanel";

@@ -8,8 +8,8 @@ using System.ComponentModel;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Cysaren.DataModel.UserControls;
-using Cysaren.Forms;
-using Cysaren.Net;
+using Jam.Forms;
+using Jam.Net;
 using Cysaren.ServerSentinel.Components;
 using Cysaren.ServerSentinel.Management;
 using Cysaren.ServerSentinel.Management.CIMV2;
@@ -132,7 +132,7 @@ namespace Cysaren.DataModel.Editors
 
 			// Only a newly assigned sensor reloads the controls; other property changes are left
 			// to the base class.
-			if (pArgs.PropertyName != @"SentinelObject" || _Sensor == null)
+			if (pArgs.PropertyName != @"initial" || _Sensor == null)
 				return;
 
 			// Filling the controls raises their change events. Suppressing them keeps those events
@@ -295,11 +295,11 @@ namespace Cysaren.DataModel.Editors
 			System.Drawing.Drawing2D.GraphicsPath graphicsPath3 = new System.Drawing.Drawing2D.GraphicsPath();
 			System.Drawing.Drawing2D.GraphicsPath graphicsPath4 = new System.Drawing.Drawing2D.GraphicsPath();
 			this.buPanel = new System.Windows.Forms.Panel();
-			this.loPath = new Cysaren.Forms.ExtendedPanel();
+			this.loPath = new Jam.Forms.ExtendedPanel();
 			this.inDrive = new System.Windows.Forms.ListBox();
 			this.buChooseDrive = new System.Windows.Forms.Button();
 			this.loDrive = new System.Windows.Forms.TextBox();
-			this.loServer = new Cysaren.Forms.ExtendedPanel();
+			this.loServer = new Jam.Forms.ExtendedPanel();
 			this.loCredential = new Cysaren.ServerSentinel.Components.CredentialUserControl();
 			this.lbChooseDrive = new System.Windows.Forms.Label();
 			this.inServer = new Cysaren.DataModel.UserControls.ServerComputerComboBox();
@@ -317,7 +317,7 @@ namespace Cysaren.DataModel.Editors
 			// loPath
 			//
 			this.loPath.BorderColor = System.Drawing.Color.Gray;
-			this.loPath.BufferPaintCornerStyle = Cysaren.Forms.CornerStyle.Round;
+			this.loPath.BufferPaintCornerStyle = Jam.Forms.CornerStyle.Round;
 			this.loPath.CaptionColorOne = System.Drawing.Color.White;
 			this.loPath.CaptionColorTwo = System.Drawing.Color.FromArgb(200, 213, 247);
 			this.loPath.CaptionFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -362,7 +362,7 @@ namespace Cysaren.DataModel.Editors
 			// loServer
 			//
 			this.loServer.BorderColor = System.Drawing.Color.Gray;
-			this.loServer.BufferPaintCornerStyle = Cysaren.Forms.CornerStyle.Round;
+			this.loServer.BufferPaintCornerStyle = Jam.Forms.CornerStyle.Round;
 			this.loServer.CaptionColorOne = System.Drawing.Color.White;
 			this.loServer.CaptionColorTwo = System.Drawing.Color.FromArgb(200, 213, 247);
 			this.loServer.CaptionFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));

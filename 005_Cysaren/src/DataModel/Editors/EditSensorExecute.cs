@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Design;
-using Cysaren.Net;
+using Jam.Net;
 using Cysaren.ServerSentinel.Sensors;
 
 namespace Cysaren.DataModel.Editors
@@ -36,12 +36,12 @@ namespace Cysaren.DataModel.Editors
         private System.ComponentModel.IContainer components;
         private Panel panel2;
         private ToolTip toolTip1;
-        private Cysaren.Shell.PathEdit pathEditFilename;
-        private Cysaren.Forms.ExtendedPanel extendedPanelThreshold;
-        private Cysaren.Forms.ExtendedPanel extendedPanelServer;
+        private Jam.Shell.PathEdit pathEditFilename;
+        private Jam.Forms.ExtendedPanel extendedPanelThreshold;
+        private Jam.Forms.ExtendedPanel extendedPanelServer;
         private Label labelServerHead;
         private Label labelServer;
-        private Cysaren.Shell.PathEdit pathEditWorkingDirectory;
+        private Jam.Shell.PathEdit pathEditWorkingDirectory;
         private Label labelWorkDir;
         private TextBox textBoxArguments;
         private Label label3;
@@ -130,15 +130,15 @@ namespace Cysaren.DataModel.Editors
 						// Browse buttons and shell autocompletion only read the local filesystem,
 						// so they are turned off for a remote host, where local paths would be
 						// misleading.
-						this.pathEditFilename.ShellAutoCompletionMode = Cysaren.Shell.ShellAutoComplete.LocalFilesystemOnly;
-						this.pathEditWorkingDirectory.ShellAutoCompletionMode = Cysaren.Shell.ShellAutoComplete.LocalFilesystemOnly;
+						this.pathEditFilename.ShellAutoCompletionMode = Jam.Shell.ShellAutoComplete.LocalFilesystemOnly;
+						this.pathEditWorkingDirectory.ShellAutoCompletionMode = Jam.Shell.ShellAutoComplete.LocalFilesystemOnly;
 					}
 					else
 					{
 						this.pathEditFilename.Button.Enabled = false;
 						this.pathEditWorkingDirectory.Button.Enabled = false;
-						this.pathEditFilename.ShellAutoCompletionMode = Cysaren.Shell.ShellAutoComplete.Disabled;
-						this.pathEditWorkingDirectory.ShellAutoCompletionMode = Cysaren.Shell.ShellAutoComplete.Disabled;
+						this.pathEditFilename.ShellAutoCompletionMode = Jam.Shell.ShellAutoComplete.Disabled;
+						this.pathEditWorkingDirectory.ShellAutoCompletionMode = Jam.Shell.ShellAutoComplete.Disabled;
 					}
 				}
 				if(pSender == this.pathEditFilename)
@@ -193,12 +193,12 @@ namespace Cysaren.DataModel.Editors
             System.Drawing.Drawing2D.GraphicsPath cornerGraphicsPath3 = new System.Drawing.Drawing2D.GraphicsPath();
             this.panel2 = new System.Windows.Forms.Panel();
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
-            this.pathEditFilename = new Cysaren.Shell.PathEdit();
-            this.pathEditWorkingDirectory = new Cysaren.Shell.PathEdit();
+            this.pathEditFilename = new Jam.Shell.PathEdit();
+            this.pathEditWorkingDirectory = new Jam.Shell.PathEdit();
             this.textBoxArguments = new System.Windows.Forms.TextBox();
-            this.extendedPanelThreshold = new Cysaren.Forms.ExtendedPanel();
+            this.extendedPanelThreshold = new Jam.Forms.ExtendedPanel();
             this.label1 = new System.Windows.Forms.Label();
-            this.extendedPanelServer = new Cysaren.Forms.ExtendedPanel();
+            this.extendedPanelServer = new Jam.Forms.ExtendedPanel();
             this.label3 = new System.Windows.Forms.Label();
             this.labelWorkDir = new System.Windows.Forms.Label();
             this.labelServer = new System.Windows.Forms.Label();
@@ -281,7 +281,7 @@ namespace Cysaren.DataModel.Editors
             cornerGraphicsPath.FillMode = System.Drawing.Drawing2D.FillMode.Alternate;
             this.extendedPanelThreshold.GraphicPath = cornerGraphicsPath;
             this.extendedPanelThreshold.Name = "extendedPanelThreshold";
-            this.extendedPanelThreshold.BufferPaintCornerStyle = Cysaren.Forms.CornerStyle.Round;
+            this.extendedPanelThreshold.BufferPaintCornerStyle = Jam.Forms.CornerStyle.Round;
             this.extendedPanelThreshold.CaptionColorOne = System.Drawing.Color.White;
             this.extendedPanelThreshold.CornerSquare = 13;
             this.extendedPanelThreshold.PufferPaintBorderColor = System.Drawing.Color.Gray;
@@ -306,7 +306,7 @@ namespace Cysaren.DataModel.Editors
             this.extendedPanelServer.Controls.Add(this.label1);
             this.extendedPanelServer.CaptionSize = 20;
             this.extendedPanelServer.CaptionTextColor = System.Drawing.Color.Black;
-            this.extendedPanelServer.BufferPaintCornerStyle = Cysaren.Forms.CornerStyle.Round;
+            this.extendedPanelServer.BufferPaintCornerStyle = Jam.Forms.CornerStyle.Round;
             this.extendedPanelServer.CornerSquare = 13;
             this.extendedPanelServer.PufferPaintBorderColor = System.Drawing.Color.Gray;
             cornerGraphicsPath2.FillMode = System.Drawing.Drawing2D.FillMode.Alternate;

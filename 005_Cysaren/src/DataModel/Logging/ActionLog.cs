@@ -3,7 +3,6 @@ using System.ComponentModel;
 
 using NHibernate.Mapping.Attributes;
 
-using Jam.Utils.Attributes;
 using Cysaren.ExtensionMethods;
 using Cysaren.DataModel.Interfaces;
 using Cysaren.ServerSentinel.Sensors;

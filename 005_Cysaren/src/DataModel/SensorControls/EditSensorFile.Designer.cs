@@ -7,9 +7,9 @@ namespace Cysaren.DataModel.SensorControls
         /// Required designer variable.
         /// </summary>
         private System.ComponentModel.IContainer components = null;
-        private Cysaren.Forms.ExtendedPanel extendedPanel;
+        private Jam.Forms.ExtendedPanel extendedPanel;
         private System.Windows.Forms.GroupBox scanFolderGroupBox;
-        private Cysaren.Shell.PathEdit scanFolderPathEdit;
+        private Jam.Shell.PathEdit scanFolderPathEdit;
         private System.Windows.Forms.CheckBox calcChecksumsCheckBox;
         private System.Windows.Forms.CheckBox persistContentCheckBox;
         private System.Windows.Forms.GroupBox credentialsGroupBox;
@@ -139,13 +139,13 @@ namespace Cysaren.DataModel.SensorControls
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(EditSensorFile));
-            this.extendedPanel = new Cysaren.Forms.ExtendedPanel();
+            this.extendedPanel = new Jam.Forms.ExtendedPanel();
             this.calcChecksumsCheckBox = new System.Windows.Forms.CheckBox();
             this.credentialsGroupBox = new System.Windows.Forms.GroupBox();
             this.credentialUserControl = new Cysaren.ServerSentinel.Components.CredentialUserControl();
             this.persistContentCheckBox = new System.Windows.Forms.CheckBox();
             this.scanFolderGroupBox = new System.Windows.Forms.GroupBox();
-            this.scanFolderPathEdit = new Cysaren.Shell.PathEdit();
+            this.scanFolderPathEdit = new Jam.Shell.PathEdit();
             ((System.ComponentModel.ISupportInitialize)(this.scanFolderPathEdit)).BeginInit();
             this.extendedPanel.SuspendLayout();
             this.credentialsGroupBox.SuspendLayout();
@@ -155,7 +155,7 @@ namespace Cysaren.DataModel.SensorControls
             #region ExtendedPanel
 
             this.extendedPanel.BorderColor = System.Drawing.Color.Gray;
-            this.extendedPanel.BufferPaintCornerStyle = Cysaren.Forms.CornerStyle.Rounded;
+            this.extendedPanel.BufferPaintCornerStyle = Jam.Forms.CornerStyle.Rounded;
             resources.ApplyResources(this.extendedPanel, "extendedPanel");
             this.extendedPanel.CaptionColorOne = System.Drawing.Color.White;
             this.extendedPanel.CaptionColorTwo = System.Drawing.Color.FromArgb(((int)(((byte)(200)))), ((int)(((byte)(213)))), ((int)(((byte)(247)))));

@@ -1,6 +1,6 @@
 using System;
 using Cysaren.ServerSentinel.Sensors;
-using Cysaren.Utils;
+using Jam.Utils;
 using System.ComponentModel;
 
 namespace Cysaren.DataModel.Sensors

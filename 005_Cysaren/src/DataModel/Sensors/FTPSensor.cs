@@ -5,7 +5,7 @@ using Cysaren.ServerSentinel;
 using Cysaren.ServerSentinel.Net;
 using NHibernate.Mapping.Attributes;
 using Cysaren.ServerSentinel.Sensors;
-using Cysaren.TemplateEngine;
+using Jam.TemplateEngine;
 using NHibernate.Criterion;
 using NHibernate.Type;
 using System.Runtime.Serialization;

@@ -38,7 +38,7 @@ namespace Cysaren.DataModel.Service
 
 			// Read committed is the isolation level used for every session built from this
 			// configuration.
-			SetProperty(NHibernate.Cfg.Environment.IsolationLevel, IsolationLevel.ReadCommitted.ToString());
+			SetProperty(NHibernate.Cfg.Environment.Isolation, IsolationLevel.ReadCommitted.ToString());
 			// The timeout is truncated to whole seconds and written with invariant digits. For
 			// example, 90.7 s becomes "90", and anything under one second becomes "0".
 			SetProperty(NHibernate.Cfg.Environment.CommandTimeout, ((int)pCommandTimeout.TotalSeconds).ToString(NumberFormatInfo.InvariantInfo));
@@ -103,6 +103,28 @@ namespace Cysaren.DataModel.Service
 					throw;
 				}
 			}
+		}
+
+		/// <summary>
+		/// Where the classes named in a mapping file are defined.
+		/// </summary>
+		public enum TypeDefinitionLocation
+		{
+			/// <summary>
+			/// Each class is named with the assembly that defines it, as in the hbm.xml written
+			/// for one assembly of mapped classes.
+			/// </summary>
+			AssemblyLocalization
+		}
+
+		/// <summary>
+		/// Adds an XML mapping file whose classes are found as <paramref name="pTypeDefinitionLocation"/>
+		/// says. The file may be read by another process at the same time, so I/O failures are
+		/// retried.
+		/// </summary>
+		public Configuration AddFile(string pXmlMappingPath, TypeDefinitionLocation pTypeDefinitionLocation)
+		{
+			return AddFile(pXmlMappingPath, c_AddFileRetries);
 		}
 
 		/// <summary>
@@ -258,6 +280,12 @@ namespace Cysaren.DataModel.Service
 				return property.Type;
 			}
 
+			/// <summary>The dialect of the parent configuration.</summary>
+			public Dialect Dialect
+			{
+				get { return m_Configuration.Dialect; }
+			}
+
 			public bool HasNonIdentifierPropertyNamedId(string className)
 			{
 				// An identifier property named exactly "id" makes this return true, and the match
@@ -265,6 +293,9 @@ namespace Cysaren.DataModel.Service
 				return "id".Equals(GetIdentifierPropertyName(className));
 			}
 		}
+
+		/// <summary>Retries of a mapping file that could not be read</summary>
+		private const int c_AddFileRetries = 10;
 
 		/// <summary>Cached reference to reflected method</summary>
 		private MethodInfo s_IterateGeneratorsMethodInfo;

@@ -64,11 +64,11 @@ namespace Cysaren.DataModel.Time
         /// <summary>
         ///     Represents the combo box for choosing the begin of the periode
         /// </summary>
-        private Cysaren.Forms.QuarterHourComboBox FComboBoxTimeSpanBegin;
+        private Jam.Forms.QuarterHourComboBox FComboBoxTimeSpanBegin;
         /// <summary>
         ///     Represents the combo box for choosing the end of the periode
         /// </summary>
-        private Cysaren.Forms.QuarterHourComboBox FComboBoxTimeSpanEnd;
+        private Jam.Forms.QuarterHourComboBox FComboBoxTimeSpanEnd;
         /// <summary>
         ///     Represents the BIS Label
         /// </summary>
@@ -295,9 +295,9 @@ namespace Cysaren.DataModel.Time
             this.FLabelTimeSpanDots = new System.Windows.Forms.Label();
             this.FLabelTimeSpanEnd = new System.Windows.Forms.Label();
             this.FCompositumTimeSpanPeriod = new System.Windows.Forms.Panel();
-            this.FComboBoxTimeSpanBegin = new Cysaren.Forms.QuarterHourComboBox();
+            this.FComboBoxTimeSpanBegin = new Jam.Forms.QuarterHourComboBox();
             this.FLabelTimeSpanStart = new System.Windows.Forms.Label();
-            this.FComboBoxTimeSpanEnd = new Cysaren.Forms.QuarterHourComboBox();
+            this.FComboBoxTimeSpanEnd = new Jam.Forms.QuarterHourComboBox();
             this.FCompositumTable.SuspendLayout();
             this.FCompositumTimeSpanPeriod.SuspendLayout();
             this.SuspendLayout();

@@ -68,7 +68,7 @@ namespace Cysaren.DataModel.UserControls
                 base.Items.Add(new ActionComboxItem(action));
             }
 
-            base.Items.Add(new Forms.ImageComboBoxItem(DefineNewString, null));
+            base.Items.Add(new Jam.Forms.ImageComboBoxItem(DefineNewString, null));
         }
     }
 }

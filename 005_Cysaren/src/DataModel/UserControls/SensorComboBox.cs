@@ -1,4 +1,4 @@
-using Jam.Forms.Comboboxes;
+using Jam.Forms;
 using Cysaren.ServerSentinel.Sensors;
 using System.Collections.Generic;
 using System.ComponentModel;

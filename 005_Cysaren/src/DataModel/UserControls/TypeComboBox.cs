@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using Jam.Collections;
-using Jam.CommonInterface.Utils;
 using Cysaren.DataModel.Sensors;
 using Jam.Diagnostics.Logging;
 using Cysaren.ExtensionMethods;

@@ -7,7 +7,7 @@ using System.Runtime.CompilerServices;
 using System.Security.Principal;
 using System.Threading;
 using System.Windows.Forms;
-using Cysaren.Forms.UserForms;
+using Jam.Forms;
 using Cysaren.ServerSentinel.Configuration;
 using Cysaren.ServerSentinel.Properties;
 

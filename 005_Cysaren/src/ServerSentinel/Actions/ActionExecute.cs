@@ -22,28 +22,28 @@ namespace Cysaren.ServerSentinel.Actions
 					// Two error-level checks run on the host: an empty value gets its own
 					// localized message, while a non-empty value must still pass the host-name
 					// check.
-					pProperty.AddValidation(Cysaren.Validation.Validators.StringIsNotNullOrEmptyValidator, ActionExecuteResources.Validation_Host_NotEmpty, Cysaren.Observables.ValidationSeverity.Error);
-					pProperty.AddValidation(Cysaren.Validation.Validators.HostnameValidator, Cysaren.Observables.ValidationSeverity.Error);
+					pProperty.AddValidation(Jam.Validation.Validators.StringIsNotNullOrEmptyValidator, ActionExecuteResources.Validation_Host_NotEmpty, Jam.Observables.ValidationSeverity.Error);
+					pProperty.AddValidation(Jam.Validation.Validators.HostnameValidator, Jam.Observables.ValidationSeverity.Error);
 				});
                 i.Property(pExecute => pExecute.Credential, pProperty =>
                     {
                         // Credentials only apply to a remote host, so the field is disabled
                         // whenever the host resolves as local; the handler reruns on every host
                         // change to keep the two in step.
-                        OnPropertyChanged(pExecute => pExecute.UncHost, pHost => pProperty.IsEnabled = !Cysaren.Net.Network.IsLocalHost((string)pHost));
+                        OnPropertyChanged(pExecute => pExecute.UncHost, pHost => pProperty.IsEnabled = !Jam.Net.Network.IsLocalHost((string)pHost));
                     });
 			});
 
 			Group(ActionExecuteResources.Group_ProcessScriptSettings, i =>
 			{
 				i.Property(pExecute => pExecute.Filename, pProperty =>
-					pProperty.AddValidation(Cysaren.Validation.Validators.FilePathValidatorWithEmptyCheck, Cysaren.Observables.ValidationSeverity.Error));
+					pProperty.AddValidation(Jam.Validation.Validators.FilePathValidatorWithEmptyCheck, Jam.Observables.ValidationSeverity.Error));
                 // The template engine lets arguments hold placeholders filled in at run time, so
                 // the raw text is not a literal command line.
                 i.Property(pExecute => pExecute.Arguments, pProperty => pProperty.AdditionalSettings = new TextSettings {UseTemplateEngine = true});
                 // An empty working directory is not rejected here; only a path that is given must
                 // be valid.
-                i.Property(pExecute => pExecute.WorkingDirectory, pProperty => pProperty.AddValidation(Cysaren.Validation.Validators.DirectoryPathValidator, Cysaren.Observables.ValidationSeverity.Error));
+                i.Property(pExecute => pExecute.WorkingDirectory, pProperty => pProperty.AddValidation(Jam.Validation.Validators.DirectoryPathValidator, Jam.Observables.ValidationSeverity.Error));
 			});
 		}
 	}
@@ -52,7 +52,7 @@ namespace Cysaren.ServerSentinel.Actions
 	/// Supplies the localized type name, description and icons, plus a display name and description
 	/// for each ActionExecute member.
 	/// </summary>
-	public class ActionExecuteResourceMapping : Cysaren.ResourceUtils.ResourceMapping<ActionExecute>
+	public class ActionExecuteResourceMapping : Jam.ResourceUtils.ResourceMapping<ActionExecute>
 	{
 		public ActionExecuteResourceMapping()
 		{

@@ -7,7 +7,7 @@ namespace Cysaren.ServerSentinel.Actions
   /// Base metadata for every action type; it builds the General group that each derived action's
   /// editor shows before its own groups.
   /// </summary>
-  public abstract class ActionMetadata<TAction> : EntityMetadata<TAction> where TAction : Action
+  public abstract class ActionMetadata<TAction> : ClassMetadata<TAction> where TAction : Action
   {
     protected ActionMetadata(TAction pAction) : base(pAction)
     {

@@ -1,5 +1,4 @@
 using System.Xml.Serialization;
-using Jam.Exceptions;
 using Cysaren.ServerSentinel.Devices;
 using Cysaren.ServerSentinel.Metadata;
 
@@ -22,7 +21,7 @@ namespace Cysaren.ServerSentinel.Actions
         i.Property(_ => _.PowerSocket3);
         i.Property(_ => _.PowerSocket4);
         // The minimum is 0 and the maximum is left open (null), so any non-negative delay passes.
-        i.Property(_ => _.InterruptDelay, j => j.AddValidation(new Validation.MinMaxValidator(0, null)));
+        i.Property(_ => _.InterruptDelay, j => j.AddValidation(new Jam.Validation.MinMaxValidator(0, null)));
       });
     }
   }

@@ -1,6 +1,6 @@
-using Cysaren.Observables;
+using Jam.Observables;
 using Cysaren.ServerSentinel.Metadata;
-using Cysaren.Validation;
+using Jam.Validation;
 
 namespace Cysaren.ServerSentinel.Actions {
 	public class ActionNotificationEmailMetadata : ActionMetadata<ActionNotificationEmail> {

@@ -14,7 +14,7 @@ using Cysaren.ServerSentinel.Attributes;
 using Cysaren.ServerSentinel.Conditions;
 using Cysaren.ServerSentinel.Group;
 using Cysaren.DataModel.Sensors;
-using Cysaren.Net;
+using Jam.Net;
 using Cysaren.ServerSentinel.Sensors;
 using NHibernate.Mapping.Attributes;
 using System.Net;
@@ -50,7 +50,7 @@ namespace Cysaren.ServerSentinel.Actions
 
         private readonly Dictionary<string, string> _ValidationMessages = new Dictionary<string, string>();
 
-        private static readonly Diagnostics.Logging.ILog _log = Diagnostics.Logging.LogManager.GetLogger(typeof(ActionNotificationEmail));
+        private static readonly Jam.Diagnostics.Logging.ILog _log = Jam.Diagnostics.Logging.LogManager.GetLogger(typeof(ActionNotificationEmail));
         private static readonly char[] _ComputerSplitArray = new char[] { ';' };
 
         #endregion Private Data

@@ -1,6 +1,5 @@
 using System;
 using Jam.ResourceUtils;
-using Cysaren.ServerSentinel.Contracts;
 
 namespace Cysaren.ServerSentinel.Actions
 {

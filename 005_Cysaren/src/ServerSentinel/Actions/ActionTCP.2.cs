@@ -10,24 +10,20 @@ using System.Xml.Serialization;
 using NHibernate.Mapping.Attributes;
 
 using Cysaren.ExtensionMethods;
-using Cysaren.Utils;
-using Cysaren.Diagnostics.Logging;
+using Jam.Utils;
+using Jam.Diagnostics.Logging;
 using Cysaren.Data;
-using Cysaren.Data.Attributes;
 using Cysaren.DataModel.Attributes;
-using Cysaren.Text;
-using Cysaren.Text.Attributes;
-using Cysaren.Validation;
-using Cysaren.Validation.Attributes;
+using Jam.Text;
+using Jam.Validation;
+using Jam.Validation;
 
 using Cysaren.ServerSentinel.Actions;
 using Cysaren.ServerSentinel.Attributes;
 using Cysaren.ServerSentinel.Conditions;
 using Cysaren.ServerSentinel.Group;
 using Cysaren.ServerSentinel.Sensors;
-using Cysaren.ServerSentinel.HistoryLog;
 using Cysaren.ServerSentinel.Properties;
-using Cysaren.ServerSentinel.PropertyChecks;
 
 namespace Cysaren.ServerSentinel.Actions
 {

@@ -4,7 +4,6 @@ using System.Net.Sockets;
 using System.Windows.Controls;
 using System.Windows.Forms;
 using Cysaren.Data;
-using Jam.Exceptions;
 using Jam.ResourceUtils;
 using Cysaren.ServerSentinel.Contracts;
 using Cysaren.ServerSentinel.Metadata;

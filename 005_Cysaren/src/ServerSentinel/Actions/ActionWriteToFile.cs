@@ -9,7 +9,6 @@ using NHibernate.Mapping.Attributes;
 
 using Cysaren.ExtensionMethods;
 using Cysaren.Data;
-using Cysaren.Data.Attributes;
 using Cysaren.DataModel.Attributes;
 
 using Cysaren.ServerSentinel.Actions;

@@ -3,7 +3,7 @@ using System.Net.Security;
 
 using Cysaren.Debug;
 using Cysaren.ExtensionMethods;
-using Cysaren.Utils;
+using Jam.Utils;
 using Cysaren.ServerSentinel.Properties;
 using Cysaren.ServerSentinel.Net.Mail;
 
@@ -20,7 +20,7 @@ namespace Cysaren.ServerSentinel.Actions
             StringCollectionEx pAttachmentsList, string pSMTPServer, int pSMTPPort, string pSMTPUsername,
             string pSMTPPassword, bool pUseSSL, bool pUseTLS,
             RemoteCertificateValidationCallback pCertificateValidationCallback,
-            Cysaren.Net.PriorityFlag pPriority, Cysaren.Net.SensitivityFlag pSensitivity,
+            Jam.Net.PriorityFlag pPriority, Jam.Net.SensitivityFlag pSensitivity,
             bool pDirectSMTP, string pHostName )
         {
             var lMessage = new MailMessage

@@ -1,4 +1,4 @@
-using Cysaren.Forms;
+using Jam.Forms;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interactivity;
@@ -46,7 +46,7 @@ namespace Cysaren.ServerSentinel.Behaviors
         /// </summary>
         private void ShowDialog(object pSender, RoutedEventArgs pRoutedEventArgs)
         {
-            using (var lDialog = new Cysaren.Shell.BrowseForFolder())
+            using (var lDialog = new Jam.Shell.BrowseForFolder())
             {
                 if (lDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                     SelectedDirectory = lDialog.SelectedPath;

@@ -1,5 +1,5 @@
 using Cysaren.ExtensionMethods;
-using Cysaren.ResourceUtils;
+using Jam.ResourceUtils;
 using Cysaren.WPF;
 
 using System;

@@ -1,6 +1,6 @@
 #region Using Directives
 using Cysaren;
-using Cysaren.Net;
+using Jam.Net;
 
 using DevExpress.Xpf.Editors;
 

@@ -13,9 +13,9 @@ namespace Cysaren.ServerSentinel.Behaviors
 	using System.Windows.Interactivity;
 	using System.Windows.Media;
 	using System.Windows.Media.Imaging;
-	using Cysaren.ComponentModel;
+	using Jam.ComponentModel;
 	using Cysaren.ExtensionMethods;
-	using Cysaren.TemplateEngine;
+	using Jam.TemplateEngine;
 	using Cysaren.UI.Commands;
 	using ServerSentinel.Sensors;
 

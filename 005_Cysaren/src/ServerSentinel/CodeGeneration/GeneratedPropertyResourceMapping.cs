@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Reflection;
-using Cysaren.ResourceUtils;
+using Jam.ResourceUtils;
 
 namespace Cysaren.ServerSentinel.CodeGeneration
 {

@@ -1,5 +1,3 @@
-using Jam.Exceptions;
-using Jam.Utilities;
 using System;
 using System.Collections;
 using System.Collections.Concurrent;

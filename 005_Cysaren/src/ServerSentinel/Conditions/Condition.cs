@@ -18,12 +18,12 @@ using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Interfaces;
 using Cysaren.DataModel.Service;
 using Cysaren.DataModel.Time;
-using Cysaren.Diagnostics.Logging;
+using Jam.Diagnostics.Logging;
 using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Actions;
 using Cysaren.ServerSentinel.Properties;
 using Cysaren.ServerSentinel.Sensors;
-using Cysaren.TemplateEngine;
+using Jam.TemplateEngine;
 
 using Action = Cysaren.ServerSentinel.Actions.Action;
 

@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using NHibernate.Type;
 using Cysaren.DataModel.Utils;
 using System.Globalization;
-using Jam.Exceptions;
 using Cysaren.DataModel.Service;
 
 namespace Cysaren.ServerSentinel.Conditions

@@ -121,5 +121,59 @@ namespace Cysaren.ServerSentinel.Conditions {
                 return ResourceManager.GetString("UnknownConditionalOperatorExceptionMessage", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string losDisplayName {
+            get {
+                return ResourceManager.GetString("losDisplayName", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string losDescription {
+            get {
+                return ResourceManager.GetString("losDescription", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string losDisplayName1 {
+            get {
+                return ResourceManager.GetString("losDisplayName1", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string losDescription1 {
+            get {
+                return ResourceManager.GetString("losDescription1", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string losDisplayName2 {
+            get {
+                return ResourceManager.GetString("losDisplayName2", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string losDescription2 {
+            get {
+                return ResourceManager.GetString("losDescription2", resourceCulture);
+            }
+        }
     }
 }

@@ -78,7 +78,7 @@ namespace Cysaren.ServerSentinel.Conditions
 					return Operands.All(i => i.IsMatch(pData, pVariableCallback));
 				case ConditionalOperator.Or:
 					return Operands.Any(i => i.IsMatch(pData, pVariableCallback));
-				case ConditionalOperator.ExclusiveOr:
+				case ConditionalOperator.Xor:
 					// ExclusiveOr means exactly one operand matches, not an odd count, and it
 					// evaluates every operand.
 					return Operands.Count(i => i.IsMatch(pData, pVariableCallback)) == 1;

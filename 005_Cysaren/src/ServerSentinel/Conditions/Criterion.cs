@@ -102,10 +102,16 @@ namespace Cysaren.ServerSentinel.Conditions
             // Parsing starts at the conditional_expression rule, which is the root of a whole
             // criterion string.
             var tree = parser.conditional_expression();
+            // A syntax error leaves a repaired tree that may not describe the text, so it is not
+            // turned into a criterion.
+            if (parser.NumberOfSyntaxErrors > 0)
+            {
+                throw new FormatException();
+            }
             // Walk the tree created during the parse, trigger callbacks
-            var listener = new CriteriaCreationListener();
+            var listener = new CriterionBuilderListener();
             ParseTreeWalker.Default.Walk(listener, tree);
-            var criterion = listener.Result;
+            var criterion = listener.Criterion;
             if (criterion == null)
             {
                 throw new FormatException();

@@ -89,8 +89,9 @@ namespace Cysaren.ServerSentinel.Conditions
 
         public override string ToString()
         {
-            // Writes the operator keyword, a space, then the operand's own text, as in "NOT x".
-            return string.Format(CultureInfo.InvariantCulture, "{0} {1}", Operator.ToString2(), Operand);
+            // Writes the operator keyword, a space, then the operand's own text, as in "NOT x"; a
+            // conditional operand is put in parentheses, since NOT binds only the next criterion.
+            return string.Format(CultureInfo.InvariantCulture, Operand is ConditionalCriterion ? "{0} ({1})" : "{0} {1}", Operator.ToString2(), Operand);
         }
         #endregion
     }

@@ -10,8 +10,7 @@ namespace Cysaren.ServerSentinel.Configuration
     using Cysaren.ServerSentinel.Net;
     using Cysaren.ServerSentinel.Properties;
     using Cysaren.ServerSentinel.Sensors;
-    using Cysaren.ServerSentinel.Services;
-    using Cysaren.Utils;
+    using Jam.Utils;
     using System;
     using System.Globalization;
     using System.Linq;

@@ -3,7 +3,7 @@ namespace Cysaren.ServerSentinel.Configuration
     using Cysaren.DataModel.Utils;
     using Cysaren.ExtensionMethods;
     using Cysaren.ServerSentinel.Sensors;
-    using Cysaren.Utils;
+    using Jam.Utils;
     using System;
     using System.Collections.ObjectModel;
     using System.Data.SqlClient;

@@ -33,7 +33,7 @@ namespace Cysaren.ServerSentinel.Configuration
             this.credentialUserControl = new Cysaren.ServerSentinel.Components.CredentialUserControl();
             this.addressGroupBox = new System.Windows.Forms.GroupBox();
             this.recipientLabel = new System.Windows.Forms.Label();
-            this.recipientComboBox = new Cysaren.Forms.ActiveDirectory.ADMailAddressesComboBox();
+            this.recipientComboBox = new Jam.Forms.ActiveDirectory.ADMailAddressesComboBox();
             this.senderTextBox = new System.Windows.Forms.TextBox();
             this.portLabel = new System.Windows.Forms.Label();
             this.portNumericUpDown = new System.Windows.Forms.NumericUpDown();
@@ -43,7 +43,7 @@ namespace Cysaren.ServerSentinel.Configuration
             this.serverGroupBox = new System.Windows.Forms.GroupBox();
             this.encryptionLabel = new System.Windows.Forms.Label();
             this.noteLabel = new System.Windows.Forms.Label();
-            this.encryptionComboBox = new Cysaren.Forms.EnumComboBox();
+            this.encryptionComboBox = new Jam.Forms.EnumComboBox();
             this.credentialGroupBox.SuspendLayout();
             this.addressGroupBox.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.serverComboBox)).BeginInit();
@@ -207,13 +207,13 @@ namespace Cysaren.ServerSentinel.Configuration
         #endregion
 
         private Cysaren.DataModel.UserControls.ServerComputerComboBox serverComboBox;
-        private Cysaren.Forms.EnumComboBox encryptionComboBox;
+        private Jam.Forms.EnumComboBox encryptionComboBox;
         private System.Windows.Forms.Label credentialLabel;
         private System.Windows.Forms.Label serverLabel;
         private System.Windows.Forms.GroupBox credentialGroupBox;
         private System.Windows.Forms.GroupBox addressGroupBox;
         private System.Windows.Forms.Label recipientLabel;
-        private Cysaren.Forms.ActiveDirectory.ADMailAddressesComboBox recipientComboBox;
+        private Jam.Forms.ActiveDirectory.ADMailAddressesComboBox recipientComboBox;
         private System.Windows.Forms.TextBox senderTextBox;
         private System.Windows.Forms.Label portLabel;
         private System.Windows.Forms.NumericUpDown portNumericUpDown;

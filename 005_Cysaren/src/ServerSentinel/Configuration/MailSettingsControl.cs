@@ -4,16 +4,16 @@ using System.DirectoryServices.ActiveDirectory;
 using System.Linq;
 using System.Security.Principal;
 using System.Windows.Forms;
-using Cysaren.ActiveDirectory;
+using Jam.ActiveDirectory;
 using Cysaren.DataModel.Service;
-using Cysaren.Diagnostics.Logging;
+using Jam.Diagnostics.Logging;
 using Cysaren.ExtensionMethods;
-using Cysaren.Net;
+using Jam.Net;
 using Cysaren.ServerSentinel.Actions;
 using Cysaren.ServerSentinel.Components;
 using Cysaren.ServerSentinel.Net;
 using Cysaren.ServerSentinel.Properties;
-using Cysaren.Utils;
+using Jam.Utils;
 using LumiSoft.Net;
 
 namespace Cysaren.ServerSentinel.Configuration

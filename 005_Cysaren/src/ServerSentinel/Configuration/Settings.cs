@@ -1,6 +1,6 @@
 using global::System;
 using global::System.Configuration;
-using Cysaren.Text;
+using Jam.Text;
 using Cysaren.ServerSentinel.Configuration;
 using Cysaren.DataModel.Service;
 

@@ -16,10 +16,10 @@ namespace Cysaren.ServerSentinel.Converter {
 
       // Changes here only reach the shared settings if the options type is a class.
       var formattingOptions = Settings.ByteFormattingOptions;
-      formattingOptions.Mode = Text.FormattingMode.UnitOnly;
+      formattingOptions.Mode = Jam.Text.FormattingMode.UnitOnly;
       // The index passed in is used directly as the byte unit, so it must line up with the enum's
       // order.
-      formattingOptions.TargetUnit = (Text.ByteUnit)pUnitIndex;
+      formattingOptions.TargetUnit = (Jam.Text.ByteUnit)pUnitIndex;
 
       return UnitFormatter.FormatByte(Convert.ToInt64(pObject, CultureInfo.InvariantCulture), formattingOptions);
     }

@@ -19,8 +19,8 @@ namespace Cysaren.ServerSentinel.Converter {
       var formattingOptions = Settings.TimeFormattingOptions;
       // The index passed in is used directly as the time unit, so it must line up with the enum's
       // order.
-      formattingOptions.TargetUnit = (Text.TimeUnit)pUnitIndex;
-      formattingOptions.Mode = Text.FormattingMode.UnitOnly;
+      formattingOptions.TargetUnit = (Jam.Text.TimeUnit)pUnitIndex;
+      formattingOptions.Mode = Jam.Text.FormattingMode.UnitOnly;
 
       return UnitFormatter.FormatTime(Convert.ToInt64(pObject, CultureInfo.InvariantCulture), formattingOptions);
     }

@@ -1,5 +1,5 @@
 using System.Linq.Expressions;
-using Cysaren.ResourceUtils;
+using Jam.ResourceUtils;
 
 namespace Cysaren.ServerSentinel.Devices
 {

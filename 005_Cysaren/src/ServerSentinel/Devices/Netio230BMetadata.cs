@@ -1,9 +1,8 @@
-using Cysaren.Observables;
+using Jam.Observables;
 using Cysaren.ServerSentinel.Metadata;
 using System;
-using Cysaren.Validation;
-using Cysaren.Validation.Regex;
-using Cysaren.ServerSentinel.Forms;
+using Jam.Validation;
+using Jam.Validation;
 using Cysaren.ServerSentinel.Net;
 
 namespace Cysaren.ServerSentinel.Devices

@@ -4,7 +4,7 @@ namespace Cysaren.ServerSentinel.Group
     /// Maps every ActionCategory member to its display name and its 16, 32 and 48 pixel icons, read
     /// from the generated ActionCategoryResources class.
     /// </summary>
-    public class ActionCategoryResourceMapping : ResourceUtils.ResourceMapping<ActionCategory>
+    public class ActionCategoryResourceMapping : Jam.ResourceUtils.ResourceMapping<ActionCategory>
     {
         public ActionCategoryResourceMapping()
         {

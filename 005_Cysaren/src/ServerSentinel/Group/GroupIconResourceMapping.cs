@@ -4,7 +4,7 @@ namespace Cysaren.ServerSentinel.Group
     /// Maps each GroupIcon member to its 16, 32 and 48 pixel bitmaps; unlike action categories, no
     /// display name is set here.
     /// </summary>
-    public class GroupIconResourceMapping : ResourceUtils.ResourceMapping<GroupIcon>
+    public class GroupIconResourceMapping : Jam.ResourceUtils.ResourceMapping<GroupIcon>
     {
         public GroupIconResourceMapping()
         {

@@ -1,7 +1,7 @@
 using System;
 using System.Linq.Expressions;
 
-using Cysaren.ResourceUtils;
+using Jam.ResourceUtils;
 
 namespace Cysaren.ServerSentinel.Group
 {

@@ -1,7 +1,7 @@
 using Cysaren.DataModel.Service;
 using Cysaren.ServerSentinel.Metadata;
-using Cysaren.Validation;
-using Cysaren.Validation.Reflection;
+using Jam.Validation;
+using Jam.Validation;
 using System;
 using System.Linq;
 using System.ServiceModel;
@@ -12,7 +12,7 @@ namespace Cysaren.ServerSentinel.Net
     /// Validation rules shared by every credential type: display name and user name must not be
     /// empty, and the display name must be unique.
     /// </summary>
-    public class CredentialBaseMetadata<TCredential> : EntityMetadata<TCredential> where TCredential : CredentialBase
+    public class CredentialBaseMetadata<TCredential> : ClassMetadata<TCredential> where TCredential : CredentialBase
     {
         public CredentialBaseMetadata(TCredential pCredential) : base(pCredential)
         {

@@ -101,5 +101,41 @@ namespace Cysaren.ServerSentinel.Net
                 return ResourceManager.GetString("StringIsNotNullOrEmpty2", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Name.
+        /// </summary>
+        internal static string CredentialBase_DisplayName_DisplayName {
+            get {
+                return ResourceManager.GetString("CredentialBase_DisplayName_DisplayName", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The name under which the credential is shown..
+        /// </summary>
+        internal static string CredentialBase_DisplayName_Description {
+            get {
+                return ResourceManager.GetString("CredentialBase_DisplayName_Description", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to User name.
+        /// </summary>
+        internal static string CredentialBase_Username_DisplayName {
+            get {
+                return ResourceManager.GetString("CredentialBase_Username_DisplayName", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The user name of the credential..
+        /// </summary>
+        internal static string CredentialBase_Username_Description {
+            get {
+                return ResourceManager.GetString("CredentialBase_Username_Description", resourceCulture);
+            }
+        }
     }
 }

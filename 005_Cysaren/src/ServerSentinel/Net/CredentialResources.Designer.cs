@@ -83,5 +83,41 @@ namespace Cysaren.ServerSentinel.Net
                 return ResourceManager.GetString("Username_Subject", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Credential.
+        /// </summary>
+        internal static string Credential_DisplayName {
+            get {
+                return ResourceManager.GetString("Credential_DisplayName", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to A user name and password..
+        /// </summary>
+        internal static string Credential_Description {
+            get {
+                return ResourceManager.GetString("Credential_Description", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Password.
+        /// </summary>
+        internal static string Credential_PasswordPlain_DisplayName {
+            get {
+                return ResourceManager.GetString("Credential_PasswordPlain_DisplayName", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The password of the credential..
+        /// </summary>
+        internal static string Credential_PasswordPlain_Description {
+            get {
+                return ResourceManager.GetString("Credential_PasswordPlain_Description", resourceCulture);
+            }
+        }
     }
 }

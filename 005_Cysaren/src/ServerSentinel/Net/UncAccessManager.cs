@@ -1,4 +1,4 @@
-using Cysaren.Diagnostics.Logging;
+using Jam.Diagnostics.Logging;
 using System;
 using System.Collections.Generic;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using Cysaren.Diagnostics.Logging;
+using Jam.Diagnostics.Logging;
 using Cysaren.ServerSentinel.Actions;
 using Cysaren.ServerSentinel.Devices;
 using Cysaren.ServerSentinel.Net;

@@ -153,5 +153,140 @@ namespace Cysaren.ServerSentinel.Persistence
 
             throw new System.NotSupportedException(string.Format(System.Globalization.CultureInfo.CurrentCulture, "Not supported Dialect : {0}", pDialect.GetType().Name));
         }
+            // The methods below name tables, columns and indices as identifiers; where a name is
+        // compared as a value it is the named parameter :pTableName, :pColumnName or :pIndexName,
+        // which SessionExtensions binds. Firebird's EXECUTE BLOCK cannot take NHibernate
+        // parameters (its variables carry colons too), so there the names are written as quoted
+        // literals.
+
+        /// <summary>
+        /// Returns SQL that counts the tables named :pTableName (1 when the table exists, otherwise 0).
+        /// </summary>
+        public static String GetExistTableQuery(this Dialect pDialect, String pTableName)
+        {
+            if (pDialect is FirebirdDialect)
+                return "SELECT COUNT(*) FROM RDB$RELATIONS WHERE RDB$RELATION_NAME = :pTableName";
+            if (pDialect is MsSql2005Dialect)
+                return "SELECT COUNT(*) FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_NAME = :pTableName";
+            if (pDialect is MySQLDialect)
+                return "SELECT COUNT(*) FROM information_schema.tables WHERE table_schema = DATABASE() AND table_name = :pTableName";
+            if (pDialect is SQLiteDialect)
+                return "SELECT COUNT(*) FROM sqlite_master WHERE type = 'table' AND name = :pTableName";
+
+            throw new NotSupportedException(string.Format(CultureInfo.CurrentCulture, "Not supported Dialect : {0}", pDialect.GetType().Name));
+        }
+
+        /// <summary>
+        /// Returns SQL that drops the table when it exists.
+        /// </summary>
+        public static String GetDropTableIfExistsQuery(this Dialect pDialect, String pTableName)
+        {
+            if (pDialect is FirebirdDialect)
+                return "EXECUTE BLOCK AS BEGIN IF (EXISTS(SELECT 1 FROM RDB$RELATIONS WHERE RDB$RELATION_NAME = {0})) THEN EXECUTE STATEMENT 'DROP TABLE {1}'; END"
+                    .FormatStringInv(ToFirebirdLiteral(pTableName), pTableName);
+            if (pDialect is MsSql2005Dialect)
+                return "IF OBJECT_ID(:pTableName, 'U') IS NOT NULL DROP TABLE {0}".FormatStringInv(pTableName);
+            if (pDialect is MySQLDialect || pDialect is SQLiteDialect)
+                return "DROP TABLE IF EXISTS {0}".FormatStringInv(pTableName);
+
+            throw new NotSupportedException(string.Format(CultureInfo.CurrentCulture, "Not supported Dialect : {0}", pDialect.GetType().Name));
+        }
+
+        /// <summary>
+        /// Returns SQL that drops the index of the table when it exists.
+        /// </summary>
+        public static String GetDropIndexIfExistsQuery(this Dialect pDialect, String pIndexName, String pTableName)
+        {
+            if (pDialect is FirebirdDialect)
+                return "EXECUTE BLOCK AS BEGIN IF (EXISTS(SELECT 1 FROM RDB$INDICES WHERE RDB$INDEX_NAME = {0})) THEN EXECUTE STATEMENT 'DROP INDEX {1}'; END"
+                    .FormatStringInv(ToFirebirdLiteral(pIndexName), pIndexName);
+            if (pDialect is MsSql2005Dialect)
+                return "IF EXISTS(SELECT 1 FROM sys.indexes WHERE name = :pIndexName AND object_id = OBJECT_ID(:pTableName)) DROP INDEX {0} ON {1}"
+                    .FormatStringInv(pIndexName, pTableName);
+            if (pDialect is MySQLDialect)
+                return "DROP INDEX IF EXISTS {0} ON {1}".FormatStringInv(pIndexName, pTableName);
+            if (pDialect is SQLiteDialect)
+                return "DROP INDEX IF EXISTS {0}".FormatStringInv(pIndexName);
+
+            throw new NotSupportedException(string.Format(CultureInfo.CurrentCulture, "Not supported Dialect : {0}", pDialect.GetType().Name));
+        }
+
+        /// <summary>
+        /// Returns SQL that drops the column of the table when it exists.
+        /// </summary>
+        public static String GetDropColumnIfExistsQuery(this Dialect pDialect, String pTableName, String pColumnName)
+        {
+            if (pDialect is FirebirdDialect)
+                return "EXECUTE BLOCK AS BEGIN IF (EXISTS(SELECT 1 FROM RDB$RELATION_FIELDS WHERE RDB$RELATION_NAME = {0} AND RDB$FIELD_NAME = {1})) THEN EXECUTE STATEMENT 'ALTER TABLE {2} DROP {3}'; END"
+                    .FormatStringInv(ToFirebirdLiteral(pTableName), ToFirebirdLiteral(pColumnName), pTableName, pColumnName);
+            if (pDialect is MsSql2005Dialect)
+                return "IF EXISTS(SELECT 1 FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = :pTableName AND COLUMN_NAME = :pColumnName) ALTER TABLE {0} DROP COLUMN {1}"
+                    .FormatStringInv(pTableName, pColumnName);
+            if (pDialect is MySQLDialect)
+                return "ALTER TABLE {0} DROP COLUMN IF EXISTS {1}".FormatStringInv(pTableName, pColumnName);
+            if (pDialect is SQLiteDialect)
+                // SQLite knows no IF EXISTS for columns.
+                return "ALTER TABLE {0} DROP COLUMN {1}".FormatStringInv(pTableName, pColumnName);
+
+            throw new NotSupportedException(string.Format(CultureInfo.CurrentCulture, "Not supported Dialect : {0}", pDialect.GetType().Name));
+        }
+
+        /// <summary>
+        /// Returns SQL that drops every foreign key of the table that contains the column.
+        /// </summary>
+        public static String GetDropForeignKeysForColumn(this Dialect pDialect, String pTableName, String pColumnName)
+        {
+            if (pDialect is FirebirdDialect)
+                return ("EXECUTE BLOCK AS DECLARE C VARCHAR(63); BEGIN FOR SELECT TRIM(RC.RDB$CONSTRAINT_NAME) FROM RDB$RELATION_CONSTRAINTS RC JOIN RDB$INDEX_SEGMENTS S ON S.RDB$INDEX_NAME = RC.RDB$INDEX_NAME " +
+                        "WHERE RC.RDB$CONSTRAINT_TYPE = 'FOREIGN KEY' AND RC.RDB$RELATION_NAME = {0} AND S.RDB$FIELD_NAME = {1} INTO C DO EXECUTE STATEMENT 'ALTER TABLE {2} DROP CONSTRAINT ' || C; END")
+                    .FormatStringInv(ToFirebirdLiteral(pTableName), ToFirebirdLiteral(pColumnName), pTableName);
+            if (pDialect is MsSql2005Dialect)
+                return ("DECLARE @sql NVARCHAR(MAX) = N''; SELECT @sql = @sql + N'ALTER TABLE ' + QUOTENAME(OBJECT_NAME(fk.parent_object_id)) + N' DROP CONSTRAINT ' + QUOTENAME(fk.name) + N'; ' " +
+                        "FROM sys.foreign_keys fk JOIN sys.foreign_key_columns fkc ON fkc.constraint_object_id = fk.object_id " +
+                        "WHERE fk.parent_object_id = OBJECT_ID(:pTableName) AND COL_NAME(fkc.parent_object_id, fkc.parent_column_id) = :pColumnName; EXEC sp_executesql @sql");
+            if (pDialect is MySQLDialect)
+                return ("SET @`sql` = (SELECT CONCAT('ALTER TABLE `', TABLE_NAME, '` ', GROUP_CONCAT(CONCAT('DROP FOREIGN KEY `', CONSTRAINT_NAME, '`'))) FROM information_schema.KEY_COLUMN_USAGE " +
+                        "WHERE TABLE_SCHEMA = DATABASE() AND TABLE_NAME = :pTableName AND COLUMN_NAME = :pColumnName AND REFERENCED_TABLE_NAME IS NOT NULL GROUP BY TABLE_NAME); " +
+                        "SET @`sql` = IFNULL(@`sql`, 'DO 0'); PREPARE stmt FROM @`sql`; EXECUTE stmt; DEALLOCATE PREPARE stmt");
+            if (pDialect is SQLiteDialect)
+                // SQLite cannot drop a constraint; its foreign keys go with the column.
+                return "SELECT 0";
+
+            throw new NotSupportedException(string.Format(CultureInfo.CurrentCulture, "Not supported Dialect : {0}", pDialect.GetType().Name));
+        }
+
+        /// <summary>
+        /// Returns SQL that drops every index of the table that contains the column.
+        /// </summary>
+        public static String GetDropIndicesForColumn(this Dialect pDialect, String pTableName, String pColumnName)
+        {
+            if (pDialect is FirebirdDialect)
+                return ("EXECUTE BLOCK AS DECLARE I VARCHAR(63); BEGIN FOR SELECT TRIM(IX.RDB$INDEX_NAME) FROM RDB$INDICES IX JOIN RDB$INDEX_SEGMENTS S ON S.RDB$INDEX_NAME = IX.RDB$INDEX_NAME " +
+                        "WHERE IX.RDB$RELATION_NAME = {0} AND S.RDB$FIELD_NAME = {1} AND NOT EXISTS(SELECT 1 FROM RDB$RELATION_CONSTRAINTS RC WHERE RC.RDB$INDEX_NAME = IX.RDB$INDEX_NAME) " +
+                        "INTO I DO EXECUTE STATEMENT 'DROP INDEX ' || I; END")
+                    .FormatStringInv(ToFirebirdLiteral(pTableName), ToFirebirdLiteral(pColumnName));
+            if (pDialect is MsSql2005Dialect)
+                return ("DECLARE @sql NVARCHAR(MAX) = N''; SELECT @sql = @sql + N'DROP INDEX ' + QUOTENAME(i.name) + N' ON ' + QUOTENAME(OBJECT_NAME(i.object_id)) + N'; ' " +
+                        "FROM sys.indexes i JOIN sys.index_columns ic ON ic.object_id = i.object_id AND ic.index_id = i.index_id " +
+                        "WHERE i.object_id = OBJECT_ID(:pTableName) AND COL_NAME(ic.object_id, ic.column_id) = :pColumnName AND i.is_primary_key = 0 AND i.is_unique_constraint = 0; EXEC sp_executesql @sql");
+            if (pDialect is MySQLDialect)
+                return ("SET @`sql` = (SELECT CONCAT('ALTER TABLE `', TABLE_NAME, '` ', GROUP_CONCAT(DISTINCT CONCAT('DROP INDEX `', INDEX_NAME, '`'))) FROM information_schema.STATISTICS " +
+                        "WHERE TABLE_SCHEMA = DATABASE() AND TABLE_NAME = :pTableName AND COLUMN_NAME = :pColumnName AND INDEX_NAME <> 'PRIMARY' GROUP BY TABLE_NAME); " +
+                        "SET @`sql` = IFNULL(@`sql`, 'DO 0'); PREPARE stmt FROM @`sql`; EXECUTE stmt; DEALLOCATE PREPARE stmt");
+            if (pDialect is SQLiteDialect)
+                // One statement cannot loop over SQLite's indices; the index named after the
+                // table and column, as the index builders above name it, is dropped.
+                return "DROP INDEX IF EXISTS {0}".FormatStringInv(GetIndexColumnsForQuery(pDialect, pTableName, Tuple.Create(pColumnName, SortOrder.Ascending)));
+
+            throw new NotSupportedException(string.Format(CultureInfo.CurrentCulture, "Not supported Dialect : {0}", pDialect.GetType().Name));
+        }
+
+        /// <summary>
+        /// A Firebird string literal of a name (quotes doubled), as the system tables store it.
+        /// </summary>
+        private static string ToFirebirdLiteral(string pName)
+        {
+            return "'" + pName.Replace("'", "''") + "'";
+        }
     }
 }

@@ -97,7 +97,7 @@ namespace Cysaren.ServerSentinel.Persistence {
 		#endregion
 
 		#region fields
-		private static readonly Diagnostics.Logging.ILog giu = Diagnostics.Logging.LogManager.GetLogger(typeof(GroupRepository));
+		private static readonly Jam.Diagnostics.Logging.ILog giu = Jam.Diagnostics.Logging.LogManager.GetLogger(typeof(GroupRepository));
 		#endregion
 	}
 }

@@ -79,9 +79,9 @@ namespace Cysaren.ServerSentinel.Persistence
                 // The source takes the target's identifier, so the merge writes onto the target's
                 // row. Id is used when the target is IIdentifiable, otherwise Guid.
                 if (pTargetObject is IIdentifiable)
-                    pSession.GetSessionImplementation().GetEntityPersister(null, pSourceObject).SetIdentifier(pSourceObject, ((IIdentifiable)pTargetObject).Id, pSession.GetSessionImplementation().EntityMode);
+                    pSession.GetSessionImplementation().GetEntityPersister(null, pSourceObject).SetIdentifier(pSourceObject, ((IIdentifiable)pTargetObject).Id);
                 else
-                    pSession.GetSessionImplementation().GetEntityPersister(null, pSourceObject).SetIdentifier(pSourceObject, pTargetObject.Guid, pSession.GetSessionImplementation().EntityMode);
+                    pSession.GetSessionImplementation().GetEntityPersister(null, pSourceObject).SetIdentifier(pSourceObject, pTargetObject.Guid);
 
                 // Merge returns the session's instance rather than pSourceObject. That instance,
                 // not the source, is what base.Update receives.

@@ -9,7 +9,6 @@ namespace Cysaren.ServerSentinel.Persistence
 
 	using Jam.Diagnostics.Logging;
 
-	using Jam.Utils.Forms;
 	using Cysaren.DataModel.CodeGeneration;
 	using System;
 	using Cysaren.DataModel;

@@ -31,70 +31,70 @@ namespace Cysaren.ServerSentinel.Persistence
 		{
 			string lDropColumnIfExsistsQuery = pSession.GetSessionImplementation().Factory.Dialect.GetDropColumnIfExistsQuery( pTableName, pColumnName );
 
-			pSession.CreateSQLQuery( lDropColumnIfExsistsQuery ).ExecuteUpdate();
+			BindNames( pSession.CreateSQLQuery( lDropColumnIfExsistsQuery ), pTableName, pColumnName, null ).ExecuteUpdate();
 		}
 
 		public static void DropColumnIfExists(this IStatelessSession pSession, string pTableName, string pColumnName)
 		{
 			string lDropColumnIfExsistsQuery = pSession.GetSessionImplementation().Factory.Dialect.GetDropColumnIfExistsQuery( pTableName, pColumnName );
 
-			pSession.CreateSQLQuery( lDropColumnIfExsistsQuery ).ExecuteUpdate();
+			BindNames( pSession.CreateSQLQuery( lDropColumnIfExsistsQuery ), pTableName, pColumnName, null ).ExecuteUpdate();
 		}
 
 		public static void DropForeignKeysForColumn( this ISession pSession, string pTableName, string pColumnName )
 		{
 			string lDropForeignKeysForColumnQuery = pSession.GetSessionImplementation().Factory.Dialect.GetDropForeignKeysForColumn( pTableName, pColumnName );
 
-			pSession.CreateSQLQuery( lDropForeignKeysForColumnQuery ).ExecuteUpdate();
+			BindNames( pSession.CreateSQLQuery( lDropForeignKeysForColumnQuery ), pTableName, pColumnName, null ).ExecuteUpdate();
 		}
 
 		public static void DropForeignKeysForColumn( this IStatelessSession pSession, string pTableName, string pColumnName )
 		{
 			string lDropForeignKeysForColumnQuery = pSession.GetSessionImplementation().Factory.Dialect.GetDropForeignKeysForColumn( pTableName, pColumnName );
 
-			pSession.CreateSQLQuery( lDropForeignKeysForColumnQuery ).ExecuteUpdate();
+			BindNames( pSession.CreateSQLQuery( lDropForeignKeysForColumnQuery ), pTableName, pColumnName, null ).ExecuteUpdate();
 		}
 
 		public static void DropIndicesForColumn( this ISession pSession, string pTableName, string pColumnName )
 		{
 			string lDropIndicesForColumnQuery = pSession.GetSessionImplementation().Factory.Dialect.GetDropIndicesForColumn( pTableName, pColumnName );
 
-			pSession.CreateSQLQuery( lDropIndicesForColumnQuery ).ExecuteUpdate();
+			BindNames( pSession.CreateSQLQuery( lDropIndicesForColumnQuery ), pTableName, pColumnName, null ).ExecuteUpdate();
 		}
 
 		public static void DropIndicesForColumn( this IStatelessSession pSession, string pTableName, string pColumnName )
 		{
 			string lDropIndicesForColumnQuery = pSession.GetSessionImplementation().Factory.Dialect.GetDropIndicesForColumn( pTableName, pColumnName );
 
-			pSession.CreateSQLQuery( lDropIndicesForColumnQuery ).ExecuteUpdate();
+			BindNames( pSession.CreateSQLQuery( lDropIndicesForColumnQuery ), pTableName, pColumnName, null ).ExecuteUpdate();
 		}
 
 		public static void DropIndexIfExixts(this ISession pSession, string pIndexName, string pTableName)
 		{
 			string lDropIndexIfExistsQuery = pSession.GetSessionImplementation().Factory.Dialect.GetDropIndexIfExistsQuery( pIndexName, pTableName );
 
-			pSession.CreateSQLQuery( lDropIndexIfExistsQuery ).ExecuteUpdate();
+			BindNames( pSession.CreateSQLQuery( lDropIndexIfExistsQuery ), pTableName, null, pIndexName ).ExecuteUpdate();
 		}
 
 		public static void DropIndexIfExixts(this IStatelessSession pSession, string pIndexName, string pTableName)
 		{
 			string lDropIndexIfExistsQuery = pSession.GetSessionImplementation().Factory.Dialect.GetDropIndexIfExistsQuery( pIndexName, pTableName );
 
-			pSession.CreateSQLQuery( lDropIndexIfExistsQuery ).ExecuteUpdate();
+			BindNames( pSession.CreateSQLQuery( lDropIndexIfExistsQuery ), pTableName, null, pIndexName ).ExecuteUpdate();
 		}
 
 		public static void DropTableIfExists(this ISession pSession, string pTableName)
 		{
 			string lDropTableIfExistsQuery = pSession.GetSessionImplementation().Factory.Dialect.GetDropTableIfExistsQuery( pTableName );
 
-			pSession.CreateSQLQuery( lDropTableIfExistsQuery ).ExecuteUpdate();
+			BindNames( pSession.CreateSQLQuery( lDropTableIfExistsQuery ), pTableName, null, null ).ExecuteUpdate();
 		}
 
 		public static void DropTableIfExists(this IStatelessSession pSession, string pTableName)
 		{
 			string lDropTableIfExistsQuery = pSession.GetSessionImplementation().Factory.Dialect.GetDropTableIfExistsQuery( pTableName );
 
-			pSession.CreateSQLQuery( lDropTableIfExistsQuery ).ExecuteUpdate();
+			BindNames( pSession.CreateSQLQuery( lDropTableIfExistsQuery ), pTableName, null, null ).ExecuteUpdate();
 		}
 
 		public static bool ExistColumns( this ISession pSession, string pTableName, params string[] pColumnNames )
@@ -124,7 +124,7 @@ namespace Cysaren.ServerSentinel.Persistence
 
 			// Same scalar-to-bool conversion as ExistColumns; InvariantCulture keeps the
 			// conversion independent of the machine's locale.
-			bool lExists = Convert.ToBoolean( Convert.ToInt16( pSession.CreateSQLQuery( lExistTableQuery ).UniqueResult(), CultureInfo.InvariantCulture ), CultureInfo.InvariantCulture );
+			bool lExists = Convert.ToBoolean( Convert.ToInt16( BindNames( pSession.CreateSQLQuery( lExistTableQuery ), pTableName, null, null ).UniqueResult(), CultureInfo.InvariantCulture ), CultureInfo.InvariantCulture );
 
 			return lExists;
 		}
@@ -133,7 +133,7 @@ namespace Cysaren.ServerSentinel.Persistence
 		{
 			string lExistTableQuery = pSession.GetSessionImplementation().Factory.Dialect.GetExistTableQuery( pTableName );
 
-			bool lExists = Convert.ToBoolean( Convert.ToInt16( pSession.CreateSQLQuery( lExistTableQuery ).UniqueResult(), CultureInfo.InvariantCulture ), CultureInfo.InvariantCulture );
+			bool lExists = Convert.ToBoolean( Convert.ToInt16( BindNames( pSession.CreateSQLQuery( lExistTableQuery ), pTableName, null, null ).UniqueResult(), CultureInfo.InvariantCulture ), CultureInfo.InvariantCulture );
 
 			return lExists;
 		}
@@ -170,7 +170,7 @@ namespace Cysaren.ServerSentinel.Persistence
 			// plain merge.
 			if ( ! lPersister.IsVersioned ) return pSession.Merge( pEntity );
 
-			var lIdentifier = lPersister.GetIdentifier( pEntity, lSession.EntityMode );
+			var lIdentifier = lPersister.GetIdentifier( pEntity );
 
 			// Reads the version currently stored in the database for this id.
 			object lCurrentVersion = lPersister.GetCurrentVersion( lIdentifier, lSession );
@@ -178,9 +178,25 @@ namespace Cysaren.ServerSentinel.Persistence
 			// Overwrites the entity's version with the stored one, so the merge does not fail on a
 			// stale version. As a result, concurrent changes made since the entity was loaded are
 			// overwritten rather than detected.
-			lPersister.SetPropertyValue( pEntity, lIndex, lCurrentVersion, lSession.EntityMode );
+			lPersister.SetPropertyValue( pEntity, lIndex, lCurrentVersion );
 
 			return pSession.Merge( pEntity );
+		}
+
+		/// <summary>
+		/// Binds the names that the dialect's SQL compares as values (:pTableName, :pColumnName,
+		/// :pIndexName); SQL without such parameters is returned unchanged.
+		/// </summary>
+		private static ISQLQuery BindNames( ISQLQuery pQuery, string pTableName, string pColumnName, string pIndexName )
+		{
+			foreach ( string lName in pQuery.NamedParameters )
+			{
+				if ( lName == "pTableName" ) pQuery.SetString( lName, pTableName );
+				else if ( lName == "pColumnName" ) pQuery.SetString( lName, pColumnName );
+				else if ( lName == "pIndexName" ) pQuery.SetString( lName, pIndexName );
+			}
+
+			return pQuery;
 		}
 	}
 }

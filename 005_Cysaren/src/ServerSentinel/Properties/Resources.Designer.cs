@@ -3138,5 +3138,1643 @@ namespace Cysaren.ServerSentinel.Properties {
                 return ResourceManager.GetString("ValueNotifycationErrorDrivesFile10000", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[].
+        /// </summary>
+        internal static byte[] ise {
+            get {
+                object obj = ResourceManager.GetObject("ise", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[].
+        /// </summary>
+        internal static byte[] isf {
+            get {
+                object obj = ResourceManager.GetObject("isf", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The application {0} runs the command "{1}" while impersonating another user..
+        /// </summary>
+        internal static string msg_WcfClientConfigApplicationContextImpersonation {
+            get {
+                return ResourceManager.GetString("msg_WcfClientConfigApplicationContextImpersonation", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The process runs as the user {0}..
+        /// </summary>
+        internal static string msg_WcfClientConfigProcessContext {
+            get {
+                return ResourceManager.GetString("msg_WcfClientConfigProcessContext", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Command execution.
+        /// </summary>
+        internal static string msg_WcfClientConfigTitle {
+            get {
+                return ResourceManager.GetString("msg_WcfClientConfigTitle", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The command did not finish in time and was stopped..
+        /// </summary>
+        internal static string msg_CommandActionExpiredSlowFinishCommand {
+            get {
+                return ResourceManager.GetString("msg_CommandActionExpiredSlowFinishCommand", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The process could not be started..
+        /// </summary>
+        internal static string msg_CommandActionProcessFailInvocation {
+            get {
+                return ResourceManager.GetString("msg_CommandActionProcessFailInvocation", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The exit code of the process could not be read..
+        /// </summary>
+        internal static string msg_CommandActionProcessReturnCodeUnreadable {
+            get {
+                return ResourceManager.GetString("msg_CommandActionProcessReturnCodeUnreadable", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The local process did not finish in time..
+        /// </summary>
+        internal static string msg_LocalExecutionProcessExpired {
+            get {
+                return ResourceManager.GetString("msg_LocalExecutionProcessExpired", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Access denied..
+        /// </summary>
+        internal static string msg_ExitCodeAccessDenied {
+            get {
+                return ResourceManager.GetString("msg_ExitCodeAccessDenied", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Out of memory..
+        /// </summary>
+        internal static string msg_ExitCodeOutOfMemory {
+            get {
+                return ResourceManager.GetString("msg_ExitCodeOutOfMemory", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The file does not exist..
+        /// </summary>
+        internal static string msg_ExitCodeFileDoesNotExist {
+            get {
+                return ResourceManager.GetString("msg_ExitCodeFileDoesNotExist", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Invalid parameter..
+        /// </summary>
+        internal static string msg_ExitCodeInvalidParameter {
+            get {
+                return ResourceManager.GetString("msg_ExitCodeInvalidParameter", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Unknown exit code..
+        /// </summary>
+        internal static string msg_ExitCodeUnknown {
+            get {
+                return ResourceManager.GetString("msg_ExitCodeUnknown", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Variables.
+        /// </summary>
+        internal static string MenuItem_variables {
+            get {
+                return ResourceManager.GetString("MenuItem_variables", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to User templates.
+        /// </summary>
+        internal static string TemplateVariableContext_CreateToolStripMenuItems_User_templates {
+            get {
+                return ResourceManager.GetString("TemplateVariableContext_CreateToolStripMenuItems_User_templates", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to {0}{1}{2}.
+        /// </summary>
+        internal static string Placeholder_Variable {
+            get {
+                return ResourceManager.GetString("Placeholder_Variable", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to {0}{1}.{2}{3}.
+        /// </summary>
+        internal static string Placeholder_ClassProperty {
+            get {
+                return ResourceManager.GetString("Placeholder_ClassProperty", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The index is out of range..
+        /// </summary>
+        internal static string Exception_index_ArgumentIsOutOfRange {
+            get {
+                return ResourceManager.GetString("Exception_index_ArgumentIsOutOfRange", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to ({0} AND {1}).
+        /// </summary>
+        internal static string FormatAndExpression {
+            get {
+                return ResourceManager.GetString("FormatAndExpression", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to {0} ISA "{1}".
+        /// </summary>
+        internal static string FormatIsTypeCompare {
+            get {
+                return ResourceManager.GetString("FormatIsTypeCompare", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to ClassDefsOnly cannot be used when a result class type is given..
+        /// </summary>
+        internal static string MsgCantUseClassDefsIfResultClassTypeIsSpecified {
+            get {
+                return ResourceManager.GetString("MsgCantUseClassDefsIfResultClassTypeIsSpecified", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Cannot process an expression of type {0}..
+        /// </summary>
+        internal static string MsgDontKnowHowToProcess {
+            get {
+                return ResourceManager.GetString("MsgDontKnowHowToProcess", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to {0} {1} {2}.
+        /// </summary>
+        internal static string FormatComparisonExpr {
+            get {
+                return ResourceManager.GetString("FormatComparisonExpr", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to {0}{1} {2} {3}.
+        /// </summary>
+        internal static string FormatFormatPrefix {
+            get {
+                return ResourceManager.GetString("FormatFormatPrefix", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to ({0} OR {1}).
+        /// </summary>
+        internal static string FormatOrExpression {
+            get {
+                return ResourceManager.GetString("FormatOrExpression", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Cannot handle an expression of node type {0}..
+        /// </summary>
+        internal static string MsgDontKnowHowToHandle {
+            get {
+                return ResourceManager.GetString("MsgDontKnowHowToHandle", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Cannot process a member expression of type {0}..
+        /// </summary>
+        internal static string MsgCantProcessMemberPepxressionOfType {
+            get {
+                return ResourceManager.GetString("MsgCantProcessMemberPepxressionOfType", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to {0} = TRUE.
+        /// </summary>
+        internal static string FormatBooleanExpression {
+            get {
+                return ResourceManager.GetString("FormatBooleanExpression", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to {0}{1} = TRUE.
+        /// </summary>
+        internal static string FormatPrefixedBooleanExpression {
+            get {
+                return ResourceManager.GetString("FormatPrefixedBooleanExpression", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to {0}{1} ISA "{2}".
+        /// </summary>
+        internal static string FormatIsTypeExpressionWithPrefix {
+            get {
+                return ResourceManager.GetString("FormatIsTypeExpressionWithPrefix", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Cannot process a type test on an expression of type {0}..
+        /// </summary>
+        internal static string MsgCantProcessIsTypeLinqExpression {
+            get {
+                return ResourceManager.GetString("MsgCantProcessIsTypeLinqExpression", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Cannot process a unary expression of type {0}..
+        /// </summary>
+        internal static string MsgCantProcessUnaryExpressionOfType {
+            get {
+                return ResourceManager.GetString("MsgCantProcessUnaryExpressionOfType", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to  = FALSE.
+        /// </summary>
+        internal static string FormatNotBooleanExpression {
+            get {
+                return ResourceManager.GetString("FormatNotBooleanExpression", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Cannot process a unary expression of node type {0}..
+        /// </summary>
+        internal static string MsgDontKnowHowToProcessUnary {
+            get {
+                return ResourceManager.GetString("MsgDontKnowHowToProcessUnary", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The scan state of {0} is unknown..
+        /// </summary>
+        internal static string SpaceObServerScanStateUnknown {
+            get {
+                return ResourceManager.GetString("SpaceObServerScanStateUnknown", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string iwe {
+            get {
+                return ResourceManager.GetString("iwe", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string iun {
+            get {
+                return ResourceManager.GetString("iun", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string iym {
+            get {
+                return ResourceManager.GetString("iym", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string iwq {
+            get {
+                return ResourceManager.GetString("iwq", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string iwa {
+            get {
+                return ResourceManager.GetString("iwa", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string iws {
+            get {
+                return ResourceManager.GetString("iws", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string ji {
+            get {
+                return ResourceManager.GetString("ji", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string iwd {
+            get {
+                return ResourceManager.GetString("iwd", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string iwk {
+            get {
+                return ResourceManager.GetString("iwk", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string iwb {
+            get {
+                return ResourceManager.GetString("iwb", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string iwh {
+            get {
+                return ResourceManager.GetString("iwh", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string iwj {
+            get {
+                return ResourceManager.GetString("iwj", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string iwu {
+            get {
+                return ResourceManager.GetString("iwu", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string fl {
+            get {
+                return ResourceManager.GetString("fl", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string bga {
+            get {
+                return ResourceManager.GetString("bga", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string iwr {
+            get {
+                return ResourceManager.GetString("iwr", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string jc {
+            get {
+                return ResourceManager.GetString("jc", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string jeq {
+            get {
+                return ResourceManager.GetString("jeq", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string iwg {
+            get {
+                return ResourceManager.GetString("iwg", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string iwf {
+            get {
+                return ResourceManager.GetString("iwf", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string iwc {
+            get {
+                return ResourceManager.GetString("iwc", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The condition "{0}" (Id {1}) could not be evaluated: {2}.
+        /// </summary>
+        internal static string ConditionEvaluationFailedConditionMessage {
+            get {
+                return ResourceManager.GetString("ConditionEvaluationFailedConditionMessage", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The condition could not be evaluated..
+        /// </summary>
+        internal static string ConditionEvaluationFailedMessage {
+            get {
+                return ResourceManager.GetString("ConditionEvaluationFailedMessage", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Default condition.
+        /// </summary>
+        internal static string Condition_DefaultDescription {
+            get {
+                return ResourceManager.GetString("Condition_DefaultDescription", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to One or more e-mail recipients are invalid..
+        /// </summary>
+        internal static string InvalidEmailRecipients {
+            get {
+                return ResourceManager.GetString("InvalidEmailRecipients", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The action "{0}" failed: {1}.
+        /// </summary>
+        internal static string ActionError_0_1 {
+            get {
+                return ResourceManager.GetString("ActionError_0_1", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to ServerSentinel notification.
+        /// </summary>
+        internal static string DefaultEmailActionNotification {
+            get {
+                return ResourceManager.GetString("DefaultEmailActionNotification", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The mail could not be sent through {0}:{1}..
+        /// </summary>
+        internal static string NotSendMail_0_Error {
+            get {
+                return ResourceManager.GetString("NotSendMail_0_Error", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to More information:.
+        /// </summary>
+        internal static string ErrorMoreInformation {
+            get {
+                return ResourceManager.GetString("ErrorMoreInformation", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The SMTP server requires authentication (530). Check the user name and password..
+        /// </summary>
+        internal static string SmtpServer530_UserCredentials {
+            get {
+                return ResourceManager.GetString("SmtpServer530_UserCredentials", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Opens the website {0}.
+        /// </summary>
+        internal static string String_OpenWebsiteExecuteDescription {
+            get {
+                return ResourceManager.GetString("String_OpenWebsiteExecuteDescription", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Performing the TCP actions..
+        /// </summary>
+        internal static string ActionTCP_PerformTCPActions_Log__ {
+            get {
+                return ResourceManager.GetString("ActionTCP_PerformTCPActions_Log__", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to {0}The action "{1}" runs regardless of the sensor result..
+        /// </summary>
+        internal static string ActionConditionRegardlessNoCriterionMetTemplate {
+            get {
+                return ResourceManager.GetString("ActionConditionRegardlessNoCriterionMetTemplate", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to {0}The action "{1}" runs when no criterion is met the given number of consecutive times..
+        /// </summary>
+        internal static string ActionConditionConsecutiveTimesNoCriterionMetTemplate {
+            get {
+                return ResourceManager.GetString("ActionConditionConsecutiveTimesNoCriterionMetTemplate", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Runs {0} {1} on this computer.
+        /// </summary>
+        internal static string ActionExecute_LocalExecutionDescription {
+            get {
+                return ResourceManager.GetString("ActionExecute_LocalExecutionDescription", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Runs {0} {1} on {2}.
+        /// </summary>
+        internal static string ActionExecute_RemoteExecutionDescription {
+            get {
+                return ResourceManager.GetString("ActionExecute_RemoteExecutionDescription", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Sends the message "{0}" to {1}.
+        /// </summary>
+        internal static string ActionNotificationNetSend_ActionDescription {
+            get {
+                return ResourceManager.GetString("ActionNotificationNetSend_ActionDescription", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string itb {
+            get {
+                return ResourceManager.GetString("itb", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap ioz {
+            get {
+                object obj = ResourceManager.GetObject("ioz", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap irw {
+            get {
+                object obj = ResourceManager.GetObject("irw", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The sensor type has no parameterless constructor..
+        /// </summary>
+        internal static string NoParameterlessConstructor {
+            get {
+                return ResourceManager.GetString("NoParameterlessConstructor", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Constructor not found.
+        /// </summary>
+        internal static string ConstructorNotFoundCaption {
+            get {
+                return ResourceManager.GetString("ConstructorNotFoundCaption", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The check failed: {0}.
+        /// </summary>
+        internal static string CheckPerformedFail {
+            get {
+                return ResourceManager.GetString("CheckPerformedFail", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Are you sure you want to delete the selected test results?.
+        /// </summary>
+        internal static string AreYouSureYouWantToDeleteSelectedTestResults {
+            get {
+                return ResourceManager.GetString("AreYouSureYouWantToDeleteSelectedTestResults", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Confirm deletion.
+        /// </summary>
+        internal static string ConfirmDeletionCaption {
+            get {
+                return ResourceManager.GetString("ConfirmDeletionCaption", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Are you sure you want to delete the condition "{0}"?.
+        /// </summary>
+        internal static string AreYouSureYouWantToDeleteTheCondition {
+            get {
+                return ResourceManager.GetString("AreYouSureYouWantToDeleteTheCondition", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The help file does not exist..
+        /// </summary>
+        internal static string ExpectedTheHelpFileNotExists {
+            get {
+                return ResourceManager.GetString("ExpectedTheHelpFileNotExists", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Help file not found.
+        /// </summary>
+        internal static string HelpFileNotFound {
+            get {
+                return ResourceManager.GetString("HelpFileNotFound", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Set status to warning.
+        /// </summary>
+        internal static string ActionSetStatusWarningAction_Name {
+            get {
+                return ResourceManager.GetString("ActionSetStatusWarningAction_Name", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Set status to error.
+        /// </summary>
+        internal static string ActionSetStatusErrorAction_Name {
+            get {
+                return ResourceManager.GetString("ActionSetStatusErrorAction_Name", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Disk space.
+        /// </summary>
+        internal static string Configuration_DefaultConfiguration_DiskSensor_Name {
+            get {
+                return ResourceManager.GetString("Configuration_DefaultConfiguration_DiskSensor_Name", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Sends an e-mail when a disk is nearly full..
+        /// </summary>
+        internal static string DefaultConfiguration_MailFullDiskDescription {
+            get {
+                return ResourceManager.GetString("DefaultConfiguration_MailFullDiskDescription", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Mail: sensor not OK.
+        /// </summary>
+        internal static string Configuration_DefaultConfiguration_SensorProcessNotOK {
+            get {
+                return ResourceManager.GetString("Configuration_DefaultConfiguration_SensorProcessNotOK", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to ServerSentinel: disk space warning.
+        /// </summary>
+        internal static string DefaultConfiguration_SizeWarning_Subject {
+            get {
+                return ResourceManager.GetString("DefaultConfiguration_SizeWarning_Subject", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Sensor group: {0}.
+        /// </summary>
+        internal static string DefaultConfiguration_MessageTitle {
+            get {
+                return ResourceManager.GetString("DefaultConfiguration_MessageTitle", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The free space of a monitored disk has fallen below the limit..
+        /// </summary>
+        internal static string DefaultConfiguration_SizeWarning_Body1 {
+            get {
+                return ResourceManager.GetString("DefaultConfiguration_SizeWarning_Body1", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Please free some space on the disk..
+        /// </summary>
+        internal static string DefaultConfiguration_SizeWarning_Body2 {
+            get {
+                return ResourceManager.GetString("DefaultConfiguration_SizeWarning_Body2", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to This message was sent by ServerSentinel..
+        /// </summary>
+        internal static string DefaultConfiguration_SizeWarning_Body3 {
+            get {
+                return ResourceManager.GetString("DefaultConfiguration_SizeWarning_Body3", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Sends an e-mail..
+        /// </summary>
+        internal static string DefaultConfiguration_Email_Description {
+            get {
+                return ResourceManager.GetString("DefaultConfiguration_Email_Description", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to E-mail.
+        /// </summary>
+        internal static string Configuration_DefaultConfiguration_DefaultMailName {
+            get {
+                return ResourceManager.GetString("Configuration_DefaultConfiguration_DefaultMailName", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap bullet_yellow_32 {
+            get {
+                object obj = ResourceManager.GetObject("bullet_yellow_32", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap cb_off_32 {
+            get {
+                object obj = ResourceManager.GetObject("cb_off_32", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap cb_32 {
+            get {
+                object obj = ResourceManager.GetObject("cb_32", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Please fill in all required fields..
+        /// </summary>
+        internal static string AllRequiredFieldsAreMissing {
+            get {
+                return ResourceManager.GetString("AllRequiredFieldsAreMissing", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to E-mail settings.
+        /// </summary>
+        internal static string EmailValidationCaption {
+            get {
+                return ResourceManager.GetString("EmailValidationCaption", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The recipient e-mail address is invalid..
+        /// </summary>
+        internal static string InvalidRecipientEmailAddress {
+            get {
+                return ResourceManager.GetString("InvalidRecipientEmailAddress", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to ServerSentinel test mail.
+        /// </summary>
+        internal static string MailReportSubjectOutput {
+            get {
+                return ResourceManager.GetString("MailReportSubjectOutput", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The test mail was sent successfully..
+        /// </summary>
+        internal static string TestMailSentSuccessfully {
+            get {
+                return ResourceManager.GetString("TestMailSentSuccessfully", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to ServerSentinel.
+        /// </summary>
+        internal static string VfmUserInterfaceNameSString {
+            get {
+                return ResourceManager.GetString("VfmUserInterfaceNameSString", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Sending the test mail failed..
+        /// </summary>
+        internal static string SendingTestMailFailed {
+            get {
+                return ResourceManager.GetString("SendingTestMailFailed", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Error.
+        /// </summary>
+        internal static string WaiErrorDialogCaption {
+            get {
+                return ResourceManager.GetString("WaiErrorDialogCaption", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to There is no recipient to check..
+        /// </summary>
+        internal static string NoRecipientToCheckText {
+            get {
+                return ResourceManager.GetString("NoRecipientToCheckText", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to No recipient.
+        /// </summary>
+        internal static string NoRecipientToCheckTitle {
+            get {
+                return ResourceManager.GetString("NoRecipientToCheckTitle", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap Text_16x16_16 {
+            get {
+                object obj = ResourceManager.GetObject("Text_16x16_16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to (nothing).
+        /// </summary>
+        internal static string Nothing {
+            get {
+                return ResourceManager.GetString("Nothing", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to {0} ({1}) requires a condition..
+        /// </summary>
+        internal static string String_Arg0OfArg1RequiredFor {
+            get {
+                return ResourceManager.GetString("String_Arg0OfArg1RequiredFor", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to (not set).
+        /// </summary>
+        internal static string NotSet {
+            get {
+                return ResourceManager.GetString("NotSet", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Default condition of {0} ({1}).
+        /// </summary>
+        internal static string DefaultConditionDescription {
+            get {
+                return ResourceManager.GetString("DefaultConditionDescription", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to sizebar.exe.
+        /// </summary>
+        internal static string SizebarFilename {
+            get {
+                return ResourceManager.GetString("SizebarFilename", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string iof {
+            get {
+                return ResourceManager.GetString("iof", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string fsx {
+            get {
+                return ResourceManager.GetString("fsx", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string jgj {
+            get {
+                return ResourceManager.GetString("jgj", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string jgk {
+            get {
+                return ResourceManager.GetString("jgk", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string irc {
+            get {
+                return ResourceManager.GetString("irc", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to (default domain).
+        /// </summary>
+        internal static string Domain_Default {
+            get {
+                return ResourceManager.GetString("Domain_Default", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The remote host is not a valid domain name or IP address..
+        /// </summary>
+        internal static string NetworkAuthenticateSensor_RemoteHost_InvalidDomainName {
+            get {
+                return ResourceManager.GetString("NetworkAuthenticateSensor_RemoteHost_InvalidDomainName", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The base check method was called for sensor "{0}" (Id {1}, type {2})..
+        /// </summary>
+        internal static string Log_BaseCheckMethodCalled {
+            get {
+                return ResourceManager.GetString("Log_BaseCheckMethodCalled", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to (invalid).
+        /// </summary>
+        internal static string ErrorMessageInvalidX {
+            get {
+                return ResourceManager.GetString("ErrorMessageInvalidX", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Path: {0}, size limit: {1}.
+        /// </summary>
+        internal static string SizeSensor_Information {
+            get {
+                return ResourceManager.GetString("SizeSensor_Information", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to (not available).
+        /// </summary>
+        internal static string NotAvailable {
+            get {
+                return ResourceManager.GetString("NotAvailable", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string iuv {
+            get {
+                return ResourceManager.GetString("iuv", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to (unspecified).
+        /// </summary>
+        internal static string Unspecified {
+            get {
+                return ResourceManager.GetString("Unspecified", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The path {0} was not found..
+        /// </summary>
+        internal static string PathNotFound {
+            get {
+                return ResourceManager.GetString("PathNotFound", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to (not specified).
+        /// </summary>
+        internal static string TextNotSpecified {
+            get {
+                return ResourceManager.GetString("TextNotSpecified", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to (none).
+        /// </summary>
+        internal static string DefaultNull {
+            get {
+                return ResourceManager.GetString("DefaultNull", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Default condition of {0} ({1}).
+        /// </summary>
+        internal static string Sensor_DefaultCondition_Description {
+            get {
+                return ResourceManager.GetString("Sensor_DefaultCondition_Description", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The type {0} has no parameterless constructor..
+        /// </summary>
+        internal static string Z0091_NoCtor {
+            get {
+                return ResourceManager.GetString("Z0091_NoCtor", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The argument must not be null..
+        /// </summary>
+        internal static string Z0083_InvalidArg {
+            get {
+                return ResourceManager.GetString("Z0083_InvalidArg", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The argument must not be null..
+        /// </summary>
+        internal static string Z0084_InvalidArg {
+            get {
+                return ResourceManager.GetString("Z0084_InvalidArg", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The argument must not be null..
+        /// </summary>
+        internal static string Z0085_InvalidArg {
+            get {
+                return ResourceManager.GetString("Z0085_InvalidArg", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Cannot convert {0} to {1}..
+        /// </summary>
+        internal static string Z0083_InvalidCast {
+            get {
+                return ResourceManager.GetString("Z0083_InvalidCast", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The parameter must not be null..
+        /// </summary>
+        internal static string Z0083_InvalidParam {
+            get {
+                return ResourceManager.GetString("Z0083_InvalidParam", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Cannot read the property {0} of {1}..
+        /// </summary>
+        internal static string Z0099_CantReadFromProp {
+            get {
+                return ResourceManager.GetString("Z0099_CantReadFromProp", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Cannot find the property {0} on {1}..
+        /// </summary>
+        internal static string Z0100_CantFindPropOnObj {
+            get {
+                return ResourceManager.GetString("Z0100_CantFindPropOnObj", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Cannot find the property {0} on {1}..
+        /// </summary>
+        internal static string Z0106_CantFindPropOnObj {
+            get {
+                return ResourceManager.GetString("Z0106_CantFindPropOnObj", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Cannot read the property {0} of {1}..
+        /// </summary>
+        internal static string Z0098_CantReadFromProp {
+            get {
+                return ResourceManager.GetString("Z0098_CantReadFromProp", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Cannot read the property {0} of {1}..
+        /// </summary>
+        internal static string Z0097_CantReadFromProp {
+            get {
+                return ResourceManager.GetString("Z0097_CantReadFromProp", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Cannot read the property {0} of {1}..
+        /// </summary>
+        internal static string Z0101_CantReadFromProp {
+            get {
+                return ResourceManager.GetString("Z0101_CantReadFromProp", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Hint.
+        /// </summary>
+        internal static string ApplicationStatus_HintCaption {
+            get {
+                return ResourceManager.GetString("ApplicationStatus_HintCaption", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The database file {2} is larger than {1} MB. Please reduce the amount of stored data.  {0}.
+        /// </summary>
+        internal static string DatabaseSettingsViewModel_CheckDatabaseMaximumSize {
+            get {
+                return ResourceManager.GetString("DatabaseSettingsViewModel_CheckDatabaseMaximumSize", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Choose "Remind me later" to see this message again later..
+        /// </summary>
+        internal static string RemindMeLater_Caption_Hint {
+            get {
+                return ResourceManager.GetString("RemindMeLater_Caption_Hint", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Do not show this message again.
+        /// </summary>
+        internal static string DatabaseSettingsViewModel_CheckDatabaseMaximumSizeDoNotAskAgain {
+            get {
+                return ResourceManager.GetString("DatabaseSettingsViewModel_CheckDatabaseMaximumSizeDoNotAskAgain", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Close.
+        /// </summary>
+        internal static string ButtonClose {
+            get {
+                return ResourceManager.GetString("ButtonClose", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The sensor has signalled..
+        /// </summary>
+        internal static string SensorUserControl_ToolTip_Signaled {
+            get {
+                return ResourceManager.GetString("SensorUserControl_ToolTip_Signaled", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Throttled: the value changed..
+        /// </summary>
+        internal static string SensorUserControl_ToolTip_ThrottleValueChange {
+            get {
+                return ResourceManager.GetString("SensorUserControl_ToolTip_ThrottleValueChange", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Test template parameters.
+        /// </summary>
+        internal static string _questionActionTestTemplateParametersText_ {
+            get {
+                return ResourceManager.GetString("_questionActionTestTemplateParametersText_", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The parameters used to test the template..
+        /// </summary>
+        internal static string _questionActionTestTemplateParametersDescription {
+            get {
+                return ResourceManager.GetString("_questionActionTestTemplateParametersDescription", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Computer.
+        /// </summary>
+        internal static string _questionNetSendComputerText_ {
+            get {
+                return ResourceManager.GetString("_questionNetSendComputerText_", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The computer the message is sent to..
+        /// </summary>
+        internal static string _questionNetSendComputerDescription_ {
+            get {
+                return ResourceManager.GetString("_questionNetSendComputerDescription_", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap jcd {
+            get {
+                object obj = ResourceManager.GetObject("jcd", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string iyd {
+            get {
+                return ResourceManager.GetString("iyd", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string irj {
+            get {
+                return ResourceManager.GetString("irj", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to (no exception).
+        /// </summary>
+        internal static string DEBUG_NO_EXCEPTION_CALL {
+            get {
+                return ResourceManager.GetString("DEBUG_NO_EXCEPTION_CALL", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to {0}: {1}.
+        /// </summary>
+        internal static string SENSOR_DATA_STATUS_TEXT {
+            get {
+                return ResourceManager.GetString("SENSOR_DATA_STATUS_TEXT", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to (no sensor data).
+        /// </summary>
+        internal static string DEBUG_SENSOR_DATA_MISSING {
+            get {
+                return ResourceManager.GetString("DEBUG_SENSOR_DATA_MISSING", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to (invalid value).
+        /// </summary>
+        internal static string INVALID_VALUE_STRING {
+            get {
+                return ResourceManager.GetString("INVALID_VALUE_STRING", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to (unknown).
+        /// </summary>
+        internal static string UNKNOWN_VALUE_STRING {
+            get {
+                return ResourceManager.GetString("UNKNOWN_VALUE_STRING", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Default.
+        /// </summary>
+        internal static string Default_Sentinel {
+            get {
+                return ResourceManager.GetString("Default_Sentinel", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Microsoft SQL Server.
+        /// </summary>
+        internal static string ConfigurationMSSQL {
+            get {
+                return ResourceManager.GetString("ConfigurationMSSQL", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to MySQL.
+        /// </summary>
+        internal static string ConfigurationMySQL {
+            get {
+                return ResourceManager.GetString("ConfigurationMySQL", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Firebird.
+        /// </summary>
+        internal static string FirebirdConfiguration {
+            get {
+                return ResourceManager.GetString("FirebirdConfiguration", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The configuration file {0} could not be created: {1}.
+        /// </summary>
+        internal static string ConfigurationCanNotCreatePath {
+            get {
+                return ResourceManager.GetString("ConfigurationCanNotCreatePath", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Configuration.
+        /// </summary>
+        internal static string ConfigurationCanNotCreatePathCaption {
+            get {
+                return ResourceManager.GetString("ConfigurationCanNotCreatePathCaption", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The configuration could not be read..
+        /// </summary>
+        internal static string ConfigurationErrorRead {
+            get {
+                return ResourceManager.GetString("ConfigurationErrorRead", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The configuration file is invalid..
+        /// </summary>
+        internal static string ConfigurationFileInvalid {
+            get {
+                return ResourceManager.GetString("ConfigurationFileInvalid", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to SQLite.
+        /// </summary>
+        internal static string ConfigurationSqLite {
+            get {
+                return ResourceManager.GetString("ConfigurationSqLite", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to No check.
+        /// </summary>
+        internal static string SensorCheckIntervalNoCheck {
+            get {
+                return ResourceManager.GetString("SensorCheckIntervalNoCheck", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to {0} d {1} h {2} min {3} s.
+        /// </summary>
+        internal static string SensorCheckIntervalDHMSFormat {
+            get {
+                return ResourceManager.GetString("SensorCheckIntervalDHMSFormat", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to {0} h {1} min {2} s.
+        /// </summary>
+        internal static string SensorCheckIntervalHMSFormat {
+            get {
+                return ResourceManager.GetString("SensorCheckIntervalHMSFormat", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to {0} min {1} s.
+        /// </summary>
+        internal static string SensorCheckIntervalMSFormat {
+            get {
+                return ResourceManager.GetString("SensorCheckIntervalMSFormat", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to {0} s.
+        /// </summary>
+        internal static string SensorCheckIntervalSFormat {
+            get {
+                return ResourceManager.GetString("SensorCheckIntervalSFormat", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to {0} ms.
+        /// </summary>
+        internal static string SensorCheckIntervalMSECFormat {
+            get {
+                return ResourceManager.GetString("SensorCheckIntervalMSECFormat", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string irl {
+            get {
+                return ResourceManager.GetString("irl", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string jcr {
+            get {
+                return ResourceManager.GetString("jcr", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The mail server of {0} could not be found (DNS MX lookup failed)..
+        /// </summary>
+        internal static string SendMailService_DnsMxLookupFailedEmail {
+            get {
+                return ResourceManager.GetString("SendMailService_DnsMxLookupFailedEmail", resourceCulture);
+            }
+        }
     }
 }

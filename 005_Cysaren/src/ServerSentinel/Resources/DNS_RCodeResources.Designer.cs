@@ -68,5 +68,59 @@ namespace Cysaren.ServerSentinel.Resources {
                 return ResourceManager.GetString(global::pg.ihs(87838), resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Format error.
+        /// </summary>
+        internal static string FORMAT_ERROR {
+            get {
+                return ResourceManager.GetString("FORMAT_ERROR", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Name error.
+        /// </summary>
+        internal static string NAME_ERROR {
+            get {
+                return ResourceManager.GetString("NAME_ERROR", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Not implemented.
+        /// </summary>
+        internal static string NOT_IMPLEMENTED {
+            get {
+                return ResourceManager.GetString("NOT_IMPLEMENTED", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to No error.
+        /// </summary>
+        internal static string NO_ERROR {
+            get {
+                return ResourceManager.GetString("NO_ERROR", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Refused.
+        /// </summary>
+        internal static string REFUSED {
+            get {
+                return ResourceManager.GetString("REFUSED", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Server failure.
+        /// </summary>
+        internal static string SERVER_FAILURE {
+            get {
+                return ResourceManager.GetString("SERVER_FAILURE", resourceCulture);
+            }
+        }
     }
 }

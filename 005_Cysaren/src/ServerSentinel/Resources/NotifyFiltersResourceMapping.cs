@@ -1,8 +1,6 @@
 using System.IO;
-using Cysaren.ResourceUtils;
-using Cysaren.Repository;
+using Jam.ResourceUtils;
 using NHibernate;
-using Cysaren.Data.Repository;
 using Cysaren.Data;
 using System.Resources;
 

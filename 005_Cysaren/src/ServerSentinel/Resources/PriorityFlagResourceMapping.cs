@@ -1,7 +1,5 @@
-using Cysaren.ResourceUtils;
-using Cysaren.Repository;
+using Jam.ResourceUtils;
 using NHibernate;
-using Cysaren.Data.Repository;
 using Cysaren.Data;
 using System.Resources;
 
@@ -9,7 +7,7 @@ namespace Cysaren.ServerSentinel.Resources {
     /// <summary>
     /// Сопоставление ресурсов значений перечисления 'Priority flag'
     /// </summary>
-    public class PriorityFlagResourceMapping : ResourceMapping<Net.PriorityFlag> {
+    public class PriorityFlagResourceMapping : ResourceMapping<Jam.Net.PriorityFlag> {
 
         /// <summary>
         /// Registration runs from Lowest to Highest. Each member reads its text from
@@ -17,19 +15,19 @@ namespace Cysaren.ServerSentinel.Resources {
         /// renaming the resource entry too.
         /// </summary>
         public PriorityFlagResourceMapping() {
-            Member(Net.PriorityFlag.Lowest, i => {
+            Member(Jam.Net.PriorityFlag.Lowest, i => {
                     i.DisplayName = PriorityFlagResources.Lowest;
                 });
-            Member(Net.PriorityFlag.Low, i => {
+            Member(Jam.Net.PriorityFlag.Low, i => {
                     i.DisplayName = PriorityFlagResources.Low;
                 });
-            Member(Net.PriorityFlag.Normal, i => {
+            Member(Jam.Net.PriorityFlag.Normal, i => {
                     i.DisplayName = PriorityFlagResources.Normal;
                 });
-            Member(Net.PriorityFlag.High, i => {
+            Member(Jam.Net.PriorityFlag.High, i => {
                     i.DisplayName = PriorityFlagResources.High;
                 });
-            Member(Net.PriorityFlag.Highest, i => {
+            Member(Jam.Net.PriorityFlag.Highest, i => {
                     // Any PriorityFlag member not listed in this constructor gets no localized
                     // display name from this mapping.
                     i.DisplayName = PriorityFlagResources.Highest;

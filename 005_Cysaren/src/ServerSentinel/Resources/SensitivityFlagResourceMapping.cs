@@ -1,7 +1,5 @@
-using Cysaren.ResourceUtils;
-using Cysaren.Repository;
+using Jam.ResourceUtils;
 using NHibernate;
-using Cysaren.Data.Repository;
 using Cysaren.Data;
 using System.Resources;
 
@@ -9,7 +7,7 @@ namespace Cysaren.ServerSentinel.Resources {
     /// <summary>
     /// Сопоставление ресурсов значений перечисления 'Sensitivity flag'
     /// </summary>
-    public class SensitivityFlagResourceMapping : ResourceMapping<Net.SensitivityFlag> {
+    public class SensitivityFlagResourceMapping : ResourceMapping<Jam.Net.SensitivityFlag> {
 
         /// <summary>
         /// Each SensitivityFlag member is paired with the SensitivityFlagResources property of the
@@ -17,21 +15,21 @@ namespace Cysaren.ServerSentinel.Resources {
         /// compile time.
         /// </summary>
         public SensitivityFlagResourceMapping() {
-            Member(Net.SensitivityFlag.Normal, i => {
+            Member(Jam.Net.SensitivityFlag.Normal, i => {
                     i.DisplayName = SensitivityFlagResources.Normal;
                 });
-            Member(Net.SensitivityFlag.Confidential, i => {
+            Member(Jam.Net.SensitivityFlag.Confidential, i => {
                     i.DisplayName = SensitivityFlagResources.Confidential;
                 });
-            Member(Net.SensitivityFlag.Personal, i => {
+            Member(Jam.Net.SensitivityFlag.Personal, i => {
                     i.DisplayName = SensitivityFlagResources.Personal;
                 });
-            Member(Net.SensitivityFlag.Private, i => {
+            Member(Jam.Net.SensitivityFlag.Private, i => {
                     i.DisplayName = SensitivityFlagResources.Private;
                 });
             // Secret is the last registered value. Any member added to SensitivityFlag needs a
             // matching resource entry and Member call.
-            Member(Net.SensitivityFlag.Secret, i => {
+            Member(Jam.Net.SensitivityFlag.Secret, i => {
                     i.DisplayName = SensitivityFlagResources.Secret;
                 });
         }

@@ -1,7 +1,5 @@
-using Cysaren.ResourceUtils;
-using Cysaren.Repository;
+using Jam.ResourceUtils;
 using NHibernate;
-using Cysaren.Data.Repository;
 using Cysaren.Data;
 using System.Resources;
 

@@ -3,8 +3,8 @@ namespace Cysaren.ServerSentinel.SensorControls
     partial class EditSensorXml
     {
         private System.ComponentModel.IContainer components = null;
-        private Cysaren.Shell.PathEdit _XmlPathEditControl;
-        private Cysaren.Forms.ExtendedPanel mcPnlCaption;
+        private Jam.Shell.PathEdit _XmlPathEditControl;
+        private Jam.Forms.ExtendedPanel mcPnlCaption;
         private System.Windows.Forms.Label lblXPathExpressionHeader;
         private System.Windows.Forms.Label lblXmlPath;
         private System.Windows.Forms.TableLayoutPanel tlpXPaths;
@@ -19,8 +19,8 @@ namespace Cysaren.ServerSentinel.SensorControls
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(EditSensorXml));
             System.Drawing.Drawing2D.GraphicsPath graphicsPath1 = new System.Drawing.Drawing2D.GraphicsPath();
             System.Drawing.Drawing2D.GraphicsPath graphicsPath2 = new System.Drawing.Drawing2D.GraphicsPath();
-            this._XmlPathEditControl = new Cysaren.Shell.PathEdit();
-            this.mcPnlCaption = new Cysaren.Forms.ExtendedPanel();
+            this._XmlPathEditControl = new Jam.Shell.PathEdit();
+            this.mcPnlCaption = new Jam.Forms.ExtendedPanel();
             this.tlpXPaths = new System.Windows.Forms.TableLayoutPanel();
             this.lblXPathNameHeader = new System.Windows.Forms.Label();
             this.lblXPathExpressionHeader = new System.Windows.Forms.Label();
@@ -51,7 +51,7 @@ namespace Cysaren.ServerSentinel.SensorControls
             // 
             resources.ApplyResources(this.mcPnlCaption, "mcPnlCaption");
             this.mcPnlCaption.BorderColor = System.Drawing.Color.Gray;
-            this.mcPnlCaption.BufferPaintCornerStyle = Cysaren.Forms.CornerStyle.Rounded;
+            this.mcPnlCaption.BufferPaintCornerStyle = Jam.Forms.CornerStyle.Rounded;
             this.mcPnlCaption.CaptionColorOne = System.Drawing.Color.White;
             this.mcPnlCaption.CaptionColorTwo = System.Drawing.Color.FromArgb(155, 255, 165, 0);
             this.mcPnlCaption.CaptionFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));

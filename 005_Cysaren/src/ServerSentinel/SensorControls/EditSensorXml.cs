@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 
 using Cysaren.ExtensionMethods;
-using Cysaren.Forms;
+using Jam.Forms;
 using Cysaren.ServerSentinel.Components;
 using Cysaren.ServerSentinel.Sensors;
 

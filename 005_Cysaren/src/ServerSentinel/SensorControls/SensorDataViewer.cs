@@ -1,6 +1,5 @@
 using Jam.Diagnostics;
 using Cysaren.ServerSentinel.Sensors;
-using Jam.Utils.WindowsForms;
 using System;
 using System.ComponentModel;
 using System.Drawing;

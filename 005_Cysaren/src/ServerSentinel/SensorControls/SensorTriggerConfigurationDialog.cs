@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Cysaren.ServerSentinel.Core.SensorControls;
 using Cysaren.ServerSentinel.Sensors;
-using Jam.Utils.WindowsForms;
 using System.Windows;
 
 namespace Cysaren.ServerSentinel.SensorControls

@@ -181,5 +181,23 @@ namespace Cysaren.ServerSentinel.SensorControls
                 return ResourceManager.GetString(global::pg.ihs(54091), resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to No month is selected..
+        /// </summary>
+        public static string Noninformation_NoMonthSelected {
+            get {
+                return ResourceManager.GetString("Noninformation_NoMonthSelected", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to No weekday is selected..
+        /// </summary>
+        public static string Noninformation_NoWeekdaySelected {
+            get {
+                return ResourceManager.GetString("Noninformation_NoWeekdaySelected", resourceCulture);
+            }
+        }
     }
 }

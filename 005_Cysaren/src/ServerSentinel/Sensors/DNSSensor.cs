@@ -16,7 +16,7 @@ using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Attributes;
 using Cysaren.ServerSentinel.Conditions;
 using Cysaren.ServerSentinel.Properties;
-using Cysaren.TemplateEngine;
+using Jam.TemplateEngine;
 using LumiSoft.Net.DNS;
 using LumiSoft.Net.DNS.Client;
 using NHibernate.Mapping.Attributes;

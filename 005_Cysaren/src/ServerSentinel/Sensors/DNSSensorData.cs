@@ -16,7 +16,6 @@ using Cysaren.ExtensionMethods;
 
 using Cysaren.ServerSentinel.Properties;
 
-using ImportantProperty = Cysaren.DataModel.Attributes.ImportantProperty;
 
 namespace Cysaren.ServerSentinel.Sensors
 {

@@ -125,5 +125,143 @@ namespace Cysaren.ServerSentinel.Sensors {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to DNS server.
+        /// </summary>
+        internal static string dnsservername {
+            get {
+                return ResourceManager.GetString("dnsservername", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Please enter valid IP addresses of DNS servers..
+        /// </summary>
+        internal static string Setting_DnsServer_NotValid {
+            get {
+                return ResourceManager.GetString("Setting_DnsServer_NotValid", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Servers: {0}, query: {1}, type: {2}.
+        /// </summary>
+        internal static string Sensor_Information {
+            get {
+                return ResourceManager.GetString("Sensor_Information", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The DNS query could not be evaluated..
+        /// </summary>
+        internal static string Sensor_CheckResult_CouldNotEvaluateDNSQuery {
+            get {
+                return ResourceManager.GetString("Sensor_CheckResult_CouldNotEvaluateDNSQuery", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to DNS sensor.
+        /// </summary>
+        internal static string resMapping_DisplayName {
+            get {
+                return ResourceManager.GetString("resMapping_DisplayName", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Queries a DNS server..
+        /// </summary>
+        internal static string resMapping_Description {
+            get {
+                return ResourceManager.GetString("resMapping_Description", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap DnsResMappingIcon16 {
+            get {
+                object obj = ResourceManager.GetObject("DnsResMappingIcon16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap DnsResMappingIcon32 {
+            get {
+                object obj = ResourceManager.GetObject("DnsResMappingIcon32", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap DnsResMappingIcon64 {
+            get {
+                object obj = ResourceManager.GetObject("DnsResMappingIcon64", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Query.
+        /// </summary>
+        internal static string QueryText {
+            get {
+                return ResourceManager.GetString("QueryText", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The name to look up..
+        /// </summary>
+        internal static string QueryText_Description {
+            get {
+                return ResourceManager.GetString("QueryText_Description", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Query type.
+        /// </summary>
+        internal static string QueryType {
+            get {
+                return ResourceManager.GetString("QueryType", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The type of record to look up..
+        /// </summary>
+        internal static string QueryType_Description {
+            get {
+                return ResourceManager.GetString("QueryType_Description", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Servers.
+        /// </summary>
+        internal static string Servers {
+            get {
+                return ResourceManager.GetString("Servers", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The IP addresses of the DNS servers..
+        /// </summary>
+        internal static string Servers_Description {
+            get {
+                return ResourceManager.GetString("Servers_Description", resourceCulture);
+            }
+        }
     }
 }

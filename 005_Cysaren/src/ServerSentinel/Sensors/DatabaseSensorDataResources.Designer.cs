@@ -99,5 +99,59 @@ namespace Cysaren.ServerSentinel.Sensors {
         return ResourceManager.GetString(global::pg.ihs(39686), manCulture);
       }
     }
+
+    /// <summary>
+    ///   Looks up a localized string similar to Database sensor data.
+    /// </summary>
+    internal static string DisplayName {
+        get {
+            return ResourceManager.GetString("DisplayName", manCulture);
+        }
+    }
+
+    /// <summary>
+    ///   Looks up a localized string similar to The result of a database query..
+    /// </summary>
+    internal static string Description {
+        get {
+            return ResourceManager.GetString("Description", manCulture);
+        }
+    }
+
+    /// <summary>
+    ///   Looks up a localized string similar to Result.
+    /// </summary>
+    internal static string ResultDisplayName {
+        get {
+            return ResourceManager.GetString("ResultDisplayName", manCulture);
+        }
+    }
+
+    /// <summary>
+    ///   Looks up a localized string similar to The value returned by the query..
+    /// </summary>
+    internal static string ResultDescription {
+        get {
+            return ResourceManager.GetString("ResultDescription", manCulture);
+        }
+    }
+
+    /// <summary>
+    ///   Looks up a localized string similar to Rows selected.
+    /// </summary>
+    internal static string RowsSelectedDisplayName {
+        get {
+            return ResourceManager.GetString("RowsSelectedDisplayName", manCulture);
+        }
+    }
+
+    /// <summary>
+    ///   Looks up a localized string similar to The number of rows the query returned..
+    /// </summary>
+    internal static string RowsSelectedDescription {
+        get {
+            return ResourceManager.GetString("RowsSelectedDescription", manCulture);
+        }
+    }
   }
 }

@@ -1,4 +1,3 @@
-using Cysaren.DataModel.Metadata;
 
 namespace Cysaren.ServerSentinel.Sensors
 {

@@ -138,5 +138,143 @@ namespace Cysaren.ServerSentinel.Sensors {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap DatabaseSensorIconLarge {
+            get {
+                object obj = ResourceManager.GetObject("DatabaseSensorIconLarge", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap DatabaseSensorIcon {
+            get {
+                object obj = ResourceManager.GetObject("DatabaseSensorIcon", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap DatabaseSensorIconSmall {
+            get {
+                object obj = ResourceManager.GetObject("DatabaseSensorIconSmall", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Connection string.
+        /// </summary>
+        internal static string ConnectionStringDisplayName {
+            get {
+                return ResourceManager.GetString("ConnectionStringDisplayName", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The connection string of the database..
+        /// </summary>
+        internal static string ConnectionStringDescription {
+            get {
+                return ResourceManager.GetString("ConnectionStringDescription", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to SQL statement.
+        /// </summary>
+        internal static string SqlStatementDisplayName {
+            get {
+                return ResourceManager.GetString("SqlStatementDisplayName", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The SQL statement to run..
+        /// </summary>
+        internal static string SqlStatementDescription {
+            get {
+                return ResourceManager.GetString("SqlStatementDescription", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Please enter a connection string..
+        /// </summary>
+        internal static string HintConnStringEmpty {
+            get {
+                return ResourceManager.GetString("HintConnStringEmpty", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Please enter an SQL statement..
+        /// </summary>
+        internal static string HintSqlEmpty {
+            get {
+                return ResourceManager.GetString("HintSqlEmpty", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to SQL: {0}.
+        /// </summary>
+        internal static string InformationTextTemplate {
+            get {
+                return ResourceManager.GetString("InformationTextTemplate", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The connection to the database failed..
+        /// </summary>
+        internal static string ErrorConnectionFailed {
+            get {
+                return ResourceManager.GetString("ErrorConnectionFailed", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The query failed: {0}.
+        /// </summary>
+        internal static string ErrorExecutingRequest {
+            get {
+                return ResourceManager.GetString("ErrorExecutingRequest", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to An ODBC data source name is used..
+        /// </summary>
+        internal static string InfoOdbcDsnUsed {
+            get {
+                return ResourceManager.GetString("InfoOdbcDsnUsed", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to DatabaseSensorData.
+        /// </summary>
+        internal static string PackageName {
+            get {
+                return ResourceManager.GetString("PackageName", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Connection settings.
+        /// </summary>
+        internal static string ConnectionSettingsGroup {
+            get {
+                return ResourceManager.GetString("ConnectionSettingsGroup", resourceCulture);
+            }
+        }
     }
 }

@@ -8,7 +8,7 @@ using System.Net;
 using System.Runtime.Serialization;
 using System.Text;
 using System.Xml.Serialization;
-using Cysaren.Diagnostics.Logging;
+using Jam.Diagnostics.Logging;
 using Cysaren.ServerSentinel.Actions;
 using Cysaren.ServerSentinel.Attributes;
 using Cysaren.DataModel.Attributes;

@@ -135,5 +135,77 @@ namespace Cysaren.ServerSentinel.Sensors {
         return ResourceManager.GetString(global::pg.ihs(39686), manCulture);
       }
     }
+
+    /// <summary>
+    ///   Looks up a localized string similar to Directory sensor data.
+    /// </summary>
+    internal static string DisplayNameDirSensData {
+        get {
+            return ResourceManager.GetString("DisplayNameDirSensData", manCulture);
+        }
+    }
+
+    /// <summary>
+    ///   Looks up a localized string similar to The size of a directory..
+    /// </summary>
+    internal static string DescriptionDirSensData {
+        get {
+            return ResourceManager.GetString("DescriptionDirSensData", manCulture);
+        }
+    }
+
+    /// <summary>
+    ///   Looks up a localized string similar to Allocated size.
+    /// </summary>
+    internal static string DisplayNameAllocatedSize {
+        get {
+            return ResourceManager.GetString("DisplayNameAllocatedSize", manCulture);
+        }
+    }
+
+    /// <summary>
+    ///   Looks up a localized string similar to The space the directory takes on the disk..
+    /// </summary>
+    internal static string DescriptionAllocatedSize {
+        get {
+            return ResourceManager.GetString("DescriptionAllocatedSize", manCulture);
+        }
+    }
+
+    /// <summary>
+    ///   Looks up a localized string similar to Directories.
+    /// </summary>
+    internal static string DisplayNameDirectoryCount {
+        get {
+            return ResourceManager.GetString("DisplayNameDirectoryCount", manCulture);
+        }
+    }
+
+    /// <summary>
+    ///   Looks up a localized string similar to The number of directories..
+    /// </summary>
+    internal static string DescriptionDirectoryCount {
+        get {
+            return ResourceManager.GetString("DescriptionDirectoryCount", manCulture);
+        }
+    }
+
+    /// <summary>
+    ///   Looks up a localized string similar to Files.
+    /// </summary>
+    internal static string DisplayNameFileCount {
+        get {
+            return ResourceManager.GetString("DisplayNameFileCount", manCulture);
+        }
+    }
+
+    /// <summary>
+    ///   Looks up a localized string similar to The number of files..
+    /// </summary>
+    internal static string DescriptionFileCount {
+        get {
+            return ResourceManager.GetString("DescriptionFileCount", manCulture);
+        }
+    }
   }
 }

@@ -1,6 +1,6 @@
 namespace Cysaren.ServerSentinel.Sensors
 {
-    using Jam.Forms.Editors;
+    using Jam.Forms;
     using Jam.Observables;
     using Cysaren.ServerSentinel.Metadata;
     using Cysaren.UI;

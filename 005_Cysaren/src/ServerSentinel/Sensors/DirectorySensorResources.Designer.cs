@@ -138,5 +138,86 @@ namespace Cysaren.ServerSentinel.Sensors {
                 return ResourceManager.GetString("NameError", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Directory: {0}.
+        /// </summary>
+        internal static string InfoLabelDescription {
+            get {
+                return ResourceManager.GetString("InfoLabelDescription", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Please enter a local path to scan..
+        /// </summary>
+        internal static string DirectorySensorSettingsHintNoLocalPath {
+            get {
+                return ResourceManager.GetString("DirectorySensorSettingsHintNoLocalPath", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to No local scan path is set..
+        /// </summary>
+        internal static string NoLocalScanPathSet {
+            get {
+                return ResourceManager.GetString("NoLocalScanPathSet", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The path {0} is available, but it has no scan state..
+        /// </summary>
+        internal static string RootPathAvailableButNoScanState {
+            get {
+                return ResourceManager.GetString("RootPathAvailableButNoScanState", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The path {0} is available, but its scan failed..
+        /// </summary>
+        internal static string RootPathAvailableButScanFailed {
+            get {
+                return ResourceManager.GetString("RootPathAvailableButScanFailed", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The path {0} is available, but its scan state is not known..
+        /// </summary>
+        internal static string RootPathAvailableButScanStateNotKnown {
+            get {
+                return ResourceManager.GetString("RootPathAvailableButScanStateNotKnown", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to A scan is running; no result is available yet..
+        /// </summary>
+        internal static string RootPathAvailablScanRunningNotAvailable {
+            get {
+                return ResourceManager.GetString("RootPathAvailablScanRunningNotAvailable", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The check timed out..
+        /// </summary>
+        internal static string CheckTimeout {
+            get {
+                return ResourceManager.GetString("CheckTimeout", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The output of sizebar could not be read: {0}.
+        /// </summary>
+        internal static string UnableToParseSizebarOutput {
+            get {
+                return ResourceManager.GetString("UnableToParseSizebarOutput", resourceCulture);
+            }
+        }
     }
 }

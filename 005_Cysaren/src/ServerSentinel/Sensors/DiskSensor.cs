@@ -18,7 +18,7 @@ using global::Cysaren.ServerSentinel.Attributes;
 using global::Cysaren.ServerSentinel.Conditions;
 using global::Cysaren.ServerSentinel.Net;
 using global::Cysaren.ServerSentinel.Properties;
-using global::Cysaren.TemplateEngine;
+using global::Jam.TemplateEngine;
 using NHibernate.Mapping.Attributes;
 using System.Management;
 using Cysaren.ServerSentinel.Group;
@@ -156,7 +156,7 @@ namespace Cysaren.ServerSentinel.Sensors
 		[XmlIgnore]
 		public virtual string DiskUncPath {
 			get {
-				if (Cysaren.Shell.PathCollection.IsUNCPath(Path)) {
+				if (Jam.Shell.PathCollection.IsUNCPath(Path)) {
 					return Path;
 				}
 				

@@ -171,5 +171,131 @@ namespace Cysaren.ServerSentinel.Sensors {
         return ResourceManager.GetString(global::pg.ihs(39686), manCulture);
       }
     }
+
+    /// <summary>
+    ///   Looks up a localized string similar to Disk sensor data.
+    /// </summary>
+    internal static string DisplayNameDiskSensData {
+        get {
+            return ResourceManager.GetString("DisplayNameDiskSensData", manCulture);
+        }
+    }
+
+    /// <summary>
+    ///   Looks up a localized string similar to The space of a disk..
+    /// </summary>
+    internal static string DescriptionDiskSensData {
+        get {
+            return ResourceManager.GetString("DescriptionDiskSensData", manCulture);
+        }
+    }
+
+    /// <summary>
+    ///   Looks up a localized string similar to Available bytes.
+    /// </summary>
+    internal static string DisplayNameAvailableBytes {
+        get {
+            return ResourceManager.GetString("DisplayNameAvailableBytes", manCulture);
+        }
+    }
+
+    /// <summary>
+    ///   Looks up a localized string similar to The bytes available to the user..
+    /// </summary>
+    internal static string DescriptionAvailableBytes {
+        get {
+            return ResourceManager.GetString("DescriptionAvailableBytes", manCulture);
+        }
+    }
+
+    /// <summary>
+    ///   Looks up a localized string similar to Free bytes.
+    /// </summary>
+    internal static string DisplayNameFreeBytes {
+        get {
+            return ResourceManager.GetString("DisplayNameFreeBytes", manCulture);
+        }
+    }
+
+    /// <summary>
+    ///   Looks up a localized string similar to The free bytes of the disk..
+    /// </summary>
+    internal static string DescriptionFreeBytes {
+        get {
+            return ResourceManager.GetString("DescriptionFreeBytes", manCulture);
+        }
+    }
+
+    /// <summary>
+    ///   Looks up a localized string similar to Total bytes.
+    /// </summary>
+    internal static string DisplayNameTotalBytes {
+        get {
+            return ResourceManager.GetString("DisplayNameTotalBytes", manCulture);
+        }
+    }
+
+    /// <summary>
+    ///   Looks up a localized string similar to The size of the disk..
+    /// </summary>
+    internal static string DescriptionTotalBytes {
+        get {
+            return ResourceManager.GetString("DescriptionTotalBytes", manCulture);
+        }
+    }
+
+    /// <summary>
+    ///   Looks up a localized string similar to Used bytes.
+    /// </summary>
+    internal static string DisplayNameUsedBytes {
+        get {
+            return ResourceManager.GetString("DisplayNameUsedBytes", manCulture);
+        }
+    }
+
+    /// <summary>
+    ///   Looks up a localized string similar to The used bytes of the disk..
+    /// </summary>
+    internal static string DescriptionUsedBytes {
+        get {
+            return ResourceManager.GetString("DescriptionUsedBytes", manCulture);
+        }
+    }
+
+    /// <summary>
+    ///   Looks up a localized string similar to Free (%).
+    /// </summary>
+    internal static string DisplayNameFreePercentage {
+        get {
+            return ResourceManager.GetString("DisplayNameFreePercentage", manCulture);
+        }
+    }
+
+    /// <summary>
+    ///   Looks up a localized string similar to The free space in percent..
+    /// </summary>
+    internal static string DescriptionFreePercentage {
+        get {
+            return ResourceManager.GetString("DescriptionFreePercentage", manCulture);
+        }
+    }
+
+    /// <summary>
+    ///   Looks up a localized string similar to Used (%).
+    /// </summary>
+    internal static string DisplayNamePercentageUsed {
+        get {
+            return ResourceManager.GetString("DisplayNamePercentageUsed", manCulture);
+        }
+    }
+
+    /// <summary>
+    ///   Looks up a localized string similar to The used space in percent..
+    /// </summary>
+    internal static string DescriptionPercentageUsed {
+        get {
+            return ResourceManager.GetString("DescriptionPercentageUsed", manCulture);
+        }
+    }
   }
 }

@@ -237,5 +237,59 @@ namespace Cysaren.ServerSentinel.Sensors {
                 return ResourceManager.GetString("usedpercent_DisplayName", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Disk: {0}.
+        /// </summary>
+        internal static string DescriptionFormatString {
+            get {
+                return ResourceManager.GetString("DescriptionFormatString", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Please enter a host name or IP address and a path..
+        /// </summary>
+        internal static string errorNameOrIpPathNotSet {
+            get {
+                return ResourceManager.GetString("errorNameOrIpPathNotSet", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The disk {0} could not be read: {1} (error {2}).
+        /// </summary>
+        internal static string errorAccessingDiskData {
+            get {
+                return ResourceManager.GetString("errorAccessingDiskData", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to No path is set..
+        /// </summary>
+        internal static string errorPathNotSet {
+            get {
+                return ResourceManager.GetString("errorPathNotSet", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The host is unknown..
+        /// </summary>
+        internal static string errorUnknownHost {
+            get {
+                return ResourceManager.GetString("errorUnknownHost", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Access to the disk was denied..
+        /// </summary>
+        internal static string errorAccessDeniedDisk {
+            get {
+                return ResourceManager.GetString("errorAccessDeniedDisk", resourceCulture);
+            }
+        }
     }
 }

@@ -1,7 +1,7 @@
 namespace Cysaren.ServerSentinel.Sensors {
   using System.Linq.Expressions;
   using Cysaren.ServerSentinel.Metadata;
-  using Cysaren.Validation;
+  using Jam.Validation;
   
   
   /// <summary>

@@ -1,6 +1,6 @@
 namespace Cysaren.ServerSentinel.Sensors {
   using System.Linq.Expressions;
-  using Cysaren.ResourceUtils;
+  using Jam.ResourceUtils;
    
   
   /// <summary>

@@ -291,5 +291,215 @@ namespace Cysaren.ServerSentinel.Sensors {
                 return ResourceManager.GetString(pg.ihs(58028), resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Host.
+        /// </summary>
+        internal static string ExecSensor_GroupHost {
+            get {
+                return ResourceManager.GetString("ExecSensor_GroupHost", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Command.
+        /// </summary>
+        internal static string ExecSensor_GroupCommand {
+            get {
+                return ResourceManager.GetString("ExecSensor_GroupCommand", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string jpi {
+            get {
+                return ResourceManager.GetString("jpi", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string jos {
+            get {
+                return ResourceManager.GetString("jos", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string jph {
+            get {
+                return ResourceManager.GetString("jph", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string jpo {
+            get {
+                return ResourceManager.GetString("jpo", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string jop {
+            get {
+                return ResourceManager.GetString("jop", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string joo {
+            get {
+                return ResourceManager.GetString("joo", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string jpq {
+            get {
+                return ResourceManager.GetString("jpq", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string jot {
+            get {
+                return ResourceManager.GetString("jot", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Execute sensor.
+        /// </summary>
+        internal static string ExecSensorDisplayName {
+            get {
+                return ResourceManager.GetString("ExecSensorDisplayName", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Runs a program and checks its exit code and output..
+        /// </summary>
+        internal static string ExecSensorDescription {
+            get {
+                return ResourceManager.GetString("ExecSensorDescription", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap ExecSensorIcon {
+            get {
+                object obj = ResourceManager.GetObject("ExecSensorIcon", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap ExecSensorIconExtraBig {
+            get {
+                object obj = ResourceManager.GetObject("ExecSensorIconExtraBig", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap ExecSensorIconOnlyIcon {
+            get {
+                object obj = ResourceManager.GetObject("ExecSensorIconOnlyIcon", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Arguments.
+        /// </summary>
+        internal static string ExecSensor_Arguments_DisplayName {
+            get {
+                return ResourceManager.GetString("ExecSensor_Arguments_DisplayName", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The arguments passed to the program..
+        /// </summary>
+        internal static string ExecSensor_Arguments_Description {
+            get {
+                return ResourceManager.GetString("ExecSensor_Arguments_Description", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to File name.
+        /// </summary>
+        internal static string ExecSensor_Filename_DisplayName {
+            get {
+                return ResourceManager.GetString("ExecSensor_Filename_DisplayName", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The program to run..
+        /// </summary>
+        internal static string ExecSensor_Filename_Description {
+            get {
+                return ResourceManager.GetString("ExecSensor_Filename_Description", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Host.
+        /// </summary>
+        internal static string ExecSensor_UncHost_DisplayName {
+            get {
+                return ResourceManager.GetString("ExecSensor_UncHost_DisplayName", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The computer the program runs on..
+        /// </summary>
+        internal static string ExecSensor_UncHost_Description {
+            get {
+                return ResourceManager.GetString("ExecSensor_UncHost_Description", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Working directory.
+        /// </summary>
+        internal static string ExecSensor_WorkingDirectory_DisplayName {
+            get {
+                return ResourceManager.GetString("ExecSensor_WorkingDirectory_DisplayName", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The directory the program starts in..
+        /// </summary>
+        internal static string ExecSensor_WorkingDirectory_Description {
+            get {
+                return ResourceManager.GetString("ExecSensor_WorkingDirectory_Description", resourceCulture);
+            }
+        }
     }
 }

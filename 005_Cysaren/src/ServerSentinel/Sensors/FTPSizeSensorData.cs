@@ -4,7 +4,6 @@ using System.Linq;
 using System.ComponentModel;
 
 using Cysaren.ServerSentinel.Converter;
-using Cysaren.ServerSentinel.Sensor;
 using Jam.TemplateEngine;
 using System.Xml.Serialization;
 using System.Runtime.Serialization;

@@ -18,12 +18,12 @@ namespace Cysaren.ServerSentinel.Sensors
 						cfg => {
 							cfg.AdditionalSettings = new Cysaren.ServerSentinel.Metadata.HostSettings();
 							// An empty host is reported as an error, not only a malformed one.
-							cfg.AddValidation(Cysaren.Validation.Validators.HostnameValidatorWithEmptyCheck, Cysaren.Observables.ValidationSeverity.Error);
+							cfg.AddValidation(Jam.Validation.Validators.HostnameValidatorWithEmptyCheck, Jam.Observables.ValidationSeverity.Error);
 						});
 				i.Property(el => el.Port,
 						cfg => {
 							// An invalid port blocks the settings with error severity.
-							cfg.AddValidation(Cysaren.Validation.Validators.PortValidator, Cysaren.Observables.ValidationSeverity.Error);
+							cfg.AddValidation(Jam.Validation.Validators.PortValidator, Jam.Observables.ValidationSeverity.Error);
 						});
 				i.Property(el => el.Credential);
 				i.Property(el => el.UseSSL);

@@ -1,5 +1,5 @@
 using System.ComponentModel;
-using Cysaren.ResourceUtils;
+using Jam.ResourceUtils;
 using Cysaren.ServerSentinel.Sensors;
 
 namespace Cysaren.ServerSentinel.Sensors

@@ -2,7 +2,7 @@ namespace Cysaren.ServerSentinel.Sensors
 {
     using System.ComponentModel;
 
-    using Cysaren.ResourceUtils;
+    using Jam.ResourceUtils;
 
     /// <summary>
     /// Names and describes each stored reading field in the settings screens; Content is labelled

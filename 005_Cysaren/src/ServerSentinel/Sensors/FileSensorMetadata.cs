@@ -1,7 +1,7 @@
 namespace Cysaren.ServerSentinel.Sensors
 {
     using Cysaren.ServerSentinel.Metadata;
-    using Cysaren.Validation;
+    using Jam.Validation;
 
     public class FileSensorMetadata : SensorMetadata<FileSensor>
     {

@@ -2,7 +2,7 @@ namespace Cysaren.ServerSentinel.Sensors
 {
     using System.Drawing;
 
-    using Cysaren.ResourceUtils;
+    using Jam.ResourceUtils;
 
     public class FileSensorResourceMapping : ResourceMapping<FileSensor>
     {

@@ -138,5 +138,41 @@ namespace Cysaren.ServerSentinel.Sensors {
                 return ResourceManager.GetString(pg.ihs(36681), resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The file path is invalid..
+        /// </summary>
+        internal static string InvalidFilePath {
+            get {
+                return ResourceManager.GetString("InvalidFilePath", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The file is not available..
+        /// </summary>
+        internal static string FileSensorMessageFilenotavailable {
+            get {
+                return ResourceManager.GetString("FileSensorMessageFilenotavailable", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The file path is invalid..
+        /// </summary>
+        internal static string SettingsValidation_ScanPathInvalid {
+            get {
+                return ResourceManager.GetString("SettingsValidation_ScanPathInvalid", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to File: {0}.
+        /// </summary>
+        internal static string AdditionalInformationFormatString {
+            get {
+                return ResourceManager.GetString("AdditionalInformationFormatString", resourceCulture);
+            }
+        }
     }
 }

@@ -1,8 +1,7 @@
 using Cysaren.DataModel;
 using Cysaren.DataModel.Attributes;
-using Cysaren.SentinelPlugin.Core;
-using Cysaren.TemplateEngine;
-using Cysaren.Utils;
+using Jam.TemplateEngine;
+using Jam.Utils;
 using System.IO;
 using System.Runtime.Serialization;
 

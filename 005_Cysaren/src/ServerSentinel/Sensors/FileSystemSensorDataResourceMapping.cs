@@ -2,7 +2,7 @@ namespace Cysaren.ServerSentinel.Sensors
 {
     using System.ComponentModel;
 
-    using Cysaren.ResourceUtils;
+    using Jam.ResourceUtils;
 
 
     /// <summary>

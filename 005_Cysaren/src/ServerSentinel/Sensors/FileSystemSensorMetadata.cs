@@ -20,7 +20,7 @@ namespace Cysaren.ServerSentinel.Sensors
                         Mode = PathMode.DirectoryOpen
                     };
 
-                    ((IPropertyMetadata<FileSystemSensor>)d).AddValidation(Validation.Validators.FilePathValidatorWithEmptyCheck, ValidationSeverity.Error);
+                    ((IPropertyMetadata<FileSystemSensor>)d).AddValidation(Jam.Validation.Validators.FilePathValidatorWithEmptyCheck, ValidationSeverity.Error);
                 });
             });
         }

@@ -127,5 +127,50 @@ namespace Cysaren.ServerSentinel.Sensors {
                 return ((global::System.Drawing.Bitmap)(obj));
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The path is invalid..
+        /// </summary>
+        internal static string PathInvalid {
+            get {
+                return ResourceManager.GetString("PathInvalid", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The path must be absolute..
+        /// </summary>
+        internal static string PathNotRooted {
+            get {
+                return ResourceManager.GetString("PathNotRooted", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Please select at least one event..
+        /// </summary>
+        internal static string NoTriggerSelected {
+            get {
+                return ResourceManager.GetString("NoTriggerSelected", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Please select at least one change to watch..
+        /// </summary>
+        internal static string NoNotifyFilterSelected {
+            get {
+                return ResourceManager.GetString("NoNotifyFilterSelected", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The file system watcher could not be started: {0}.
+        /// </summary>
+        internal static string WatcherInitializationFailed {
+            get {
+                return ResourceManager.GetString("WatcherInitializationFailed", resourceCulture);
+            }
+        }
     }
 }

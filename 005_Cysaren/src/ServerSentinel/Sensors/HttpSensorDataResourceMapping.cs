@@ -1,7 +1,7 @@
 namespace Cysaren.ServerSentinel.Sensors
 {
     using System.Linq.Expressions;
-    using Cysaren.ResourceUtils;
+    using Jam.ResourceUtils;
 
     /// <summary>
     /// Defines how resources are mapped to the properties of instances of type <see cref="HttpSensorData"/>.

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using Cysaren.ExtensionMethods;
-using Cysaren.Utils;
+using Jam.Utils;
 
 namespace Cysaren.ServerSentinel.Sensors
 {

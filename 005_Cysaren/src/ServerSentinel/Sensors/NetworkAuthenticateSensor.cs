@@ -7,7 +7,6 @@ using System.Xml.Serialization;
 using Jam.Diagnostics.Logging;
 using Cysaren.ExtensionMethods;
 using Jam.Net;
-using Jam.Net.Authentication;
 using Cysaren.ServerSentinel.Net;
 using Cysaren.ServerSentinel.Properties;
 using Cysaren.DataModel.Attributes;

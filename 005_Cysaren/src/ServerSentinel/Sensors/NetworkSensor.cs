@@ -4,7 +4,6 @@ using Cysaren.DataModel.Sensors;
 using NHibernate.Mapping.Attributes;
 using Cysaren.ServerSentinel.Properties;
 using System.Net;
-using Jam.Logging;
 using System.Security.Cryptography.X509Certificates;
 using System.Net.Security;
 

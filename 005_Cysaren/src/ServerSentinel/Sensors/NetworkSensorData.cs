@@ -2,7 +2,6 @@ using System;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using Cysaren.DataModel.Interfaces;
-using Cysaren.ServerSentinel.Logs;
 using NHibernate.Mapping.Attributes;
 
 namespace Cysaren.ServerSentinel.Sensors

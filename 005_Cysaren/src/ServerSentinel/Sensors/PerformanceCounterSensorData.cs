@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using Cysaren.ExtensionMethods;
-using Cysaren.ServerSentinel.Logs;
 using Cysaren.DataModel.Attributes;
 using Jam.TemplateEngine;
 

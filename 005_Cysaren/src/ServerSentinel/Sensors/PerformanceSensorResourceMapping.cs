@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Resources;
 
 using Jam.ResourceUtils;
-using Cysaren.ServerSentinel.Presentation;
 using Cysaren.ServerSentinel.Sensors;
 
 namespace Cysaren.ServerSentinel.Sensors

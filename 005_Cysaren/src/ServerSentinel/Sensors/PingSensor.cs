@@ -7,12 +7,9 @@ namespace Cysaren.ServerSentinel.Sensors
 
     using Cysaren.ExtensionMethods;
 
-    using ExtensibleSentinel.Sensors;
-    using ExtensibleSentinel.Util;
     using ServerSentinel.Metadata;
-    using Validation;
+    using Jam.Validation;
     using Sensors;
-    using Utils.Net;
 
     /// <summary>
     /// Declares the settings editor for a ping check, putting host, sample count and wait time

@@ -182,5 +182,14 @@ namespace Cysaren.ServerSentinel.Sensors
                 return ResourceManager.GetString("UnusedString", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The remote host is not a valid domain name or IP address..
+        /// </summary>
+        internal static string PingSensor_RemoteHost_InvalidDomainName {
+            get {
+                return ResourceManager.GetString("PingSensor_RemoteHost_InvalidDomainName", resourceCulture);
+            }
+        }
     }
 }

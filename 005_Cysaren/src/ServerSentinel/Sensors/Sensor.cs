@@ -37,6 +37,7 @@ using Cysaren.ServerSentinel.Notification;
 using Cysaren.ServerSentinel.Persistence;
 using Cysaren.ServerSentinel.Properties;
 using Cysaren.ServerSentinel.SensorControls;
+using Jam.ResourceUtils;
 using Jam.TemplateEngine;
 using NHibernate;
 using NHibernate.Collection.Observable;

@@ -10,11 +10,10 @@ namespace Cysaren.ServerSentinel.Sensors {
     using DataModel;
     using DataModel.Attributes;
     using DataModel.Sensors;
-    using Diagnostics.Logging;
+    using Jam.Diagnostics.Logging;
     using ExtensionMethods;
     using Resources;
-    using Serialization;
-    using TemplateEngine;
+    using Jam.TemplateEngine;
     using Converter = Cysaren.ServerSentinel.Converter;
     using Conditions;
     using System.Xml.Serialization;

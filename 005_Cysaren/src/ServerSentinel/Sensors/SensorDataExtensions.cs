@@ -1,5 +1,4 @@
 using Cysaren.DataModel.CodeGeneration;
-using Cysaren.DataModel.Metadata;
 using Cysaren.DataModel.Utils;
 using Cysaren.ServerSentinel.Utils;
 

@@ -208,5 +208,149 @@ namespace Cysaren.ServerSentinel.Sensors {
     return ResourceManager.GetString("Request_ResultData_SourceConnectionSuccessfull", resourceCulture);
    }
   }
+
+  /// <summary>
+  ///   Looks up a localized string similar to Check time.
+  /// </summary>
+  internal static string CheckTime {
+      get {
+          return ResourceManager.GetString("CheckTime", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string similar to When the check ran..
+  /// </summary>
+  internal static string CheckTimeDescription {
+      get {
+          return ResourceManager.GetString("CheckTimeDescription", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string similar to Error message.
+  /// </summary>
+  internal static string ErrorMessage {
+      get {
+          return ResourceManager.GetString("ErrorMessage", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string similar to The error of the check, if any..
+  /// </summary>
+  internal static string ErrorMessageDescription {
+      get {
+          return ResourceManager.GetString("ErrorMessageDescription", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string similar to Exception.
+  /// </summary>
+  internal static string Exception {
+      get {
+          return ResourceManager.GetString("Exception", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string similar to The exception of the check, if any..
+  /// </summary>
+  internal static string ExceptionDescription {
+      get {
+          return ResourceManager.GetString("ExceptionDescription", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string similar to Response time.
+  /// </summary>
+  internal static string ResponseTime {
+      get {
+          return ResourceManager.GetString("ResponseTime", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string similar to How long the check took..
+  /// </summary>
+  internal static string ResponseTimeDescription {
+      get {
+          return ResourceManager.GetString("ResponseTimeDescription", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string similar to Sensor data.
+  /// </summary>
+  internal static string SensorDataString {
+      get {
+          return ResourceManager.GetString("SensorDataString", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string similar to The sensor data as text..
+  /// </summary>
+  internal static string SensorDataStringDescription {
+      get {
+          return ResourceManager.GetString("SensorDataStringDescription", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string similar to Short sensor data.
+  /// </summary>
+  internal static string ShortSensorData {
+      get {
+          return ResourceManager.GetString("ShortSensorData", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string similar to A short text of the sensor data..
+  /// </summary>
+  internal static string ShortSensorDataDescription {
+      get {
+          return ResourceManager.GetString("ShortSensorDataDescription", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string similar to Status.
+  /// </summary>
+  internal static string Status {
+      get {
+          return ResourceManager.GetString("Status", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string similar to The status text of the check..
+  /// </summary>
+  internal static string StatusDescription {
+      get {
+          return ResourceManager.GetString("StatusDescription", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string similar to Status flag.
+  /// </summary>
+  internal static string StatusFlag {
+      get {
+          return ResourceManager.GetString("StatusFlag", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string similar to The status of the check: OK, warning or error..
+  /// </summary>
+  internal static string StatusFlagDescription {
+      get {
+          return ResourceManager.GetString("StatusFlagDescription", resourceCulture);
+      }
+  }
  }
 }

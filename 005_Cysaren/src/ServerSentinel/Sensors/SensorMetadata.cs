@@ -14,7 +14,7 @@ namespace Cysaren.ServerSentinel.Sensors
     /// Describes how a sensor is edited: the name, comment, triggers, the sensor it depends on and
     /// its state, all in one group.
     /// </summary>
-    public abstract class SensorMetadata<TSensor> : EntityMetadata<TSensor>
+    public abstract class SensorMetadata<TSensor> : ClassMetadata<TSensor>
         where TSensor:Sensor
     {
         protected SensorMetadata(TSensor pSensor) : base(pSensor)

@@ -309,5 +309,185 @@ namespace Cysaren.ServerSentinel.Sensors {
     return ResourceManager.GetString("Sensor_Additional_3", resourceCulture);
    }
   }
+
+  /// <summary>
+  ///   Looks up a localized string.
+  /// </summary>
+  internal static string komk {
+      get {
+          return ResourceManager.GetString("komk", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string.
+  /// </summary>
+  internal static string komj {
+      get {
+          return ResourceManager.GetString("komj", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string.
+  /// </summary>
+  internal static string Kom {
+      get {
+          return ResourceManager.GetString("Kom", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string.
+  /// </summary>
+  internal static string Kon {
+      get {
+          return ResourceManager.GetString("Kon", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string.
+  /// </summary>
+  internal static string kok {
+      get {
+          return ResourceManager.GetString("kok", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string.
+  /// </summary>
+  internal static string kur {
+      get {
+          return ResourceManager.GetString("kur", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string.
+  /// </summary>
+  internal static string kou {
+      get {
+          return ResourceManager.GetString("kou", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string.
+  /// </summary>
+  internal static string kal {
+      get {
+          return ResourceManager.GetString("kal", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string.
+  /// </summary>
+  internal static string kam {
+      get {
+          return ResourceManager.GetString("kam", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string.
+  /// </summary>
+  internal static string kon {
+      get {
+          return ResourceManager.GetString("kon", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string.
+  /// </summary>
+  internal static string koo {
+      get {
+          return ResourceManager.GetString("koo", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string.
+  /// </summary>
+  internal static string koq {
+      get {
+          return ResourceManager.GetString("koq", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string.
+  /// </summary>
+  internal static string koh {
+      get {
+          return ResourceManager.GetString("koh", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string.
+  /// </summary>
+  internal static string ook {
+      get {
+          return ResourceManager.GetString("ook", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string.
+  /// </summary>
+  internal static string ool {
+      get {
+          return ResourceManager.GetString("ool", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string.
+  /// </summary>
+  internal static string koa {
+      get {
+          return ResourceManager.GetString("koa", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string.
+  /// </summary>
+  internal static string kob {
+      get {
+          return ResourceManager.GetString("kob", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string similar to Sensor.
+  /// </summary>
+  internal static string Metadata_Group_Sensor_ {
+      get {
+          return ResourceManager.GetString("Metadata_Group_Sensor_", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string similar to The value must not be empty..
+  /// </summary>
+  internal static string String_not_empty_message {
+      get {
+          return ResourceManager.GetString("String_not_empty_message", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string similar to The name must be unique..
+  /// </summary>
+  internal static string String_must_be_unique_message {
+      get {
+          return ResourceManager.GetString("String_must_be_unique_message", resourceCulture);
+      }
+  }
  }
 }

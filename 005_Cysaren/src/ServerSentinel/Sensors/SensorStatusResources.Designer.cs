@@ -73,5 +73,32 @@ namespace Cysaren.ServerSentinel.Sensors {
     return ResourceManager.GetString("Warning", resourceCulture);
    }
   }
+
+  /// <summary>
+  ///   Looks up a localized string similar to Error.
+  /// </summary>
+  internal static string STATUS_ERROR {
+      get {
+          return ResourceManager.GetString("STATUS_ERROR", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string similar to Warning.
+  /// </summary>
+  internal static string STATUS_WARNING {
+      get {
+          return ResourceManager.GetString("STATUS_WARNING", resourceCulture);
+      }
+  }
+
+  /// <summary>
+  ///   Looks up a localized string similar to OK.
+  /// </summary>
+  internal static string STATUS_OK {
+      get {
+          return ResourceManager.GetString("STATUS_OK", resourceCulture);
+      }
+  }
  }
 }

@@ -6,7 +6,6 @@ using System.Runtime.Serialization;
 using System.Text.RegularExpressions;
 using System.Xml.Serialization;
 using Cysaren.ExtensionMethods;
-using Jam.Net.Sockets;
 using Jam.Net;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Sensors;

@@ -5,7 +5,6 @@ using System.Xml.Serialization;
 using Cysaren.ExtensionMethods;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Interfaces;
-using Cysaren.ServerSentinel.Logs;
 using Jam.TemplateEngine;
 
 namespace Cysaren.ServerSentinel.Sensors

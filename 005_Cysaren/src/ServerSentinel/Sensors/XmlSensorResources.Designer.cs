@@ -112,5 +112,23 @@ namespace Cysaren.ServerSentinel.Sensors {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string kej {
+            get {
+                return ResourceManager.GetString("kej", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string kek {
+            get {
+                return ResourceManager.GetString("kek", resourceCulture);
+            }
+        }
     }
 }

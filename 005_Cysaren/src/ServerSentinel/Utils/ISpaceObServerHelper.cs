@@ -1,5 +1,5 @@
 #region Using Directives
-using Cysaren.ServiceModel;
+using Jam.ServiceModel;
 using System.ServiceModel;
 using System.Management;
 #endregion

@@ -6,7 +6,7 @@ using System.ServiceModel;
 using Cysaren.ServerSentinel.Sensors;
 
 using Cysaren.DataModel.Actions;
-using Cysaren.ServiceModel;
+using Jam.ServiceModel;
 
 #endregion
 

@@ -4,7 +4,7 @@ using System;
 using System.ServiceModel;
 using Cysaren.ServerSentinel.Sensors;
 
-using Cysaren.ServiceModel;
+using Jam.ServiceModel;
 
 #endregion
 

@@ -3,7 +3,7 @@
 using System.ServiceModel;
 using Cysaren.ServerSentinel.Sensors;
 
-using Cysaren.ServiceModel;
+using Jam.ServiceModel;
 
 #endregion
 

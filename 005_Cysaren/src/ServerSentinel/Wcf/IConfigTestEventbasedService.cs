@@ -1,7 +1,7 @@
 #region Using Directives
 
 using Cysaren.DataModel.Interfaces;
-using Cysaren.ServiceModel;
+using Jam.ServiceModel;
 using System.ServiceModel;
 #endregion
 

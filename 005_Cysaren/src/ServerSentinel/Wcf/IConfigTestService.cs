@@ -6,7 +6,7 @@ using Cysaren.DataModel.Actions;
 using Cysaren.ServerSentinel.Conditions;
 using Cysaren.ServerSentinel.Sensors;
 
-using Cysaren.ServiceModel;
+using Jam.ServiceModel;
 
 #endregion
 

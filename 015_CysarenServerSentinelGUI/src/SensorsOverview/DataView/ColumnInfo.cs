@@ -1,7 +1,7 @@
 namespace Cysaren.ServerSentinel.GUI.SensorsOverview.DataView {
     using DevExpress.Xpf.Grid;
     using Cysaren.DevExpress;
-    using Cysaren.Observables;
+    using Jam.Observables;
     using System;
     using System.Xml.Serialization;
     using DevExpress.Data;

@@ -12,12 +12,12 @@ using System.Threading.Tasks;
 using System.Windows;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Sensors;
-using Cysaren.Diagnostics.Logging;
+using Jam.Diagnostics.Logging;
 using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Converter;
 using Cysaren.ServerSentinel.Sensors;
-using Cysaren.Text;
-using Cysaren.Utils;
+using Jam.Text;
+using Jam.Utils;
 
 namespace Cysaren.ServerSentinel.GUI.SensorsOverview.DataView
 {
@@ -684,7 +684,7 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview.DataView
 			var maxValue = GetTypeConverter(sensorData, propertyInfos, typeof(ByteUnitConverter));
 			// The double maximum is truncated to long before the unit is picked. Smallest mode
 			// picks the unit that all values of the chart will then share.
-			var formattedObject = UnitFormatter.FormatByte((long)maxValue, new FormattingOptions<Cysaren.Text.ByteUnit>
+			var formattedObject = UnitFormatter.FormatByte((long)maxValue, new FormattingOptions<Jam.Text.ByteUnit>
 				                                                               {
 					                                                               Mode = FormattingMode.Smallest
 				                                                               });
@@ -696,7 +696,7 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview.DataView
 		private static TimeUnit GetTimeUnit(ICollection<SensorData> sensorData, IEnumerable<PropertyInfo> propertyInfos)
 		{
 			var maxValue = GetTypeConverter(sensorData, propertyInfos, typeof(TimeUnitConverter));
-			var formattedObject = UnitFormatter.FormatTime((long)maxValue, new FormattingOptions<Cysaren.Text.TimeUnit>
+			var formattedObject = UnitFormatter.FormatTime((long)maxValue, new FormattingOptions<Jam.Text.TimeUnit>
 				                                                               {
 					                                                               Mode = FormattingMode.Smallest
 				                                                               });

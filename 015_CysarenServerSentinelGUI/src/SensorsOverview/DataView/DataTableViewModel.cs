@@ -13,7 +13,7 @@ using System.Windows.Input;
 using DevExpress.Data;
 using DevExpress.Mvvm;
 using Cysaren.DataModel.Sensors;
-using Cysaren.Diagnostics.Logging;
+using Jam.Diagnostics.Logging;
 using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.GUI.Converters;
 using Cysaren.ServerSentinel.GUI.HelperForms;

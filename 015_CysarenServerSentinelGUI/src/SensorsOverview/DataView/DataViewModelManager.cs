@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using System.Timers;
 using System.Windows.Input;
 using Cysaren.ExtensionMethods;
-using Cysaren.Observables;
+using Jam.Observables;
 using Cysaren.ServerSentinel.GUI.NotificationService;
 using Cysaren.ServerSentinel.Persistence;
 

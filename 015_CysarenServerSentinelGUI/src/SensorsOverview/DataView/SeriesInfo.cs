@@ -5,7 +5,7 @@ using System.Xml.Schema;
 using System.Xml.Serialization;
 using Cysaren.ServerSentinel.Sensors;
 using Cysaren.ServerSentinel.WcfAdapters;
-using Cysaren.Observables;
+using Jam.Observables;
 
 namespace Cysaren.ServerSentinel.GUI.SensorsOverview.DataView {
   [Serializable]

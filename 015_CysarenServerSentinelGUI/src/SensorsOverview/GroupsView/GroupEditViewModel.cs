@@ -39,7 +39,7 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview.GroupsView {
         /// leaves the matching property null rather than failing the type initializer.
         /// </summary>
         static GroupEditViewModel() {
-            Image iconDesktop = GroupIcon.Desktop.GetIcon(Cysaren.Utils.IconSize.x32);
+            Image iconDesktop = GroupIcon.Desktop.GetIcon(Jam.Utils.IconSize.x32);
             if (iconDesktop == null) {
                 IconDesktop = null;
             } else {
@@ -47,7 +47,7 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview.GroupsView {
                 IconDesktop = btDesktop;
             }
 
-            Image iconPrinter = GroupIcon.Printer.GetIcon(Cysaren.Utils.IconSize.x32);
+            Image iconPrinter = GroupIcon.Printer.GetIcon(Jam.Utils.IconSize.x32);
             if (iconPrinter == null) {
                 IconPrinter = null;
             } else {
@@ -55,7 +55,7 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview.GroupsView {
                 IconPrinter = btPrinter;
             }
 
-            Image iconServer = GroupIcon.Server.GetIcon(Cysaren.Utils.IconSize.x32);
+            Image iconServer = GroupIcon.Server.GetIcon(Jam.Utils.IconSize.x32);
             if (iconServer == null) {
                 IconServer = null;
             } else {

@@ -32,7 +32,7 @@ namespace Cysaren.ServerSentinel.InstallationWizard
       m_silent = pSilent;
 
       // Started at construction so the lookup runs while the user is on the earlier pages.
-      m_taskGetADDomainName = Task.Run(() => ActiveDirectory.ADUtils.GetUserDomainName());
+      m_taskGetADDomainName = Task.Run(() => Jam.ActiveDirectory.ADUtils.GetUserDomainName());
 
       if (m_isRemoteClient)
       {

@@ -1,7 +1,7 @@
 using System.Reflection;
 using Cysaren.ServerSentinel.Conditions;
 using Cysaren.ServerSentinel.Sensors;
-using Cysaren.Forms.TemplateEngine;
+using Jam.Forms.TemplateEngine;
 
 namespace Cysaren.DataModel.Editors.Grid
 {

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows.Forms.Design;
-using Cysaren.Forms.TemplateEngine;
+using Jam.Forms.TemplateEngine;
 using Cysaren.ServerSentinel.Actions;
 
 namespace Cysaren.DataModel.Editors.Grid

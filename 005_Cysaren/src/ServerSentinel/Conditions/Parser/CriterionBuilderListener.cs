@@ -13,7 +13,7 @@ namespace Cysaren.ServerSentinel.Conditions.Parser
     /// </summary>
     internal class CriterionBuilderListener
       :
-      CriteriaParserBaseListener
+      CriteriaBaseListener
     {
         #region Private data member
 

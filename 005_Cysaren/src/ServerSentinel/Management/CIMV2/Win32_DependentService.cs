@@ -1,5 +1,4 @@
 using System.Management;
-using Jam.Core;
 using Jam.Utils;
 
 namespace Cysaren.ServerSentinel.Management.CIMV2

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Management;
-using Jam.Core;
 using Jam.Utils;
 
 namespace Cysaren.ServerSentinel.Management.CIMV2

@@ -29,6 +29,12 @@ namespace Cysaren.ServerSentinel.Net.Mail
 		}
 
 		/// <summary>
+		/// Set by MailKit while authenticating, so that secrets can be told apart in the logged
+		/// commands.
+		/// </summary>
+		public IAuthenticationSecretDetector AuthenticationSecretDetector { get; set; }
+
+		/// <summary>
 		/// Releases unmanaged resources allocated.
 		/// </summary>
 		public void Dispose ()

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Net.Security;
-using Cysaren.Net;
-using Cysaren.Net.Mail;
+using Jam.Net;
+using Jam.Net.Mail;
 using Cysaren.ServerSentinel.Configuration;
 
 namespace Cysaren.ServerSentinel.Net.Mail

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using Cysaren.ExtensionMethods;
-using Cysaren.ServerSentinel.Conditions.Results;
 
 namespace Cysaren.ServerSentinel.Text.PatternMatching
 {

@@ -2,16 +2,16 @@
 
 using System;
 using System.ComponentModel;
-using Cysaren.Diagnostics.Logging;
+using Jam.Diagnostics.Logging;
 using Cysaren.ExtensionMethods;
-using Cysaren.Forms;
+using Jam.Forms;
 using Cysaren.ServerSentinel.Core.Diagnostics;
 
 #endregion
 
 namespace Cysaren.ServerSentinel.Components
 {
-    public partial class HardDiskComboBox : CysarenComboBox
+    public partial class HardDiskComboBox : JamComboBox
     {
         #region Class Variables...
 

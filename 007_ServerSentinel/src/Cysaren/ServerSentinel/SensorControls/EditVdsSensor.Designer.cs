@@ -10,7 +10,7 @@ namespace Cysaren.ServerSentinel.SensorControls
         /// Required designer variable.
         /// </summary>
         private IContainer components;
-        private Cysaren.Forms.ExtendedPanel VDSSensorOptionsPanel;
+        private Jam.Forms.ExtendedPanel VDSSensorOptionsPanel;
         private Cysaren.DataModel.UserControls.ServerComputerComboBox serverComputerComboBox;
         private Label hostLabel;
         private ListView _listView;
@@ -30,7 +30,7 @@ namespace Cysaren.ServerSentinel.SensorControls
             ComponentResourceManager resources = new ComponentResourceManager(typeof(EditVDSSensor));
             System.Drawing.Drawing2D.GraphicsPath graphicsPath1 = new System.Drawing.Drawing2D.GraphicsPath();
             System.Drawing.Drawing2D.GraphicsPath graphicsPath2 = new System.Drawing.Drawing2D.GraphicsPath();
-            this.VDSSensorOptionsPanel = new Cysaren.Forms.ExtendedPanel();
+            this.VDSSensorOptionsPanel = new Jam.Forms.ExtendedPanel();
             this.credentialUserControl = new Cysaren.ServerSentinel.Components.CredentialUserControl();
             this.hostLabel = new Label();
             this._listView = new ListView();
@@ -47,7 +47,7 @@ namespace Cysaren.ServerSentinel.SensorControls
             // VDSSensorOptionsPanel
             // 
             this.VDSSensorOptionsPanel.BorderColor = Color.Gray;
-            this.VDSSensorOptionsPanel.BufferPaintCornerStyle = Cysaren.Forms.CornerStyle.Rounded;
+            this.VDSSensorOptionsPanel.BufferPaintCornerStyle = Jam.Forms.CornerStyle.Rounded;
             this.VDSSensorOptionsPanel.CaptionColorOne = Color.White;
             this.VDSSensorOptionsPanel.CaptionColorTwo = Color.FromArgb(200, 213, 247);
             this.VDSSensorOptionsPanel.CaptionFont = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Cysaren.DataModel.Editors;
 using Cysaren.DataModel.UserControls;
-using Cysaren.Forms;
+using Jam.Forms;
 using Cysaren.ServerSentinel.Metadata;
 using Cysaren.ServerSentinel.Net;
 using Cysaren.ServerSentinel.Sensors;

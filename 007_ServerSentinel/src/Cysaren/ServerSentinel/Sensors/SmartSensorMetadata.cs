@@ -1,6 +1,6 @@
 using Cysaren.ServerSentinel.Metadata;
 using Cysaren.ServerSentinel.Net;
-using Cysaren.Validation;
+using Jam.Validation;
 
 namespace Cysaren.ServerSentinel.Sensors
 {

@@ -24,7 +24,7 @@ namespace Cysaren.ServerSentinel.Sensors
     using Net;
     using Persistence;
     using SensorControls;
-    using ServiceModel;
+    using Jam.ServiceModel;
     using Utils;
     using VDS;
     using VDS.COM.Enumerations;

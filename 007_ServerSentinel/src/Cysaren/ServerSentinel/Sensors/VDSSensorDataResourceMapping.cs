@@ -1,4 +1,4 @@
-using Cysaren.ResourceUtils;
+using Jam.ResourceUtils;
 using Cysaren.ServerSentinel.VDS.COM.Enumerations;
 
 namespace Cysaren.ServerSentinel.Sensors

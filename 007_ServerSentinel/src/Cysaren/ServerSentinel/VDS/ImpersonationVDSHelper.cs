@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Text.RegularExpressions;
 using Cysaren.ServerSentinel.Sensors;
-using Cysaren.ServiceModel;
+using Jam.ServiceModel;
 using System.ServiceModel;
 using System.Globalization;
 using System.Reflection;

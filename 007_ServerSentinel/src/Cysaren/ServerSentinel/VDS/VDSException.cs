@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.Serialization;
-using Cysaren.Diagnostics.Logging;
+using Jam.Diagnostics.Logging;
 using Cysaren.ServerSentinel.Sensors;
 
 namespace Cysaren.ServerSentinel.VDS

@@ -5,10 +5,10 @@ namespace Cysaren.ServerSentinel.Service {
 	using Cysaren.DataModel.Interfaces;
 	using Cysaren.NHibernateSetup;
 	using Cysaren.ServerSentinelDataModel;
-	using Cysaren.Utils;
+	using Jam.Utils;
 
 	using Cysaren.NHibernateSetup.Micro;
-	using Cysaren.ServiceProcess;
+	using Jam.ServiceProcess;
 
 	static class Program {
 		[STAThread]

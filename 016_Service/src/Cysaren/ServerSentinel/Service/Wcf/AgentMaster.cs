@@ -3,7 +3,7 @@ using System.Linq.Expressions;
 using System.Net;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
-using Cysaren.Diagnostics.Logging;
+using Jam.Diagnostics.Logging;
 using Cysaren.ServerSentinel.Configuration;
 using Cysaren.ServerSentinel.Persistence;
 using Cysaren.ServerSentinel.Sensors;

@@ -1,5 +1,5 @@
 using Cysaren.DataModel.Service;
-using Cysaren.Diagnostics.Logging;
+using Jam.Diagnostics.Logging;
 using Cysaren.ServerSentinel.Configuration;
 using NHibernate.Linq;
 using Quartz;

@@ -1,6 +1,6 @@
 using System;
 using Cysaren.DataModel.Service;
-using Cysaren.Diagnostics.Logging;
+using Jam.Diagnostics.Logging;
 using Quartz;
 
 namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz

@@ -1,6 +1,6 @@
 using Cysaren.DataModel.Database;
 using Cysaren.DataModel.Service;
-using Cysaren.Diagnostics.Logging;
+using Jam.Diagnostics.Logging;
 using Cysaren.ServerSentinel.Configuration;
 using Cysaren.ServerSentinel.Model;
 using Quartz;

@@ -5,7 +5,7 @@ using Cysaren.DataModel.CodeGeneration;
 using Cysaren.DataModel.Database;
 using Cysaren.DataModel.Service;
 using Cysaren.DataModel.Utils;
-using Cysaren.Diagnostics.Logging;
+using Jam.Diagnostics.Logging;
 using Cysaren.ServerSentinel.Persistence;
 using Cysaren.ServerSentinel.Sensors;
 using NHibernate;

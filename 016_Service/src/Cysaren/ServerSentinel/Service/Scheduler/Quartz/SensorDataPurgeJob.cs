@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using Cysaren.Diagnostics.Logging;
+using Jam.Diagnostics.Logging;
 using Cysaren.ServerSentinel.Persistence;
 using Quartz;
 

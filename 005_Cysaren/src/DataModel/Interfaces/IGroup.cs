@@ -1,0 +1,7 @@
+namespace Cysaren.DataModel.Interfaces {
+  /// <summary>
+  /// Marks a group of sensors.
+  /// </summary>
+  public interface IGroup {
+    }
+  }

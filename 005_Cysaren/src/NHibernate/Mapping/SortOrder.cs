@@ -1,0 +1,12 @@
+namespace NHibernate.Mapping
+{
+    /// <summary>
+    ///   Sort direction of one index column (see DialectExtensions.GetCreateIndexIfNotExitsQuery).
+    /// </summary>
+    public enum SortOrder
+    {
+        Ascending,
+
+        Descending
+    }
+}

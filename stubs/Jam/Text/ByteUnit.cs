@@ -1,0 +1,16 @@
+// Stand-in for the maker's framework, Jam.Text.ByteUnit.
+
+namespace Jam.Text
+{
+	/// <summary>
+	/// Units of a size; each is 1024 times the one before.
+	/// </summary>
+	public enum ByteUnit
+	{
+		Byte,
+		KiloByte,
+		MegaByte,
+		GigaByte,
+		TeraByte
+	}
+}

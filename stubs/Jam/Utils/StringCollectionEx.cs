@@ -1,0 +1,54 @@
+// Stand-in for the maker's framework, Jam.Utils.StringCollectionEx.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Jam.Utils
+{
+	/// <summary>
+	/// A list of strings that is made from, and turned back into, a text with separators.
+	/// </summary>
+	public class StringCollectionEx : List<string>
+	{
+		/// <summary>
+		/// An empty list; empty entries are left out of <see cref="ToString(string)"/>.
+		/// </summary>
+		public StringCollectionEx()
+		{
+			TextStringSplitOptions = StringSplitOptions.RemoveEmptyEntries;
+		}
+
+		/// <summary>
+		/// The parts of <paramref name="pText"/> between the <paramref name="pSeparators"/>, without empty parts.
+		/// </summary>
+		public StringCollectionEx(string pText, string[] pSeparators) : this(pText, pSeparators, StringSplitOptions.RemoveEmptyEntries)
+		{
+		}
+
+		/// <summary>
+		/// The parts of <paramref name="pText"/> between the <paramref name="pSeparators"/>; <paramref name="pOptions"/>
+		/// says whether empty parts are kept.
+		/// </summary>
+		public StringCollectionEx(string pText, string[] pSeparators, StringSplitOptions pOptions)
+		{
+			TextStringSplitOptions = pOptions;
+			if (!string.IsNullOrEmpty(pText))
+				AddRange(pText.Split(pSeparators, pOptions));
+		}
+
+		/// <summary>
+		/// Whether empty entries are kept (None) or left out (RemoveEmptyEntries) when the text is split or joined.
+		/// </summary>
+		public StringSplitOptions TextStringSplitOptions { get; set; }
+
+		/// <summary>
+		/// Joins the entries with <paramref name="pSeparator"/>; empty entries are left out unless
+		/// <see cref="TextStringSplitOptions"/> is None.
+		/// </summary>
+		public string ToString(string pSeparator)
+		{
+			IEnumerable<string> lEntries = TextStringSplitOptions == StringSplitOptions.None ? this : this.Where(s => !string.IsNullOrEmpty(s));
+			return string.Join(pSeparator, lEntries);
+		}
+	}
+}
