@@ -10,6 +10,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 
+using Jam;
 using static Jam.JamUtilsCore;
 
 using Cysaren.ExtensionMethods;

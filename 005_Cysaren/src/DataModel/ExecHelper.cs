@@ -40,7 +40,7 @@ namespace Cysaren.DataModel
         public static ExecHelperData ExecuteActionProcess(this IExecute pExecute, ServerSentinel.Sensors.Sensor pSensor, ServerSentinel.Conditions.Condition pCondition)
         {
             ProcessStartInfoEx startInfoex = new ProcessStartInfoEx(pExecute);
-            if (Net.Network.IsLocalHost(pExecute.UncHost))
+            if (Jam.Net.Network.IsLocalHost(pExecute.UncHost))
             {
                 startInfoex.Sensor = pSensor;
                 startInfoex.Action = pExecute.Action;
@@ -67,7 +67,7 @@ namespace Cysaren.DataModel
             // The quotes are removed only for the ".cmd" check below. The quoted file name is
             // still what the helper receives.
             string filename = startInfoex.Filename.Trim('"');
-            if (!Net.Network.IsLocalHost(pExecute.UncHost))
+            if (!Jam.Net.Network.IsLocalHost(pExecute.UncHost))
             {
                 ImpersonationFileInfo(startInfoex);
                 string arguments = startInfoex.Filename;

@@ -95,7 +95,7 @@ namespace Cysaren.ServerSentinel
       for (var i = 0; i < pNames.Length; i++)
       {
         if (m_MappedProperties[i] is DiscriminatorPropertyInfo)
-          discriminator = NHibernateUtil.String.NullSafeGet(pDataReader, pNames[i]).ToString();
+          discriminator = NHibernateUtil.String.NullSafeGet(pDataReader, pNames[i], pSession).ToString();
         else
         {
           var value = NHibernateUtil.GuessType(m_MappedProperties[i].PropertyType).NullSafeGet(pDataReader, pNames[i], pSession, pOwner);

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using Cysaren.DataModel.Interfaces;
 using Cysaren.DataModel.Logging;
 using Cysaren.DataModel.Utils;
+using Cysaren.ExtensionMethods;
 using Jam.Diagnostics.Logging;
 using Cysaren.ServerSentinel.Configuration;
 using Cysaren.ServerSentinel.Devices;

@@ -80,7 +80,7 @@ namespace Cysaren.ServerSentinel
             // if no such member is defined.
             Settings.Gui.ValueFormatting.ChartViewNumberFormattingMode = GetPropertyValue(properties, "ChartViewNumberFormat", str => (FormattingMode)int.Parse(str, CultureInfo.InvariantCulture), FormattingMode.Automatic);
             Settings.Gui.ValueFormatting.GeneralNumberFormattingMode = GetPropertyValue(properties, "GeneralNumberFormat", str => (FormattingMode)int.Parse(str, CultureInfo.InvariantCulture), FormattingMode.Automatic);
-            Settings.Gui.ValueFormatting.TargetByteUnit = GetPropertyValue(properties, "TargetByteUnit", str => (ByteUnit)int.Parse(str, CultureInfo.InvariantCulture), ByteUnit.Megabyte);
+            Settings.Gui.ValueFormatting.TargetByteUnit = GetPropertyValue(properties, "TargetByteUnit", str => (ByteUnit)int.Parse(str, CultureInfo.InvariantCulture), ByteUnit.MegaByte);
             Settings.Gui.ValueFormatting.TargetTimeUnit = GetPropertyValue(properties, "TargetTimeUnit", str => (TimeUnit)int.Parse(str, CultureInfo.InvariantCulture), TimeUnit.Milliseconds);
             Settings.Gui.ValueFormatting.FormattingThreshold = GetPropertyValue(properties, "DefaultNumberFormatThreshold", str => int.Parse(str), 10000);
             Settings.Gui.ValueFormatting.NumberOfDecimals = GetPropertyValue(properties, "DefaultNumberOfDecimals", str => int.Parse(str), 2);

@@ -144,7 +144,7 @@ namespace Cysaren.ServerSentinel.GUI.Commands
             try
             {
                 using CursorSwitch cursorSwitch = new CursorSwitch();
-                if (FeatureToggling.FeatureToggle.IsEnabled(Cysaren.DataModel.SentinelFeature.Wcf))
+                if (Jam.FeatureToggling.FeatureToggle.IsEnabled(Cysaren.DataModel.SentinelFeature.Wcf))
                 {
                     using var wcfClient = WcfClientFactory.Create<IConfigTestService>();
                     // No retries, so an unreachable service fails once instead of delaying the

@@ -46,6 +46,24 @@ namespace Cysaren.DataModel.Sensors
 
         #endregion Fields 
 
+        #region Constructors (1) 
+
+        /// <summary>
+        /// Arguments of a check of pSensor. Handlers veto by clearing a flag: the result is
+        /// persisted (asynchronously), the status information updated and a status change
+        /// notified unless a handler says otherwise.
+        /// </summary>
+        public CheckEventArgs(Sensor pSensor)
+        {
+            FSensor = pSensor;
+            FPersistResult = true;
+            FPersistDirectly = false;
+            FSendStatusChangedNotification = true;
+            FUpdateStatusInformation = true;
+        }
+
+        #endregion Constructors 
+
         #region Properties (6) 
 
         /// <summary>

@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
 using System.Management;
+using System.Reflection;
 using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;

@@ -920,12 +920,12 @@ namespace Cysaren.ServerSentinel.Sensors
 
         private bool DetermineLastCheckTimeAndStatus(ISession pSession)
         {
-            SensorStatus? lResultStatus;
+            SensorStatus? lResultStatus = null;
             bool lResult;
             DateTime lResultLastCheckTime = DateTime.Now;
 
             // On failure the current LastCheckTime and status are kept.
-            if (SensorHelper.DetermineLastCheckTimeAndStatus(pSession, this, out lResultLastCheckTime, out lResultStatus))
+            if (SensorHelper.DetermineLastCheckTimeAndStatus(pSession, this, ref lResultLastCheckTime, ref lResultStatus))
             {
                 LastCheckTime = lResultLastCheckTime;
                 m_LastStatus = lResultStatus;
@@ -1138,7 +1138,7 @@ namespace Cysaren.ServerSentinel.Sensors
 
             if (!(pSkipStatusInformationUpdate) && lCheckEventArgs.UpdateStatusInformation)
             {
-                StatusInformation.Tag(this.SensorData.StatusFlag, this.SensorData.CheckTime);
+                StatusInformation.AddCurrentStatus(this.SensorData.StatusFlag, this.SensorData.CheckTime);
 
                 WatchConfig.Instance.SensorRepository.UpdateStatusInformation(StatusInformation);
             }

@@ -32,7 +32,7 @@ namespace Cysaren.ServerSentinel.Sensors {
         private const string cPropertyShortSensorDataHTML = "ShortSensorDataHTML";
         private const string cPropertyCheckTime = "CheckTime";
         private const string cPropertyResponseTime = "ResponseTime";
-        private const string cPropertyStatus = "Status";
+        internal const string cPropertyStatus = "Status";
         private const string cPropertySensorData = "SensorData";
         private const string cPropertySensorDataHTML = "SensorDataHTML";
         private const string cPropertyStatusFlag = "StatusFlag";

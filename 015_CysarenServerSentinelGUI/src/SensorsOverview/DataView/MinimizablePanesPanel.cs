@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using Jam.ExceptionHandling.ErrorHandling;
 using Cysaren.ServerSentinel.Core.ExtensionMethods;
 using DevExpress.Xpf.Charts;
 using DevExpress.Xpf.Charts.Native;
