@@ -53,6 +53,19 @@ namespace Cysaren.ExtensionMethods
             }
         }
 
+        /// <summary>
+        /// The first element of an untyped sequence (e.g. the items of a combo box).
+        /// </summary>
+        public static object First(this IEnumerable pSource)
+        {
+            if (pSource == null) throw new ArgumentNullException(nameof(pSource));
+
+            foreach (var lItem in pSource)
+                return lItem;
+
+            throw new InvalidOperationException("The sequence contains no elements.");
+        }
+
         public static TValue GetOrDefault<TKey, TValue>(this IDictionary<TKey, TValue> pSource, TKey pKey, TValue pDefault = default(TValue))
         {
             TValue lValue;
@@ -65,17 +78,6 @@ namespace Cysaren.ExtensionMethods
         public static string ToString<T>(this IEnumerable<T> pSource, string pSeparator)
         {
             return pSource == null ? string.Empty : string.Join(pSeparator, pSource);
-        }
-
-        /// <summary>
-        /// Joins the elements' texts (made by pFormatter, or ToString when it is null) with the
-        /// separator.
-        /// </summary>
-        public static string ToString<T>(this IEnumerable<T> pSource, string pSeparator, Func<T, string> pFormatter)
-        {
-            if (pSource == null) return string.Empty;
-
-            return string.Join(pSeparator, pSource.Select(i => pFormatter != null ? pFormatter(i) : Convert.ToString(i, System.Globalization.CultureInfo.CurrentCulture)));
         }
 
         /// <summary>

@@ -117,6 +117,14 @@ namespace Cysaren.ExtensionMethods
         }
 
         /// <summary>
+        /// See <see cref="SentinelObjectAttribute.IsHidden"/>.
+        /// </summary>
+        public static bool IsHidden(this MemberInfo pMember)
+        {
+            return SentinelObjectAttribute.IsHidden(pMember);
+        }
+
+        /// <summary>
         /// See <see cref="VisibilityAttribute.CheckForVisibility"/>.
         /// </summary>
         public static bool CheckForVisibility(this ICustomAttributeProvider pProvider, Visibility pVisibility)

@@ -52,6 +52,33 @@ namespace Cysaren.ExtensionMethods
         }
 
         /// <summary>
+        /// Puts a space between the words of a camel-case name, e.g. "NotEqual" gives "Not Equal".
+        /// </summary>
+        public static string SplitCamelCase(this string pValue)
+        {
+            if (string.IsNullOrEmpty(pValue))
+                return pValue;
+
+            return System.Text.RegularExpressions.Regex.Replace(pValue, "(?<=[a-z0-9])(?=[A-Z])|(?<=[A-Z])(?=[A-Z][a-z])", " ");
+        }
+
+        /// <summary>
+        /// The value of the System.Environment property with this name (e.g. "MachineName"), or
+        /// else of the environment variable with this name; null when neither exists.
+        /// </summary>
+        public static string GetFromSystemEnvironment(this string pName)
+        {
+            if (string.IsNullOrEmpty(pName))
+                return null;
+
+            var lProperty = typeof(Environment).GetProperty(pName, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static);
+            if (lProperty != null)
+                return Convert.ToString(lProperty.GetValue(null, null), CultureInfo.InvariantCulture);
+
+            return Environment.GetEnvironmentVariable(pName);
+        }
+
+        /// <summary>
         /// Joins the non-empty entries with the separator.
         /// </summary>
         public static string Shrink(this IEnumerable<string> pValues, string pSeparator)

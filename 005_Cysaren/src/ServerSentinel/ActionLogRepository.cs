@@ -46,7 +46,7 @@ namespace Cysaren.ServerSentinel
       {
         // Bulk HQL delete by the mapped entity name removes all rows in one statement without
         // loading them.
-        var lHql = "delete " + WatchConfig.Instance.CurrentConfiguration.GetClassMapping(typeof(ActionLog)).NodeName;
+        var lHql = "delete " + WatchConfig.Instance.CurrentConfiguration.GetClassMapping(typeof(ActionLog)).EntityName;
         lSession.CreateQuery(lHql).ExecuteUpdate();
 
         lTransaction.Commit();

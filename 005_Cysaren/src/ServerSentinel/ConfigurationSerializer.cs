@@ -405,11 +405,11 @@ namespace Cysaren.ServerSentinel
 			// version step that is newer than the exported version.
 			if (pExportedVersion == null)
 			{
-				vStream = PerformUpdate(vStream, Resources.ise);
+				vStream = PerformUpdate(vStream, Properties.Resources.ise);
 			}
 			if (pExportedVersion < new Version(4, 1))
 			{
-				vStream = PerformUpdate(vStream, Resources.isf);
+				vStream = PerformUpdate(vStream, Properties.Resources.isf);
 			}
 			// vVersion is copied into a local before the lambda uses it, so that each pass of the
 			// loop works with its own value.

@@ -23,6 +23,7 @@ using NHibernate.Dialect;
 using NHibernate.Exceptions;
 using NHibernate.Linq;
 using NHibernate.Type;
+using Jam.Collections;
 
 namespace Cysaren.ServerSentinel
 {
@@ -538,7 +539,7 @@ namespace Cysaren.ServerSentinel
                                     .Where(pSensor => pSensor.ParentGroup == null)
                                     .ToList();
 
-               root = SensorGroup.CreateRoot();
+               root = SensorGroup.WatchGroupFactory();
                session.Save(root);
 
                // These are tracked session entities, so the new parent is flushed on commit
@@ -1035,7 +1036,7 @@ namespace Cysaren.ServerSentinel
                // Disabled sensors and sensor types with an editor attribute are filtered out, the
                // attribute check running in memory. Their rules stay as legacy relations.
                var sensors = session.Query<Sensor>()
-                                    .Where(pSensor => pSensor.State != SensorState.Disabled)
+                                    .Where(pSensor => pSensor.State != SensorState.Deactivated)
                                     .ToList()
                                     .Where(pSensor => !pSensor.GetType()
                                                               .IsAttributeDefined<SensorEditorAttribute>(true))
@@ -1306,7 +1307,7 @@ namespace Cysaren.ServerSentinel
             using (var transaction = session.BeginTransaction(IsolationLevel.ReadCommitted))
             {
                var ftpSizeSensors = session.Query<FTPSizeSensor>()
-                                           .Where(pSensor => pSensor.State != SensorState.Disabled)
+                                           .Where(pSensor => pSensor.State != SensorState.Deactivated)
                                            .ToList();
 
                if (ftpSizeSensors.IsEmpty())

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
-using Cysaren.DataModel.Service;
+using static Cysaren.DataModel.Service.WatchConfig;
 using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Conditions;
 using Cysaren.ServerSentinel.Devices;

@@ -33,6 +33,11 @@ namespace Cysaren.ServerSentinel
 {
     public static partial class NHibernateExtensions
     {
+        /// <summary>
+        /// Name of the stored setting that holds the database schema version.
+        /// </summary>
+        private const string c_Setting_DatabaseSchemaVersionKey = "DatabaseSchemaVersion";
+
         private static readonly BasicFormatter s_Formatter = new BasicFormatter();
         private static readonly ConcurrentDictionary<Type,String> s_EntityNames = new ConcurrentDictionary<Type, String>();
 
@@ -141,7 +146,7 @@ namespace Cysaren.ServerSentinel
             var theSession = (ISessionImplementor)pSession;
             // Parameters are not substituted here, so the returned SQL keeps its placeholders and
             // is not formatted.
-            var theTranslators = theFactory.CreateQueryTranslators(pQuery.QueryString, null, false, theSession.EnabledFilters, theSession.Factory);
+            var theTranslators = theFactory.CreateQueryTranslators(new StringQueryExpression(pQuery.QueryString), null, false, theSession.EnabledFilters, theSession.Factory);
             return theTranslators[0].SQLString;
         }
 
@@ -153,14 +158,14 @@ namespace Cysaren.ServerSentinel
             var theSession = (ISessionImplementor)pSession;
             var theQueryExpression = new NhLinqExpression(pQueryable.Expression, theSession.Factory);
             var theFactory = new ASTQueryTranslatorFactory();
-            var theTranslators = theFactory.CreateQueryTranslators(theQueryExpression.Key, theQueryExpression, null, false, theSession.EnabledFilters, theSession.Factory);
+            var theTranslators = theFactory.CreateQueryTranslators(theQueryExpression, null, false, theSession.EnabledFilters, theSession.Factory);
             var theSqlString = theTranslators[0].Loader.SqlString;
             // Values are looked up by a two-character name cut from the backtrack text; First is
             // the value of each name-and-type pair.
             var theParameters = theQueryExpression.ParameterValuesByName;
 
             String theRawSql = theSqlString.ReplaceAll(pParameter =>
-                theParameters[pParameter.BackTrack.ToString().Substring(4, 2)].First.ToString());
+                theParameters[pParameter.BackTrack.ToString().Substring(4, 2)].Item1.ToString());
 
             return s_Formatter.Format(theRawSql);
         }

@@ -4,7 +4,7 @@ using System.IO;
 using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
-using Cysaren.DataModel.Service;
+using static Cysaren.DataModel.Service.WatchConfig;
 using Cysaren.ServerSentinel.Configuration;
 
 namespace Cysaren.ServerSentinel {

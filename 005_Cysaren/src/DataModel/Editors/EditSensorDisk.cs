@@ -230,7 +230,7 @@ namespace Cysaren.DataModel.Editors
 			{
 				// DriveType 3 limits the list to fixed local disks. ToList runs the query inside
 				// the try, so a missing class is caught here.
-				IList<Win32_Volume> _MediumVolumes = _Wmi.Query<Win32_Volume>().Select(i => i.Label, i => i.Name).Where(i => i.DriveType == 3).ToList();
+				IList<Win32_Volume> _MediumVolumes = _Wmi.Query<Win32_Volume>().Select(i => i.Label, i => i.Name).Where(i => (int)i.DriveType == 3).ToList();
 
 				_Volumens = from _Volume in _MediumVolumes
 							select new VolumeListItem
@@ -247,7 +247,7 @@ namespace Cysaren.DataModel.Editors
 					throw;
 
 				// Win32_LogicalDisk only lists lettered drives, with the label in VolumeName.
-				IList<Win32_LogicalDisk> _MediumDrives = _Wmi.Query<Win32_LogicalDisk>().Select(i => i.VolumeName, i => i.Name).Where(i => i.DriveType == 3).ToList();
+				IList<Win32_LogicalDisk> _MediumDrives = _Wmi.Query<Win32_LogicalDisk>().Select(i => i.VolumeName, i => i.Name).Where(i => (int)i.DriveType == 3).ToList();
 
 				_Volumens = from _Volume in _MediumDrives
 							select new VolumeListItem

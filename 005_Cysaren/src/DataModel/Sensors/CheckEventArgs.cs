@@ -85,7 +85,7 @@ namespace Cysaren.DataModel.Sensors
         [DefaultValue(true)]
         public bool PersistResult
         {
-            // False unless a handler sets it, even though it is marked with DefaultValue(true).
+            // True (set by the constructor) unless a handler clears it to veto storage.
             get
             {
                 return FPersistResult;

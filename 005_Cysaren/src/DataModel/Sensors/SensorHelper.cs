@@ -78,7 +78,7 @@ namespace Cysaren.DataModel.Sensors
         /// </summary>
         public static bool DetermineLastCheckTimeAndStatus(ISession pSession, Cysaren.ServerSentinel.Sensors.Sensor pSensor, ref DateTime pLastCheckTime, ref SensorStatus? pLastStatus)
         {
-            if (pSensor.State != Cysaren.ServerSentinel.Sensors.SensorState.Active)
+            if (pSensor.State != Cysaren.ServerSentinel.Sensors.SensorState.Activated)
             {
                 return false;
             }

@@ -23,6 +23,9 @@ using ID = NHibernate.Mapping.Attributes.IdAttribute;
 
 namespace Cysaren.ServerSentinel.Actions
 {
+    // Resources in this namespace is the Properties.Resources class, not the namespace Cysaren.ServerSentinel.Resources.
+    using Resources = Cysaren.ServerSentinel.Properties.Resources;
+
     [Serializable, DataContract]
     [Class (Polymorphism = PolymorphismType.Explicit, Table = "`Action`")]
     [SentinelObject]

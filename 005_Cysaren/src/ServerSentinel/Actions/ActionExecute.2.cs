@@ -20,6 +20,9 @@ using System.Xml.Serialization;
 
 namespace Cysaren.ServerSentinel.Actions
 {
+    // Resources in this namespace is the Properties.Resources class, not the namespace Cysaren.ServerSentinel.Resources.
+    using Resources = Cysaren.ServerSentinel.Properties.Resources;
+
     /// <summary>
     /// Type that represents a type of action that executes a program
     /// </summary>

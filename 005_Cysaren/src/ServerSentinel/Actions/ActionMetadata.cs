@@ -1,3 +1,7 @@
+using System;
+using System.Linq;
+using Cysaren.DataModel.Service;
+using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Metadata;
 using Jam.Validation;
 
@@ -27,6 +31,30 @@ namespace Cysaren.ServerSentinel.Actions
         i.Property(_ => _.Description, j => j.AdditionalSettings = new TextSettings { Size = TextSize.Medium });
         i.Property(_ => _.IsLoggingEnabled);
       });
+    }
+  
+    /// <summary>
+    /// A name for a new action: the display name of its type, numbered when an action of that name
+    /// exists.
+    /// </summary>
+    protected string CreateDefaultName()
+    {
+      var _BaseName = typeof(TAction).GetDisplayName();
+      var _Names = WatchConfig.Instance.ActionRepository.Select(i => i.Name).ToList();
+      var _Name = _BaseName;
+      for (int _Number = 2; _Names.Contains(_Name, StringComparer.CurrentCultureIgnoreCase); _Number++)
+      {
+        _Name = _BaseName + " " + _Number;
+      }
+      return _Name;
+    }
+
+    /// <summary>
+    /// True when no other action has the name (ignoring case).
+    /// </summary>
+    protected bool ValidateUniqueName(string pName)
+    {
+      return !WatchConfig.Instance.ActionRepository.Any(i => i.Guid != EditObject.Guid && string.Equals(i.Name, pName, StringComparison.CurrentCultureIgnoreCase));
     }
   }
 }

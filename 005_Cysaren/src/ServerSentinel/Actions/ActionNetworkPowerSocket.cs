@@ -36,19 +36,19 @@ namespace Cysaren.ServerSentinel.Actions
 		public override string ExecuteDescription {
 			get {
 				var str = new StringBuilder();
-				if (PowerSocket1 != SwitchPowerOperations.Nothing)
+				if (PowerSocket1 != SwitchPowerOperations.None)
 				{
 					str.Append(ActionNetworkPowerSocketResources.String_ExecuteDescription.FormatString(PowerSocket1.GetDisplayName(), 1) + Environment.NewLine);
 				}
-				if (PowerSocket2 != SwitchPowerOperations.Nothing)
+				if (PowerSocket2 != SwitchPowerOperations.None)
 				{
 					str.Append(ActionNetworkPowerSocketResources.String_ExecuteDescription.FormatString(PowerSocket2.GetDisplayName(), 2) + Environment.NewLine);
 				}
-				if (PowerSocket3 != SwitchPowerOperations.Nothing)
+				if (PowerSocket3 != SwitchPowerOperations.None)
 				{
 					str.Append(ActionNetworkPowerSocketResources.String_ExecuteDescription.FormatString(PowerSocket3.GetDisplayName(), 3) + Environment.NewLine);
 				}
-				if (PowerSocket4 != SwitchPowerOperations.Nothing)
+				if (PowerSocket4 != SwitchPowerOperations.None)
 				{
 					// The last socket gets no trailing newline, but if socket 4 is Nothing the
 					// text still ends with the newline of the previous entry.

@@ -40,6 +40,9 @@ using NHibernate.Mapping.Attributes;
 
 // ReSharper disable once CheckNamespace
 namespace Cysaren.ServerSentinel.Actions {
+	// Resources in this namespace is the Properties.Resources class, not the namespace Cysaren.ServerSentinel.Resources.
+	using Resources = Cysaren.ServerSentinel.Properties.Resources;
+
 	[Serializable]
 	[JoinedSubclass(0, ExtendsType = typeof(ActionNotification))]
 	[Key(1, Column = "NotificationAction_Id")]

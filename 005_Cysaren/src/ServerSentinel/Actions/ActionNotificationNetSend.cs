@@ -9,7 +9,6 @@ using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Interfaces;
 using Cysaren.DataModel.Service;
 using Cysaren.ExtensionMethods;
-using Cysaren.Wmi.NESCommunication;
 using Cysaren.ServerSentinel.Attributes;
 using Cysaren.ServerSentinel.Conditions;
 using Cysaren.ServerSentinel.Group;
@@ -24,6 +23,9 @@ using ConditionsResources = Cysaren.ServerSentinel.Properties.ConditionResources
 
 namespace Cysaren.ServerSentinel.Actions
 {
+    // Resources in this namespace is the Properties.Resources class, not the namespace Cysaren.ServerSentinel.Resources.
+    using Resources = Cysaren.ServerSentinel.Properties.Resources;
+
     /// <summary>
     /// Action that sends a network pop-up message to each computer in a semicolon-separated list.
     /// It is available only up to Windows version 6.0.0.0.

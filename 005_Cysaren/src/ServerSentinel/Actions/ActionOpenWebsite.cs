@@ -20,6 +20,9 @@ using Cysaren.ServerSentinel.Properties;
 
 namespace Cysaren.ServerSentinel.Actions
 {
+	// Resources in this namespace is the Properties.Resources class, not the namespace Cysaren.ServerSentinel.Resources.
+	using Resources = Cysaren.ServerSentinel.Properties.Resources;
+
 	/// <summary>
 	/// Stored as a joined subclass of Action, keyed by Action_Id.
 	/// </summary>

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Net.Security;
 
-using Cysaren.Debug;
 using Cysaren.ExtensionMethods;
 using Jam.Utils;
 using Cysaren.ServerSentinel.Properties;
@@ -46,7 +45,7 @@ namespace Cysaren.ServerSentinel.Actions
                                        LocalDomain = pHostName,
                                        Host = pSMTPServer,
                                        Port = pSMTPPort,
-                                       Encryption = pUseTLS ? SmtpEncryption.Tls : pUseSSL ? SmtpEncryption.Ssl : SmtpEncryption.Normal
+                                       Encryption = pUseTLS ? SmtpEncryption.TLS : pUseSSL ? SmtpEncryption.SSL : SmtpEncryption.None
                                    };
             // Credentials are set only when both user name and password are non-empty; one alone
             // sends without authentication.

@@ -1,6 +1,5 @@
 using Cysaren.ExtensionMethods;
 using Jam.ResourceUtils;
-using Cysaren.WPF;
 
 using System;
 using System.Collections.Generic;

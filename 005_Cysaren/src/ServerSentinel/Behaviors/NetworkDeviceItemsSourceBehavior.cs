@@ -1,5 +1,6 @@
 #region Using Directives
 using Cysaren;
+using Cysaren.ExtensionMethods;
 using Jam.Net;
 
 using DevExpress.Xpf.Editors;

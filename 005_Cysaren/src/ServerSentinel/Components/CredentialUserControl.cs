@@ -8,6 +8,9 @@ using Cysaren.ServerSentinel.Net;
 using Cysaren.ServerSentinel.Properties;
 
 namespace Cysaren.ServerSentinel.Components {
+    // Resources in this namespace is the Properties.Resources class, not the namespace Cysaren.ServerSentinel.Resources.
+    using Resources = Cysaren.ServerSentinel.Properties.Resources;
+
     /// <summary>
     /// Picks a saved credential from the repository, with a placeholder entry first, and opens the
     /// edit window from the Jam.UI assembly by reflection for adding or editing.

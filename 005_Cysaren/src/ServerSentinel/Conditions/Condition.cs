@@ -30,6 +30,9 @@ using Action = Cysaren.ServerSentinel.Actions.Action;
 
 namespace Cysaren.ServerSentinel.Conditions
 {
+   // Resources in this namespace is the Properties.Resources class, not the namespace Cysaren.ServerSentinel.Resources.
+   using Resources = Cysaren.ServerSentinel.Properties.Resources;
+
    [Class(Table="Conditions", Polymorphism=PolymorphismType.Explicit)]
    [DataContract]
    public class Condition : IActivatable , IIdentifiable , INotifyPropertyChanged , IDescriptive
@@ -546,7 +549,7 @@ namespace Cysaren.ServerSentinel.Conditions
          // The evaluation modes are ordered by their numeric value. Every mode up to
          // PerformWithStateCondition counts matches in memory, and the modes above it read
          // persisted history.
-         if ((int)this.ConditionEvaluationType <= (int)ConditionEvaluationEnum.PerformWithStateCondition)
+         if ((int)this.ConditionEvaluationType <= (int)ConditionEvaluationEnum.PerformOnce)
          {
             l_evaluation = this.EvaluateCurrentMatchState(pSensor, l_matchSize);
          }
@@ -808,7 +811,7 @@ namespace Cysaren.ServerSentinel.Conditions
       public virtual void UpdateMatchedConsecutively(bool pActionRequired)
       {
          // If matching is not important, the value won't be required
-         if ((int) this.ConditionEvaluationType <= (int) ConditionEvaluationEnum.PerformWithStateCondition)
+         if ((int) this.ConditionEvaluationType <= (int) ConditionEvaluationEnum.PerformOnce)
          {
             // abort immediately
             return;

@@ -9,6 +9,7 @@ namespace Cysaren.ServerSentinel.Conditions
         PerformOnce = 0,
         PerformAlways = -1,
         PerfomMatchConsectutive = -2,
-        PerformNegotiateCondition = 1
+        PerformNegotiateCondition = 1,
+        PerformMinimumConsecutively = 2
     }
 }

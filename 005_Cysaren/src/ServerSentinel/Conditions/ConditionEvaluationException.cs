@@ -8,6 +8,9 @@ using Cysaren.ServerSentinel.Properties;
 
 namespace Cysaren.ServerSentinel.Conditions
 {
+	// Resources in this namespace is the Properties.Resources class, not the namespace Cysaren.ServerSentinel.Resources.
+	using Resources = Cysaren.ServerSentinel.Properties.Resources;
+
 	/// <summary>
 	/// Wraps either one failed condition with its cause, or a list of such errors whose messages
 	/// and localized texts are combined.

@@ -25,6 +25,11 @@ namespace Cysaren.ServerSentinel.Configuration
     {
         const string CreatedDefaultMailToAdmin = "CreatedDefaultMailToAdmin";
 
+        /// <summary>
+        /// Free space in percent below which the default condition of a disk sensor fires.
+        /// </summary>
+        public const int MinimumFreeDiskSpace = 10;
+
         #region Properties
 
         static ActionSetStatus __SetStatusWarningAction;

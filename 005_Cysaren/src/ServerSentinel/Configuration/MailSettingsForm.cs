@@ -4,6 +4,9 @@ using System.Windows.Forms;
 using Cysaren.ServerSentinel.Properties;
 namespace Cysaren.ServerSentinel.Configuration
 {
+    // Resources in this namespace is the Properties.Resources class, not the namespace Cysaren.ServerSentinel.Resources.
+    using Resources = Cysaren.ServerSentinel.Properties.Resources;
+
     public class MailSettingsForm : Form
     {
         private System.ComponentModel.IContainer components;

@@ -10,9 +10,9 @@ namespace Cysaren.ServerSentinel.Configuration
     {
         public static DatabaseSettings Database { get { return DatabaseSettings.Default; } }
 
-        public static GuiSettings Gui { get { return GuiSettings.Default; } }
+        public static GuiSettings Gui { get { return GuiSettings.Instance; } }
 
-        public static ServiceSettings Service { get { return ServiceSettings.Default; } }
+        public static ServiceSettings Service { get { return ServiceSettings.Instance; } }
 
         public static TemplateSettings Template { get { return TemplateSettings.Default; } }
 

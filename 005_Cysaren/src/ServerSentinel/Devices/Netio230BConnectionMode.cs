@@ -6,6 +6,7 @@ namespace Cysaren.ServerSentinel.Devices
     public enum Netio230BConnectionMode
     {
         Tcp,
-        Http
+        Http,
+        None
     }
 }

@@ -7,6 +7,9 @@ using Cysaren.ServerSentinel.Properties;
 
 namespace Cysaren.ServerSentinel.GUI
 {
+	// Resources in this namespace is the Properties.Resources class, not the namespace Cysaren.ServerSentinel.Resources.
+	using Resources = Cysaren.ServerSentinel.Properties.Resources;
+
 	public static class StaticUtils
 	{
 		public static DialogResult DialogDeleteSensorData()

@@ -10,6 +10,9 @@ using Cysaren.ServerSentinel.Sensors;
 
 namespace Cysaren.ServerSentinel.GUI
 {
+	// Resources in this namespace is the Properties.Resources class, not the namespace Cysaren.ServerSentinel.Resources.
+	using Resources = Cysaren.ServerSentinel.Properties.Resources;
+
 	/// <summary>
 	/// Runs one check of a copy of a sensor on a worker thread and raises CheckPerformed on the UI
 	/// thread of the given control with the result.

@@ -1,5 +1,8 @@
 namespace Cysaren.ServerSentinel.Management
 {
+	// Resources in this namespace is the Properties.Resources class, not the namespace Cysaren.ServerSentinel.Resources.
+	using Resources = Cysaren.ServerSentinel.Properties.Resources;
+
 	using System;
 	using System.Collections.Generic;
 	using System.Globalization;

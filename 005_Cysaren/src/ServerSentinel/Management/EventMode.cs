@@ -6,6 +6,7 @@ namespace Cysaren.ServerSentinel.Management
         /// Asynchronous is zero and so is the default delivery mode.
         /// </summary>
         Asynchronous,
-        SemiSynchronous
+        SemiSynchronous,
+        Synchronous
     }
 }

@@ -39,7 +39,7 @@ namespace Cysaren.ServerSentinel.Management
             if (pTargetPropertyExpression == null) throw new ArgumentNullException(nameof(pTargetPropertyExpression));
 
             var property = pEventPropertyExpression.FindPropertyName();
-            m_Conditions.Add(string.Format(CultureInfo.InvariantCulture, Resources.FormatIsTypeCompare, property, typeof(TTarget).Name));
+            m_Conditions.Add(string.Format(CultureInfo.InvariantCulture, Properties.Resources.FormatIsTypeCompare, property, typeof(TTarget).Name));
             m_Conditions.Add(ProcessExpression(pTargetPropertyExpression.Body, property));
         }
 
@@ -53,7 +53,7 @@ namespace Cysaren.ServerSentinel.Management
             {
                 var condition = m_Conditions[0];
                 for (int i = 1; i < m_Conditions.Count; i++)
-                    condition = string.Format(CultureInfo.InvariantCulture, Resources.FormatAndExpression, condition, m_Conditions[i]);
+                    condition = string.Format(CultureInfo.InvariantCulture, Properties.Resources.FormatAndExpression, condition, m_Conditions[i]);
                 query.Append(" WHERE ").Append(condition);
             }
             return new WqlEventQuery(query.ToString());

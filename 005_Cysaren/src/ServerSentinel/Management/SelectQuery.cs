@@ -76,7 +76,7 @@ namespace Cysaren.ServerSentinel.Management
             {
                 var condition = m_Conditions[0];
                 for (int i = 1; i < m_Conditions.Count; i++)
-                    condition = string.Format(CultureInfo.InvariantCulture, Resources.FormatAndExpression, condition, m_Conditions[i]);
+                    condition = string.Format(CultureInfo.InvariantCulture, Properties.Resources.FormatAndExpression, condition, m_Conditions[i]);
                 query.Append(" WHERE ").Append(condition);
             }
             return new WqlObjectQuery(query.ToString());

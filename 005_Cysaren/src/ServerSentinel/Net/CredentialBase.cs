@@ -1,4 +1,3 @@
-using Cysaren.Attributes;
 using System;
 using System.ComponentModel;
 using System.Runtime.Serialization;

@@ -316,7 +316,7 @@ namespace Cysaren.ServerSentinel.Persistence
                 // The database version and default group are written in one transaction, so a
                 // failure leaves neither stored.
                 session.SetDatabaseVersion( ApplicationSettings.ApplicationVersion );
-                var charts = SensorGroup.CreateDefaultGroup();
+                var charts = SensorGroup.WatchGroupFactory();
 
                 session.Save( charts );
                 session.Transaction.Commit();

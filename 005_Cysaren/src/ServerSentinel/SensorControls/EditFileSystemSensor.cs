@@ -13,6 +13,9 @@ using Jam.Shell;
 
 namespace Cysaren.ServerSentinel.SensorControls
 {
+	// Resources in this namespace is the Properties.Resources class, not the namespace Cysaren.ServerSentinel.Resources.
+	using Resources = Cysaren.ServerSentinel.Properties.Resources;
+
 	public class EditFileSystemSensor : EditExtendedSensor
 	{
 		/// <summary>

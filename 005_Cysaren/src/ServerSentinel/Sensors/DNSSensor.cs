@@ -21,11 +21,15 @@ using LumiSoft.Net.DNS;
 using LumiSoft.Net.DNS.Client;
 using NHibernate.Mapping.Attributes;
 using NHibernate.Type;
+using Jam.Collections;
 
 #endregion
 
 namespace Cysaren.ServerSentinel.Sensors
 {
+    // Resources in this namespace is the Properties.Resources class, not the namespace Cysaren.ServerSentinel.Resources.
+    using Resources = Cysaren.ServerSentinel.Properties.Resources;
+
     [JoinedSubclass(0, ExtendsType = typeof (NetworkSensor))]
     [Key(1, Column = "NetworkSensor_Id")]
     [SentinelObject(HelpUrl = "Sensors_DnsSensor.html")]
@@ -38,6 +42,7 @@ namespace Cysaren.ServerSentinel.Sensors
         private const string QueryTextProperty = "QueryText";
         private const string QueryTypeProperty = "QueryType";
         private const string ServerIpsProperty = "ServerIps";
+        private const string SensorDataProperty = "DnsResponseCode";
 
         #endregion
 

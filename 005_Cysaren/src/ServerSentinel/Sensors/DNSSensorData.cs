@@ -19,6 +19,9 @@ using Cysaren.ServerSentinel.Properties;
 
 namespace Cysaren.ServerSentinel.Sensors
 {
+    // Resources in this namespace is the Properties.Resources class, not the namespace Cysaren.ServerSentinel.Resources.
+    using Resources = Cysaren.ServerSentinel.Properties.Resources;
+
     [DataContract]
     public class DNSSensorData : NetworkSensorData
     {

@@ -28,6 +28,9 @@ using NHibernate.Type;
 
 namespace Cysaren.ServerSentinel.Sensors
 {
+    // Resources in this namespace is the Properties.Resources class, not the namespace Cysaren.ServerSentinel.Resources.
+    using Resources = Cysaren.ServerSentinel.Properties.Resources;
+
     /// <summary>
     /// Database Sensor. Checks if a query returns data
     /// </summary>
@@ -246,7 +249,7 @@ namespace Cysaren.ServerSentinel.Sensors
             // The default condition fires when the Result text differs from "0". Result holds the
             // first row's values joined with ';', so it fires for any result except one single
             // column holding 0.
-            tResult.Operator = ConditionOperator.Unequal;
+            tResult.Operator = ConditionOperator.NOT_EQUAL;
             tResult.AssociatedActions.Add(Configuration.DefaultConfiguration.DefaultMailAction);
             tResult.PropertyName = "Result";
             tResult.Value = "0";

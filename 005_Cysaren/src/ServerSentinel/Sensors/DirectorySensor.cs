@@ -26,6 +26,9 @@ using Cysaren.ExtensionMethods;
 
 namespace Cysaren.ServerSentinel.Sensors
 {
+	// Resources in this namespace is the Properties.Resources class, not the namespace Cysaren.ServerSentinel.Resources.
+	using Resources = Cysaren.ServerSentinel.Properties.Resources;
+
 	/// <summary>
 	///     A sensor measuring the size of a directory on a certain path
 	/// </summary>

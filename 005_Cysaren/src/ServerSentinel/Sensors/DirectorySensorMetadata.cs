@@ -3,7 +3,6 @@ namespace Cysaren.ServerSentinel.Sensors
     using Jam.Forms;
     using Jam.Observables;
     using Cysaren.ServerSentinel.Metadata;
-    using Cysaren.UI;
     using Jam.Validation;
 
     /// <summary>

@@ -13,7 +13,7 @@ using global::Cysaren.DataModel.Attributes;
 using global::Cysaren.DataModel.Editors;
 using global::Cysaren.DataModel.Interfaces;
 using global::Cysaren.DataModel.Sensors;
-using global::Cysaren.Net;
+using global::Jam.Net;
 using global::Cysaren.ServerSentinel.Attributes;
 using global::Cysaren.ServerSentinel.Conditions;
 using global::Cysaren.ServerSentinel.Net;

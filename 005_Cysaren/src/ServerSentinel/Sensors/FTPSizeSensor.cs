@@ -112,7 +112,7 @@ namespace Cysaren.ServerSentinel.Sensors
                // Do not persist content for mere performance reasons unless requested.
                // The main reason for this check to return a value here is to reduce 
                // sensor object sizes when sending it to clients.
-               if (Service.WatchConfig.IsService && !PersistContent)
+               if (Cysaren.DataModel.Service.WatchConfig.IsService && !PersistContent)
                {
                   // Numeric content is cleared together with the text so a stale ContentNumeric
                   // never outlives the content it came from.
@@ -273,7 +273,7 @@ namespace Cysaren.ServerSentinel.Sensors
       private CheckResult GetSubdirectoryValues(FTP_Client pFtpClient)
       {
          // Starts the walk at the configured Path and then copies the totals onto the sensor data.
-         var total = this.GetSubdirectoryValues(pFtpClient, this.Path);
+         var total = GetSubdirectoryValues(pFtpClient, this.Path);
          this.SetSensorData(total);
          return new CheckResult(SensorStatus.OK);
       }

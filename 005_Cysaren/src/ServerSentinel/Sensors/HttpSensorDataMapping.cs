@@ -1,5 +1,4 @@
 using System;
-using Cysaren.Extensibility;
 using System.Net;
 using NHibernate.Mapping.ByCode.Conformist;
 

@@ -18,6 +18,9 @@ using Cysaren.DataModel.Interfaces;
 
 namespace Cysaren.ServerSentinel.Sensors
 {
+    // Resources in this namespace is the Properties.Resources class, not the namespace Cysaren.ServerSentinel.Resources.
+    using Resources = Cysaren.ServerSentinel.Properties.Resources;
+
     /// <summary>
     /// Abstract class that represents a generic sensor that needs a username and password to 
     /// authenticate the access to a network server

@@ -79,6 +79,14 @@ namespace Cysaren.ServerSentinel.Sensors
         public const string cPropertyShortSensorHMTL = "ShortSensorHTML";
         public const string cPropertyDependsOnSensor = "DependsOnSensor";
         public const string cVariableSensorName = "Name";
+        /// <summary>
+        /// Prefix of a UNC host or path.
+        /// </summary>
+        public const string UNCPath = @"\\";
+        private const string cPropertyPausedUntilUtc = "PausedUntilUtc";
+        private const string cTemplateSensorInformations = "{0}";
+        private const string cTemplateStatusWithinExclusionTime = "Sensor '{0}' ({1}) is within its exclusion times at {2}; the check is skipped.";
+        private const string cExceptionFailedToIntializeSensor = "The sensor is already initialized.";
 
         #endregion
         #region Fields

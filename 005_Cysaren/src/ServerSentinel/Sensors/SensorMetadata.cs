@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Cysaren.DataModel.Service;
@@ -115,6 +116,30 @@ namespace Cysaren.ServerSentinel.Sensors
             list.Insert(0, null);
 
             return list;
+        }
+    
+        /// <summary>
+        /// A name for a new sensor: the display name of its type, numbered when a sensor of that
+        /// name exists.
+        /// </summary>
+        protected string CreateDefaultName()
+        {
+            var baseName = typeof(TSensor).GetDisplayName();
+            var names = WatchConfig.Instance.SensorRepository.Select(i => i.Name).ToList();
+            var name = baseName;
+            for (int number = 2; names.Contains(name, StringComparer.CurrentCultureIgnoreCase); number++)
+            {
+                name = baseName + " " + number;
+            }
+            return name;
+        }
+
+        /// <summary>
+        /// True when no other sensor has the name (ignoring case).
+        /// </summary>
+        protected bool ValidateUniqueName(string pName)
+        {
+            return !WatchConfig.Instance.SensorRepository.Any(i => i.Guid != EditObject.Guid && string.Equals(i.Name, pName, StringComparison.CurrentCultureIgnoreCase));
         }
     }
 }

@@ -28,7 +28,6 @@ using Jam.TemplateEngine;
 
 using NHibernate.Mapping.Attributes;
 
-using pg = System.Globalization;
 
 #endregion
 
@@ -172,7 +171,7 @@ namespace Cysaren.ServerSentinel.Sensors
             throw
                 new ArgumentException(
                 string.Format(
-                pg.CultureInfo.CurrentCulture,
+                System.Globalization.CultureInfo.CurrentCulture,
                 Properties.Resources.fsx,
                     1024), "value");
           }
@@ -410,7 +409,7 @@ namespace Cysaren.ServerSentinel.Sensors
         sb.Append(Properties.Resources.irc);
         for (int i = 0; i < hash.Length; i++)
         {
-          sb.Append(string.Format(pg.CultureInfo.CurrentCulture, "{0:x2}", hash[i]));
+          sb.Append(string.Format(System.Globalization.CultureInfo.CurrentCulture, "{0:x2}", hash[i]));
         }
         return new ClassSpecifierXml(sb.ToString(), pValueList.ToString());
       }

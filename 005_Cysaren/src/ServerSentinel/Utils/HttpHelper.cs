@@ -10,6 +10,7 @@ namespace Cysaren.ServerSentinel.Utils
     using System.Security.Cryptography.X509Certificates;
     using System.Threading.Tasks;
     using Cysaren.ExtensionMethods;
+    using Jam.Collections;
 
     #region  Related Classes / Interfaces 
 

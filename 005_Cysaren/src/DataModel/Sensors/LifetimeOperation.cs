@@ -1,4 +1,4 @@
-namespace Cysaren.DataModel.Interfaces {
+namespace Cysaren.DataModel.Sensors {
   /// <summary>
   /// How a sensor gets its data: checked on a schedule (PullData) or collecting events while it runs
   /// (EventCollector).

@@ -1,0 +1,173 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using NHibernate;
+using NHibernate.Linq;
+using NHibernate.Mapping.Attributes;
+
+namespace Cysaren.ServerSentinel.Configuration
+{
+    /// <summary>
+    /// One named setting stored in the database (e.g. the schema version), and the settings of the
+    /// installation itself: where its files live, its version and its icon.
+    /// </summary>
+    [Class(Table = TableName)]
+    public class ApplicationSettings
+    {
+        #region Constants
+
+        /// <summary>
+        /// Table of the stored settings.
+        /// </summary>
+        public const string TableName = "ApplicationSettings";
+
+        private const string cCompanyFolder = "Cysaren";
+        private const string cProductFolder = "ServerSentinel";
+        private const string cConfigurationFolder = "Configuration";
+        private const string cServiceProgram = "ServerSentinelServiceHost.exe";
+
+        #endregion
+
+        #region Stored setting
+
+        private long mId = -1;
+
+        protected ApplicationSettings()
+        {
+        }
+
+        public ApplicationSettings(string pName, string pValue)
+        {
+            Name = pName;
+            Value = pValue;
+        }
+
+        [Id(0, Name = "Id", Column = "Id", Type = "Int64", UnsavedValue = "-1")]
+        [Generator(1, Class = "native")]
+        public virtual long Id
+        {
+            get { return mId; }
+            protected set { mId = value; }
+        }
+
+        [Property(Length = 255, NotNull = true, Unique = true)]
+        public virtual string Name { get; set; }
+
+        [Property(Length = 1024)]
+        public virtual string Value { get; set; }
+
+        /// <summary>
+        /// Stores the schema version of the database the session works on.
+        /// </summary>
+        public static void SetDatabaseVersion(ISession pSession, string pVersion)
+        {
+            using (var lTransaction = pSession.BeginTransaction(System.Data.IsolationLevel.ReadCommitted))
+            {
+                pSession.SetDatabaseVersion(Version.Parse(pVersion));
+                lTransaction.Commit();
+            }
+        }
+
+        #endregion
+
+        #region Installation
+
+        /// <summary>
+        /// Version of the program.
+        /// </summary>
+        public static Version ApplicationVersion
+        {
+            get { return typeof(ApplicationSettings).Assembly.GetName().Version; }
+        }
+
+        /// <summary>
+        /// Folder of the program files.
+        /// </summary>
+        public static string AbsoluteBinfolder
+        {
+            get { return Path.GetDirectoryName(typeof(ApplicationSettings).Assembly.Location); }
+        }
+
+        /// <summary>
+        /// Data folder shared by all users (database connection, mappings, caches).
+        /// </summary>
+        public static string CommonApplicationDataPath
+        {
+            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), cCompanyFolder, cProductFolder); }
+        }
+
+        /// <summary>
+        /// Settings files shared by all users (service settings).
+        /// </summary>
+        public static string CommonApplicationDataConfigurationPath
+        {
+            get { return Path.Combine(CommonApplicationDataPath, cConfigurationFolder); }
+        }
+
+        /// <summary>
+        /// Settings files of the current user (GUI settings).
+        /// </summary>
+        public static string ApplicationDataConfigurationPath
+        {
+            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), cCompanyFolder, cProductFolder, cConfigurationFolder); }
+        }
+
+        /// <summary>
+        /// Registry key (below the user's hive) of the program's settings.
+        /// </summary>
+        public static string RegistryNamespace
+        {
+            get { return @"Software\" + cCompanyFolder + @"\" + cProductFolder; }
+        }
+
+        /// <summary>
+        /// Icon of the program's windows.
+        /// </summary>
+        public static Icon ApplicationIcon
+        {
+            get { return Properties.Resources.Icon; }
+        }
+
+        /// <summary>
+        /// True for an installation without the service, i.e. a GUI that works on the service of
+        /// another computer.
+        /// </summary>
+        public static bool IsRemoteClient
+        {
+            get { return !File.Exists(Path.Combine(AbsoluteBinfolder, cServiceProgram)); }
+        }
+
+        /// <summary>
+        /// Whether folder sizes are read through SpaceObServer when it is installed.
+        /// </summary>
+        public static bool UseSOS { get; set; } = true;
+
+        /// <summary>
+        /// Address an HTTP sensor starts with.
+        /// </summary>
+        public static string PublisherUrl
+        {
+            get { return "http://localhost/"; }
+        }
+
+        /// <summary>
+        /// Interpreter of PowerShell scripts.
+        /// </summary>
+        public static string PowerShellPath
+        {
+            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.System), @"WindowsPowerShell\v1.0\powershell.exe"); }
+        }
+
+        /// <summary>
+        /// Interpreter of VBScript files.
+        /// </summary>
+        public static string VBScriptPath
+        {
+            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.System), "cscript.exe"); }
+        }
+
+        #endregion
+    }
+}
