@@ -22,7 +22,7 @@ namespace Cysaren.ServerSentinel
         }
 
         void SetupSmtpMetadata() {
-            Group(MailFlowSensorResources.Email_Sending, group =>
+            Group(MailFlowSensorResources.Group_OutgoingMailServerSettings, group =>
             {
                 group.Property(y => y.SmtpHost, host =>
                 {
@@ -63,7 +63,7 @@ namespace Cysaren.ServerSentinel
 
         void SetupIMAPMetadata(MailFlowSensor pSensor)
         {
-            Group(MailFlowSensorResources.Email_Reception, group =>
+            Group(MailFlowSensorResources.Group_IncomingMailServerSettings, group =>
             {
                 group.Property(y => y.IncomingMailServerProtocol, null);
 
@@ -113,9 +113,9 @@ namespace Cysaren.ServerSentinel
             if (iProp.Value == 995 || iProp.Value == 993 || iProp.Value == 143 || iProp.Value == 110)
             {
                 if (sslMode == SslMode.SSL)
-                    iProp.Value = protocol == InboxProtocol.IMAP4 ? 993 : 995;
+                    iProp.Value = protocol == InboxProtocol.IMAP ? 993 : 995;
                 else if (sslMode == SslMode.TLS)
-                    iProp.Value = protocol == InboxProtocol.IMAP4 ? 143 : 110;
+                    iProp.Value = protocol == InboxProtocol.IMAP ? 143 : 110;
             }
         }
 
@@ -127,7 +127,7 @@ namespace Cysaren.ServerSentinel
         {
             if (iProp.Value == 995 || iProp.Value == 993 || iProp.Value == 143 || iProp.Value == 110)
             {
-                if (protocol == InboxProtocol.IMAP4)
+                if (protocol == InboxProtocol.IMAP)
                     iProp.Value = sslMode == SslMode.SSL ? 993 : 143;
                 else if (protocol == InboxProtocol.POP3)
                     iProp.Value = sslMode == SslMode.SSL ? 995 : 110;

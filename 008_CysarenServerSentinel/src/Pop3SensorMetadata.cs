@@ -17,7 +17,7 @@ namespace Cysaren.ServerSentinel
     {
         public Pop3SensorMetadata( Sensors.Pop3Sensor pSensor ) : base( pSensor )
         {
-            this.Group( Sensors.Pop3SensorResources.MsgGroupPop3Server, delegate( IAddMetadata<Pop3Sensor> pArg )
+            this.Group( Sensors.Pop3SensorResources.Group_POP3Settings, delegate( IAddMetadata<Pop3Sensor> pArg )
             {
                 pArg.Property( x => x.RemoteHost,
                                delegate( IPropertyMetadata<Pop3Sensor, string> arg )

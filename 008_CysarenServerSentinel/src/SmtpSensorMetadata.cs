@@ -18,7 +18,7 @@ namespace Cysaren.ServerSentinel
     {
         public SmtpSensorMetadata( Sensors.SmtpSensor pSensor ) : base( pSensor )
         {
-            this.Group( Sensors.SmtpSensorResources.MsgGroupSmtpServer, delegate( IAddMetadata<SmtpSensor> pArg )
+            this.Group( Sensors.SmtpSensorResources.Group_SMTPSettings, delegate( IAddMetadata<SmtpSensor> pArg )
             {
                 pArg.Property( x => x.RemoteHost,
                                delegate( IPropertyMetadata<SmtpSensor, string> arg )

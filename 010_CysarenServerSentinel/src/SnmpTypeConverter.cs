@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Briderix.Snmp;
+using SimpleType = Briderix.Snmp.SimpleType;
 using Cysaren.ServerSentinel.SNMP.Adapter;
 using Cysaren.ServerSentinel.SNMP.Enum;
 

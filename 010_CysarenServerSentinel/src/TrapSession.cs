@@ -5,6 +5,7 @@ using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Threading.Tasks;
 using Briderix.Snmp;
+using IPEndPoint = System.Net.IPEndPoint;
 using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Container;
 using Cysaren.ServerSentinel.General;
@@ -83,6 +84,27 @@ internal class TrapSession : IDisposable
             .Count(pUdpListener => pUdpListener.Port == mListenerPort) > 1;
     }
 
+    /// <summary>Opens the shared listener for a new subscriber; does nothing when it is listening already.</summary>
+    public void Open()
+    {
+        Start();
+    }
+
+    /// <summary>Tells whether no handler is subscribed to either event any more. The listener is then
+    /// closed, so its port is free for the next session on it.</summary>
+    /// <returns><b>true</b> when nobody receives the traps of this session any more.</returns>
+    public Boolean HasNoReceiver()
+    {
+        if(IsTrapServerSubscribeOnTrapMessageReceived || IsTrapServerSubscribeOnErrorOccured)
+            return false;
+        if(mListenerState)
+        {
+            mManager.Close();
+            mListenerState = false;
+        }
+        return true;
+    }
+
     /// <summary>Останов 'прослушивателя' SNMP трапов.</summary>
     public Boolean Stop()
     {
@@ -158,6 +180,8 @@ internal class TrapSession : IDisposable
         };
         if(pManagerEventArgs.Origin.Address.IsIPv4MappedToIPv6)
             snmpTrapMessage.ClientIP = pManagerEventArgs.Origin.Address.MapToIPv4();
+        else
+            snmpTrapMessage.ClientIP = pManagerEventArgs.Origin.Address;
         pManagerEventArgs.Variables.ForEach<Variable>(c => 
             snmpTrapMessage.Variables.Add(new OidNode(c.Id, SnmpTypeConverter.ToSnmpData(c.Value))));
 

@@ -14,8 +14,6 @@ using Cysaren.ServerSentinel.Actions;
 using Cysaren.ServerSentinel.Conditions;
 using Cysaren.ServerSentinel.Configuration;
 using Cysaren.ServerSentinel.Sensors;
-using CheckFaultedException = Cysaren.ServerSentinel.Sensors.CheckFaultedException;
-using SensorDataFaultedException = Cysaren.ServerSentinel.Sensors.SensorDataFaultedException;
 
 namespace Cysaren.ServerSentinel.Wcf
 {
@@ -45,7 +43,7 @@ namespace Cysaren.ServerSentinel.Wcf
                 m_CancellationTokenSource = new CancellationTokenSource();
 
                 CheckResult lCheckResult = pSensor.Check();
-                if (lCheckResult != null && lCheckResult.Status != SensorStatus.Unknown)
+                if (lCheckResult != null && lCheckResult.Status != SensorStatus.UNKNOWN)
                 {
                     pSensor.SensorData.StatusFlag = lCheckResult.Status;
                     pSensor.SensorData.ErrorMessage = lCheckResult.Message;

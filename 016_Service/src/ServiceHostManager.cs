@@ -23,7 +23,7 @@ class ServiceHostManager {
 
     private ServiceHostManager() {}
 
-    private static NetTcpBinding CreateBinding() {
+    internal static NetTcpBinding CreateBinding() {
         NetTcpBinding binding = new NetTcpBinding() {
             ReceiveTimeout = new TimeSpan(0, 10, 0),
             SendTimeout = new TimeSpan(0, 15, 0),
@@ -47,6 +47,28 @@ class ServiceHostManager {
         ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 
         return binding;
+    }
+
+    /// <summary>
+    /// Opens the agent master endpoint at <see cref="ServiceUri"/> on a binding without security
+    /// (<see cref="CreateBinding"/>); a host opened before is closed first.
+    /// </summary>
+    public void StartHost() {
+        StopHost();
+
+        var masterHost = new ServiceHost<AgentMaster>(ServiceUri);
+
+        try {
+            masterHost.AddServiceEndpoint(typeof(IAgentMaster), CreateBinding(), ServiceUri);
+            masterHost.Open();
+        }
+        catch (Exception) {
+            masterHost.Abort();
+            throw;
+        }
+
+        MasterHost = masterHost;
+        _logger.InfoFormat("Agent master is listening on {0}.", ServiceUri);
     }
 
     public void StopHost() {

@@ -41,6 +41,17 @@ namespace Cysaren.ExtensionMethods
             return string.Format(CultureInfo.InvariantCulture, pFormat, pArgs);
         }
 
+        /// <summary>
+        /// Turns plain text into HTML: the text is HTML-encoded and each line break becomes &lt;br /&gt;; null gives "".
+        /// </summary>
+        public static string TxtToHTML(this string pText)
+        {
+            if (string.IsNullOrEmpty(pText))
+                return string.Empty;
+
+            return System.Net.WebUtility.HtmlEncode(pText).Replace("\r\n", "\n").Replace("\r", "\n").Replace("\n", "<br />" + Environment.NewLine);
+        }
+
         public static bool IsNullOrEmpty(this string pValue)
         {
             return string.IsNullOrEmpty(pValue);

@@ -18,14 +18,14 @@ namespace Cysaren.ServerSentinel.Actions
         /// </summary>
         public OutlookTaskActionMetadata(OutlookTaskAction pAction) : base(pAction)
         {
-            this.Group(OutlookTaskActionResources.GroupExchange, m =>
+            this.Group(OutlookTaskActionResources.Group_ExchangeSettings, m =>
                                                       {
                                                           m.Property(y => y.ExchangeServer, y =>
                                                                                                 {
                                                                                                     y.AdditionalSettings = new HostSettings();
                                                                                                     // An empty server name is reported with its own
                                                                                                     // message, separate from the general hostname check.
-                                                                                                    y.AddValidation(Validators.StringIsNotNullOrEmptyValidator, OutlookTaskActionResources.ValidationExchangeServerRequired, ValidationSeverity.Error);
+                                                                                                    y.AddValidation(Validators.StringIsNotNullOrEmptyValidator, OutlookTaskActionResources.Validation_ExchangeServer_NotEmpty, ValidationSeverity.Error);
                                                                                                     y.AddValidation(Validators.HostnameValidator, ValidationSeverity.Error);
                                                                                                 });
                                                           // The credential is optional; Execute falls back to
@@ -40,7 +40,7 @@ namespace Cysaren.ServerSentinel.Actions
                                                                                                    y.AddValidation(Validators.EmailValidator, ValidationSeverity.Error);
                                                                                                });
                                                       });
-            this.Group(OutlookTaskActionResources.GroupTask, m =>
+            this.Group(OutlookTaskActionResources.Group_TaskSettings, m =>
                                                  {
                                                      m.Property(y => y.StartInXDays);
                                                      m.Property(y => y.DueInXDays);
@@ -58,7 +58,7 @@ namespace Cysaren.ServerSentinel.Actions
                                                                                                   y.Property(z => z.ReminderTime);
                                                                                               });
                                                  });
-            this.Group(OutlookTaskActionResources.GroupMessage, m =>
+            this.Group(OutlookTaskActionResources.Group_TaskContent, m =>
                                               {
                                                   m.Property(y => y.SubjectTemplate,
                                                                       y =>
@@ -70,7 +70,7 @@ namespace Cysaren.ServerSentinel.Actions
                                                                           // template has no such rule and may be left empty.
                                                                           y.AddValidation(
                                                                               Validators.StringIsNotNullOrEmptyValidator,
-                                                                              OutlookTaskActionResources.ValidationSubjectTemplateRequired,
+                                                                              OutlookTaskActionResources.Validation_Subject_NotEmpty,
                                                                               ValidationSeverity.Error);
                                                                       });
                                                   m.Property(y => y.MessageTemplate,

@@ -255,27 +255,27 @@ namespace Cysaren.ServerSentinel.Sensors
             }
             catch (SendMailFailedException ex)
             {
-                checkResult = new CheckResult(ex.Message, ex, SensorStatus.Error);
+                checkResult = new CheckResult(ex.Message, ex, SensorStatus.ERROR);
             }
             catch (AuthenticationException ex)
             {
-                checkResult = new CheckResult(ex.Message, ex, SensorStatus.Error);
+                checkResult = new CheckResult(ex.Message, ex, SensorStatus.ERROR);
             }
             catch (SslHandshakeException ex)
             {
-                checkResult = new CheckResult(ex.Message, ex, SensorStatus.Error);
+                checkResult = new CheckResult(ex.Message, ex, SensorStatus.ERROR);
             }
             catch (System.IO.IOException ex)
             {
-                checkResult = new CheckResult(ex.Message, ex, SensorStatus.Error);
+                checkResult = new CheckResult(ex.Message, ex, SensorStatus.ERROR);
             }
             catch (System.Net.Sockets.SocketException ex)
             {
-                checkResult = new CheckResult(ex.Message, ex, SensorStatus.Error);
+                checkResult = new CheckResult(ex.Message, ex, SensorStatus.ERROR);
             }
             catch (ArgumentException ex)
             {
-                checkResult = new CheckResult(ex.Message, ex, SensorStatus.Error);
+                checkResult = new CheckResult(ex.Message, ex, SensorStatus.ERROR);
             }
 
 
@@ -294,6 +294,9 @@ namespace Cysaren.ServerSentinel.Sensors
     }
 
 
+    // The mappings below repeat MailFlowSensorDataMapping.cs, MailFlowSensorDataResourceMapping.cs and
+    // MailFlowSensorResourceMapping.cs, the fuller copies, which are built (DESIGN.md, versions of one thing).
+#if false
     #region Mapping
 
     /// <summary>
@@ -347,4 +350,5 @@ namespace Cysaren.ServerSentinel.Sensors
         }
     }
     #endregion
+#endif
 }

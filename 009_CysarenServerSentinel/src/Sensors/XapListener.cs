@@ -15,6 +15,7 @@ namespace Cysaren.ServerSentinel.Sensors
         #region --- static part -------------------------------------------        
         private static readonly ILog logger = LogManager.GetLogger(typeof(XapListener));
         private xAPListenerWithHeartbeat mxAPListenerWithHeartbeat;
+        private const string cXapSourcePrefix = "Cysaren.ServerSentinel.";
         #endregion --- static part ----------------------------------------
         
         public xAPListenerWithHeartbeat ListenerInstance
@@ -33,6 +34,31 @@ namespace Cysaren.ServerSentinel.Sensors
 
         public XapListener(ListenMode pListenMode) : base(pListenMode)
         {
+        }
+
+        /// <summary>
+        /// Starts the xAP listener (port 3639, with heartbeats for this host's xAP address) and the
+        /// filter cache; called by the first Register.
+        /// </summary>
+        protected override object StartListening()
+        {
+            mxAPListenerWithHeartbeat = new xAPListenerWithHeartbeat(cXapSourcePrefix + bXapInstanceName());
+            Listener = mxAPListenerWithHeartbeat;
+
+            bInitializeFilterCache();
+
+            logger.Info("xAP - started listener", null);
+
+            return mxAPListenerWithHeartbeat;
+        }
+
+        /// <summary>
+        /// The machine name as an xAP instance: letters, digits and '-' only.
+        /// </summary>
+        private static string bXapInstanceName()
+        {
+            var name = new string(Environment.MachineName.Select(c => char.IsLetterOrDigit(c) ? c : '-').ToArray());
+            return name.Length > 0 ? name : "localhost";
         }
 
         /// <summary>

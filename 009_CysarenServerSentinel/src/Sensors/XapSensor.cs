@@ -181,7 +181,7 @@ namespace Cysaren.ServerSentinel.Sensors
 
         public override LifetimeOperation LifetimeOperation
         {
-            get { return LifetimeOperation.Continuous; }
+            get { return LifetimeOperation.EventCollector; }
         }
 
         /// <summary>

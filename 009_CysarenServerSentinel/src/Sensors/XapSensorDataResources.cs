@@ -225,6 +225,13 @@ namespace Cysaren.ServerSentinel.Sensors
 			}
 		
 		/// <summary>
+		/// The resource manager under its scrambled name, as ClassSpecifierXap reads it. </summary>
+		internal static System.Resources.ResourceManager dt
+			{
+			get { return ( ResourceManager ) ; }
+			}
+
+		/// <summary>
 		/// Overrides the current thread's CurrentUICulture property for all
 		///   resource lookups using this strongly typed resource class. </summary>
 		[ System.ComponentModel.EditorBrowsableAttribute ( System.ComponentModel.EditorBrowsableState.Advanced )]

@@ -214,7 +214,7 @@ namespace Cysaren.ServerSentinel.Actions
                 // An action with no OIDs fails instead of sending an empty set request.
                 if (Oids.IsEmpty())
                 {
-                    return ActionResult.Failed(Resources.ExceptionSnmpNoOids);
+                    return ActionResult.Failed(Properties.Resources.ExceptionSnmpNoOids);
                 }
                 
                 // The client gets both community and credential; Version decides which the adapter
@@ -252,7 +252,7 @@ namespace Cysaren.ServerSentinel.Actions
             {
                 // Lists the OIDs as "name=data" pairs joined by commas, e.g.
                 // "sysName=host1,sysContact=ops".
-                return Resources.StringResource10.FormatString(System.Globalization.CultureInfo.InvariantCulture, ip, port, Oids.ToString(oid => string.Format("{0}={1}", oid.Name, oid.Data), ","));
+                return Properties.Resources.StringResource10.FormatString(System.Globalization.CultureInfo.InvariantCulture, ip, port, Oids.ToString(oid => string.Format("{0}={1}", oid.Name, oid.Data), ","));
             }
         }
     }

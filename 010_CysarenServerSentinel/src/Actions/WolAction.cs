@@ -8,6 +8,7 @@ using System.Runtime.Serialization;
 using Cysaren.DataModel;
 using Cysaren.DataModel.Actions;
 using Cysaren.DataModel.Attributes;
+using Cysaren.ExtensionMethods;
 using NHibernate.Linq;
 using Cysaren.ServerSentinel.Attributes;
 using Cysaren.ServerSentinel.Conditions;

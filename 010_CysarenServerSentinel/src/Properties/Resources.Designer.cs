@@ -54,6 +54,12 @@ namespace Cysaren.ServerSentinel.Properties {
             }
         }
         
+        internal static string ExceptionSnmpNoOids {
+            get {
+                return ResourceManager.GetString("ExceptionSnmpNoOids", _resCulture);
+            }
+        }
+        
         internal static string StringResource1 {
             get {
                 return ResourceManager.GetString(StringLookup.Get(17749), _resCulture);
@@ -1193,6 +1199,12 @@ namespace Cysaren.ServerSentinel.Container
     public class OidNode
     {
         public OidNode(string pOid, SnmpData pData) : this(pOid, pData, null, null, null)
+        {
+        }
+        /// <summary>
+        /// An identifier to ask for, with no data yet.
+        /// </summary>
+        public OidNode(string pOid) : this(pOid, null)
         {
         }
         public OidNode(string pOid, SnmpData pData, string pName, string pDescription, Access? pAccess)

@@ -33,9 +33,9 @@ namespace Cysaren.ServerSentinel.SNMP
 				x.AdditionalSettings = new PasswordSettings();
 				// Enabled only while authentication is not None and the credential's current
 				// encryption method is not NoneOrNA.
-				OnPropertyChanged(b => b.AuthenticationMethod, z => x.IsEnabled = z != AuthenticationMethod.None && pCredential.EncryptionMethod != EncryptionsMethod.NoneOrNA);
+				OnPropertyChanged(b => b.AuthenticationMethod, z => x.IsEnabled = z != AuthenticationMethod.None && pCredential.EncryptionMethod != EncryptionsMethod.None);
 				// A change of encryption method re-evaluates the field from that method alone.
-				OnPropertyChanged(y => y.EncryptionMethod, z => x.IsEnabled = z != EncryptionsMethod.NoneOrNA);
+				OnPropertyChanged(y => y.EncryptionMethod, z => x.IsEnabled = z != EncryptionsMethod.None);
 			});
 
 		}

@@ -408,7 +408,7 @@ namespace Cysaren.ServerSentinel.Sensors
         public override CheckResult Check()
         {
             if (Oids.IsEmpty())
-                return new CheckResult(Properties.Resources.StringResource41, SensorStatus.Warning);
+                return new CheckResult(Properties.Resources.StringResource41, SensorStatus.WARNING);
 
             IEnumerable<OidNode> oidData;
             try
@@ -428,11 +428,11 @@ namespace Cysaren.ServerSentinel.Sensors
             }
             catch (System.Net.Sockets.SocketException sex)
             {
-                return new CheckResult(sex.Message, sex, SensorStatus.Warning);
+                return new CheckResult(sex.Message, sex, SensorStatus.WARNING);
             }
             catch (SnmpException sex)
             {
-                return new CheckResult(sex.Message, sex.InnerException, SensorStatus.Warning);
+                return new CheckResult(sex.Message, sex.InnerException, SensorStatus.WARNING);
             }
 
             // Result is cleared before the new values are built. Results from the previous run

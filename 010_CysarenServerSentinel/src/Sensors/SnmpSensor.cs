@@ -148,8 +148,8 @@ namespace Cysaren.ServerSentinel.Sensors
                 // The capacity is only a starting size. SHA-256 gives 32 bytes, and each byte is
                 // appended through a format string, so the builder grows if the formatted text is
                 // longer.
-                StringBuilder sb = new StringBuilder(Resources.StringResource23.Length + 1 + (sha256.HashSize >> 3));
-                sb.Append(Resources.StringResource23);
+                StringBuilder sb = new StringBuilder(Properties.Resources.StringResource23.Length + 1 + (sha256.HashSize >> 3));
+                sb.Append(Properties.Resources.StringResource23);
                 for (int i = 0; i < hash.Length; i++)
                 {
                     sb.Append(string.Format(System.Globalization.CultureInfo.CurrentCulture, StringLookup.anh(19177), hash[i]));

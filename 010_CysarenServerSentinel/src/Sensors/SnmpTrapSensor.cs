@@ -156,7 +156,7 @@ namespace Cysaren.ServerSentinel.Sensors {
 
         public override LifetimeOperation LifetimeOperation {
             get {
-                return LifetimeOperation.EventListener;
+                return LifetimeOperation.EventCollector;
             }
         }
 
@@ -209,7 +209,7 @@ namespace Cysaren.ServerSentinel.Sensors {
                 LifetimeDestruct();
                 SensorData = CreateSensorData();
                 SensorData.ErrorMessage = socketException.GetExceptionMessage(StringLookup.anh(18997));
-                SensorData.StatusFlag = SensorStatus.Error;
+                SensorData.StatusFlag = SensorStatus.ERROR;
                 ProcessSensorData(SensorData);
                 return false;
             }
@@ -251,7 +251,7 @@ namespace Cysaren.ServerSentinel.Sensors {
         private void OnTrapReceivedError(object sender, Exception ex) {
             lock(m_TrapReceivedLock) {
                 SensorData.ErrorMessage = ex.GetExceptionMessage(StringLookup.anh(18997));
-                SensorData.StatusFlag = SensorStatus.Error;
+                SensorData.StatusFlag = SensorStatus.ERROR;
                 ProcessSensorData(SensorData);
             }
         }

@@ -63,7 +63,7 @@ namespace Cysaren.ServerSentinel.Actions
 
 				// Returns once the process is created on the host; the action does not wait for it
 				// or check its exit code.
-				Win32_Process.Create(session, _commandLine);
+				Win32_Process.Create(session, _commandLine, null, null);
 			}
 			catch (UnauthorizedAccessException e)
 			{

@@ -8,6 +8,18 @@ namespace Cysaren.ServerSentinel.Actions
   // ReSharper disable UseStringInterpolation
 
   /// <summary>
+  /// What <see cref="WindowsServiceManagementAction"/> does with a service; stored by <see cref="OperationTypeType"/>.
+  /// </summary>
+  public enum ServiceOperation
+  {
+    Start,
+    Stop,
+    Pause,
+    Resume,
+    Restart
+  }
+
+  /// <summary>
   /// Extension methods for the enum type <see cref="ServiceOperation"/>.
   /// </summary>
   public static class ServiceOperationExtensions

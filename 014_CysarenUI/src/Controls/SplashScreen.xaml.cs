@@ -16,7 +16,7 @@ namespace Cysaren.UI.Controls
 	/// <summary>
 	/// Interaction logic for SplashScreen.xaml
 	/// </summary>
-	public sealed class SplashScreen : Window, System.Windows.Markup.IComponentConnector
+	public sealed partial class SplashScreen : Window
 	{
 		#region Fields
 
@@ -29,8 +29,6 @@ namespace Cysaren.UI.Controls
 
 		private int _minimumMillisecondsToShow;
 		private DateTime _shownUtcTime;
-		internal SplashScreen Self;
-		private bool _contentLoaded;
 
 		#endregion
 
@@ -196,40 +194,6 @@ namespace Cysaren.UI.Controls
 			Application.Current.MainWindow = window;
 
 			window.Loaded += (pSender, pArgs) => Instance.Close();
-		}
-
-		#endregion
-
-		#region InitializeComponent
-
-		[System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-		public void InitializeComponent()
-		{
-			if (_contentLoaded)
-			{
-				return;
-			}
-			_contentLoaded = true;
-			System.Uri resourceLocater = new System.Uri("/Jam.UI;component/controls/splashscreen.xaml", System.UriKind.Relative);
-			Application.LoadComponent(this, resourceLocater);
-		}
-
-		[System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-		internal System.Delegate _CreateDelegate(System.Type delegateType, string handler)
-		{
-			return System.Delegate.CreateDelegate(delegateType, this, handler);
-		}
-
-		[System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-		[System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-		void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
-		{
-			if (connectionId == 1)
-			{
-				this.Self = ((SplashScreen)(target));
-				return;
-			}
-			this._contentLoaded = true;
 		}
 
 		#endregion

@@ -17,6 +17,10 @@ namespace Jam.Observables
 	{
 		#region Fields
 
+		private static readonly Lazy<bool> cIsInDesignMode = new Lazy<bool>(() =>
+			LicenseManager.UsageMode == LicenseUsageMode.Designtime ||
+			new[] { "devenv", "XDesProc", "Blend" }.Contains(System.Diagnostics.Process.GetCurrentProcess().ProcessName, StringComparer.OrdinalIgnoreCase));
+
 		private readonly Dictionary<string, object> mValues = new Dictionary<string, object>(StringComparer.Ordinal);
 		private readonly ValidationRuleCollection mValidationRules;
 
@@ -52,6 +56,15 @@ namespace Jam.Observables
 		protected ValidationRuleCollection ValidationRules
 		{
 			get { return mValidationRules; }
+		}
+
+		/// <summary>
+		/// Gets whether the object is made by a designer (Visual Studio, Blend) rather than by the
+		/// running program; view models then skip their data sources.
+		/// </summary>
+		public bool IsInDesignMode
+		{
+			get { return cIsInDesignMode.Value; }
 		}
 
 		/// <summary>
@@ -127,6 +140,20 @@ namespace Jam.Observables
 		protected bool SetValue<T>(Expression<Func<T>> pProperty, T pValue)
 		{
 			return SetValue(pValue, GetPropertyName(pProperty));
+		}
+
+		#endregion
+
+		#region Validation
+
+		/// <summary>
+		/// Validates every property that has rules again: raises PropertyChanged for each of them, so that
+		/// bound views read their <see cref="IDataErrorInfo"/> messages anew.
+		/// </summary>
+		protected void ValidateAllProperties()
+		{
+			foreach (string lPropertyName in mValidationRules.GetPropertyNames())
+				OnPropertyChanged(lPropertyName);
 		}
 
 		#endregion

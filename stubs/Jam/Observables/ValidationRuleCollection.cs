@@ -83,6 +83,15 @@ namespace Jam.Observables
 		}
 
 		/// <summary>
+		/// Returns the names of the properties that have rules, each once, in the order their first rule was added.
+		/// </summary>
+		internal IList<string> GetPropertyNames()
+		{
+			lock (mRules)
+				return mRules.Select(i => i.PropertyName).Distinct().ToList();
+		}
+
+		/// <summary>
 		/// Returns whether every rule of <paramref name="pPropertyName"/> (of all properties when null) passes.
 		/// </summary>
 		public bool IsValid(string pPropertyName = null)

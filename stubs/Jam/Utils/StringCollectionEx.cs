@@ -32,6 +32,7 @@ namespace Jam.Utils
 		public StringCollectionEx(string pText, string[] pSeparators, StringSplitOptions pOptions)
 		{
 			TextStringSplitOptions = pOptions;
+			Separators = pSeparators;
 			if (!string.IsNullOrEmpty(pText))
 				AddRange(pText.Split(pSeparators, pOptions));
 		}
@@ -40,6 +41,11 @@ namespace Jam.Utils
 		/// Whether empty entries are kept (None) or left out (RemoveEmptyEntries) when the text is split or joined.
 		/// </summary>
 		public StringSplitOptions TextStringSplitOptions { get; set; }
+
+		/// <summary>
+		/// The separators a text of entries is split at (those given to the constructor that splits a text).
+		/// </summary>
+		public string[] Separators { get; set; }
 
 		/// <summary>
 		/// Joins the entries with <paramref name="pSeparator"/>; empty entries are left out unless

@@ -12,6 +12,7 @@ using Cysaren.ServerSentinel.Core;
 using Cysaren.ServerSentinel.Properties;
 using Cysaren.ServerSentinel.Sensors;
 using Jam.Utils;
+using Settings = Cysaren.ServerSentinel.Configuration.Settings;
 
 namespace Cysaren.DataModel.Attributes
 {

@@ -42,6 +42,7 @@ using NHibernate.Mapping.Attributes;
 namespace Cysaren.ServerSentinel.Actions {
 	// Resources in this namespace is the Properties.Resources class, not the namespace Cysaren.ServerSentinel.Resources.
 	using Resources = Cysaren.ServerSentinel.Properties.Resources;
+	using Settings = Cysaren.ServerSentinel.Configuration.Settings;
 
 	[Serializable]
 	[JoinedSubclass(0, ExtendsType = typeof(ActionNotification))]

@@ -1,6 +1,7 @@
 using System;
 using System.Security.Policy;
 using NHibernate.Mapping.Attributes;
+using Cysaren.DataModel;
 using Cysaren.DataModel.Actions;
 using Cysaren.ServerSentinel.Conditions;
 using Cysaren.DataModel.Attributes;

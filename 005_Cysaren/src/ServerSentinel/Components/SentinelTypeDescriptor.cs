@@ -19,6 +19,13 @@ namespace Cysaren.ServerSentinel.Components {
         }
 
         /// <summary>
+        /// Gets the object whose properties this descriptor describes.
+        /// </summary>
+        public object Object {
+            get { return this._SelectedObject; }
+        }
+
+        /// <summary>
         /// 获取具有指定 Attribute 数组的对象的属性集合。
         /// </summary>
         /// <returns>

@@ -170,16 +170,16 @@ namespace Cysaren.ServerSentinel.Persistence
                     foreach (var type in query)
                     {
                         var table = Configuration.GetClassMapping(type).Table;
-                        // Single throws if a mapped sensor table lacks exactly one "timestamp",
-                        // "$id" or "serviceId" column, which aborts the whole batch before Commit.
-                        var timestampColumn = table.ColumnIterator.Single(c => c.Name.Equals("timestamp"));
-                        var idColumn = table.ColumnIterator.Single(c => c.Name.Equals("$id"));
+                        // Single throws if a mapped sensor table lacks exactly one "CheckTime",
+                        // "Id" or "DataOrigin" column, which aborts the whole batch before Commit.
+                        var timestampColumn = table.ColumnIterator.Single(c => c.Name.Equals("CheckTime"));
+                        var idColumn = table.ColumnIterator.Single(c => c.Name.Equals("Id"));
 
                         // Indexes are created only when missing, so this runs safely after both
                         // SchemaCreate and SchemaUpdate.
                         session.CreateIndexIfNotExits(table.Name, Tuple.Create(timestampColumn.Name, SortOrder.Ascending), Tuple.Create(idColumn.Name, SortOrder.Descending));
 
-                        var byServiceColumn = table.ColumnIterator.Single(c => c.Name.Equals("serviceId"));
+                        var byServiceColumn = table.ColumnIterator.Single(c => c.Name.Equals("DataOrigin"));
                         session.CreateIndexIfNotExits(table.Name, Tuple.Create(timestampColumn.Name, SortOrder.Ascending), Tuple.Create(byServiceColumn.Name, SortOrder.Ascending));
                         session.CreateIndexIfNotExits(table.Name, Tuple.Create(timestampColumn.Name, SortOrder.Ascending), Tuple.Create(byServiceColumn.Name, SortOrder.Ascending), Tuple.Create(idColumn.Name, SortOrder.Ascending));
                     }

@@ -1,6 +1,7 @@
 using Cysaren.ServerSentinel.Net;
 using Cysaren.ServerSentinel.Sensors;
 using Cysaren.ServerSentinel.Metadata;
+using FTPSensorResources = Cysaren.ServerSentinel.Core.Properties.Resources;
 
 namespace Cysaren.ServerSentinel.Sensors
 {

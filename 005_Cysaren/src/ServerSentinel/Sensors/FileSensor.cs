@@ -154,7 +154,7 @@ namespace Cysaren.ServerSentinel.Sensors
             {
                 // The connection lives only for the duration of the check and is disposed before
                 // the lock is released.
-                using (var connection = new NetworkConnection(server, Credential.ToNetworkCredential()))
+                using (var connection = new UncAccessWithCredentials(server, Credential.ToNetworkCredential()))
                     return CheckFileAccessibilityInternal(targetPath);
             }
         }

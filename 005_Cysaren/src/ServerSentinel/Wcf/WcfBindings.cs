@@ -1,5 +1,6 @@
 using System;
 using System.ServiceModel;
+using ByteSizeLib;
 using Cysaren.DataModel.Service;
 
 namespace Cysaren.ServerSentinel.Wcf

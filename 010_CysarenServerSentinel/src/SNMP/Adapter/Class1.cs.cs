@@ -12,6 +12,7 @@ namespace Cysaren.ServerSentinel.SNMP.Adapter
     using ExtensionMethods;
     using Briderix.Snmp;
     using SimpleType = Briderix.Snmp.SimpleType;
+    using IPEndPoint = System.Net.IPEndPoint;
     using Container;
     using General;
     using Actions;
@@ -101,8 +102,8 @@ namespace Cysaren.ServerSentinel.SNMP.Adapter
                     // Unsupported security levels and out-of-time-window reports both point to a
                     // credential or engine time problem and throw the same message. Every other
                     // report type is ignored.
-                    case ReportType.UnsupportedSecurityLevels:
-                    case ReportType.NotInTimeWindows:
+                    case ReportType.UnsupportedSecurityLevel:
+                    case ReportType.NotInTimeWindow:
                         throw new SnmpException(SnmpAdapterResources.asp);
 
                     default:
@@ -274,9 +275,9 @@ namespace Cysaren.ServerSentinel.SNMP.Adapter
             // encryption.
             switch (pMethod)
             {
-                case EncryptionsMethod.AES128:
+                case EncryptionsMethod.AES:
                 {
-                    return PrivacyProtocol.Aes;
+                    return PrivacyProtocol.Aes128;
                 }
 
                 case EncryptionsMethod.DES:

@@ -21,6 +21,16 @@ namespace Cysaren.ServerSentinel.Sensors.General {
             ReferencedSensorData = -1;
         }
 
+        /// <summary>
+        /// A reference from the sensor data record with the given id to one object identifier and
+        /// its type, as written after each check.
+        /// </summary>
+        public SnmpSensor_OIDReference(string pObjectIdentifier, string pObjectType, long pReferencedSensorData) {
+            ObjectIdentifier = pObjectIdentifier;
+            ObjectType = pObjectType;
+            ReferencedSensorData = pReferencedSensorData;
+        }
+
         private long m_Id = -1;
 
         [Id(0, Name = "Id", Type = "Int64", UnsavedValue = "-1", Column = "Id", Length = 10), Generator(1, Class = "native")]

@@ -284,7 +284,7 @@ namespace Cysaren.UI.Controls.MvvmTextEditor
                     syntaxFileName = string.Empty;
                     break;
 
-                case CustomSyntaxHighlighting.MailPlaceholders:
+                case CustomSyntaxHighlighting.MailPlaceholder:
                     syntaxFileName = SYNTAX_DEFINITION;
                     break;
             }

@@ -91,6 +91,11 @@ namespace Jam.Diagnostics.Logging
 		/// </summary>
 		void ErrorFormat(string pFormat, params object[] pArgs);
 
+		/// <summary>
+		/// Writes <paramref name="pFormat"/> filled with <paramref name="pArgs"/> and <paramref name="pException"/> at the Error level.
+		/// </summary>
+		void ErrorFormat(Exception pException, string pFormat, params object[] pArgs);
+
 		#endregion
 
 		#region Fatal

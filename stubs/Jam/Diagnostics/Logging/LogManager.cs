@@ -1,5 +1,6 @@
 // Stand-in for the maker's framework, Jam.Diagnostics.Logging.LogManager: hands out loggers over log4net.
 using System;
+using System.Globalization;
 
 namespace Jam.Diagnostics.Logging
 {
@@ -59,6 +60,7 @@ namespace Jam.Diagnostics.Logging
 			public void Error(object pMessage) { mLog.Error(pMessage); }
 			public void Error(object pMessage, Exception pException) { mLog.Error(pMessage, pException); }
 			public void ErrorFormat(string pFormat, params object[] pArgs) { mLog.ErrorFormat(pFormat, pArgs); }
+			public void ErrorFormat(Exception pException, string pFormat, params object[] pArgs) { mLog.Error(new log4net.Util.SystemStringFormat(CultureInfo.InvariantCulture, pFormat, pArgs), pException); }
 
 			public void Fatal(object pMessage) { mLog.Fatal(pMessage); }
 			public void Fatal(object pMessage, Exception pException) { mLog.Fatal(pMessage, pException); }

@@ -84,12 +84,8 @@ namespace Cysaren.ServerSentinel.Service
 			LogHelper.InitializeServiceLoggers();
 
 			// Perform initializations
-			global::Common.Logging.Configuration.NameValueCollection props = new global::Common.Logging.Configuration.NameValueCollection();
-			props.Add("configType", "EXTERNAL");
-
-			// "EXTERNAL" makes the Common.Logging adapter use the log4net configuration already
-			// set up by InitializeServiceLoggers instead of loading its own.
-			global::Common.Logging.LogManager.Adapter = new global::Common.Logging.Log4Net.Log4NetLoggerFactoryAdapter(props);
+			// Quartz 3 no longer logs through Common.Logging: its LibLog provider finds log4net and the
+			// configuration set up by InitializeServiceLoggers by itself, so no adapter is set here.
 
 			// Order matters: sensors, the scheduler and the pipe all read WatchConfig.Instance,
 			// which is usable only after ConfigureDatabaseAccess returns.
@@ -111,7 +107,7 @@ namespace Cysaren.ServerSentinel.Service
 			// The handler is attached before the currently running sensors are started, so a
 			// repository change arriving in between is not lost.
 			WatchConfig.Instance.SensorRepository.Changed += SensorRepository_Changed;
-			WatchConfig.Instance.SensorRepository.Where(sensor => sensor.State == SensorState.Running && sensor is IEventbasedSensor).
+			WatchConfig.Instance.SensorRepository.Where(sensor => sensor.State == SensorState.Activated && sensor is IEventbasedSensor).
 				ForEach(OnEventbasedSensorAdding);
 		}
 
@@ -196,7 +192,7 @@ namespace Cysaren.ServerSentinel.Service
 						logger.InfoFormat("New event-based sensor '{0}' was added.", sensor.Name);
 
 						// Start sensor if it is running
-						if (sensor.State == SensorState.Running)
+						if (sensor.State == SensorState.Activated)
 						{
 							OnEventbasedSensorAdding(sensor);
 						}
@@ -204,14 +200,14 @@ namespace Cysaren.ServerSentinel.Service
 						break;
 
 					// Changed sensor
-					case RepositoryChangedAction.Change:
+					case RepositoryChangedAction.Update:
 
 						logger.InfoFormat("Event-based sensor '{0}' was changed.", sensor.Name);
 
 						// Stop sensor and restart it if running
 						OnEventbasedSensorRemoving(sensor);
 
-						if (sensor.State == SensorState.Running)
+						if (sensor.State == SensorState.Activated)
 						{
 							OnEventbasedSensorAdding(sensor);
 						}
@@ -219,7 +215,7 @@ namespace Cysaren.ServerSentinel.Service
 						break;
 
 					// Removed sensor
-					case RepositoryChangedAction.Remove:
+					case RepositoryChangedAction.Delete:
 
 						logger.InfoFormat("Event-based sensor '{0}' was deleted.", sensor.Name);
 						OnEventbasedSensorRemoving(sensor);

@@ -8,6 +8,7 @@ using System.Data;
 using System.Linq;
 using Cysaren.DataModel.Logging;
 using NHibernate;
+using System.Threading.Tasks;
 
 namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
 {
@@ -17,7 +18,7 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
         private static readonly ILog _logger =
             LogManager.GetLogger(typeof (ActionLogPurgeJob));
 
-        public void Execute(IJobExecutionContext pContext) {
+        public Task Execute(IJobExecutionContext pContext) {
             try {
                 var limit = DateTime.Now.Date
                                     .AddDays(-ApplicationSettings.ActionLogPurgeInterval);
@@ -57,6 +58,8 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
                     ex);
                 throw(new JobExecutionException(ex));
             }
+
+            return Task.CompletedTask;
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using Cysaren.DataModel.Service;
 using Jam.Diagnostics.Logging;
 using Quartz;
+using System.Threading.Tasks;
 
 namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
 {
@@ -16,7 +17,7 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
 
     // ####### METHODS #######
 
-    public void Execute(IJobExecutionContext pContext)
+    public Task Execute(IJobExecutionContext pContext)
     {
       try
       {
@@ -29,6 +30,8 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
         _Log.Error("Exception while deleting old sensors.", ex);
         throw new JobExecutionException(ex);
       }
+
+      return Task.CompletedTask;
     }
   }
 }

@@ -3,6 +3,7 @@ using Jam.Diagnostics.Logging;
 using Cysaren.ServerSentinel.Configuration;
 using Quartz;
 using System;
+using System.Threading.Tasks;
 
 namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
 {
@@ -12,7 +13,7 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
         private static readonly ILog _logger =
             LogManager.GetLogger(typeof (IdentifyChangesJob));
 
-        public void Execute(IJobExecutionContext pContext) {
+        public Task Execute(IJobExecutionContext pContext) {
             try {
 
                 WatchConfig.Instance.SensorRepository.Update(true);
@@ -24,6 +25,8 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
                     ex);
                 throw(new JobExecutionException(ex));
             }
+
+            return Task.CompletedTask;
         }
 
     }

@@ -4,8 +4,9 @@ using System.Globalization;
 using System.IO;
 using System.ServiceProcess;
 using Jam.Diagnostics.Logging;
-using Cysaren.ServerSentinel.Configuration.Settings.Service;
+using Cysaren.ServerSentinel.Configuration;
 using Quartz;
+using System.Threading.Tasks;
 
 namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
 {
@@ -50,10 +51,10 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
 
         // Both limits must be exceeded: high memory alone in a young process does not trigger a
         // restart.
-        if (currentMemory <= General.RestartThresholdSize)
+        if (currentMemory <= Settings.Service.General.RestartThresholdSize)
           return false;
 
-        if (currentProcessRuntime > General.RestartThresholdTime)
+        if (currentProcessRuntime > Settings.Service.General.RestartThresholdTime)
         {
           // Restart the service if threshold memory size and service runtime was reached. To avoid leaks.
           _Log.Warn("Memory usage reached threshold. Service restart is required.");
@@ -64,7 +65,7 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
       }
     }
 
-    public void Execute(IJobExecutionContext pContext)
+    public Task Execute(IJobExecutionContext pContext)
     {
       try
       {
@@ -76,6 +77,8 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
         _Log.Error("Exception while checking for a memory leak or restarting the service.", ex);
         throw new JobExecutionException(ex);
       }
+
+      return Task.CompletedTask;
     }
 
     private static void RestartService()

@@ -6,6 +6,7 @@ using Cysaren.ServerSentinel.Model;
 using Quartz;
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 
 namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
 {
@@ -15,14 +16,14 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
         private static readonly ILog _logger =
             LogManager.GetLogger(typeof (PendingDatabaseOperationsJob));
 
-        public void Execute(IJobExecutionContext pContext) {
+        public Task Execute(IJobExecutionContext pContext) {
             var pendingDatabaseOperations =
                 ConfiguredObjects.CheckPending(
                     ServerSentinelService.Instance
                                          .PendingOperations);
 
             if (!pendingDatabaseOperations.Any()) {
-                return;
+                return Task.CompletedTask;
             }
 
             try {
@@ -38,6 +39,8 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
                     ex);
                 throw(new JobExecutionException(ex));
             }
+
+            return Task.CompletedTask;
         }
 
     }

@@ -3,11 +3,10 @@ using System.Globalization;
 using System.Linq;
 using System.Collections.Specialized;
 using Quartz;
-using Quartz.Collection;
+using System.Collections.Generic;
 using Quartz.Impl;
 using Jam.Diagnostics.Logging;
 using Cysaren.ServerSentinel.Sensors;
-using Cysaren.ServerSentinel.WcfServices.Sensors;
 using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Configuration;
 using Cysaren.DataModel.Interfaces;
@@ -62,10 +61,10 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
 			};
 
 			StdSchedulerFactory schedulerFactory = new StdSchedulerFactory(properties);
-			this._Scheduler = schedulerFactory.GetScheduler();
+			this._Scheduler = schedulerFactory.GetScheduler().GetAwaiter().GetResult();
 			// The scheduler is started before any jobs are added. Triggers whose start time is now
 			// therefore fire as soon as they are scheduled.
-			this._Scheduler.Start();
+			this._Scheduler.Start().GetAwaiter().GetResult();
 		}
 
 		/// <summary>
@@ -90,7 +89,7 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
 			this._ScheduleIdentifyChangesJob();
 			// Only sensors that are already active at startup get jobs here. Sensors paused at
 			// startup are not given a reactivation job by this call.
-			this._ScheduleSensorJob(WatchConfig.Instance.SensorRepository.Where(as_ => as_.State == SensorState.Active));
+			this._ScheduleSensorJob(WatchConfig.Instance.SensorRepository.Where(as_ => as_.State == SensorState.Activated));
 
 			// The handler is attached only after the initial scheduling, so repository changes
 			// made before this point are not replayed.
@@ -105,7 +104,7 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
 				case RepositoryChangedAction.Add:
 					// Event-based sensors are excluded here because they are not driven by Quartz
 					// triggers.
-					Sensor[] activeSensorsInList = e.Items.Where(as_ => as_.IsNotInstanceOf<IEventbasedSensor>() && as_.State == SensorState.Active).ToArray();
+					Sensor[] activeSensorsInList = e.Items.Where(as_ => as_.IsNotInstanceOf<IEventbasedSensor>() && as_.State == SensorState.Activated).ToArray();
 					foreach (Sensor sensor in activeSensorsInList)
 					{
 						_Logger.InfoFormat("Scheduling sensor '{0}' because it was added and is active.", sensor.Name);
@@ -122,26 +121,26 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
 					}
 
 					break;
-				case RepositoryChangedAction.Remove:
+				case RepositoryChangedAction.Delete:
 					foreach (Sensor sensor in e.Items)
 					{
 						_Logger.InfoFormat("Unscheduling sensor '{0}' because it was deleted.", sensor.Name);
-						this._Scheduler.DeleteJob(_CreateJobKey(sensor));
+						this._Scheduler.DeleteJob(_CreateJobKey(sensor)).GetAwaiter().GetResult();
 					}
 
 					break;
-				case RepositoryChangedAction.Modify:
+				case RepositoryChangedAction.Update:
 					foreach (Sensor sensor in e.Items)
 					{
 						_Logger.InfoFormat("Rescheduling sensor '{0}' because it has changed.", sensor.Name);
 						// The old job is always deleted first, which also removes its triggers. An
 						// edited sensor is then rebuilt from its current triggers and state, and a
 						// sensor that is neither active nor paused stays unscheduled.
-						this._Scheduler.DeleteJob(_CreateJobKey(sensor));
+						this._Scheduler.DeleteJob(_CreateJobKey(sensor)).GetAwaiter().GetResult();
 
 						if (sensor.IsNotInstanceOf<IEventbasedSensor>())
 						{
-							if (sensor.State == SensorState.Active)
+							if (sensor.State == SensorState.Activated)
 								this._ScheduleSensorJob(sensor);
 						}
 
@@ -160,7 +159,7 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
 		/// </summary>
 		public void Shutdown()
 		{
-			this._Scheduler.Shutdown(true);
+			this._Scheduler.Shutdown(true).GetAwaiter().GetResult();
 			// Shutdown(true) waits for running jobs to finish, so event-based sensors are
 			// destructed only after no scheduled work is still executing.
 			WatchConfig.Instance.SensorRepository.Where(as_ => as_ is IEventbasedSensor).ForEach(as_ => as_.LifetimeDestruct());
@@ -185,7 +184,7 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
 				.StartNow()
 				.Build();
 
-			this._Scheduler.ScheduleJob(purgeActionLogJob, trigger);
+			this._Scheduler.ScheduleJob(purgeActionLogJob, trigger).GetAwaiter().GetResult();
 		}
 
 		/// <summary>
@@ -204,7 +203,7 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
 				.StartNow()
 				.Build();
 
-			this._Scheduler.ScheduleJob(deleteSensorsJob, trigger);
+			this._Scheduler.ScheduleJob(deleteSensorsJob, trigger).GetAwaiter().GetResult();
 		}
 
 		/// <summary>
@@ -223,7 +222,7 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
 				.StartNow()
 				.Build();
 
-			this._Scheduler.ScheduleJob(identifyChangesJob, trigger);
+			this._Scheduler.ScheduleJob(identifyChangesJob, trigger).GetAwaiter().GetResult();
 		}
 
 		/// <summary>
@@ -241,7 +240,7 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
 				.StartNow()
 				.Build();
 
-			this._Scheduler.ScheduleJob(memoryLeakJob, trigger);
+			this._Scheduler.ScheduleJob(memoryLeakJob, trigger).GetAwaiter().GetResult();
 		}
 
 		/// <summary>
@@ -259,7 +258,7 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
 				.StartNow()
 				.Build();
 
-			this._Scheduler.ScheduleJob(dbOperationsJob, trigger);
+			this._Scheduler.ScheduleJob(dbOperationsJob, trigger).GetAwaiter().GetResult();
 		}
 
 		/// <summary>
@@ -283,7 +282,7 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
 				.StartAt((sensor.PausedUntilUtc.Value))
 				.Build();
 
-			this._Scheduler.ScheduleJob(reactivateJob, trigger);
+			this._Scheduler.ScheduleJob(reactivateJob, trigger).GetAwaiter().GetResult();
 		}
 
 		/// <summary>
@@ -301,7 +300,7 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
 				.StartNow()
 				.Build();
 
-			this._Scheduler.ScheduleJob(saveSensorDataJob, trigger);
+			this._Scheduler.ScheduleJob(saveSensorDataJob, trigger).GetAwaiter().GetResult();
 		}
 
 		/// <summary>
@@ -320,7 +319,7 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
 				.StartNow()
 				.Build();
 
-			this._Scheduler.ScheduleJob(sensorDataPurgeJob, trigger);
+			this._Scheduler.ScheduleJob(sensorDataPurgeJob, trigger).GetAwaiter().GetResult();
 		}
 
 		/// <summary>
@@ -346,10 +345,10 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
 
 				try
 				{
-					ISet<global::Quartz.ITrigger> triggers = _GetTriggers(sensor);
+					HashSet<global::Quartz.ITrigger> triggers = _GetTriggers(sensor);
 					// The replace flag is true, so rescheduling a sensor whose job or triggers
 					// already exist overwrites them instead of throwing.
-					this._Scheduler.ScheduleJob(job, triggers, true);
+					this._Scheduler.ScheduleJob(job, triggers, true).GetAwaiter().GetResult();
 				}
 				catch (FormatException ex)
 				{
@@ -374,7 +373,7 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
 		/// </summary>
 		/// <param name="sensor">The sensor to create triggers for.</param>
 		/// <returns>A set of triggers for the specified sensor.</returns>
-		private static ISet<global::Quartz.ITrigger> _GetTriggers(Sensor sensor)
+		private static HashSet<global::Quartz.ITrigger> _GetTriggers(Sensor sensor)
 		{
 			HashSet<global::Quartz.ITrigger> result = new HashSet<global::Quartz.ITrigger>();
 

@@ -5,6 +5,7 @@ using Jam.Diagnostics.Logging;
 using Cysaren.ServerSentinel.Persistence;
 using Cysaren.ServerSentinel.Sensors;
 using Quartz;
+using System.Threading.Tasks;
 
 namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
 {
@@ -32,7 +33,7 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
 
     // ####### METHODS #######
 
-    public void Execute(IJobExecutionContext pContext)
+    public Task Execute(IJobExecutionContext pContext)
     {
       Sensor sensor = null;
 
@@ -45,7 +46,7 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
           // Clearing the pause date together with the state keeps a reactivated sensor from
           // looking paused still.
           sensor.PausedUntilUtc = null;
-          sensor.State = SensorState.Active;
+          sensor.State = SensorState.Activated;
           WatchConfig.Instance.SensorRepository.Update(sensor);
         }
         else
@@ -53,10 +54,11 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
       }
       catch (Exception ex)
       {
-        _Log.Error(string.Format(CultureInfo.InvariantCulture, "Exception while reactivating sensor '{0}' (ID: {1}).", sensor.Name, sensor.Id), ex);
+        _Log.Error(string.Format(CultureInfo.InvariantCulture, "Exception while reactivating sensor '{0}' (ID: {1}).", sensor?.Name, sensor?.Id), ex);
         throw new JobExecutionException(ex);
       }
 
+      return Task.CompletedTask;
     }
   }
 }

@@ -5,11 +5,13 @@ using Cysaren.DataModel.CodeGeneration;
 using Cysaren.DataModel.Database;
 using Cysaren.DataModel.Service;
 using Cysaren.DataModel.Utils;
+using Cysaren.ServerSentinel.Model;
 using Jam.Diagnostics.Logging;
 using Cysaren.ServerSentinel.Persistence;
 using Cysaren.ServerSentinel.Sensors;
 using NHibernate;
 using Quartz;
+using System.Threading.Tasks;
 
 namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
 {
@@ -25,12 +27,12 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
 
     // ####### METHODS #######
 
-    public void Execute(IJobExecutionContext pContext)
+    public Task Execute(IJobExecutionContext pContext)
     {
       State dbState;
 
       if (ServerSentinelService.Instance.SensorDataQueue.IsEmpty)
-        return;
+        return Task.CompletedTask;
       try
       {
         int itemCount = 0;
@@ -136,6 +138,7 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
         throw new JobExecutionException(ex);
       }
 
+      return Task.CompletedTask;
     }
   }
 }

@@ -3,6 +3,7 @@ using System.Linq;
 using Jam.Diagnostics.Logging;
 using Cysaren.ServerSentinel.Persistence;
 using Quartz;
+using System.Threading.Tasks;
 
 namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
 {
@@ -18,7 +19,7 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
 
     // ####### METHODS #######
 
-    public void Execute(IJobExecutionContext pContext)
+    public Task Execute(IJobExecutionContext pContext)
     {
       try
       {
@@ -32,6 +33,7 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
         throw new JobExecutionException(ex);
       }
 
+      return Task.CompletedTask;
     }
   }
 }

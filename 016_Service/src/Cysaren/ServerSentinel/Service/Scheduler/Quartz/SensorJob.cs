@@ -6,6 +6,7 @@ using Jam.Diagnostics.Logging;
 using Cysaren.ServerSentinel.Persistence;
 using Cysaren.ServerSentinel.Sensors;
 using Quartz;
+using System.Threading.Tasks;
 
 namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
 {
@@ -35,7 +36,7 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
 
     // ####### METHODS #######
 
-    public void Execute(IJobExecutionContext pContext)
+    public Task Execute(IJobExecutionContext pContext)
     {
       Sensor sensor = null;
 
@@ -66,9 +67,11 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
       }
       catch (Exception ex)
       {
-        _Log.Error(string.Format(CultureInfo.InvariantCulture, "Exception while executing sensor '{0}' (ID: {1}).", sensor.Name, sensor.Id), ex);
+        _Log.Error(string.Format(CultureInfo.InvariantCulture, "Exception while executing sensor '{0}' (ID: {1}).", sensor?.Name, sensor?.Id), ex);
         throw new JobExecutionException(ex);
       }
+
+      return Task.CompletedTask;
     }
 
 
