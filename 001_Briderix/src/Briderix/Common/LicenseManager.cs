@@ -1100,6 +1100,9 @@ namespace Briderix.Common
 
 		internal static string GetAssemblyPath(Assembly a)
 		{
+			// A dynamic assembly has no code base (.NET throws here; Mono crashes in native code instead).
+			if (a.IsDynamic)
+				throw new NotSupportedException();
 			return new Uri(a.EscapedCodeBase).LocalPath;
 		}
 
