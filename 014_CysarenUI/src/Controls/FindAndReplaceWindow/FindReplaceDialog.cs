@@ -29,6 +29,11 @@ namespace Cysaren.UI.Controls.FindAndReplaceWindow
 
         private MvvmTextEditor.MvvmTextEditor _editor;
 
+        /// <summary>
+        /// The match found last, so that the next search starts behind it and Replace knows what to replace.
+        /// </summary>
+        private Match _lastMatch;
+
         #endregion
 
         #region .ctor
@@ -151,8 +156,12 @@ namespace Cysaren.UI.Controls.FindAndReplaceWindow
                 return;
 
             bool up = _searchUp.IsChecked == true;
-            string selected = _editor.SelectedText ?? string.Empty;
-            int start = up ? _editor.SelectionStart : _editor.SelectionStart + selected.Length;
+            int start = _editor.SelectionStart + (_editor.SelectedText ?? string.Empty).Length;
+            // The last match stays the start point while the caret has not moved away from it.
+            if (!up && _lastMatch != null && _lastMatch.Index == _editor.SelectionStart)
+                start = Math.Max(start, _lastMatch.Index + _lastMatch.Length);
+            if (up)
+                start = _editor.SelectionStart;
 
             Match match;
             try
@@ -165,6 +174,7 @@ namespace Cysaren.UI.Controls.FindAndReplaceWindow
                 return;
             }
 
+            _lastMatch = match;
             if (match == null)
             {
                 MessageBox.Show(this, string.Format("\"{0}\" was not found.", _findText.Text), Title, MessageBoxButton.OK, MessageBoxImage.Information);
@@ -175,19 +185,22 @@ namespace Cysaren.UI.Controls.FindAndReplaceWindow
         }
 
         /// <summary>
-        /// Replaces the selection when it is a match, then moves on to the next match.
+        /// Replaces the last match when it is still at the caret, then moves on to the next match.
         /// </summary>
         private void Replace()
         {
             if (_editor == null)
                 return;
 
-            string selected = _editor.SelectedText;
-            if (!string.IsNullOrEmpty(selected))
+            string text = _editor.Text ?? string.Empty;
+            Match last = _lastMatch;
+            if (last != null && last.Index == _editor.SelectionStart && last.Index + last.Length <= text.Length
+                && string.Equals(text.Substring(last.Index, last.Length), last.Value, StringComparison.Ordinal))
             {
-                Match match = FindMatch(selected, _findText.Text, 0, _matchCase.IsChecked == true, _wholeWord.IsChecked == true, _useRegex.IsChecked == true, false);
-                if (match != null && match.Index == 0 && match.Length == selected.Length)
-                    _editor.SelectedText = _useRegex.IsChecked == true ? match.Result(_replaceText.Text) : _replaceText.Text;
+                string replacement = _useRegex.IsChecked == true ? last.Result(_replaceText.Text) : _replaceText.Text;
+                _editor.Text = text.Remove(last.Index, last.Length).Insert(last.Index, replacement);
+                _editor.SelectionStart = last.Index + replacement.Length;
+                _lastMatch = null;
             }
             FindNext();
         }
