@@ -28,7 +28,7 @@ namespace Cysaren.ServerSentinel
 			this._device = pDevice;
 			// The text is built once here from the serial number, so a later change to the device
 			// is not reflected in the list entry.
-			this._toString = Resources.ClewareComboBoxItem_ToString.FormatString(pDevice.SerialNumber);
+			this._toString = Properties.Resources.ClewareComboBoxItem_ToString.FormatString(pDevice.SerialNumber);
 		}
 
 		/// <summary>

@@ -93,7 +93,7 @@ namespace Cysaren.ServerSentinel
             string logMessage = null;
             switch (e.Action)
             {
-                case RepositoryChangedAction.Added:
+                case RepositoryChangedAction.Add:
                     {
                         var sensorsCopy = e.Items.ToList();
                         // Statuses for the whole batch are fetched in one call and then looked up
@@ -108,7 +108,7 @@ namespace Cysaren.ServerSentinel
                         }
                     }
                     break;
-                case RepositoryChangedAction.Removed:
+                case RepositoryChangedAction.Delete:
                     foreach (var sensor in e.Items)
                     {
                         HandleSensorStatusChanged(sensor, null, null);
@@ -175,7 +175,7 @@ namespace Cysaren.ServerSentinel
             // This only matters when notification is on and limited to configured sensors. In
             // AllDevices mode the sets are not filtered by the list.
             if (!Settings.Service.General.SignalLightNotification ||
-                Settings.Service.General.SignalLightNotificationMode == GlobalNotificationMode.AllDevices)
+                Settings.Service.General.SignalLightNotificationMode == GlobalNotificationMode.AllSensors)
                 return;
 
             // The pruning, seeding and colour calculation run under one lock, so status events
@@ -235,7 +235,7 @@ namespace Cysaren.ServerSentinel
         {
             SensorStatus newSensorStatus;
             // Don't monitor sensors not configured for signal light changes
-            if (Settings.Service.General.SignalLightNotificationMode == GlobalNotificationMode.ConfiguredSensors && 
+            if (Settings.Service.General.SignalLightNotificationMode == GlobalNotificationMode.SelectedOnly && 
                 !Settings.Service.General.SensorsForSignalLight.Contains(sensor.Guid))
                 return;
 
@@ -254,13 +254,13 @@ namespace Cysaren.ServerSentinel
                 {
                     switch (oldStatus)
                     {
-                        case SensorStatus.NormalOk:
+                        case SensorStatus.OK:
                             s_normalSensors.Remove(sensor.Guid);
                             break;
-                        case SensorStatus.Error:
+                        case SensorStatus.ERROR:
                             s_failedSensors.Remove(sensor.Guid);
                             break;
-                        case SensorStatus.Unavailable:
+                        case SensorStatus.WARNING:
                             s_inactiveSensors.Remove(sensor.Guid);
                             break;
                     }
@@ -272,13 +272,13 @@ namespace Cysaren.ServerSentinel
                 newSensorStatus = newStatus.Value;
                 switch (newSensorStatus)
                 {
-                    case SensorStatus.NormalOk:
+                    case SensorStatus.OK:
                         s_normalSensors.Add(sensor.Guid);
                         break;
-                    case SensorStatus.Error:
+                    case SensorStatus.ERROR:
                         s_failedSensors.Add(sensor.Guid);
                         break;
-                    case SensorStatus.Unavailable:
+                    case SensorStatus.WARNING:
                         s_inactiveSensors.Add(sensor.Guid);
                         break;
                 }

@@ -19,12 +19,15 @@ namespace GsmComm.GsmCommunication
         private SerialPort mPort;
 
         /// <summary>Prepares a connection to the modem on <paramref name="portName"/> (e.g. "COM1" or "/dev/ttyUSB0").</summary>
-        /// <param name="portName">The serial port.</param>
+        /// <param name="portName">The serial port; a bare number n is COMn (on Unix /dev/ttyS(n-1)).</param>
         /// <param name="baudRate">The baud rate.</param>
         /// <param name="timeout">How long to wait for an answer, in milliseconds.</param>
         public GsmCommMain(string portName, int baudRate, int timeout)
         {
-            mPortName = portName;
+            int lNumber;
+            mPortName = int.TryParse(portName, out lNumber)
+                ? (Environment.OSVersion.Platform == PlatformID.Unix ? "/dev/ttyS" + (lNumber - 1) : "COM" + lNumber)
+                : portName;
             mBaudRate = baudRate;
             mTimeout = timeout > 0 ? timeout : 300;
         }

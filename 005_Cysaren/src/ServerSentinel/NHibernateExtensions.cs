@@ -45,7 +45,7 @@ namespace Cysaren.ServerSentinel
         {
            // Each type's BaseType must be a generic type, otherwise GetGenericTypeDefinition
            // throws.
-           var mappingTypes = pAssembly.GetTypes()
+           var mappingTypes = Persistence.NHibernateUtils.GetLoadableTypes(pAssembly)
              .Where(t => t.ImplementsInterface<IConformistHoldersProvider>())
              .Where(t => !t.IsAbstract)
              .GroupBy(t => t.BaseType.GetGenericTypeDefinition());

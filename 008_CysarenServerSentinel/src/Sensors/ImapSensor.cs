@@ -1,12 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.IO;
 using System.Linq;
+using System.Net.Sockets;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using Cysaren.DataModel;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Interfaces;
+using Cysaren.DataModel.Sensors;
 using Cysaren.DataModel.Utils;
 using Jam.Diagnostics.Logging;
 using Cysaren.ExtensionMethods;
@@ -23,6 +26,7 @@ using LumiSoft.Net;
 using LumiSoft.Net.IMAP;
 using LumiSoft.Net.IMAP.Client;
 using LumiSoft.Net.MIME;
+using MailKit.Security;
 using NHibernate.Mapping.Attributes;
 using Environment = System.Environment;
 
@@ -166,6 +170,76 @@ namespace Cysaren.ServerSentinel.Sensors
             return new ImapSensorData();
         }
 
+        /// <summary>
+        /// Connects (plain, SSL or STARTTLS), logs in when a credential is set, and records the status of the
+        /// observed folder (messages, unseen, total size), the subscribed folders and the folder's quota root.
+        /// Without a folder only the subscribed folders are recorded. A server without quota support (RFC 2087)
+        /// leaves the quota values unreported (-1).
+        /// </summary>
+        public override CheckResult Check()
+        {
+            ImapSensorData localData = (ImapSensorData)SensorData;
+
+            try
+            {
+                using (IMAP_Client client = new IMAP_Client())
+                {
+                    client.Connect(RemoteHost, RemotePort, UseSSL);
+
+                    // STARTTLS comes before the login, so the credentials are not sent in plain text.
+                    if (UseTLS)
+                    {
+                        client.StartTls();
+                    }
+
+                    if (Credential != null)
+                    {
+                        client.Login(Credential.Username, Credential.PasswordPlain);
+                    }
+
+                    if (string.IsNullOrEmpty(ImapFolder))
+                    {
+                        _logger.Debug(ImapSensorResources.Error_NoImapFolderHasBeenConfigured);
+                        localData.SubscribedFolders = string.Join(string.Empty, client.GetSubscribedFolders(null).Select(x => x.FolderName + Environment.NewLine));
+                        return new CheckResult(SensorStatus.OK);
+                    }
+
+                    PopulateFolderInformation(client);
+
+                    try
+                    {
+                        PopulateQuotaRootInformation(client);
+                    }
+                    catch (IMAP_ClientException)
+                    {
+                        // Logged by PopulateQuotaRootInformation; the quota values stay unreported.
+                    }
+                }
+
+                return new CheckResult(SensorStatus.OK);
+            }
+            catch (SocketException e)
+            {
+                return NotReachable(e);
+            }
+            catch (IOException e)
+            {
+                return NotReachable(e);
+            }
+            catch (TimeoutException e)
+            {
+                return NotReachable(e);
+            }
+            catch (IMAP_ClientException e)
+            {
+                return ServerError(e);
+            }
+            catch (SslHandshakeException e)
+            {
+                return ServerError(e);
+            }
+        }
+
         #endregion
 
         #region Private methods
@@ -261,6 +335,20 @@ namespace Cysaren.ServerSentinel.Sensors
                 throw;
             }
         }
+        private CheckResult NotReachable(Exception pException)
+        {
+            string message = ImapSensorResources.Exception_ServerIsNotReachable.FormatString(RemoteHost, RemotePort, pException.Message);
+            _logger.Info(message);
+            return new CheckResult(message, pException, SensorStatus.ERROR);
+        }
+
+        private CheckResult ServerError(Exception pException)
+        {
+            string message = ImapSensorResources.Exception_UnableToCheck0ServerServerReturnsError.FormatString(RemoteHost, pException.Message);
+            _logger.Info(message);
+            return new CheckResult(message, pException, SensorStatus.ERROR);
+        }
+
         private const string SensorImapFolder = nameof(ImapFolder);
         private string _imapFolder;
         #endregion

@@ -41,6 +41,10 @@ namespace Cysaren.ServerSentinel.Sensors {
 
         public static string Condition_CommonDefaultFor_Description => ResourceManager.GetString("Condition_CommonDefaultFor_Description", Culture);
 
+        // A scrambled name that ImapSensor.CreateDefaultCondition reads; the .resx has no entry for it (DESIGN.md, missing
+        // text), so it reads as empty and the default condition gets an empty description.
+        public static string xc => ResourceManager.GetString("xc", Culture) ?? string.Empty;
+
         public static string Error_NoImapFolderHasBeenConfigured => ResourceManager.GetString("Error_NoImapFolderHasBeenConfigured", Culture);
 
         public static string Exception_ServerIsNotReachable => ResourceManager.GetString("Exception_ServerIsNotReachable", Culture);

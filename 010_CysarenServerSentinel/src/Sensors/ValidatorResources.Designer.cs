@@ -46,6 +46,15 @@ namespace Cysaren.ServerSentinel.Sensors {
 		}
 		
 		/// <summary>
+		///   Looks up a localized string similar to The value must not be empty.
+		/// </summary>
+		public static string Message_Text_Value_Not_Empty {
+			get {
+				return ResourceManager.GetString("Message_Text_Value_Not_Empty", resourceCulture);
+			}
+		}
+		
+		/// <summary>
 		///   Looks up a localized string similar to {0}{1}{2}{3}The provided CIDR prefix is not correct, each @IP address should contain a CIDR block (e.g 127.0.0.0/20). The prefix of the CIDR block is the number following the IP address followed by ‘/’ Example: 192.0.2.0/24. Standard configurations for IPv4 unicast prefixes are in the /8 to /32 range. Hence the max value for the prefix is &apos;32&apos; and the minimum is &apos;8&apos;.
 		///
 		///.

@@ -20,7 +20,7 @@ namespace Cysaren.ServerSentinel.Actions
 	/// </summary>
 	[JoinedSubclass(ExtendsType = typeof(ActionWmi))]
 	[Key(Column = "WmiAction_Id")]
-	[TypeCategory(ActionCategory.System)]
+	[TypeCategory(ActionCategory.OperatingSystem)]
 	[SentinelObject(HelpUrl = "Actions_CreateRestorePoint.html")]
 	[DataContract]
 	public class ActionCreateRestorePoint : ActionWmi

@@ -464,12 +464,12 @@ namespace Cysaren.ServerSentinel.Actions
 
 				// Every recipient is tried first. Only the failed results are then joined into one
 				// message, separated by a comma and a line break.
-				if (__results.Any(result => result.Type != ActionResultTypes.Successful))
+				if (__results.Any(result => result.Type != ActionResultTypes.OK))
 				{
 					// if any is not successful, report only those.
 					return
 						ActionResult.Failed(
-							__results.Where((result => result.Type != ActionResultTypes.Successful)).Select(
+							__results.Where((result => result.Type != ActionResultTypes.OK)).Select(
 								(delegate(ActionResult result) { return result.Message; })).ToString(",\r\n", null));
 				}
 				return ActionResult.Successful();

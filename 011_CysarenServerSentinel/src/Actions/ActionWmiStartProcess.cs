@@ -19,7 +19,7 @@ namespace Cysaren.ServerSentinel.Actions
 	[Obsolete("Use ActionExec instead.")]
 	[JoinedSubclass(ExtendsType = typeof(ActionWmi))]
 	[Key(Column = "WmiAction_Id")]
-	[TypeCategory(ActionCategory.SignalAbnormalities)]
+	[TypeCategory(ActionCategory.OperatingSystem)]
 	[SentinelObject(Hide = true, HelpUrl = "execute_wmi.html")]
 	[SentinelSince(Version = "1.6.0.7")]
 	public class ActionWmiStartProcess : ActionWmi

@@ -79,7 +79,7 @@ namespace Cysaren.ServerSentinel.Actions
 			// entries written from the GUI can be told apart.
 			if (! WatchConfig.IsService)
 			{
-				messageTemplate = Resources.Precaution_GUI_WriteEventLog.FormatString(messageTemplate);
+				messageTemplate = Properties.Resources.Precaution_GUI_WriteEventLog.FormatString(messageTemplate);
 			}
 
 			// Local host names use the local-machine constructor; any other name opens the log on

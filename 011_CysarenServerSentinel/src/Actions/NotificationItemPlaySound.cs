@@ -13,7 +13,7 @@ namespace Cysaren.ServerSentinel.Actions
     /// </summary>
     [JoinedSubclass(ExtendsType=typeof(NotificationItem))]
     [Key(1, Column="Notification_Id")]
-    [Visibility(Visibility.FieldsAndProperties)]
+    [Visibility(Visibility.Always)]
     public class NotificationItemPlaySound : NotificationItem
     {
         private static readonly ILog logger = LogManager.GetLogger(typeof(NotificationItemPlaySound));

@@ -15,7 +15,7 @@ namespace Cysaren.ServerSentinel.Actions
 	/// </summary>
 	[JoinedSubclass(ExtendsType = typeof(ActionWmi))]
 	[Key(Column = "Action_Id")]
-	[TypeCategory(Group.ActionCategory.System)]
+	[TypeCategory(Group.ActionCategory.OperatingSystem)]
 	[SentinelObject(HelpUrl = "Actions_Shutdown.html")]
 	[System.Runtime.Serialization.DataContract]
 	public class ShutdownAction : ActionWmi

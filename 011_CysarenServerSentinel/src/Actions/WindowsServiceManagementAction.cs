@@ -21,7 +21,7 @@ namespace Cysaren.ServerSentinel.Actions
 	///</Summary>
 	[JoinedSubclass(ExtendsType = typeof(ActionWmi), Table = "ActionWmiManageService")]
 	[Key(Column = "WmiAction_Id")]
-	[TypeCategory(ActionCategory.SignalAbnormalities)]
+	[TypeCategory(ActionCategory.OperatingSystem)]
 	[SentinelObject(HelpUrl = "Actions_WindowsServiceManagement.html")]
 	[SentinelSince(Version = "1.6.0.7")]
 	[System.Runtime.Serialization.DataContract]

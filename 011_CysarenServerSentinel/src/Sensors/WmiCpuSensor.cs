@@ -20,7 +20,7 @@ namespace Cysaren.ServerSentinel.Sensors
     [JoinedSubclass(0, ExtendsType = typeof(WmiSensor))]
     [Key(1, Column = "WmiSensor_Id")]
     [SentinelObject(HelpUrl = "Sensors_SystemloadSensor.html")]
-    [TypeCategory(SensorCategory.System)]
+    [TypeCategory(SensorCategory.OperatingSystem)]
     [SentinelSince(Version = "1.6.0.4")]
     [DataContract]
     public class WmiCpuSensor : WmiSensor, IProvideInitialSetup
@@ -228,14 +228,14 @@ namespace Cysaren.ServerSentinel.Sensors
             }
             catch (System.Net.Sockets.SocketException se)
             {
-                return new CheckResult(se.Message, SensorStatus.Down);
+                return new CheckResult(se.Message, SensorStatus.ERROR);
             }
             catch (UnauthorizedAccessException)
             {
-                return new CheckResult(Properties.Resources.CreateCounterCategoryAccessDenied, SensorStatus.Error);
+                return new CheckResult(Properties.Resources.CreateCounterCategoryAccessDenied, SensorStatus.ERROR);
             }
 
-            return new CheckResult(SensorStatus.Ok);
+            return new CheckResult(SensorStatus.OK);
         }
 
         // grabs the performance counter value from the machine's operating system

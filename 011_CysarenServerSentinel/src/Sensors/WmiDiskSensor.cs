@@ -58,7 +58,7 @@ namespace Cysaren.ServerSentinel.Sensors
         /// DriveType.
         /// </summary>
         [NHibernate.Mapping.Attributes.Property(Column = "DiskType")]
-        [XmlIgnore, Browsable(false), Visibility(Cysaren.DataModel.Attributes.Visibility.Hide)]
+        [XmlIgnore, Browsable(false), Visibility(Cysaren.DataModel.Attributes.Visibility.None)]
         public virtual int DiskTypeInt
         {
             get { return (int)DiskType; }
@@ -66,7 +66,7 @@ namespace Cysaren.ServerSentinel.Sensors
         }
 
         [XmlIgnore()]
-        [Visibility(Cysaren.DataModel.Attributes.Visibility.Hide)]
+        [Visibility(Cysaren.DataModel.Attributes.Visibility.None)]
         [TemplateEngineSource(cPropertyDiskUncPath, TemplateEngineUsage.Sensor)]
         public virtual string DiskUncPath
         {
@@ -139,7 +139,7 @@ namespace Cysaren.ServerSentinel.Sensors
                 // answered but has no logical disk by that name.
                 if (disk == null)
                 {
-                    checkResult = new CheckResult(Cysaren.ServerSentinel.Properties.Resources.WmiDiskSensor_NoDataException, SensorStatus.Alert);
+                    checkResult = new CheckResult(Cysaren.ServerSentinel.Properties.Resources.WmiDiskSensor_NoDataException, SensorStatus.ERROR);
                 }
                 else
                 {
@@ -149,16 +149,16 @@ namespace Cysaren.ServerSentinel.Sensors
 
                     myData.SpaceTotal = Convert.ToInt64(disk.Size);
 
-                    checkResult = new Cysaren.DataModel.Sensors.CheckResult();
+                    checkResult = new Cysaren.DataModel.Sensors.CheckResult(SensorStatus.OK);
                 }
             }
             catch (SocketException se)
             {
-                checkResult = new CheckResult(se.Message, SensorStatus.Exception);
+                checkResult = new CheckResult(se.Message, SensorStatus.ERROR);
             }
             catch (UnauthorizedAccessException)
             {
-                checkResult = new CheckResult(Cysaren.ServerSentinel.Properties.Resources.WmiDiskSensor_AccessException, SensorStatus.Alert);
+                checkResult = new CheckResult(Cysaren.ServerSentinel.Properties.Resources.WmiDiskSensor_AccessException, SensorStatus.ERROR);
             }
             catch (ManagementException me)
             {
@@ -166,7 +166,7 @@ namespace Cysaren.ServerSentinel.Sensors
                 // alongside the exception.
                 myData.Status = me.ErrorCode.ToString();
                 myData.Exception = me;
-                checkResult = new CheckResult(Cysaren.ServerSentinel.Properties.Resources.WmiSensor_InvalidNamespaceException, SensorStatus.Exception);
+                checkResult = new CheckResult(Cysaren.ServerSentinel.Properties.Resources.WmiSensor_InvalidNamespaceException, SensorStatus.ERROR);
             }
             return checkResult;
         }

@@ -32,7 +32,7 @@ namespace Cysaren.ServerSentinel.Sensors
     [JoinedSubclass(0, ExtendsType = typeof(WmiEventSensor))]
     [Key(1, Column="WmiEventSensor_Id")]
     [SentinelObject(HelpUrl = "Sensors_WindowsEventLogSensor.html", TestButtonEnabled = false)]
-    [TypeCategory(SensorCategory.Alert)]
+    [TypeCategory(SensorCategory.OperatingSystem)]
     [DataContract]
     public class WmiEventLogSensor : WmiEventSensor, IEventbasedSensor
     {
@@ -269,7 +269,7 @@ namespace Cysaren.ServerSentinel.Sensors
         /// <summary>
         /// Gets or sets the path for the WMI management scope.
         /// </summary>
-        [Visibility(Visibility.Never)]
+        [Visibility(Visibility.None)]
         [XmlIgnore]
         public override string ManagementPath
         {
@@ -281,7 +281,7 @@ namespace Cysaren.ServerSentinel.Sensors
         /// <summary>
         /// Gets or sets the query string that is passed to the WMI connection.
         /// </summary>
-        [Visibility(Visibility.Never)]
+        [Visibility(Visibility.None)]
         public override string Query
         {
             get { return base.Query; }
@@ -332,7 +332,7 @@ namespace Cysaren.ServerSentinel.Sensors
             // base check.
             base.Check();
 
-            return new CheckResult(SensorStatus.Normal);
+            return new CheckResult(SensorStatus.OK);
         }
 
 
@@ -612,21 +612,21 @@ namespace Cysaren.ServerSentinel.Sensors
                             if (exception is EventLogException
                                 || exception is UnauthorizedAccessException)
                             {
-                                _SensorData.StatusFlag = SensorStatus.Error;
+                                _SensorData.StatusFlag = SensorStatus.ERROR;
                                 _SensorData.Exception = exception;
                                 ProcessSensorData(_SensorData);
                             }
                                 // Network is down - Remote machine isn't available. (System.Net.Sockets.SocketException)
                             else if (exception is System.Net.Sockets.SocketException)
                             {
-                                _SensorData.StatusFlag = SensorStatus.Warning;
+                                _SensorData.StatusFlag = SensorStatus.WARNING;
                                 _SensorData.Exception = exception;
                                 ProcessSensorData(_SensorData);
                             }
                                 // Something really strange happened.
                             else
                             {
-                                _SensorData.StatusFlag = SensorStatus.Error;
+                                _SensorData.StatusFlag = SensorStatus.ERROR;
                                 _SensorData.Exception = exception;
                                 ProcessSensorData(_SensorData);
                             }
@@ -707,16 +707,16 @@ namespace Cysaren.ServerSentinel.Sensors
                 {
                     case StandardEventLevel.LogAlways:
                     case StandardEventLevel.Informational:
-                        _SensorData.StatusFlag = SensorStatus.Normal;
+                        _SensorData.StatusFlag = SensorStatus.OK;
                         break;
 
                     case StandardEventLevel.Critical:
                     case StandardEventLevel.Error:
-                        _SensorData.StatusFlag = SensorStatus.Error;
+                        _SensorData.StatusFlag = SensorStatus.ERROR;
                         break;
 
                     case StandardEventLevel.Warning:
-                        _SensorData.StatusFlag = SensorStatus.Warning;
+                        _SensorData.StatusFlag = SensorStatus.WARNING;
                         break;
 
                     default:
@@ -742,7 +742,7 @@ namespace Cysaren.ServerSentinel.Sensors
                 // This will be true if there's a problem reading the event.
                 _SensorData.Message = pEventArgs.EventException.Message;
                 _SensorData.CheckTime = DateTime.Now;
-                _SensorData.StatusFlag = SensorStatus.Error;
+                _SensorData.StatusFlag = SensorStatus.ERROR;
                 SensorData = _SensorData;
 
                 var _ExceptionEventArgs = new CheckEventArgs(this);

@@ -212,7 +212,7 @@ namespace Cysaren.ServerSentinel.Sensors
         [ReadOnly(true)]
         [TemplateEngineSource(typeof(WmiEventLogSensorData), "Time", "TemplateEngine_Group_SensorData")]
         [TemplateEngineToolStripIcon("book16")]
-        [Visibility(Cysaren.DataModel.Attributes.Visibility.Show)]
+        [Visibility(Cysaren.DataModel.Attributes.Visibility.Always)]
         public virtual DateTime? Time
         {
             get

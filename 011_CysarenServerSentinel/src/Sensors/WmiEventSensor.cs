@@ -12,7 +12,7 @@ using NHibernate.Mapping.Attributes;
 
 namespace Cysaren.ServerSentinel.Sensors
 {
-    [Visibility(Visibility.Hide)]
+    [Visibility(Visibility.None)]
     [JoinedSubclass(0, ExtendsType = typeof(WmiSensor))]
     [Key(1, Column = "WmiSensor_Id")]
     [DataContract]
@@ -70,7 +70,7 @@ namespace Cysaren.ServerSentinel.Sensors
             ResetSensorData();
             _eventCount = 0;
 
-            return new CheckResult(SensorStatus.Ok);
+            return new CheckResult(SensorStatus.OK);
         }
 
         ///<summary>
@@ -97,8 +97,8 @@ namespace Cysaren.ServerSentinel.Sensors
             catch (Exception ex)
             {
                 Logger.ErrorFormat("WMI Error, could not connect to {0}, reason: {1}", UncHost, ex.Message);
-                System.Windows.Forms.MessageBox.Show(Resources.WmiEventSensor_EditorInitialize_Error_Connecting.FormatString(UncHost, ex.Message),
-                 Resources.WmiEventSensor_EditorInitialize_Error,
+                System.Windows.Forms.MessageBox.Show(Properties.Resources.WmiEventSensor_EditorInitialize_Error_Connecting.FormatString(UncHost, ex.Message),
+                 Properties.Resources.WmiEventSensor_EditorInitialize_Error,
                  System.Windows.Forms.MessageBoxButtons.OK,
                  System.Windows.Forms.MessageBoxIcon.Error);
             }
@@ -130,8 +130,8 @@ namespace Cysaren.ServerSentinel.Sensors
                 // This base version throws NotImplementedException, so a subclass must override
                 // CreateSensorData for a failed subscription to be reported as Critical.
                 var sensorData = CreateSensorData();
-                sensorData.StatusFlag = SensorStatus.Critical;
-                sensorData.Status = Resources.WmiEventSensor_LifetimeInitialize_CouldNotConnect;
+                sensorData.StatusFlag = SensorStatus.ERROR;
+                sensorData.Status = Properties.Resources.WmiEventSensor_LifetimeInitialize_CouldNotConnect;
 
                 ProcessSensorData(sensorData);
 

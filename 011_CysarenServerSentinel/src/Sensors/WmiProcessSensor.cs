@@ -90,7 +90,7 @@ namespace Cysaren.ServerSentinel.Sensors
                 /// Overridden only to attach the Visibility attribute; storage is in the base
                 /// class.
                 /// </summary>
-                [Visibility(Visibility.DefaultListView | Visibility.NoCurrentRecord)]
+                [Visibility(Visibility.ListViewOnly)]
                 public override string ManagementPath
                     {
                     set { base.ManagementPath = value; }
@@ -132,7 +132,7 @@ namespace Cysaren.ServerSentinel.Sensors
                     set { _OperatingSystem = value; }
                     }
 
-                [Visibility(Visibility.DefaultListView | Visibility.NoCurrentRecord)]
+                [Visibility(Visibility.ListViewOnly)]
                 public override string Query
                     {
                     set
@@ -213,7 +213,7 @@ namespace Cysaren.ServerSentinel.Sensors
                         if (OperatingSystem.OSVersion == OSVersion.WinNT || OperatingSystem.OSVersion == OSVersion.Win95)
                             {
                             _settingsStatus = SettingsStatus.Valid;
-                            settingsHintsList.Add(Resources.badParameterWin9X);
+                            settingsHintsList.Add(Properties.Resources.badParameterWin9X);
                             _SettingsHints = settingsHintsList.ToArray();
                             return;
                             }
@@ -268,7 +268,7 @@ namespace Cysaren.ServerSentinel.Sensors
                 {
                 // An empty name is reported as Critical before any connection to the host is made.
                 if (ProcessName.IsNullOrEmpty())
-                    return new CheckResult(Resources.settingsProcessSensorNoProcess, SensorStatus.Critical);
+                    return new CheckResult(Properties.Resources.settingsProcessSensorNoProcess, SensorStatus.ERROR);
 
                 // The data object is reset before the cast so no values from a previous run
                 // remain.
@@ -283,15 +283,15 @@ namespace Cysaren.ServerSentinel.Sensors
                     }
                 catch (System.Net.Sockets.SocketException ex)
                     {
-                    return new CheckResult(ex.Message, SensorStatus.Critical);
+                    return new CheckResult(ex.Message, SensorStatus.ERROR);
                     }
                 catch (UnauthorizedAccessException)
                     {
-                    return new CheckResult(Resources.accessDenied, SensorStatus.Error);
+                    return new CheckResult(Properties.Resources.accessDenied, SensorStatus.ERROR);
                     }
                 catch(SensorCheckException ex)
                     {
-                    return new CheckResult(ex.Message, SensorStatus.Error);
+                    return new CheckResult(ex.Message, SensorStatus.ERROR);
                     }
 
                 // Outside the try block: exceptions from the CPU query reach the caller of Check.
@@ -310,7 +310,7 @@ namespace Cysaren.ServerSentinel.Sensors
                 // SensorCheckException, which Check turns into an Error result.
                 process = (from x in pSession.Query<Win32_Process>().Select(it => it.Caption, it => it.CommandLine, it => it.CreationDate).Select(it => it.ParentProcessId, it => it.Priority, it => it.ProcessId).Select(it => it.ThreadCount, it => it.VirtualSize, it => it.WorkingSetSize) where x.Name == pProcessName select x).ToList();
                 if (process.Count == 0)
-                    throw new SensorCheckException(string.Format(CultureInfo.CurrentCulture, Resources.wrongProcessName, pProcessName));
+                    throw new SensorCheckException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.wrongProcessName, pProcessName));
 
                 if (process.Count > 1)
                     log.DebugFormat("More than one result returned for '{0}', only the oldest one is considered.", pProcessName);

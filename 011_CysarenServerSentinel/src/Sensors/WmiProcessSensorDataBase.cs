@@ -79,7 +79,7 @@ namespace Cysaren.ServerSentinel.Sensors
         [ReadOnly(true)]
         [TemplateEngineSource(_COMMAN_LINE_NAME, TemplateEngineResources.TemplateEngine_Group_SensorData)]
         [TemplateEngineToolStripIcon("book16")]
-        [Visibility(Visibility.Hide)]
+        [Visibility(Visibility.None)]
         public virtual string CommandLine
         {
             get

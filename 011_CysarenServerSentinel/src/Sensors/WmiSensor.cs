@@ -32,7 +32,7 @@ namespace Cysaren.ServerSentinel.Sensors
   [JoinedSubclass(ExtendsType = typeof(Sensor))]
   [Key(1, Column = "Sensor_Id")]
   [Cysaren.DataModel.Attributes.SentinelObject(HelpUrl=@"Sensors_WmiSensor.html")]
-  [TypeCategory(SensorCategory.SensorWmi)]
+  [TypeCategory(SensorCategory.OperatingSystem)]
   [DataContract]
   public class WmiSensor : Sensor, IProvideInitialSetup, INotifyPropertyChanged, IHasCredential, IHasCredential<Credential>, IHasCredentialReadOnly<Credential>, IDescriptive
   {
@@ -129,7 +129,7 @@ namespace Cysaren.ServerSentinel.Sensors
     /// </summary>
     [ManyToOne(Lazy = Laziness.Proxy, ClassType = typeof(Credential), Column = "NetworkCredentials")]
     [Browsable(false)]
-    [Visibility(Visibility.IfAssigned)]
+    [Visibility(Visibility.Always)]
 #pragma warning disable 108,114
     [DataMember]
     [XmlIgnore]
@@ -155,16 +155,16 @@ namespace Cysaren.ServerSentinel.Sensors
         // Starts from the base hints so the combined list reports problems from both levels.
         foreach (string s in base.SettingsHints) { hints.Add(s); }
 
-        SettingsStatus status = SettingsStatus.SettingsValid;
+        SettingsStatus status = SettingsStatus.Valid;
         if (String.IsNullOrEmpty(UncHost))
         {
-          hints.Add(Resources.ServerRequired);
-          status = SettingsStatus.SettingsInvalid;
+          hints.Add(Properties.Resources.ServerRequired);
+          status = SettingsStatus.Invalid;
         }
         else if (!IsUncHostName(UncHost))
         {
-          hints.Add(Resources.ServerRequired);
-          status = SettingsStatus.SettingsInvalid;
+          hints.Add(Properties.Resources.ServerRequired);
+          status = SettingsStatus.Invalid;
         }
 
         // Cached because SettingsHints only returns this array; read SettingsInvalid first, or the
@@ -172,7 +172,7 @@ namespace Cysaren.ServerSentinel.Sensors
         uSettingsHints = hints.ToArray();
         // A failure found by this class wins over the base status; otherwise the base status is
         // passed through, so both levels must be valid.
-        return (status != SettingsStatus.SettingsValid) ? status : baseStatus;
+        return (status != SettingsStatus.Valid) ? status : baseStatus;
       }
     }
 
@@ -225,15 +225,15 @@ namespace Cysaren.ServerSentinel.Sensors
       }
       catch (ManagementException ex)
       {
-        return new CheckResult(Resources.WmiSensorManagementError, ex, SensorStatus.CheckFailed);
+        return new CheckResult(Properties.Resources.WmiSensorManagementError, ex, SensorStatus.ERROR);
       }
       catch (UnauthorizedAccessException ex)
       {
-        return new CheckResult(ex.Message, SensorStatus.CheckFailed);
+        return new CheckResult(ex.Message, SensorStatus.ERROR);
       }
       catch (SocketException ex)
       {
-        return new CheckResult(ex.Message, SensorStatus.CheckFailed);
+        return new CheckResult(ex.Message, SensorStatus.ERROR);
       }
 
       #region -> Write Result <-
@@ -274,7 +274,7 @@ namespace Cysaren.ServerSentinel.Sensors
       }
       #endregion
       
-      return new CheckResult(SensorStatus.Ok);
+      return new CheckResult(SensorStatus.OK);
     }
 
     public static bool IsUncHostName(string pUncPath)

@@ -37,7 +37,7 @@ namespace Cysaren.ServerSentinel.Sensors
         [DataMember]
         [ReadOnly(true)]
         [TypeConverter(typeof(NullableNumberTypeConverter))]
-        [Visibility(Visibility.Hide)]
+        [Visibility(Visibility.None)]
         public virtual double? ContentNumeric
         {
             get
@@ -56,7 +56,7 @@ namespace Cysaren.ServerSentinel.Sensors
         [ReadOnly(true)]
         [TemplateEngineSource(typeof(WmiSensorData), _CONTENT_OBJECT_NAME, TemplateEngineResources.TemplateEngine_Group_SensorData)]
         [TemplateEngineToolStripIcon("book16")]
-        [Visibility(Visibility.ShowReadOnly)]
+        [Visibility(Visibility.Always)]
         public virtual string Result
         {
             get

@@ -26,7 +26,7 @@ namespace Cysaren.ServerSentinel.Sensors
     [JoinedSubclass(0, ExtendsType = typeof(WmiSensor))]
     [Key(1, Column = "WmiSensor_Id")]
     [SentinelObject(HelpUrl = "Sensors_ServiceSensor.html")]
-    [TypeCategory(SensorCategory.Service)]
+    [TypeCategory(SensorCategory.OperatingSystem)]
     [DataContract]
     public class WmiServiceSensor : WmiSensor, IProvideInitialSetup
     {
@@ -89,7 +89,7 @@ namespace Cysaren.ServerSentinel.Sensors
         /// <summary>
         /// Path and query are fixed by the constructor, so they are hidden from editing.
         /// </summary>
-        [Visibility(Visibility.Hide)]
+        [Visibility(Visibility.None)]
         public override string ManagementPath
         {
             get
@@ -99,7 +99,7 @@ namespace Cysaren.ServerSentinel.Sensors
             set { base.ManagementPath = value; }
         }
 
-        [Visibility(Visibility.Hide)]
+        [Visibility(Visibility.None)]
         public override string Query
         {
             get
@@ -150,7 +150,7 @@ namespace Cysaren.ServerSentinel.Sensors
             //check whether necessary data is available
             if (String.IsNullOrEmpty(ServiceName))
             {
-                throw new SensorCheckException(Resources.msgErrorProcessNameMissing);
+                throw new SensorCheckException(Properties.Resources.msgErrorProcessNameMissing);
             }
 
             //cast generic SensorData to a WmiServiceSensorData object
@@ -171,7 +171,7 @@ namespace Cysaren.ServerSentinel.Sensors
                 if (process == null)
                 {
                     // An unknown service name is reported as Error, not Critical.
-                    return new CheckResult(Resources.msgProcessNotFound, SensorStatus.Error);
+                    return new CheckResult(Properties.Resources.msgProcessNotFound, SensorStatus.ERROR);
                 }
 
                 {
@@ -192,17 +192,17 @@ namespace Cysaren.ServerSentinel.Sensors
             {
                 // Network failure reaching the host counts as Critical, with the socket message
                 // passed on.
-                return new CheckResult(ex.Message, SensorStatus.Critical);
+                return new CheckResult(ex.Message, SensorStatus.ERROR);
             }
             catch (UnauthorizedAccessException)
             {
-                return new CheckResult(Resources.msgWmiConnectionNotAuthorized, SensorStatus.Error);
+                return new CheckResult(Properties.Resources.msgWmiConnectionNotAuthorized, SensorStatus.ERROR);
             }
 
             // A stopped service has no process to query, so the process and CPU steps are skipped.
             if (!data.Started)
             {
-                return new CheckResult(Resources.msgServiceStopped, SensorStatus.Critical);
+                return new CheckResult(Properties.Resources.msgServiceStopped, SensorStatus.ERROR);
             }
 
             // Fills the base process fields before CPU load and private bytes are copied over
@@ -215,7 +215,7 @@ namespace Cysaren.ServerSentinel.Sensors
             data.CpuLoad = queryRaw.CpuLoad;
             data.MemoryUsagePrivateBytes = queryRaw.PrivateBytes;
 
-            return new CheckResult(SensorStatus.Ok);
+            return new CheckResult(SensorStatus.OK);
         }
     }
 }

@@ -43,7 +43,7 @@ namespace Cysaren.ServerSentinel.Sensors
         [Browsable(false)]
         [DataMember]
         [ReadOnly(true)]
-        [Visibility(Visibility.Hide)]
+        [Visibility(Visibility.None)]
         public virtual string DisplayName
         {
             get
@@ -59,7 +59,7 @@ namespace Cysaren.ServerSentinel.Sensors
         [Browsable(false)]
         [DataMember]
         [ReadOnly(true)]
-        [Visibility(Visibility.Hide)]
+        [Visibility(Visibility.None)]
         public virtual string Name
         {
             get

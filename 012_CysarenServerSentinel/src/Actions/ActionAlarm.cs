@@ -12,7 +12,7 @@ using Cysaren.ServerSentinel.Metadata;
 using Cysaren.ServerSentinel.Sensors;
 using NHibernate.Mapping.Attributes;
 using Cysaren.DataModel.Attributes;
-using Action = Cysaren.DataModel.Actions.Action;
+using Action = Cysaren.ServerSentinel.Actions.Action;
 
 namespace Cysaren.ServerSentinel.Actions
 {

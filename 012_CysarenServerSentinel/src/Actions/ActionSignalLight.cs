@@ -5,7 +5,7 @@ using System.Xml.Serialization;
 using Jam.Diagnostics.Logging;
 using Cysaren.ServerSentinel.Cleware;
 using Cysaren.ServerSentinel.Device;
-using Cysaren.SharedResources;
+using Cysaren.ServerSentinel.Actions;
 using Cysaren.DataModel.Attributes;
 using Cysaren.ServerSentinel.Attributes;
 using Cysaren.ServerSentinel.Group;

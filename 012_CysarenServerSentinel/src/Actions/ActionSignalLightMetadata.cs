@@ -17,7 +17,7 @@ namespace Cysaren.ServerSentinel.Actions
 					ActionSignalLightResources.Validation_Device_NotNull));
 			    // Lists every lamp state except Undefined, each paired with its display name, so
 			    // the empty state cannot be chosen.
-			    o.Property(y => y.SetStatus, p => p.ItemsSource = Enum.GetValues(typeof(AmpelStates)).Cast<AmpelStates>().Except(new [] {AmpelStates.Undefined}).Select(s => new DisplayNameValuePair<AmpelStates>(s, s.GetDisplayName())));
+			    o.Property(y => y.SetStatus, p => p.ItemsSource = Enum.GetValues(typeof(AmpelStates)).Cast<AmpelStates>().Except(new [] {AmpelStates.None}).Select(s => new DisplayNameValuePair<AmpelStates>(s, s.GetDisplayName())));
 			});
 		}
 	}

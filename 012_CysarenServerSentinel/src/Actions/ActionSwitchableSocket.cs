@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 using Cysaren.DataModel;
 using Cysaren.DataModel.Actions;
 using Cysaren.DataModel.Attributes;
-using Cysaren.DataModel.Exceptions;
 using Jam.Diagnostics.Logging;
 using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Attributes;
@@ -143,7 +142,7 @@ namespace Cysaren.ServerSentinel.Actions
 							"SwitchAction will not be executed, cause state is already off and operation is interrupt, so nothing to do");
 					}
 					break;
-				case SwitchPowerOperations.Ignore:
+				case SwitchPowerOperations.None:
 					return;
 			}
 		}

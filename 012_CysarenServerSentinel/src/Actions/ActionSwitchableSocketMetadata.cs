@@ -1,5 +1,5 @@
 using Jam.Observables;
-using Cysaren.SharedResources;
+using Cysaren.ServerSentinel.Actions;
 using Cysaren.ServerSentinel.Device;
 using Cysaren.ServerSentinel.Metadata;
 using Jam.Validation;

@@ -1,6 +1,6 @@
 using System.Drawing;
 using Jam.ResourceUtils;
-using Cysaren.SharedResources;
+using Cysaren.ServerSentinel.Actions;
 
 namespace Cysaren.ServerSentinel.Actions
 {

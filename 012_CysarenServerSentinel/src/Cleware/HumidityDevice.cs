@@ -20,7 +20,7 @@ namespace Cysaren.ServerSentinel.Cleware
 
 		public double ReadHumidity()
 		{
-			return ClewareApi.Instance.ReadHumidity(this);
+			return ClewareApi.Instance.GetHumidityValue(this);
 		}
 	}
 }

@@ -22,7 +22,7 @@ namespace Cysaren.ServerSentinel.Cleware
 		/// </summary>
 		public ContactState ReadState(ContactId pContactId)
 		{
-			return (ContactState)ClewareApi.Instance.GetSwitch(this, (SwitchId)pContactId);
+			return (ContactState)ClewareApi.Instance.GetSwitchState(this, (SwitchId)pContactId);
 		}
 
 		/// <summary>
@@ -30,7 +30,7 @@ namespace Cysaren.ServerSentinel.Cleware
 		/// </summary>
 		public BitArray ReadStates()
 		{
-			return ClewareApi.Instance.ReadStates(this);
+			return ClewareApi.Instance.GetSwitchStates(this);
 		}
 	}
 
@@ -51,7 +51,7 @@ namespace Cysaren.ServerSentinel.Cleware
 		/// </summary>
 		public ContactState ReadState()
 		{
-			return (ContactState)ClewareApi.Instance.GetSwitch(this, SwitchId.Switch0);
+			return (ContactState)ClewareApi.Instance.GetSwitchState(this, SwitchId.Switch0);
 		}
 	}
 }

@@ -14,7 +14,7 @@ namespace Cysaren.ServerSentinel.Cleware
 		{
 			get
 			{
-				AmpelStates lState = AmpelStates.Undefined;
+				AmpelStates lState = AmpelStates.None;
 
 				// Switch 0 is red, switch 1 yellow and switch 2 green. Each lamp that is lit adds
 				// its flag, so with all lamps off the result is Undefined.

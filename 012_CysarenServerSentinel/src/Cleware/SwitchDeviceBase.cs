@@ -15,12 +15,12 @@ namespace Cysaren.ServerSentinel.Cleware
 
 		protected SwitchState GetSwitch(SwitchId pSwitchId)
 		{
-			return ClewareApi.Instance.GetSwitch(this, pSwitchId);
+			return ClewareApi.Instance.GetSwitchState(this, pSwitchId);
 		}
 
 		protected void SetSwitch(SwitchId pSwitchId, SwitchState pState)
 		{
-			ClewareApi.Instance.SetSwitch(this, pSwitchId, pState);
+			ClewareApi.Instance.SetSwitchState(this, pSwitchId, pState);
 		}
 
 		/// <summary>

@@ -19,7 +19,7 @@ namespace Cysaren.ServerSentinel.Cleware
 		/// </summary>
 		public double ReadTemperature()
 		{
-			return ClewareApi.Instance.ReadTemperature(this);
+			return ClewareApi.Instance.GetTemperatureValue(this);
 		}
 	}
 }

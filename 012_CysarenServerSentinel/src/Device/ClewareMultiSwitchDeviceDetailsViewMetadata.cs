@@ -1,5 +1,4 @@
 using Cysaren.ExtensionMethods;
-using Cysaren.Maybe;
 using Cysaren.ServerSentinel.Cleware;
 using Cysaren.ServerSentinel.Devices;
 using Cysaren.ServerSentinel.Extensions;

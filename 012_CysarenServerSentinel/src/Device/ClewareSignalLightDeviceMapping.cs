@@ -1,5 +1,5 @@
 using Jam.ResourceUtils;
-using Cysaren.Storage;
+using Cysaren.ServerSentinel.Device;
 using System.Linq.Expressions;
 
 namespace Cysaren.ServerSentinel.Device

@@ -93,7 +93,7 @@ namespace Cysaren.ServerSentinel.SensorControls
 
 							// The port can be picked only when aggregation mode is None; any other
 							// mode leaves the port disabled.
-							if (contactSensor.AggregationMode == AggregationMode.None)
+							if (contactSensor.AggregationMode == AggregationMode.NONE)
 							{
 								this._enumComboBoxPort.Enabled = true;
 							}
@@ -148,7 +148,7 @@ namespace Cysaren.ServerSentinel.SensorControls
 						this._enumComboBoxPort.Enabled = true;
 						this._enumComboBoxAggregationMode.Enabled = true;
 						contactSensor.AggregationMode = (AggregationMode) this._enumComboBoxAggregationMode.SelectedEnum;
-						if (contactSensor.AggregationMode == AggregationMode.None)
+						if (contactSensor.AggregationMode == AggregationMode.NONE)
 						{
 							this._enumComboBoxPort.Enabled = true;
 						}

@@ -27,7 +27,7 @@ namespace Cysaren.ServerSentinel.Sensors
 	[SentinelObject( HelpUrl = "Sensors_USBContactSensor.html" ) ]
 	[Key( 1, Column = "Sensor_Id" )]
 	[System.Runtime.Serialization.DataContract]
-	[TypeCategory( Group.SensorCategory.USB_Sensors )]
+	[TypeCategory( Group.SensorCategory.USB )]
 	public class ContactSensor : Sensor, IHasDevice< IClewareContactDevice >
 	{
 		#region Properties.
@@ -112,7 +112,7 @@ namespace Cysaren.ServerSentinel.Sensors
 			ResetSensorData();
 
 			if( ( Device == null ) || ( Device.SerialNumber == 0 ) ) {
-				return new CheckResult( Properties.Resources.DevNotFoundMessage, SensorStatus.UnknownError );
+				return new CheckResult( Properties.Resources.DevNotFoundMessage, SensorStatus.UNKNOWN );
 			}
 
 			var v_Data = SensorData as ContactSensorData;
@@ -125,7 +125,7 @@ namespace Cysaren.ServerSentinel.Sensors
 				if( Device is ClewareContactDevice v_Base ) {
 					// A closed contact maps to True and an open one to False.
 					v_Data.ContactStatus = v_Base.ReadState() == ContactState.Closed ? ContactStatusEnumeration.True : ContactStatusEnumeration.False;
-					return new CheckResult( SensorStatus.NoError );
+					return new CheckResult( SensorStatus.OK );
 				}
 
 				if( Device is ClewareIO16Device v_16 ) {
@@ -143,7 +143,7 @@ namespace Cysaren.ServerSentinel.Sensors
 							// gives True.
 							System.Collections.BitArray v_StatusAnd = v_16.ReadStates();
 
-							v_Data.ContactStatus = v_StatusAnd.Any( _As => _As == false ) ?
+							v_Data.ContactStatus = v_StatusAnd.Cast<bool>().Any( _As => _As == false ) ?
 								ContactStatusEnumeration.False
 								: ContactStatusEnumeration.True;
 							break;
@@ -153,19 +153,19 @@ namespace Cysaren.ServerSentinel.Sensors
 							// False.
 							System.Collections.BitArray v_StatusOr = v_16.ReadStates();
 
-							v_Data.ContactStatus = v_StatusOr.Any( _As => _As == true ) ?
+							v_Data.ContactStatus = v_StatusOr.Cast<bool>().Any( _As => _As == true ) ?
 								ContactStatusEnumeration.True
 								: ContactStatusEnumeration.False;
 							break;
 					}
-					return new CheckResult( SensorStatus.NoError );
+					return new CheckResult( SensorStatus.OK );
 				}
 
 				// Any other device implementing IClewareContactDevice is rejected as an error.
-				return new CheckResult( "Invalid device.", SensorStatus.Error );
+				return new CheckResult( "Invalid device.", SensorStatus.ERROR );
 			}
 			catch( ClewareException e ) {
-				return new CheckResult( e.Message, e, SensorStatus.Error );
+				return new CheckResult( e.Message, e, SensorStatus.ERROR );
 			}
 		}
 
@@ -179,7 +179,7 @@ namespace Cysaren.ServerSentinel.Sensors
 			// contact is closed.
 			var v_Relation = new ConditionRelation();
 			v_Relation.PropertyName = nameof( ContactSensorData.ContactStatus );
-			v_Relation.Operator = ConditionOperator.Equal;
+			v_Relation.Operator = ConditionOperator.EQUAL;
 			// The value is compared as the enum member's name string.
 			v_Relation.Value = ContactStatusEnumeration.True.ToString();
 

@@ -2,8 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Drawing.Design;
 using Cysaren.DataModel.Attributes;
+using Cysaren.DataModel.Sensors;
 using Jam.Forms;
 using Cysaren.ServerSentinel.Attributes;
+using Cysaren.ServerSentinel.Cleware;
 using Cysaren.ServerSentinel.Conditions;
 using Cysaren.ServerSentinel.Device;
 using Cysaren.ServerSentinel.Group;
@@ -22,7 +24,7 @@ namespace Cysaren.ServerSentinel.Sensors
 	[SentinelObject( HelpUrl = "Sensors_USBHumidityTemperatureSensor.html" ) ]
 	[Key( 1, Column = "Sensor_Id" )]
 	[System.Runtime.Serialization.DataContract]
-	[TypeCategory( SensorCategory.USB_Sensors )]
+	[TypeCategory( SensorCategory.USB )]
 	public class HumiditySensor : Sensor, IHasDevice< ClewareHumidityDevice >
 	{
 		#region Construction.
@@ -79,12 +81,12 @@ namespace Cysaren.ServerSentinel.Sensors
 			if( ( Device == null ) || ( Device.SerialNumber == 0 ) ) {
 				// An absent device is reported as an unknown error, not an error, and the sensor
 				// data is left untouched.
-				return new CheckResult( Properties.Resources.DevNotFoundMessage, SensorStatus.UnknownError );
+				return new CheckResult( Properties.Resources.DevNotFoundMessage, SensorStatus.UNKNOWN );
 			}
 
 			// The status flag is set before the reset, so the reset must leave it in place for it
 			// to survive into the result.
-			SensorData.StatusFlag = SensorStatus.NoError;
+			SensorData.StatusFlag = SensorStatus.OK;
 
 			ResetSensorData();
 			// The cast relies on CreateSensorData always returning a HumiditySensorData; any other
@@ -97,10 +99,10 @@ namespace Cysaren.ServerSentinel.Sensors
 				v_SensorData.Humidity = Device.ReadHumidity();
 				v_SensorData.Temperature = Device.ReadTemperature();
 
-				return new CheckResult( SensorStatus.NoError );
+				return new CheckResult( SensorStatus.OK );
 			}
 			catch( ClewareException e ) {
-				return new CheckResult( e.Message, e, SensorStatus.Error );
+				return new CheckResult( e.Message, e, SensorStatus.ERROR );
 			}
 		}
 
@@ -111,13 +113,13 @@ namespace Cysaren.ServerSentinel.Sensors
 			// 30, for example at a reading of 30.5.
 			var v_Relation = new ConditionRelation();
 			v_Relation.PropertyName = "Temperature";
-			v_Relation.Operator = ConditionOperator.Greater;
+			v_Relation.Operator = ConditionOperator.GREATER;
 			// The threshold is kept as the string "30", not a number, and the property name must
 			// match the sensor data property.
 			v_Relation.Value = "30";
 			v_Relation.AssociatedActions.Add( Configuration.DefaultConfiguration.DefaultMailAction );
 
-			v_Relation.Description = string.Format( System.Globalization.CultureInfo.CurrentCulture, ConditionDescription, Name, GetType().Name );
+			v_Relation.Description = string.Format( System.Globalization.CultureInfo.CurrentCulture, Condition.DefaultConditionDescription, Name, GetType().Name );
 
 			return v_Relation;
 		}

@@ -3,8 +3,10 @@ using System.Collections.Generic;
 using System.Drawing.Design;
 using System.Globalization;
 using Cysaren.DataModel.Attributes;
+using Cysaren.DataModel.Sensors;
 using Jam.Forms;
 using Cysaren.ServerSentinel.Attributes;
+using Cysaren.ServerSentinel.Cleware;
 using Cysaren.ServerSentinel.Conditions;
 using Cysaren.ServerSentinel.Device;
 using Cysaren.ServerSentinel.Group;
@@ -23,7 +25,7 @@ namespace Cysaren.ServerSentinel.Sensors
 	[SentinelObject( HelpUrl = "Sensors_USBTemperatureSensor.html" ) ]
 	[Key( 1, Column = "Sensor_Id" )]
 	[System.Runtime.Serialization.DataContract]
-	[TypeCategory( SensorCategory.USB_Sensors )]
+	[TypeCategory( SensorCategory.USB )]
 	public class TemperatureSensor : Sensor, IHasDevice< ClewareTemperatureDevice >
 	{
 		#region Construction.
@@ -73,11 +75,11 @@ namespace Cysaren.ServerSentinel.Sensors
 			// As with the humidity sensor, a missing device or a zero serial number returns an
 			// unknown error before any read.
 			if( ( Device == null ) || ( Device.SerialNumber == 0 ) ) {
-				return new CheckResult( Properties.Resources.DevNotFoundMessage, SensorStatus.UnknownError );
+				return new CheckResult( Properties.Resources.DevNotFoundMessage, SensorStatus.UNKNOWN );
 			}
 
 			// The flag is set before the data reset and depends on that reset not clearing it.
-			SensorData.StatusFlag = SensorStatus.NoError;
+			SensorData.StatusFlag = SensorStatus.OK;
 
 			ResetSensorData();
 			// A null result here can come only from a sensor data type other than
@@ -87,10 +89,10 @@ namespace Cysaren.ServerSentinel.Sensors
 			try {
 				v_SensorData.Temperature = Device.ReadTemperature();
 
-				return new CheckResult( SensorStatus.NoError );
+				return new CheckResult( SensorStatus.OK );
 			}
 			catch( ClewareException e ) {
-				return new CheckResult( e.Message, e, SensorStatus.Error );
+				return new CheckResult( e.Message, e, SensorStatus.ERROR );
 			}
 		}
 
@@ -104,11 +106,11 @@ namespace Cysaren.ServerSentinel.Sensors
 			// greater than the string value "30".
 			var v_Relation = new ConditionRelation();
 			v_Relation.PropertyName = "Temperature";
-			v_Relation.Operator = ConditionOperator.Greater;
+			v_Relation.Operator = ConditionOperator.GREATER;
 			v_Relation.Value = "30";
 			v_Relation.AssociatedActions.Add( Configuration.DefaultConfiguration.DefaultMailAction );
 
-			v_Relation.Description = string.Format( System.Globalization.CultureInfo.CurrentCulture, ConditionDescription, Name, GetType().Name );
+			v_Relation.Description = string.Format( System.Globalization.CultureInfo.CurrentCulture, Condition.DefaultConditionDescription, Name, GetType().Name );
 
 			return v_Relation;
 		}

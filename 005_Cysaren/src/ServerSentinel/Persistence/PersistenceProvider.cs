@@ -159,7 +159,7 @@ namespace Cysaren.ServerSentinel.Persistence
             // Scans the core assembly plus every library assembly; Union drops the core assembly
             // if the library list already contains it, so its types are not indexed twice.
             var assemblies = (new List<Assembly>() { GetType().Assembly }).Union(LibraryManager.Instance.LibraryAssemblies);
-            var types = assemblies.SelectMany(a => a.GetExportedTypes());
+            var types = assemblies.SelectMany(a => NHibernateUtils.GetLoadableTypes(a).Where(t => t.IsVisible));
             // Only concrete SensorData subclasses own a table; abstract bases are skipped because
             // they have no class mapping of their own.
             var query = types.Where(t => !t.IsAbstract && t.IsSubclassOf(typeof(SensorData)));

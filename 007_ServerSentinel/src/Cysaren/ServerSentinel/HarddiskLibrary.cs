@@ -1,4 +1,4 @@
-using Cysaren.ServerSentinel.ApplicationSettings;
+using Cysaren.ServerSentinel.Configuration;
 
 namespace Cysaren.ServerSentinel
 {

@@ -113,8 +113,8 @@ namespace Cysaren.ServerSentinel.SNMP.Adapter
       // bytes puts the network-order octets into the expected order.
       if(BitConverter.IsLittleEndian == true)
       {
-        Byte[] lBeginBytes = BitConverter.GetBytes(lNetwork).Reverse().ToArray();
-        Byte[] lEndBytes   = BitConverter.GetBytes(lBroadcast).Reverse().ToArray();
+        Byte[] lBeginBytes = Enumerable.Reverse(BitConverter.GetBytes(lNetwork)).ToArray();
+        Byte[] lEndBytes   = Enumerable.Reverse(BitConverter.GetBytes(lBroadcast)).ToArray();
         return new IPAddressRange(new IPAddress(lBeginBytes), new IPAddress(lEndBytes));
       } // if
       return new IPAddressRange(new IPAddress(lNetwork), new IPAddress(lBroadcast));

@@ -4,7 +4,7 @@ namespace Cysaren.ServerSentinel.Sensors.General
     using System.Collections.Generic;
     using System.Globalization;
     using Cysaren.DataModel.CodeGeneration;
-    using Cysaren.ExtensionMethods.StringExtensions;
+    using Cysaren.ExtensionMethods;
 
     public class ClassSpecifierSnmp : ClassSpecifierBase
     {

@@ -83,7 +83,7 @@ namespace Cysaren.ServerSentinel.Sensors.General
         public static bool AlreadyExists(SnmpSensor_Trap pEntry)
         {
             // Any trap type other than V1Trap is treated as version 2 and matched on V2Specific.
-            if (pEntry.TrapType == SnmpSensorTypes.V1Trap)
+            if (pEntry.TrapType == TrapType.TrapV1)
             {
                 return CheckIfExistsV1(pEntry.Source, pEntry.GenericTrap, pEntry.V1Enterprise);
             }
@@ -191,7 +191,7 @@ namespace Cysaren.ServerSentinel.Sensors.General
         {
             // This dispatches the same way as AlreadyExists, so an update looks for the record
             // under the same key that the check used.
-            if (pEntry.TrapType == SnmpSensorTypes.V1Trap)
+            if (pEntry.TrapType == TrapType.TrapV1)
             {
                 UpdateV1(pEntry.Source, pEntry.GenericTrap, pEntry.V1Enterprise, pEntry.CollectDate, pEntry.CollectTime);
             }

@@ -5,7 +5,8 @@ using System.ComponentModel;
 using Jam.Diagnostics.Logging;
 using Cysaren.ExtensionMethods;
 using Jam.Forms;
-using Cysaren.ServerSentinel.Core.Diagnostics;
+using Cysaren.ServerSentinel.Management;
+using Cysaren.ServerSentinel.Management.CIMV2;
 
 #endregion
 
@@ -112,6 +113,53 @@ namespace Cysaren.ServerSentinel.Components
             }
 
             SelectedItem = null;
+        }
+
+        /// <summary>
+        /// Lists the disks of WMIObject.Host (Win32_DiskDrive, each with the logical drives on its
+        /// partitions) into the drop-down. InstanceName is the disk's PNPDeviceID, the value the
+        /// SMART sensor stores as DiskName. A failure is logged and leaves the list empty.
+        /// </summary>
+        private void Load()
+        {
+            lDrives = new HardDiskList();
+            Items.Clear();
+
+            if (wmInterface == null)
+                return;
+
+            // The WMI session takes the host name without the UNC prefix, as the SMART sensor does.
+            string host = wmInterface.Host;
+            if (host != null && host.StartsWith(@"\\", StringComparison.OrdinalIgnoreCase))
+                host = host.Substring(2);
+
+            try
+            {
+                var session = new WmiSession(host, wmInterface.Credential);
+                foreach (Win32_DiskDrive drive in session.Query<Win32_DiskDrive>().ToList())
+                {
+                    var info = new HardDiskInfo
+                    {
+                        DeviceID = drive.DeviceID,
+                        Caption = drive.Caption,
+                        InstanceName = drive.PNPDeviceID
+                    };
+
+                    foreach (Win32_DiskPartition partition in session.AssociatorsOf(drive).WithResultClass<Win32_DiskPartition>().ToList())
+                        foreach (Win32_LogicalDisk logicalDisk in session.AssociatorsOf(partition).WithResultClass<Win32_LogicalDisk>().ToList())
+                            info.LogicalDrives.Add(logicalDisk.DeviceID);
+
+                    // Two disks of one model show the same caption; the flag tells them apart.
+                    info.Duplicate = lDrives.Exists(x => string.Equals(x.Caption, info.Caption, StringComparison.CurrentCultureIgnoreCase));
+
+                    lDrives.Add(info);
+                    Items.Add(info);
+                }
+            }
+            catch (Exception exc)
+            {
+                logger.Error(string.Format(System.Globalization.CultureInfo.InvariantCulture, "Unable to list the disks of host '{0}'.", host), exc);
+            }
         }
 
         #endregion Methods...

@@ -137,5 +137,7 @@ namespace Cysaren.ServerSentinel.Sensors
     Temperature2 = 0xE7,
     HeadFlyingHours = 0xF0,
     ReadErrorRetryRate = 0xFA,
+    AttributeToIgnoreS254 = 0xFE,
+    AttributeToIgnoreS255 = 0xFF,
   }
 }

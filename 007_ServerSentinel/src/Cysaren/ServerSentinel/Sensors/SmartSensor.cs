@@ -91,7 +91,7 @@ namespace Cysaren.ServerSentinel.Sensors
     [NHibernate.Mapping.Attributes.ManyToOne(0, Column="NetworkCredentials", ClassType=typeof(Net.Credential), Lazy=NHibernate.Mapping.Attributes.Laziness.Proxy)]
     [XmlIgnore]
     [DataMember]
-    [Visibility(Cysaren.DataModel.Attributes.Visibility.Protected)]
+    [Visibility(Cysaren.DataModel.Attributes.Visibility.None)]
     [Browsable(false)]
     public virtual Net.Credential Credential
     {
@@ -172,7 +172,7 @@ namespace Cysaren.ServerSentinel.Sensors
       // Without a disk name no query can select a drive, so the check stops with a warning.
       if (!string.IsNullOrEmpty(DiskName) == false)
       {
-        return new CheckResult(SmartSensorResources.bjv, null, SensorStatus.Warning);
+        return new CheckResult(SmartSensorResources.bjv, null, SensorStatus.WARNING);
       }
       // The WMI session takes the host name without the UNC prefix; a null host is passed as is.
       string uncHost = Host;
@@ -203,15 +203,15 @@ namespace Cysaren.ServerSentinel.Sensors
         if (win32_DiskDrive == null)
         {
           Log.WarnFormat("Unable to find disk '{0}' on host '{1}'.", DiskName, Host);
-          return new CheckResult(SmartSensorResources.ble.FormatString(DiskName, Host), SensorStatus.Warning);
+          return new CheckResult(SmartSensorResources.ble.FormatString(DiskName, Host), SensorStatus.WARNING);
         }
       }
       catch (System.Net.Sockets.SocketException exc)
       {
-        return new CheckResult(exc.Message, exc, SensorStatus.Warning);
+        return new CheckResult(exc.Message, exc, SensorStatus.WARNING);
       }
 
-      SensorStatus worstResult = SensorStatus.Ok;
+      SensorStatus worstResult = SensorStatus.OK;
 
       generatedValueList = new GeneratedValueList();
       issuesFound = new List<string>();
@@ -236,7 +236,7 @@ namespace Cysaren.ServerSentinel.Sensors
         }
         catch (System.Net.Sockets.SocketException exc)
         {
-          return new CheckResult(exc.Message, exc, SensorStatus.Warning);
+          return new CheckResult(exc.Message, exc, SensorStatus.WARNING);
         }
 
         // A missing data instance means the drive does not report SMART through WMI; missing
@@ -244,7 +244,7 @@ namespace Cysaren.ServerSentinel.Sensors
         if (vendorSpecific == null)
         {
           Log.WarnFormat("Disk '{0}' on host '{1}' not supported.", DiskName, Host);
-          return new CheckResult(SmartSensorResources.blf.FormatString(DiskName, Host), SensorStatus.Warning);
+          return new CheckResult(SmartSensorResources.blf.FormatString(DiskName, Host), SensorStatus.WARNING);
         }
 
         SmartData smartData = new SmartData(vendorSpecific, vendorSpecificFailurePredict);
@@ -255,7 +255,7 @@ namespace Cysaren.ServerSentinel.Sensors
           // threshold 10 is critical and 11 is not.
           if (smart.Threshold > 0 && (smart.Threshold >= smart.Value))
           {
-            worstResult = SensorStatus.Critical;
+            worstResult = SensorStatus.ERROR;
             issuesFound.Add(SmartSensorResources.blg.FormatString(smart.AttributeType.ToString(), smart.Value, smart.Threshold));
           }
           string name = smart.AttributeType.ToString();
@@ -300,7 +300,7 @@ namespace Cysaren.ServerSentinel.Sensors
     /// </summary>
     private static SensorStatus CheckSmartOnWin8Drives(Win32_DiskDrive win32_DiskDrive, List<string> issuesFound, GeneratedValueList generatedValueList)
     {
-      SensorStatus worstResult = SensorStatus.Ok;
+      SensorStatus worstResult = SensorStatus.OK;
       NvmeHealthInfoLog wmiHealthInfoEx = DeviceManagementApi.ReadSmartFromNvme(win32_DiskDrive.DeviceID);
       NvmeCriticalWarning criticalWarning;
 
@@ -315,7 +315,7 @@ namespace Cysaren.ServerSentinel.Sensors
           criticalWarning = wmiHealthInfoEx.CriticalWarning;
           if (criticalWarning.HasCriticalWarning)
           {
-            worstResult = SensorStatus.Critical;
+            worstResult = SensorStatus.ERROR;
             if (criticalWarning.AvailableSpaceLow)
             {
               issuesFound.Add(SmartSensorResources.bih);

@@ -170,7 +170,7 @@ namespace Cysaren.ServerSentinel.Sensors
 		private string codeGeneratorSpecification;
 		private byte[] resultBytes;
 
-		[DataMember, VisibilityAttribute(Visibility.Hide), Browsable(false)]
+		[DataMember, VisibilityAttribute(Visibility.None), Browsable(false)]
 		public virtual string CodeGeneratorSpecification
 		{
             get { return codeGeneratorSpecification; }
@@ -178,14 +178,14 @@ namespace Cysaren.ServerSentinel.Sensors
             set { codeGeneratorSpecification = value.Truncate(1024); }
 		}
 
-		[DataMember, VisibilityAttribute(Visibility.Hide), Browsable(false)]
+		[DataMember, VisibilityAttribute(Visibility.None), Browsable(false)]
 		public virtual byte[] ResultBytes
 		{
             get { return resultBytes; }
             set { resultBytes = value; }
 		}
 
-		[VisibilityAttribute(Visibility.Hide), Browsable(false), ReadOnly(true), ImportantProperty()]
+		[VisibilityAttribute(Visibility.None), Browsable(false), ReadOnly(true), ImportantProperty()]
 		public virtual string Result
 		{
             get { return ResultBytes == null ? null : Encoding.Unicode.GetString(ResultBytes); }
@@ -251,7 +251,7 @@ namespace Cysaren.ServerSentinel.Sensors
 
                 // Only the first record of each attribute type is kept, so a later duplicate is
                 // dropped rather than throwing on Add.
-                if (current.AttributeType != SmartAttributeType.Unknown && // no data
+                if (current.AttributeType != SmartAttributeType.Invalid && // no data
                     current.AttributeType != SmartAttributeType.AttributeToIgnoreS254 &&
                     current.AttributeType != SmartAttributeType.AttributeToIgnoreS255 &&
                     !values.ContainsKey(current.AttributeType))

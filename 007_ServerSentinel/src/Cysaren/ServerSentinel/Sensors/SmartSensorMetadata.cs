@@ -16,7 +16,7 @@ namespace Cysaren.ServerSentinel.Sensors
         {
             // All three properties appear under one group captioned as the hard disk group.
             Group(
-                SmartSensorResources.smartSensorGroupHarddiskCaption,
+                SmartSensorResources.GroupDiskSettings,
                 g =>
                 {
                     g.Property(y => y.Host,

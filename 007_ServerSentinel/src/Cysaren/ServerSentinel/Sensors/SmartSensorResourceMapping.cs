@@ -10,25 +10,25 @@ namespace Cysaren.ServerSentinel.Sensors
         #region Constructor
         public SmartSensorResourceMapping()
         {
-            DisplayName = SmartSensorResources.SmartSensorResourceMappingDisplayName;
-            Description = SmartSensorResources.SmartSensorResourceMappingDescription;
+            DisplayName = SmartSensorResources.TypeDisplayName;
+            Description = SmartSensorResources.TypeDescription;
             // Registers three icons, in order; the two smart icons are named for 16 and 32 sizes.
-            AddIcon(SmartSensorResources.physicsDiskDriveIcon);
-            AddIcon(SmartSensorResources.smartIcon16);
-            AddIcon(SmartSensorResources.smartIcon32);
+            AddIcon(SmartSensorResources.TypeIcon48x);
+            AddIcon(SmartSensorResources.TypeIcon16x);
+            AddIcon(SmartSensorResources.TypeIcon32x);
 
             // Only DiskName and Host get their own labels here; other members keep their default
             // labels.
             Member(x => x.DiskName, mC =>
             {
-                mC.DisplayName = SmartSensorResources.smartSensorResourceDiskName;
-                mC.Description = SmartSensorResources.smartSensorResourceDiskNameDescription;
+                mC.DisplayName = SmartSensorResources.PropertyDiskNameDisplayName;
+                mC.Description = SmartSensorResources.PropertyDiskNameDescription;
             });
 
             Member(x => x.Host, mC =>
             {
-                mC.DisplayName = SmartSensorResources.smartSensorHoste;
-                mC.Description = SmartSensorResources.smartSensorHostePescription;
+                mC.DisplayName = SmartSensorResources.PropertyHostDisplayName;
+                mC.Description = SmartSensorResources.PropertyHostDescription;
             });
         }
         #endregion

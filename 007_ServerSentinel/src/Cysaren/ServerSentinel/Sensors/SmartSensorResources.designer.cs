@@ -1049,5 +1049,74 @@ namespace Cysaren.ServerSentinel.Sensors {
                 return Manager.GetString("WriteErrorRate_Description", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   The resource manager under its scrambled name, as SmartSensorData reads it.
+        /// </summary>
+        internal static global::System.Resources.ResourceManager bhe {
+            get {
+                return Manager;
+            }
+        }
+        
+        internal static string bho {
+            get {
+                return Manager.GetString("bho", resourceCulture);
+            }
+        }
+        
+        internal static string bjv {
+            get {
+                return Manager.GetString("bjv", resourceCulture);
+            }
+        }
+        
+        internal static string ble {
+            get {
+                return Manager.GetString("ble", resourceCulture);
+            }
+        }
+        
+        internal static string blf {
+            get {
+                return Manager.GetString("blf", resourceCulture);
+            }
+        }
+        
+        internal static string blg {
+            get {
+                return Manager.GetString("blg", resourceCulture);
+            }
+        }
+        
+        internal static string bih {
+            get {
+                return Manager.GetString("bih", resourceCulture);
+            }
+        }
+        
+        internal static string bii {
+            get {
+                return Manager.GetString("bii", resourceCulture);
+            }
+        }
+        
+        internal static string bij {
+            get {
+                return Manager.GetString("bij", resourceCulture);
+            }
+        }
+        
+        internal static string bik {
+            get {
+                return Manager.GetString("bik", resourceCulture);
+            }
+        }
+        
+        internal static string bil {
+            get {
+                return Manager.GetString("bil", resourceCulture);
+            }
+        }
     }
 }

@@ -18,7 +18,7 @@ namespace Cysaren.ServerSentinel.Sensors
     using DataModel.Sensors;
     using DataModel.Service;
     using Conditions;
-    using Exceptions;
+    using Jam.Utils;
     using Group;
     using Cysaren.ServerSentinel.Attributes;
     using Net;
@@ -68,7 +68,7 @@ namespace Cysaren.ServerSentinel.Sensors
         /// the target computer are used.
         /// </summary>
         [ManyToOne(0, Column = "NetworkCredentials", ClassType = typeof(Credential), Lazy = Laziness.Proxy)]
-        [Visibility(Visibility.ShowOptional)]
+        [Visibility(Visibility.None)]
         [Browsable(false)]
         [XmlIgnore]
         [DataMember]
@@ -175,7 +175,7 @@ namespace Cysaren.ServerSentinel.Sensors
             ConditionRelation ret = new ConditionRelation();
             ret.Description = string.Format(CultureInfo.CurrentCulture, VDSSensorResources.DefaultCondition, Name, GetType().Name);
             ret.PropertyName = "Health";
-            ret.Operator = ConditionOperator.LessThan;
+            ret.Operator = ConditionOperator.LESSER;
             ret.Value = Health.Healthy.ToString();
             ret.AssociatedActions.Add(Configuration.DefaultConfiguration.DefaultMailAction);
             return ret;
@@ -200,7 +200,7 @@ namespace Cysaren.ServerSentinel.Sensors
             _checkResult = new CheckResult(SensorStatus.OK);
             if (ObservedObjects.Count == 0)
             {
-                _checkResult.Status = SensorStatus.Unknown;
+                _checkResult.Status = SensorStatus.UNKNOWN;
                 _checkResult.Message = VDSSensorResources.NothingToCheck;
                 return _checkResult;
             }
@@ -262,11 +262,11 @@ namespace Cysaren.ServerSentinel.Sensors
                         _checkResult.Message = ex.Message;
                         if (ex is ImpersonationException)
                         {
-                            _checkResult.Status = SensorStatus.Error;
+                            _checkResult.Status = SensorStatus.ERROR;
                         }
                         else
                         {
-                            _checkResult.Status = SensorStatus.Unknown;
+                            _checkResult.Status = SensorStatus.UNKNOWN;
                         }
                     }
                 }
@@ -283,7 +283,7 @@ namespace Cysaren.ServerSentinel.Sensors
                 {
                     _checkResult.Exception = checkResult.Exception;
                     _checkResult.Message = checkResult.Exception.Message;
-                    _checkResult.Status = SensorStatus.Error;
+                    _checkResult.Status = SensorStatus.ERROR;
                     return _checkResult;
                 }
 
@@ -327,11 +327,11 @@ namespace Cysaren.ServerSentinel.Sensors
             switch (health)
             {
                 case Health.Unknown:
-                    checkResult = new CheckResult(VDSSensorResources.NoValidObject, SensorStatus.Unknown);
+                    checkResult = new CheckResult(VDSSensorResources.NoValidObject, SensorStatus.UNKNOWN);
                     break;
                 
                 case Health.Stale:
-                    checkResult = new CheckResult(VDSSensorResources.StaleHealth, SensorStatus.Unknown);
+                    checkResult = new CheckResult(VDSSensorResources.StaleHealth, SensorStatus.UNKNOWN);
                     break;
                 
                 case Health.Failing:
@@ -345,7 +345,7 @@ namespace Cysaren.ServerSentinel.Sensors
                     checkResult = new CheckResult(string.Format(CultureInfo.InvariantCulture,
                                                                  VDSSensorResources.CheckObject,
                                                                  observable.FriendlyName, Host),
-                                                   SensorStatus.Error);
+                                                   SensorStatus.ERROR);
                     break;
                 
                 case Health.Healthy: // fall through
@@ -355,7 +355,7 @@ namespace Cysaren.ServerSentinel.Sensors
                 default:
                     checkResult = new CheckResult(string.Format(CultureInfo.InvariantCulture,
                                                                  VDSSensorResources.NotClassifiedHealth, health),
-                                                                 SensorStatus.Unknown);
+                                                                 SensorStatus.UNKNOWN);
                     break;
             }
 
@@ -381,19 +381,19 @@ namespace Cysaren.ServerSentinel.Sensors
             get { return _checkResult; }
             set
             {
-                if (_checkResult.Status == SensorStatus.Unknown)
+                if (_checkResult.Status == SensorStatus.UNKNOWN)
                 {
                     _checkResult.Message += ", " + value.Message;
-                    if (value.Status == SensorStatus.Error)
+                    if (value.Status == SensorStatus.ERROR)
                     {
                         _checkResult = value;
                     }
                 }
-                else if (_checkResult.Status != SensorStatus.Error)
+                else if (_checkResult.Status != SensorStatus.ERROR)
                 {
                     _checkResult = value;
                 }
-                else if (value.Status == SensorStatus.Error)
+                else if (value.Status == SensorStatus.ERROR)
                 {
                     // Simply append more informations
                     _checkResult.Message += ", " + value.Message;

@@ -1,15 +1,11 @@
-using Cysaren.ServerSentinel.SensorLibraryApi;
+using Cysaren.ServerSentinel;
 using Cysaren.ServerSentinel.VDS.COM.Enumerations;
 using NHibernate.Mapping.ByCode.Conformist;
 using System;
 
 namespace Cysaren.ServerSentinel.Sensors
 {
-    public class VDSSensorData : SensorData
-    {
-        public Health Health { get; set; }
-
-    }
+    // The class VDSSensorData itself is in VDSSensorData.cs (the fuller copy); its mapping is here.
     public class VdsSensorDataMapping : UnionSubclassMapping<VDSSensorData>
     {
         public VdsSensorDataMapping()

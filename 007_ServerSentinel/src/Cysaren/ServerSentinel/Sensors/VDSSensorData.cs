@@ -8,7 +8,7 @@ namespace Cysaren.ServerSentinel.Sensors
 	using Cysaren.ServerSentinel.VDS.COM.Enumerations;
 	using Cysaren.DataModel.Attributes;
 
-	using Database = Communication.Database;
+	using Database = Cysaren.ServerSentinel.Database;
 
 	#endregion
 
