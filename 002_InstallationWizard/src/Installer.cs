@@ -15,8 +15,6 @@ using Jam.Security;
 using Jam.ServiceProcess;
 using Cysaren.ServerSentinel.Libraries;
 using Cysaren.ServerSentinel.Configuration;
-using Cysaren.ServerSentinel.DataModel.Configuration;
-using static Cysaren.ServerSentinel.Configuration.Settings.Service;
 using Cysaren.ServerSentinel.Persistence;
 using Cysaren.DataModel.Service;
 using Cysaren.DataModel.DbSettings;
@@ -26,6 +24,8 @@ internal class Installer
   private static readonly ILog Log = LogManager.GetLogger(typeof(Installer));
 
   private readonly InstallSettings InstallOptions;
+
+  private static ServiceWcfSettings WcfSettings => Settings.Service.WcfSettings;
 
   /// <summary>
   /// Creates a new instance.
@@ -73,7 +73,7 @@ internal class Installer
       CreateCertificates();
 
       p++;
-      progress.Report(new DetailedProgress(p, 8, Installation.StepAddingJamSoftwareSites));
+      progress.Report(new DetailedProgress(p, 8, Installation.StepAddingIxbeBexSites));
       AddTrustedSites();
 
       p++;

@@ -6,7 +6,6 @@ using System.Configuration;
 using System.IO;
 
 using Cysaren.ServerSentinel.Configuration;
-using static Cysaren.ServerSentinel.Configuration.Settings.Service;
 
 using Cysaren.DataModel.DbSettings;
 
@@ -15,6 +14,8 @@ class ProgramUpdater
   #region Private Fields
 
   private static readonly ILog log = LogManager.GetLogger(typeof(ProgramUpdater));
+
+  private static ServiceGeneralSettings General => Settings.Service.General;
 
   /// <summary>
   /// Reading falls back to guessing from files left by older installs; null means no earlier

@@ -7,6 +7,7 @@ using Cysaren.ServerSentinel.GUI.Properties;
 
 namespace Cysaren.ServerSentinel.GUI
 {
+    using Resources = Cysaren.ServerSentinel.GUI.Properties.Resources; // the folder namespace GUI.Resources would hide the class
 	public partial class UserControlConditionEdit : UserControl, INotifyPropertyChanged
 	{
 		public const string cPropertyCondition = "Condition";

@@ -31,6 +31,7 @@ using WIN = System.Windows.Forms;
 
 namespace Cysaren.ServerSentinel.GUI
 {
+    using Resources = Cysaren.ServerSentinel.GUI.Properties.Resources; // the folder namespace GUI.Resources would hide the class
 	///<summary>Shows all properties of a Sensor derived object.</summary>
 	///<permission cref="System.Security.PermissionSet">Public Access</permission>
 	// ReSharper disable once RedundantExtendsListEntry

@@ -63,7 +63,7 @@ internal class DiskObservable
                 int iCount;
                 try
                 {
-                    Disk.__nc52c5cb159fd21bc7eede5ba(out pArray, out iCount);
+                    Disk.GetDiskHandle(out pArray, out iCount);
                 }
                 catch (COMException)
                 {

@@ -48,6 +48,12 @@ internal enum CleanFlags : int
   Clean4 = 4,
   Clean5 = 5,
   Clean8 = 8,
+  // Names of the controller status values (vds.h VDS_CONTROLLER_STATUS) that VDSImplementation reads.
+  Unknown = None,
+  Online = Clean1,
+  NotReady = Clean2,
+  Offline = Clean4,
+  Failed = Clean5,
 }
 
 /// <summary>
@@ -176,6 +182,15 @@ internal enum PowerState : int
   State4 = 4,
   State5 = 5,
   State6 = 6,
+  // The state names DiskObservable and StorageInventory read, in the order of the numbered members;
+  // NoMedia is vds.h VDS_DS_NO_MEDIA (3).
+  On = State1,
+  Off = State2,
+  Standby = State3,
+  Sleep = State4,
+  Hibernate = State5,
+  Error = State6,
+  NoMedia = State3,
 }
 
 [Flags]
@@ -204,6 +219,11 @@ internal enum RebuildState : int
   State4 = 4,
   State5 = 5,
   State8 = 8,
+  // Names of the subsystem status values (vds.h VDS_SUB_SYSTEM_STATUS).
+  Online = State1,
+  NotReady = State2,
+  Offline = State4,
+  Failed = State5,
 }
 
 internal enum ItemKind : int
@@ -257,6 +277,11 @@ internal enum LayoutKind : int
   Layout2 = 2,
   Layout4 = 4,
   Layout5 = 5,
+  // Names of the status values (vds.h VDS_DRIVE_STATUS).
+  Online = Layout1,
+  NotReady = Layout2,
+  Offline = Layout4,
+  Failed = Layout5,
 }
 
 internal enum ErrorCode : int
@@ -297,6 +322,11 @@ internal enum FormatKind : int
   Format2 = 2,
   Format4 = 4,
   Format5 = 5,
+  // Names of the status values (vds.h VDS_LUN_STATUS).
+  Online = Format1,
+  NotReady = Format2,
+  Offline = Format4,
+  Failed = Format5,
 }
 
 internal enum ObjectKind : int
@@ -432,6 +462,9 @@ internal enum MountFlags : int
   Mount4 = 4,
   Mount8 = 8,
   Mount16 = 16,
+  // The flags StorageInventory and DiskQuery filter on: Foreign is vds.h VDS_PKF_FOREIGN (1).
+  Foreign = Mount1,
+  Hidden = Mount2,
 }
 
 internal enum ReadMode : int
@@ -439,6 +472,8 @@ internal enum ReadMode : int
   Unknown = 0,
   Mode1 = 1,
   Mode4 = 4,
+  // vds.h VDS_PACK_STATUS: VDS_PS_OFFLINE (4).
+  Offline = Mode4,
 }
 
 [Flags]
@@ -472,6 +507,8 @@ internal enum PermissionFlags : uint
   Permission536870912 = 536870912u,
   Permission1073741824 = 1073741824u,
   Permission2147483648 = 2147483648u,
+  // The provider flag Settings.IsEnabled tests (vds.h VDS_PF_DYNAMIC, 1).
+  Enabled = Permission1,
 }
 
 internal enum ChangeKind : int
@@ -680,6 +717,11 @@ internal enum QueueMode : int
   Mode3 = 3,
   Mode4 = 4,
   Mode5 = 5,
+  // Names of the volume status values (vds.h VDS_VOLUME_STATUS).
+  Online = Mode1,
+  NoMedia = Mode3,
+  Offline = Mode4,
+  Failed = Mode5,
 }
 
 internal enum ErrorSource : int
@@ -694,6 +736,14 @@ internal enum ErrorSource : int
   Source16 = 16,
   Source17 = 17,
   Source18 = 18,
+  // The conditions Settings and StorageInventory use; None is "not computed yet".
+  None = Unknown,
+  DiskOffline = Source10,
+  DiskMissing = Source11,
+  DiskUnsupported = Source12,
+  DiskDegraded = Source13,
+  Hidden = Source14,
+  Missing = Source15,
 }
 
 [Flags]
@@ -728,4 +778,16 @@ internal enum DiagnosticFlags : int
   Diagnostic1 = 1,
   Diagnostic2 = 2,
   Diagnostic4 = 4,
+  // vds.h VDS_QUERY_PROVIDER_FLAG: VDS_QUERY_SOFTWARE_PROVIDERS (1), VDS_QUERY_HARDWARE_PROVIDERS (2).
+  Software = Diagnostic1,
+  Hardware = Diagnostic2,
+}
+
+/// <summary>
+/// The service flags of the service properties (StringWithValue.kind); no flag is read by name.
+/// </summary>
+[Flags]
+internal enum StringKind : uint
+{
+  None = 0u,
 }

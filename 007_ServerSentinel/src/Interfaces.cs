@@ -57,11 +57,11 @@ internal interface IDiskDescriptor
   /// on the right native entries; they must stay first.
   /// </summary>
   [MethodImpl(MethodImplOptions.PreserveSig)]
-  int Reserved1();
+  int IsServiceReady();
   [MethodImpl(MethodImplOptions.PreserveSig)]
-  int Reserved2();
+  int WaitForServiceReady();
   void GetProperties(out StringWithValue properties);
-  void QueryItems([In] DiagnosticFlags flags, out IVdsEnumerator enumerator);
+  void QueryProviders([In] DiagnosticFlags flags, out IVdsEnumerator enumerator);
   void QueryPlexes(out IVdsEnumerator enumerator);
   void QueryPaths(out IVdsEnumerator enumerator);
   void GetObject([In] Guid id, [In] Cysaren.ServerSentinel.VDS.COM.Enumerations.ObjectType type, [MarshalAs(UnmanagedType.IUnknown)] out object result);
@@ -89,7 +89,16 @@ internal interface IStringLookup
   /// <summary>
   /// The name is marshalled as a null-terminated UTF-16 string.
   /// </summary>
-  void Lookup([In] [MarshalAs(UnmanagedType.LPWStr)] string name, out IDiskDescriptor descriptor);
+  void LoadService([In] [MarshalAs(UnmanagedType.LPWStr)] string name, out IDiskDescriptor descriptor);
+}
+
+/// <summary>
+/// The service loader coclass (CLSID_VdsLoader); created with new and cast to IStringLookup.
+/// </summary>
+[ComImport]
+[Guid("9c38ed61-d565-4728-aeee-c80952f0ecde")]
+internal class ServiceLoader
+{
 }
 
 [ComImport]

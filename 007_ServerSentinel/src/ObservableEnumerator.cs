@@ -51,7 +51,7 @@ internal class ObservableEnumerator
 
             IVdsEnumerator pEnumerator;
             // COM failures here are not caught and reach the caller.
-            Enumerator.__nfab1b845b43430d5b3727e2c(out pEnumerator);
+            Enumerator.QueryControllers(out pEnumerator);
             while (true)
             {
                 object pUnknown;
@@ -89,7 +89,7 @@ internal class ObservableEnumerator
             }
 
             IVdsEnumerator pEnumerator;
-            Enumerator.__n63078565ba2f5cc0251ab237(out pEnumerator);
+            Enumerator.QueryDrives(out pEnumerator);
             while (true)
             {
                 object pUnknown;
@@ -119,7 +119,7 @@ internal class ObservableEnumerator
         get
         {
             SubsystemInfo pInfo;
-            Enumerator.__n9454a3b503171c0aef82f6a7(out pInfo);
+            Enumerator.GetProperties(out pInfo);
             return pInfo;
         }
     }

@@ -55,7 +55,7 @@ internal class Settings
             ObjectDescriptor pDescriptor = default(ObjectDescriptor);
             if (Provider != null)
             {
-                Provider.__n1f3fc9ca5ea8221fcac930e2(out pDescriptor);
+                Provider.GetProperties(out pDescriptor);
             }
             return pDescriptor;
         }
@@ -110,7 +110,7 @@ internal class Settings
                 int iCount;
                 try
                 {
-                    pPartition.__nb79e42a475410b686db8a2fd(out pNames, out iCount);
+                    pPartition.QueryPaths(out pNames, out iCount);
                 }
                 catch (COMException)
                 {
@@ -174,7 +174,7 @@ internal class Settings
             object pUnknown = null;
             try
             {
-                Locator.__n56313129f482f5c0a3a00051(pFirst.id, ObjectType.Disk, out pUnknown);
+                Locator.GetObject(pFirst.id, ObjectType.Disk, out pUnknown);
             }
             catch (COMException)
             {
@@ -240,7 +240,7 @@ internal class Settings
             object pUnknown;
             try
             {
-                Locator.__n56313129f482f5c0a3a00051(pFirst.id, ObjectType.Disk, out pUnknown);
+                Locator.GetObject(pFirst.id, ObjectType.Disk, out pUnknown);
             }
             catch (COMException)
             {
@@ -266,7 +266,7 @@ internal class Settings
             {
                 try
                 {
-                    Provider.__na2a5433aaa1a5f9d3ce08df6(out pEnumerator);
+                    Provider.QueryItems(out pEnumerator);
                 }
                 catch (COMException)
                 {
@@ -294,7 +294,7 @@ internal class Settings
                 int iCount;
                 try
                 {
-                    pControllers.__n484a6faa015631815fedf69a(out pArray, out iCount);
+                    pControllers.QueryExtents(out pArray, out iCount);
                 }
                 catch (COMException)
                 {
@@ -350,8 +350,8 @@ internal class Settings
             try
             {
                 IVolumeManager pManager;
-                Provider.__naf27355a0332e15beb57104f(out pManager);
-                pManager.__nddb2ee5d167e3970d20fedf3(out pQuery);
+                Provider.GetVolumeManager(out pManager);
+                pManager.GetProvider(out pQuery);
             }
             catch (COMException)
             {
@@ -365,7 +365,7 @@ internal class Settings
             PackDescriptor pDescriptor;
             try
             {
-                pQuery.__n1ffad09302ebe76872c58430(out pDescriptor);
+                pQuery.GetProperties(out pDescriptor);
             }
             catch (COMException)
             {

@@ -316,7 +316,7 @@ internal class StorageInventory {
 			if (Service != null)
 				Service.GetObject(guid, objectType, out vDisk);
 		} catch (COMException ) {
-			if (!NativeHelpers.IsNonNegative(Service.QueryStatus()))
+			if (!NativeHelpers.IsNonNegative(Service.IsServiceReady()))
 				throw new VDSException(VDSSensorResources.VDSServiceIsNotReady);
 		}
 		return vDisk;
@@ -483,13 +483,13 @@ internal class StorageInventory {
 	private void EnumerateAsVolume(ObservableEnumerator volumeProvider) {
 		foreach (Settings vVolumeItem in volumeProvider.Volumes) {
 			if (string.IsNullOrEmpty(vVolumeItem.Name)) continue;
-			if (vVolumeItem.Condition == ErrorSource.Hidden || vVolumeItem.Condition == ErrorSource.Missing || vVolumeItem.Descriptor.mode == QueueMode.Offline) continue;
+			if (vVolumeItem.Condition == ErrorSource.Hidden || vVolumeItem.Condition == ErrorSource.Missing || vVolumeItem.Descriptor.kind == QueueMode.Offline) continue;
 			VDSSensor_Observable item = new VDSSensor_Observable();
 			if (vVolumeItem.Identifier == Guid.Empty) continue;
 			item.Guid = vVolumeItem.Identifier;
 			item.Type = Cysaren.ServerSentinel.VDS.COM.Enumerations.ObjectType.Volume;
 			item.FriendlyName = vVolumeItem.Name;
-			item.AdditionalInformation = vVolumeItem.Descriptor.label;
+			item.AdditionalInformation = vVolumeItem.Descriptor.name;
 			if (volumeDictionary.ContainsKey(item.FriendlyName)) continue;
 			volumeDictionary.Add(item.FriendlyName, item);
 		}

@@ -36,7 +36,7 @@ internal class DiskCollection
         // interface.
         IProviderQuery query = Root as IProviderQuery;
         if (query != null)
-            query.GetDescriptor(out descriptor);
+            query.GetProperties(out descriptor);
         return descriptor;
     }
 
@@ -142,7 +142,7 @@ internal class Disk2
             return volumes;
 
         IVdsEnumerator enumerator;
-        try { Handle.QueryPacks(out enumerator); }
+        try { Handle.QueryLuns(out enumerator); }
         catch (COMException) { return volumes; }
 
         while (true)
@@ -172,7 +172,7 @@ internal class Disk2
             return partitions;
 
         IVdsEnumerator enumerator;
-        try { Handle.QueryPackProviders(out enumerator); }
+        try { Handle.QueryDrives(out enumerator); }
         catch (COMException) { return partitions; }
 
         while (true)
@@ -527,7 +527,7 @@ internal class StoragePool
             try
             {
                 int count;
-                try { PoolHandle.GetProviders(out buffer, out count); }
+                try { PoolHandle.QueryExtents(out buffer, out count); }
                 catch (COMException) { count = 0; }
 
                 IntPtr current = buffer;
@@ -628,7 +628,7 @@ internal class DiskQuery
             IVdsEnumerator enumerator;
             // Unlike the other enumerations, a COM failure here is not caught and reaches the
             // caller.
-            Source.QueryVolumeManagers(out enumerator);
+            Source.QueryItems(out enumerator);
 
             while (true)
             {

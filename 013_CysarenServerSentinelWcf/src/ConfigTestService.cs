@@ -54,13 +54,13 @@ namespace Cysaren.ServerSentinel.Wcf
             {
                 pSensor.SensorData.Exception = e;
                 pSensor.SensorData.ErrorMessage = e.Message;
-                pSensor.SensorData.StatusFlag = SensorStatus.Failure;
+                pSensor.SensorData.StatusFlag = SensorStatus.WARNING;
             }
             catch (Exception e)
             {
                 pSensor.SensorData.Exception = e;
                 pSensor.SensorData.ErrorMessage = e.Message;
-                pSensor.SensorData.StatusFlag = SensorStatus.Faulted;
+                pSensor.SensorData.StatusFlag = SensorStatus.ERROR;
             }
 
             // Placed after the catch blocks so a cancelled run throws OperationCanceledException

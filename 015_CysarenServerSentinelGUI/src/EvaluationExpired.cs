@@ -11,8 +11,8 @@ namespace Cysaren.ServerSentinel.GUI
 	using System.ServiceProcess;
 	using System.Drawing;
 
-	using Cysaren.ServerSentinel.Core.Configuration;
-	using Cysaren.ServerSentinel.Core.Diagnostics;
+	using Cysaren.ServerSentinel.Configuration;
+	using Cysaren.ServerSentinel.Diagnostics;
 	using Jam.Utils;
 
 	#endregion

@@ -40,11 +40,10 @@ using Jam.Security;
 using Cysaren.DataModel.Utils;
 using Jam.Net;
 using Cysaren.ServerSentinel.Core;
-using Cysaren.ServerSentinel.Core.Configuration;
+using Cysaren.ServerSentinel.Configuration;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.Model;
 using Jam.Utils.SimpleLogger;
-using Cysaren.ServerSentinel.GUI.Resources;
 
 namespace Cysaren.ServerSentinel.GUI
 {

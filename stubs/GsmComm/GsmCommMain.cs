@@ -1,6 +1,8 @@
 // Stand-in for GsmComm's GsmComm.GsmCommunication.GsmCommMain (the GsmComm library is not served): a GSM modem on a
 // serial port, driven with AT commands (AT, AT+CMGF=0, AT+CMGS in PDU mode).
 using System;
+using System.Collections.Concurrent;
+using System.IO;
 using System.IO.Ports;
 using System.Text;
 using System.Threading;
@@ -17,6 +19,9 @@ namespace GsmComm.GsmCommunication
         private readonly int mBaudRate;
         private readonly int mTimeout;
         private SerialPort mPort;
+        private Stream mStream;
+        private Thread mReader;
+        private BlockingCollection<char> mReceived;
 
         /// <summary>Prepares a connection to the modem on <paramref name="portName"/> (e.g. "COM1" or "/dev/ttyUSB0").</summary>
         /// <param name="portName">The serial port; a bare number n is COMn (on Unix /dev/ttyS(n-1)).</param>
@@ -44,33 +49,72 @@ namespace GsmComm.GsmCommunication
         {
             try
             {
-                mPort = new SerialPort(mPortName, mBaudRate, Parity.None, 8, StopBits.One)
+                try
                 {
-                    ReadTimeout = mTimeout, WriteTimeout = mTimeout, NewLine = "\r", Encoding = Encoding.ASCII,
-                    DtrEnable = true, RtsEnable = true
-                };
-                mPort.Open();
+                    mPort = new SerialPort(mPortName, mBaudRate, Parity.None, 8, StopBits.One) { DtrEnable = true, RtsEnable = true };
+                    mPort.Open();
+                    mStream = mPort.BaseStream;
+                }
+                catch (IOException) when (Environment.OSVersion.Platform == PlatformID.Unix && File.Exists(mPortName))
+                {
+                    // A port without modem control lines (e.g. a pseudo terminal) refuses DTR and RTS: it is used as
+                    // a plain character device.
+                    mPort?.Dispose();
+                    mPort = null;
+                    mStream = new FileStream(mPortName, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1);
+                }
             }
             catch (Exception ex)
             {
-                mPort = null;
+                Close();
                 throw new CommException("Unable to open the port " + mPortName + ".", ex);
             }
+
+            var lReceived = mReceived = new BlockingCollection<char>();
+            var lStream = mStream;
+            mReader = new Thread(() =>
+            {
+                var lBuffer = new byte[256];
+                try
+                {
+                    int n;
+                    while ((n = lStream.Read(lBuffer, 0, lBuffer.Length)) > 0)
+                        for (int i = 0; i < n; i++) lReceived.Add((char)lBuffer[i]);
+                }
+                catch (Exception)
+                {
+                    // The port was closed.
+                }
+            }) { IsBackground = true, Name = "GsmComm reader " + mPortName };
+            mReader.Start();
         }
 
         /// <summary>Closes the serial port.</summary>
         public void Close()
         {
             var lPort = mPort;
+            var lStream = mStream;
             mPort = null;
-            if (lPort != null && lPort.IsOpen) lPort.Close();
-            lPort?.Dispose();
+            mStream = null;
+            try
+            {
+                if (lPort != null)
+                {
+                    if (lPort.IsOpen) lPort.Close();
+                    lPort.Dispose();
+                }
+                else
+                    lStream?.Dispose();
+            }
+            catch (IOException)
+            {
+            }
         }
 
         /// <summary>Whether the port is open and the modem answers "AT" with OK.</summary>
         public bool IsConnected()
         {
-            if (mPort == null || !mPort.IsOpen) return false;
+            if (mStream == null) return false;
             try
             {
                 ExecuteCommand("AT");
@@ -93,7 +137,7 @@ namespace GsmComm.GsmCommunication
                 Write("AT+CMGS=" + pdu.ActualLength + "\r");
                 WaitFor(">");
                 Write(pdu + "\u001A");
-                ReadAnswer();
+                ReadAnswer(mTimeout * 10);
                 MessageSendComplete?.Invoke(this, new MessageEventArgs(pdu));
             }
             catch (Exception ex)
@@ -106,34 +150,45 @@ namespace GsmComm.GsmCommunication
         private string ExecuteCommand(string pCommand)
         {
             Write(pCommand + "\r");
-            return ReadAnswer();
+            return ReadAnswer(mTimeout);
         }
 
         private void Write(string pText)
         {
-            if (mPort == null || !mPort.IsOpen) throw new CommException("The port is not open.");
-            mPort.DiscardInBuffer();
-            mPort.Write(pText);
+            if (mStream == null) throw new CommException("The port is not open.");
+            char c;
+            while (mReceived.TryTake(out c)) { }
+            var lBytes = Encoding.ASCII.GetBytes(pText);
+            mStream.Write(lBytes, 0, lBytes.Length);
+            mStream.Flush();
         }
 
         // Reads until a final result: OK, ERROR, +CME/+CMS ERROR.
-        private string ReadAnswer()
+        private string ReadAnswer(int pTimeout)
         {
             var lAnswer = new StringBuilder();
+            var lEnd = DateTime.UtcNow.AddMilliseconds(pTimeout);
+            var lLine = new StringBuilder();
             while (true)
             {
-                string lLine = ReadLine().Trim();
-                if (lLine.Length == 0) continue;
-                lAnswer.AppendLine(lLine);
-                if (lLine == "OK") return lAnswer.ToString();
-                if (lLine.StartsWith("+CMS ERROR:"))
+                int lLeft = (int)(lEnd - DateTime.UtcNow).TotalMilliseconds;
+                char c;
+                if (lLeft <= 0 || !mReceived.TryTake(out c, lLeft))
+                    throw new CommException("No answer from the modem in time.");
+                if (c != '\r' && c != '\n') { lLine.Append(c); continue; }
+                string l = lLine.ToString().Trim();
+                lLine.Clear();
+                if (l.Length == 0) continue;
+                lAnswer.AppendLine(l);
+                if (l == "OK") return lAnswer.ToString();
+                if (l.StartsWith("+CMS ERROR:"))
                 {
                     int lCode;
-                    int.TryParse(lLine.Substring(11).Trim(), out lCode);
-                    throw new MessageServiceErrorException("The modem reported " + lLine + ".", lCode, lAnswer.ToString());
+                    int.TryParse(l.Substring(11).Trim(), out lCode);
+                    throw new MessageServiceErrorException("The modem reported " + l + ".", lCode, lAnswer.ToString());
                 }
-                if (lLine == "ERROR" || lLine.StartsWith("+CME ERROR:"))
-                    throw new CommException("The modem reported " + lLine + ".");
+                if (l == "ERROR" || l.StartsWith("+CME ERROR:"))
+                    throw new CommException("The modem reported " + l + ".");
             }
         }
 
@@ -143,22 +198,11 @@ namespace GsmComm.GsmCommunication
             var lEnd = DateTime.UtcNow.AddMilliseconds(mTimeout * 10);
             while (lRead.ToString().IndexOf(pPrompt, StringComparison.Ordinal) < 0)
             {
-                if (DateTime.UtcNow > lEnd) throw new CommException("No prompt from the modem.");
-                try { lRead.Append((char)mPort.ReadChar()); }
-                catch (TimeoutException) { }
+                int lLeft = (int)(lEnd - DateTime.UtcNow).TotalMilliseconds;
+                char c;
+                if (lLeft <= 0 || !mReceived.TryTake(out c, lLeft)) throw new CommException("No prompt from the modem.");
+                lRead.Append(c);
                 if (lRead.ToString().Contains("ERROR")) throw new CommException("The modem refused the message.");
-            }
-        }
-
-        private string ReadLine()
-        {
-            try
-            {
-                return mPort.ReadLine();
-            }
-            catch (TimeoutException ex)
-            {
-                throw new CommException("No answer from the modem in time.", ex);
             }
         }
     }

@@ -376,7 +376,7 @@ namespace Cysaren.DevExpressComponents.Behaviors
 
             // If the dialog closes without either command, closeOperation stays Unknown and the
             // close goes ahead.
-            if ( closeOperation == CloseOperation.Unknown )
+            if ( closeOperation == CloseOperation.Ask )
             {
                 var closeCommand = new TaskDialogCommand( NotifyIconBehaviorResources.Close, CloseCommandDescription, () => closeOperation = Behaviors.CloseOperation.Close );
                 var minimizeCommand = new TaskDialogCommand( NotifyIconBehaviorResources.MinimizeToSystemTray, MinimizeCommandDescription, () => closeOperation = Behaviors.CloseOperation.Minimize );

@@ -9,6 +9,7 @@ using Jam.Utils;
 
 namespace Cysaren.ServerSentinel.GUI.Components
 {
+    using Resources = Cysaren.ServerSentinel.GUI.Properties.Resources; // the folder namespace GUI.Resources would hide the class
 	public class InstanceFactoryListView : BaseListView<TypeWrapper>
 	{
 		//*****************************************************************************

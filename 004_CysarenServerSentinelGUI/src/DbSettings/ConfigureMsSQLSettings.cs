@@ -19,6 +19,7 @@ using Cysaren.ServerSentinel.GUI.Properties;
 
 namespace Cysaren.ServerSentinel.GUI.DbSettings
 {
+    using Resources = Cysaren.ServerSentinel.GUI.Properties.Resources; // the folder namespace GUI.Resources would hide the class
   /// <summary>
   /// Windows Forms panel that edits a ConfigurationMsSQL. Catalog listing runs on a worker thread,
   /// and results return to the UI thread through BeginInvoke.

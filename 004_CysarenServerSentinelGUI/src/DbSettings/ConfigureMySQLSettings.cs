@@ -11,6 +11,7 @@ using Cysaren.ServerSentinel.GUI.Properties;
 
 namespace Cysaren.ServerSentinel.GUI.DbSettings
 {
+    using Resources = Cysaren.ServerSentinel.GUI.Properties.Resources; // the folder namespace GUI.Resources would hide the class
   /// <summary>
   /// Settings panel for one MySQL connection. It edits a ConfigurationMySQL, lists catalogs on the
   /// server, tests the connection and schema, and can create a missing catalog. Reading

@@ -4,20 +4,18 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Windows.Forms;
 using Cysaren.DataModel;
-using Cysaren.DataModel.DependencyInjection;
+using Cysaren.DataModel.Service;
 using Cysaren.DataModel.Utils;
 using Jam.Diagnostics.Logging;
 using Cysaren.ServerSentinel.Actions;
 using Cysaren.ServerSentinel.Conditions;
 using Cysaren.ServerSentinel.Configuration;
-using Cysaren.ServerSentinel.Data;
+using Cysaren.Data;
 using Cysaren.ServerSentinel.GUI.Properties;
-using Cysaren.ServerSentinel.GUI.Settings;
-using Cysaren.ServerSentinel.Notification.Message;
-using Cysaren.ServerSentinel.Notification.Message.Utils;
-using Cysaren.ServerSentinel.Persistance;
+using Cysaren.ServerSentinel.Notification;
+using Cysaren.ServerSentinel.Persistence;
 using Cysaren.ServerSentinel.Sensors;
-using Cysaren.ServerSentinel.Services.Responses;
+using Cysaren.ServerSentinel.Wcf;
 using Action = Cysaren.ServerSentinel.Actions.Action;
 
 namespace Cysaren.ServerSentinel.GUI.UserControls

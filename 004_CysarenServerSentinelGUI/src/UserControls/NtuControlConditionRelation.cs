@@ -14,7 +14,8 @@ using Cysaren.ServerSentinel.GUI.Properties;
 
 namespace Cysaren.ServerSentinel.GUI.UserControls
 {
-    public class NtuControlConditionRelation : NtuControlCondition
+    using Resources = Cysaren.ServerSentinel.GUI.Properties.Resources; // the folder namespace GUI.Resources would hide the class
+    public partial class NtuControlConditionRelation : NtuControlCondition
     {
         #region Member variables
 

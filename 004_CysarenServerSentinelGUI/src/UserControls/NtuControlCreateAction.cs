@@ -19,6 +19,7 @@ using Action = Cysaren.ServerSentinel.Actions.Action;
 
 namespace Cysaren.ServerSentinel.GUI.UserControls
 {
+    using Resources = Cysaren.ServerSentinel.GUI.Properties.Resources; // the folder namespace GUI.Resources would hide the class
     public class NtuControlCreateAction : UserControl
     {
         private NtuControlCondition _ConditionForm;

@@ -18,6 +18,7 @@ using Cysaren.ServerSentinel.Sensors;
 
 namespace Cysaren.ServerSentinel.GUI.UserControls
 {
+    using Resources = Cysaren.ServerSentinel.GUI.Properties.Resources; // the folder namespace GUI.Resources would hide the class
     /// <summary>
     /// Shows one NtuControlConditionRelation per ConditionRelation in ConditionModel, top to bottom
     /// in list order, and rebuilds all of them whenever the list changes.

@@ -33,6 +33,20 @@ namespace Cysaren.ExtensionMethods
         }
 
         /// <summary>
+        /// Removes every item the predicate matches and returns how many were removed.
+        /// </summary>
+        public static int Remove<T>(this ICollection<T> pSource, Func<T, bool> pPredicate)
+        {
+            if (pSource == null) throw new ArgumentNullException(nameof(pSource));
+            if (pPredicate == null) throw new ArgumentNullException(nameof(pPredicate));
+
+            var lItems = pSource.Where(pPredicate).ToList();
+            foreach (var lItem in lItems)
+                pSource.Remove(lItem);
+            return lItems.Count;
+        }
+
+        /// <summary>
         /// True when the sequence has no element (or is null).
         /// </summary>
         public static bool IsEmpty(this IEnumerable pSource)

@@ -15,6 +15,22 @@ namespace Cysaren.ExtensionMethods
         }
 
         /// <summary>
+        /// True when the object is not a T (e.g. a sensor that is not event-based).
+        /// </summary>
+        public static bool IsNotInstanceOf<T>(this object pObject)
+        {
+            return !(pObject is T);
+        }
+
+        /// <summary>
+        /// The object converted to T through Convert.ChangeType (e.g. an enum value to long).
+        /// </summary>
+        public static T CastTo<T>(this object pObject)
+        {
+            return (T)Convert.ChangeType(pObject, typeof(T), System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
         /// Name of the property the selector reads, e.g. this.GetPropertyName(_ => _.Name) gives
         /// "Name". The object itself is only used to infer the type and may be null.
         /// </summary>

@@ -29,7 +29,7 @@ namespace Cysaren.ServerSentinel.Actions
     [JoinedSubclass(ExtendsType = typeof(ActionNotification))]
     [Key(1, Column = "NotificationAction_Id")]
     [SentinelObject(HelpUrl = "Actions_CreateOutlookTask.html")]
-    [TypeCategory(Group.ActionCategory.InfoTechnology)]
+    [TypeCategory(Group.ActionCategory.Notification)]
     [DataContract]
     public class OutlookTaskAction : ActionNotification, IHasCredential
     {

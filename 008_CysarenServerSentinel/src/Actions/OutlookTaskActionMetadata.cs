@@ -65,7 +65,7 @@ namespace Cysaren.ServerSentinel.Actions
                                                                       {
                                                                           y.AdditionalSettings =
                                                                               new TextSettings
-                                                                                  {UseTemplateEngine = true, Size = TextSize.Line};
+                                                                                  {UseTemplateEngine = true, Size = TextSize.Small};
                                                                           // An empty subject template is an error. The body
                                                                           // template has no such rule and may be left empty.
                                                                           y.AddValidation(
@@ -79,7 +79,7 @@ namespace Cysaren.ServerSentinel.Actions
                                                                       new TextSettings
                                                                           {
                                                                               UseTemplateEngine = true,
-                                                                              Size = TextSize.Html
+                                                                              Size = TextSize.Large
                                                                           });
                                               });
         }

@@ -38,7 +38,7 @@ namespace Cysaren.ServerSentinel.Sensors
     [JoinedSubclass(0, ExtendsType = typeof(NetworkAuthenticateSensor))]
     [Key(1, Column = "NetworkAuthenticateSensor_Id")]
     [SentinelObject(HelpUrl = "Sensors_ImapSensor.html")]
-    [TypeCategory(SensorCategory.MessageQueue)]
+    [TypeCategory(SensorCategory.Mail)]
     [DataContract]
     public class ImapSensor : NetworkAuthenticateSensor, IProvideInitialSetup
     {

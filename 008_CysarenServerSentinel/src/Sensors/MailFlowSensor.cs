@@ -34,7 +34,7 @@ namespace Cysaren.ServerSentinel.Sensors
     [JoinedSubclass(ExtendsType = typeof(NetworkAuthenticateSensor))]
     [Key(Column = "NetworkAuthenticateSensor_Id")]
     [SentinelObject(HelpUrl = "Sensors_MailFlowSensor.html")]
-    [TypeCategory(SensorCategory.Advanced)]
+    [TypeCategory(SensorCategory.Mail)]
     [DataContract]
     public partial class MailFlowSensor : NetworkAuthenticateSensor, ISecondCredential
     {
@@ -186,7 +186,7 @@ namespace Cysaren.ServerSentinel.Sensors
         /// Needed for the <see cref="ISecondCredential"/> interface.
         /// </summary>
         [ManyToOne(Name = "SmtpNetworkCredentials", ClassType = typeof(ServerSentinel.Net.Credential), Lazy = Laziness.Proxy, Cascade = "save-update")]
-        [Visibility(Visibility.Show)]
+        [Visibility(Visibility.Always)]
         [Browsable(false)]
         [DataMember]
         Net.Credential ISecondCredential.Credential
@@ -228,7 +228,7 @@ namespace Cysaren.ServerSentinel.Sensors
             // part. For example, 12:00:05.734 becomes 12:00:05, so a message stamped at that
             // second still compares as not earlier than the start time.
             date = date.AddTicks(-(date.Ticks % TimeSpan.TicksPerSecond));
-            var checkResult = new CheckResult(SensorStatus.Idle);
+            var checkResult = new CheckResult(SensorStatus.UNKNOWN);
 
             // Only these exception types become an Error result. Any other exception leaves this
             // method and SensorData.StatusFlag is not updated.

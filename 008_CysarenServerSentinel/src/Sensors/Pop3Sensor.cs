@@ -35,7 +35,7 @@ namespace Cysaren.ServerSentinel.Sensors
     [JoinedSubclass(0, ExtendsType = typeof(NetworkAuthenticateSensor))]
     [Key(1, Column = "NetworkAuthenticateSensor_Id")]
     [SentinelObject(HelpUrl = "Sensors_Pop3Sensor.html")]
-    [TypeCategory(SensorCategory.MessageQueue)]
+    [TypeCategory(SensorCategory.Mail)]
     [DataContract]
     public class Pop3Sensor : NetworkAuthenticateSensor
     {

@@ -31,7 +31,7 @@ namespace Cysaren.ServerSentinel.Sensors
   [JoinedSubclass(0, ExtendsType = typeof(NetworkAuthenticateSensor))]
   [Key(1, Column = "NetworkAuthenticateSensor_Id")]
   [SentinelObject(HelpUrl = "Sensors_SmtpSensor.html")]
-  [TypeCategory(SensorCategory.ConnectionServers)]
+  [TypeCategory(SensorCategory.Mail)]
   public class SmtpSensor : NetworkAuthenticateSensor, IProvideInitialSetup
   {
     #region Declarations

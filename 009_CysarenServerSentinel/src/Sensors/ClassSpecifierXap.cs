@@ -56,8 +56,10 @@ namespace Cysaren.ServerSentinel.Sensors
 
                 {
                     var id = xBlock["id"];
+                    // The id is appended to the block name, so it drops the '@' that CleanupTypeString
+                    // puts before a leading digit ("temp" and id "1" give "temp1").
                     if (id != null)
-                        xBlockId += CleanupTypeString(id.ToString());
+                        xBlockId += CleanupTypeString(id.ToString()).TrimStart('@');
                 }
 
                 foreach(var it in xBlock.Keys)

@@ -32,7 +32,7 @@ namespace Cysaren.ServerSentinel.Sensors
   [SensorEditor(typeof (EditSensorXap))]
   [SentinelSince(Version = "1.2.0.0")]
   [SentinelObject(HelpUrl = "Sensors_SpeedFanSensor.html", TestButtonEnabled = false)]
-  [TypeCategory(SensorCategory.SensorCategory)]
+  [TypeCategory(SensorCategory.None)]
     [DataContract]
   public class XapSensor : Sensor, IProvideInitialSetup, IReceiveEventDispatchData<xAPMessageEventArgs>, IEventbasedSensor, IUseCodeGeneration
   {

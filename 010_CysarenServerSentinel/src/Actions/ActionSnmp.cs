@@ -129,7 +129,7 @@ namespace Cysaren.ServerSentinel.Actions
         /// SNMP V3 credential
         /// </summary>
         [ManyToOne(0, ClassType = typeof(SnmpV3Credential), Lazy = Laziness.Proxy, Cascade = "save-update")]
-        [Visibility(Visibility.Show)]
+        [Visibility(Visibility.Always)]
         [XmlIgnore]
         [DataMember]
         public virtual SnmpV3Credential Credential
@@ -209,7 +209,7 @@ namespace Cysaren.ServerSentinel.Actions
             // The base result decides first; when it fails, no SNMP request is sent and that
             // result is returned.
             var actionResult = base.Execute(pSensor, pActionCondition);
-            if (actionResult.Success)
+            if (actionResult.Type == ActionResultTypes.OK)
             {
                 // An action with no OIDs fails instead of sending an empty set request.
                 if (Oids.IsEmpty())

@@ -8,7 +8,6 @@ using System.Windows.Input;
 using Cysaren.ExtensionMethods;
 using Jam.Observables;
 using Cysaren.ServerSentinel.GUI.NotificationService;
-using Cysaren.ServerSentinel.ServiceHost;
 using Cysaren.ServerSentinel.SNMP.MIB;
 using Cysaren.ServerSentinel.Persistence;
 using Cysaren.UI.Commands;

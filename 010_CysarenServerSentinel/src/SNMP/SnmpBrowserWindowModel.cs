@@ -147,6 +147,29 @@ namespace Cysaren.ServerSentinel.SNMP {
         private readonly ICommand selectionChangedCommand;
         public ICommand SelectionChangedCommand => selectionChangedCommand;
 
+        /// <summary>
+        /// Starts at the root of the internet subtree with the MIB repository the library has
+        /// loaded, with no nodes, no selection and the commands the window binds to.
+        /// </summary>
+        public SnmpBrowserWindowModel() {
+            mibRepository = NetworkLibrary.LoadedMibRepository;
+            persistedNodes = new HashSet<OidNode>();
+            selectedItemsBookkeeping = new HashSet<OidNode>();
+            selectedItems = new ObservableCollectionEx<OidNode>();
+            selectedItems.CollectionChanged += OnSelectedItemsChanged;
+            OidNodes = new List<OidNode>();
+            OidGridList = new List<OidNode>();
+            Oid = RootOid;
+
+            StartWalkCommand = new AsyncDelegateCommand(StartWalkAsync, CanStartWalk);
+            CloseCommand = new DelegateCommand(Close);
+            CancelCommand = new DelegateCommand(Cancel, CanCancel);
+            ManageMibsCommand = new DelegateCommand(ManageMibs);
+            FilterCommand = new DelegateCommand<OidTreeNode>(FilterByTreeNode);
+            selectItemCommand = new DelegateCommand<OidNode>(SelectItem);
+            selectionChangedCommand = new DelegateCommand<GridSelectionChangedEventArgs>(OnSelectionChanged);
+        }
+
         private void Cancel() {
             if (CancelTokenSource != null) {
                 CancelTokenSource.Cancel();

@@ -11,6 +11,7 @@ using Cysaren.ServerSentinel.Conditions;
 using Cysaren.ServerSentinel.Container;
 using Cysaren.ServerSentinel.Sensors;
 using Cysaren.ServerSentinel.SNMP.Enum;
+using Cysaren.UI.Commands;
 using Cysaren.UI.TaskDialogs;
 using System.Windows.Interactivity;
 using Cysaren.ServerSentinel.Metadata;
@@ -92,6 +93,25 @@ namespace Cysaren.ServerSentinel.SNMP
             {
                 SetValue(DeleteSelectedRowsCommandProperty, value);
             }
+        }
+        /// <summary>
+        /// Creates the row list the grid shows and the add, delete and browse commands.
+        /// </summary>
+        public SnmpGridBehavior()
+        {
+            oidList = new HashSet<ActionOidNode>();
+            OpenSnmpBrowserCommand = new DelegateCommand(OpenSnmpBrowser);
+            AddRowCommand = new DelegateCommand(AddRow, CanAddRow);
+            DeleteSelectedRowsCommand = new DelegateCommand<IEnumerable<Object>>(DeleteSelectedRows, CanDeleteSelectedRows);
+        }
+        /// <summary>
+        /// The grid shows OidList; changes to it are bracketed by BeginDataUpdate and EndDataUpdate,
+        /// which refresh the grid.
+        /// </summary>
+        protected override void OnAttached()
+        {
+            base.OnAttached();
+            AssociatedObject.ItemsSource = OidList;
         }
         private static void OnMetaDataChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
         {
@@ -218,7 +238,7 @@ namespace Cysaren.ServerSentinel.SNMP
             }
             var dialog = new TaskDialog
             {
-                Buttons = TaskDialogButtons.Close,
+                Buttons = TaskDialogButtons.Ok,
                 Icon = TaskDialogIcon.Information,
                 Message = SnmpViewResources.Notification_Delete_Message + Environment.NewLine + "OIDs: '{0}'".FormatStringInv(builder.ToString()),
                 Header = SnmpViewResources.Notification_Delete_Header,

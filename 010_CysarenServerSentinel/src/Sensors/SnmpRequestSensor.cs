@@ -256,7 +256,7 @@ namespace Cysaren.ServerSentinel.Sensors
         /// The credential.
         /// </value>
         [ManyToOne(0, ClassType = typeof(SnmpV3Credential), Lazy = Laziness.False)]
-        [Visibility(Visibility.Invisible)]
+        [Visibility(Visibility.None)]
         [Browsable(false)]
         [XmlIgnore]
         [DataMember]

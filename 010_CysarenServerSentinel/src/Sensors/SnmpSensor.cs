@@ -16,13 +16,13 @@ namespace Cysaren.ServerSentinel.Sensors
 {
     [NHibernate.Mapping.Attributes.JoinedSubclass(0, ExtendsType = typeof(Sensor))]
     [NHibernate.Mapping.Attributes.Key(1, Column = "Sensor_Id")]
-    [Visibility(Visibility.Hidden)]
+    [Visibility(Visibility.None)]
     [System.Runtime.Serialization.DataContract]
     public abstract class SnmpSensor : Sensor, IPerformCheckToCreateData, IUseCodeGeneration
     {
         private string classSpecification;
         [NHibernate.Mapping.Attributes.Property(Length = 1024)]
-        [Visibility(Visibility.Hidden)]
+        [Visibility(Visibility.None)]
         [Browsable(false)]
         [System.Runtime.Serialization.DataMember]
         public virtual string ClassSpecification
@@ -178,7 +178,7 @@ namespace Cysaren.ServerSentinel.Sensors
 
         private string codeGeneratorSpecification;
         [System.Runtime.Serialization.DataMember]
-        [Visibility(Visibility.Hidden)]
+        [Visibility(Visibility.None)]
         [Browsable(false)]
         public virtual string CodeGeneratorSpecification
         {
@@ -190,7 +190,7 @@ namespace Cysaren.ServerSentinel.Sensors
         [System.Runtime.Serialization.DataMember]
         [Browsable(false)]
         [ReadOnly(true)]
-        [Visibility(Visibility.Hidden)]
+        [Visibility(Visibility.None)]
         [ImportantProperty]
         public virtual string Result
         {
@@ -213,7 +213,7 @@ namespace Cysaren.ServerSentinel.Sensors
 
         private byte[] resultBytes;
         [System.Runtime.Serialization.DataMember]
-        [Visibility(Visibility.Hidden)]
+        [Visibility(Visibility.None)]
         [Browsable(false)]
         public virtual byte[] ResultBytes
         {

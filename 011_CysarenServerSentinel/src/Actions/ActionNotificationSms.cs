@@ -11,6 +11,7 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using GsmComm.GsmCommunication;
 using GsmComm.PduConverter;
+using Jam.Collections;
 using Jam.Diagnostics.Logging;
 using Cysaren.ExtensionMethods;
 using Cysaren.DataModel.Attributes;

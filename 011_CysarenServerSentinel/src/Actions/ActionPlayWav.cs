@@ -14,7 +14,6 @@ using Cysaren.ServerSentinel.Attributes;
 using Cysaren.ServerSentinel.Conditions;
 using Cysaren.ServerSentinel.Group;
 using Cysaren.ServerSentinel.Sensors;
-using Cysaren.ServerSentinel.Sound;
 
 using NHibernate.Mapping.Attributes;
 

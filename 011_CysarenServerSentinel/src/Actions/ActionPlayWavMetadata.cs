@@ -17,10 +17,10 @@ namespace Cysaren.ServerSentinel.Actions
                {
                    metadata.Property(y => y.SoundToPlay, prop =>
                    {
-                       prop.AdditionalSettings = new PathSettings { Mode = PathMode.ExistingFile, FileFilters = DialogFilters.Desktop };
+                       prop.AdditionalSettings = new PathSettings { Mode = PathMode.FileOpen, FileFilters = Jam.IO.FileFilters.All };
                        // The path must name an existing file on this machine ending in ".wav"; the
                        // check is case-sensitive, so ".WAV" is rejected.
-                       prop.AddValidation(y => File.Exists(y) && y.EndsWith(".wav", StringComparison.Ordinal), "The file does not exist or is unaccessible on this system.", Observables.ValidationSeverity.Error);
+                       prop.AddValidation(y => File.Exists(y) && y.EndsWith(".wav", StringComparison.Ordinal), "The file does not exist or is unaccessible on this system.", Jam.Observables.ValidationSeverity.Error);
                    });
                }
            );

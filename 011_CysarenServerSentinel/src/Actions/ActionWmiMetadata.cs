@@ -13,8 +13,8 @@ namespace Cysaren.ServerSentinel.Actions
             // The host must not be empty and must pass the hostname check; both failures are
             // errors.
             Group(ActionWmiResources.Group_Connection, x => { x.Property(y => y.UncHost, y => {   (y as Metadata.IPropertyMetadata).AdditionalSettings = new Cysaren.ServerSentinel.Metadata.HostSettings();
-                                                                                                                  y.AddValidation(Validators.StringIsNotNullOrEmptyValidator, ActionWmiResources.Validation_Host_NotEmpty, Observables.ValidationSeverity.Error);
-                                                                                                                  y.AddValidation(Validators.HostnameValidator, Observables.ValidationSeverity.Error); 
+                                                                                                                  y.AddValidation(Validators.StringIsNotNullOrEmptyValidator, ActionWmiResources.Validation_Host_NotEmpty, Jam.Observables.ValidationSeverity.Error);
+                                                                                                                  y.AddValidation(Validators.HostnameValidator, Jam.Observables.ValidationSeverity.Error); 
                                                                                               }); 
                                                               // Credentials are turned off while the host is the
                                                               // local machine and turned back on for a remote host

@@ -4,7 +4,7 @@ namespace Cysaren.ServerSentinel.Actions
     /// Supplies member labels only; the type name and icons come from each concrete WMI action's
     /// own mapping.
     /// </summary>
-    public class ActionWmiResourceMapping : ResourceUtils.ResourceMapping<ActionWmi>
+    public class ActionWmiResourceMapping : Jam.ResourceUtils.ResourceMapping<ActionWmi>
 	{
         public ActionWmiResourceMapping()
         {

@@ -9,7 +9,6 @@ using Cysaren.ServerSentinel.Group;
 using Cysaren.ServerSentinel.Management.CIMV2;
 using Cysaren.ServerSentinel.Sensors;
 using NHibernate.Mapping.Attributes;
-using SubclassAttribute = NHibernate.Mapping.Attributes.SubclassAttribute;
 
 namespace Cysaren.ServerSentinel.Actions
 {

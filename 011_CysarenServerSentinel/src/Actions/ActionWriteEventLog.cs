@@ -10,7 +10,6 @@ using Cysaren.ServerSentinel.Conditions;
 using Cysaren.ServerSentinel.Group;
 using Cysaren.ServerSentinel.Sensors;
 using NHibernate.Mapping.Attributes;
-using SubclassAttribute = NHibernate.Mapping.Attributes.SubclassAttribute;
 using Cysaren.ServerSentinel.Properties;
 
 namespace Cysaren.ServerSentinel.Actions

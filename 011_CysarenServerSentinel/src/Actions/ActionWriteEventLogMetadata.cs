@@ -23,7 +23,7 @@ namespace Cysaren.ServerSentinel.Actions
                 metadata.Property(y => y.EventLogEntryType, null);
                 metadata.Property(y => y.MessageTemplate, prop => {
                     // The message is run through the template engine before it is written.
-                    prop.AdditionalSettings = new TextSettings() { UseTemplateEngine = true, Size = TextSize.L };
+                    prop.AdditionalSettings = new TextSettings() { UseTemplateEngine = true, Size = TextSize.Large };
                 });
             });
         }

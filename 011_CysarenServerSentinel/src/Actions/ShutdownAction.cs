@@ -6,7 +6,6 @@ using Cysaren.ServerSentinel.Conditions;
 using Cysaren.ServerSentinel.Management.CIMV2;
 using Cysaren.ServerSentinel.Sensors;
 using NHibernate.Mapping.Attributes;
-using SubclassAttribute = NHibernate.Mapping.Attributes.SubclassAttribute;
 
 namespace Cysaren.ServerSentinel.Actions
 {

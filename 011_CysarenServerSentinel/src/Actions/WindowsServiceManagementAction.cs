@@ -9,10 +9,10 @@ using Cysaren.ServerSentinel.Attributes;
 using Cysaren.ServerSentinel.Conditions;
 using Cysaren.ServerSentinel.Group;
 using Cysaren.ServerSentinel.Management;
+using KeyAttribute = NHibernate.Mapping.Attributes.KeyAttribute;
 using Cysaren.ServerSentinel.Management.CIMV2;
 using Cysaren.ServerSentinel.Sensors;
 using NHibernate.Mapping.Attributes;
-using SubclassAttribute = NHibernate.Mapping.Attributes.SubclassAttribute;
 
 namespace Cysaren.ServerSentinel.Actions
 {

@@ -23,14 +23,14 @@ namespace Cysaren.ServerSentinel.Actions
                 @as.Property(y => y.ServiceName, y =>
                                                      {
                                                          y.UpdateItemsSourceAction = () => y.ItemsSource = GetSolutionNames(
-                            Action.UncHost,
-                            Action.Credential);
+                            EditObject.UncHost,
+                            EditObject.Credential);
 
                                                          // A new host makes the cached service list stale;
                                                          // clearing it forces a fresh query instead of
                                                          // offering another machine's services.
                                                          this.OnPropertyChanged(z => z.UncHost, (z) => { y.ItemsSource = null; });
-                                                         y.ItemsSource = GetSolutionNames(Action.UncHost, Action.Credential, false, Action.ServiceName);
+                                                         y.ItemsSource = GetSolutionNames(EditObject.UncHost, EditObject.Credential, false, EditObject.ServiceName);
 
                                                          y.AddValidation(Jam.Validation.Validators.StringIsNotNullOrEmptyValidator, WindowsServiceManagementActionResources.Validation_ServiceName_NotEmpty);
 

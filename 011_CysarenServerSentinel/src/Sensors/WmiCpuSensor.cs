@@ -12,6 +12,7 @@ using Cysaren.ServerSentinel.Attributes;
 using Cysaren.ServerSentinel.Conditions;
 using Cysaren.ServerSentinel.Group;
 using Cysaren.ServerSentinel.Management;
+using KeyAttribute = NHibernate.Mapping.Attributes.KeyAttribute;
 using Cysaren.ServerSentinel.Management.CIMV2;
 using Cysaren.DataModel.Attributes;
 

@@ -101,7 +101,7 @@ namespace Cysaren.ServerSentinel.Sensors
         {
             // Default alert fires when free space falls below 3 percent and mails through the
             // configured default action.
-            var condition = new ConditionRelation() { PropertyName = WmiDiskSensorData.cPropertyPercentageFree, Operator = ConditionOperator.lt, Value = "3" };
+            var condition = new ConditionRelation() { PropertyName = WmiDiskSensorData.cPropertyPercentageFree, Operator = ConditionOperator.LESSER, Value = "3" };
             condition.AssociatedActions.Add(Configuration.DefaultConfiguration.DefaultMailAction);
             return condition;
         }

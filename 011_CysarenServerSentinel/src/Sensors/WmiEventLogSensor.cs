@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Diagnostics.Eventing.Reader;
+using EventKeywords = System.Diagnostics.Tracing.EventKeywords;
+using EventLevel = System.Diagnostics.Tracing.EventLevel;
+using EventLogException = System.Diagnostics.Eventing.Reader.EventLogException;
 using System.Globalization;
 using System.Linq;
 using System.Management;
@@ -214,7 +217,7 @@ namespace Cysaren.ServerSentinel.Sensors
 
         public override LifetimeOperation LifetimeOperation
         {
-            get { return LifetimeOperation.Observing; }
+            get { return LifetimeOperation.EventCollector; }
         }
 
         #endregion
@@ -367,7 +370,7 @@ namespace Cysaren.ServerSentinel.Sensors
             var _Result = new ConditionRelation()
                       {
                           ConsecutiveMatches = -1,
-                          Criterion = new BinaryCriterion("EventType", BinaryOperator.Equal, StandardEventLevel.Error)
+                          Criterion = new BinaryCriterion("EventType", BinaryOperator.Equality, StandardEventLevel.Error)
                       };
 
             // A default mail action is attached only when a watch configuration instance exists.

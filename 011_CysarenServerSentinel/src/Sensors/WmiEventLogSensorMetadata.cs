@@ -42,7 +42,7 @@ namespace Cysaren.ServerSentinel.Sensors
         /// </summary>
         private void SetSensorDescription()
         {
-            Group(WmiEventLogSensorResources.WmiQueryGroup, am =>
+            Group(WmiEventLogSensorResources.Group_ManagementSettings, am =>
             {
                 am.Property(x => x.UncHost, ab =>
                 {
@@ -72,7 +72,7 @@ namespace Cysaren.ServerSentinel.Sensors
         /// <param name="sensor">The Sensor to create metadata for.</param>
         private void SetGroups(WmiEventLogSensor sensor)
         {
-            Group(WmiEventLogSensorResources.EventLogSelectionGroup, am =>
+            Group(WmiEventLogSensorResources.Group_EventLogSettings, am =>
             {
                 am.Property(x => x.EventLevels, null);
 

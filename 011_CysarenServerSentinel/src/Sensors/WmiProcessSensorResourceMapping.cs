@@ -6,7 +6,7 @@ namespace Cysaren.ServerSentinel.Sensors
     /// Supplies the sensor type's name, description and icons at 16, 32 and 48 pixels. Only
     /// ProcessName gets its own label here.
     /// </summary>
-    public class WmiProcessSensorResourceMapping : ResourceUtils.ResourceMapping<WmiProcessSensor>
+    public class WmiProcessSensorResourceMapping : Jam.ResourceUtils.ResourceMapping<WmiProcessSensor>
     {
         public WmiProcessSensorResourceMapping() {
             DisplayName = WmiProcessSensorResources.Type_DisplayName;

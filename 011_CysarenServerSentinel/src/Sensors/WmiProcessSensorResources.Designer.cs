@@ -116,6 +116,15 @@ namespace Cysaren.ServerSentinel.Sensors {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to A name must be given.
+        /// </summary>
+        internal static string ValidationWmiQueryIsNotNullOrEmptyText {
+            get {
+                return ResourceManager.GetString("ValidationWmiQueryIsNotNullOrEmptyText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
         internal static System.Drawing.Bitmap Type_Icon_16x {

@@ -14,6 +14,7 @@ using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel;
 using Cysaren.ServerSentinel.Attributes;
 using Cysaren.ServerSentinel.Management;
+using KeyAttribute = NHibernate.Mapping.Attributes.KeyAttribute;
 using Cysaren.ServerSentinel.Net;
 using Cysaren.ServerSentinel.Properties;
 using Jam.TemplateEngine;

@@ -4,7 +4,7 @@ namespace Cysaren.ServerSentinel.Sensors
     /// Labels for WMI result records. Of the members, only Result gets a display name and
     /// description.
     /// </summary>
-    public class WmiSensorDataResourceMapping : ResourceUtils.ResourceMapping<WmiSensorData>
+    public class WmiSensorDataResourceMapping : Jam.ResourceUtils.ResourceMapping<WmiSensorData>
     {
         public WmiSensorDataResourceMapping() {
             DisplayName = WmiSensorDataResources.Type_DisplayName;

@@ -16,6 +16,7 @@ using Jam.TemplateEngine;
 using Cysaren.ServerSentinel.Attributes;
 using Cysaren.ServerSentinel.Group;
 using Cysaren.ServerSentinel.Management;
+using KeyAttribute = NHibernate.Mapping.Attributes.KeyAttribute;
 using Cysaren.ServerSentinel.Management.CIMV2;
 
 namespace Cysaren.ServerSentinel.Sensors

@@ -17,7 +17,7 @@ using Action = Cysaren.ServerSentinel.Actions.Action;
 namespace Cysaren.ServerSentinel.Actions
 {
 	[SentinelObject(HelpUrl = "Actions_UsbAlarm.htlm")]
-	[TypeCategory(ActionCategory.Other)]
+	[TypeCategory(ActionCategory.Hardware)]
 	[JoinedSubclass(0, ExtendsType = typeof(Action))]
 	[Key(1, Column = nameof(Action) + "_Id")]
 	[DataContract]

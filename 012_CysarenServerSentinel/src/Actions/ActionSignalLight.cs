@@ -119,7 +119,7 @@ namespace Cysaren.ServerSentinel.Actions
             ActionResult actionResult;
 
             // Check if a signal lite notification action is globally on.
-            if (!Settings.Service.General.SignalLightNotification)
+            if (Settings.Service.General.SignalLightNotification)
             {
                 return ActionResult.Aborted(ActionSignalLightResources.Aborted_GlobalSignalLightNotificationOn);
             }

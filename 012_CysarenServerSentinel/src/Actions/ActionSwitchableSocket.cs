@@ -23,7 +23,7 @@ namespace Cysaren.ServerSentinel.Actions
 	[DataContract]
 	[JoinedSubclass(ExtendsType = typeof (Action))]
 	[Key(1, Column = "Action_Id")]
-	[TypeCategory(Group.ActionCategory.LedLighting)]
+	[TypeCategory(Group.ActionCategory.Hardware)]
 	[SentinelObject(HelpUrl = "Actions_UsbSwitchablePowerSocketControlling.html")]
 	public class ActionSwitchableSocket : Action, IHasDevice<IClewareSwitchDevice>
 	{

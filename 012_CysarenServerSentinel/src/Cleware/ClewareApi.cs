@@ -155,7 +155,16 @@ namespace Cysaren.ServerSentinel.Cleware
             handle = NativeMethods.FCWInitObject();
 
             devices = InitializeDevices();
-            SetupUsbMonitoring();
+            try
+            {
+                SetupUsbMonitoring();
+            }
+            catch (Exception pException) when (pException is NotImplementedException || pException is PlatformNotSupportedException)
+            {
+                // No WMI here (Mono): the devices found above stay, and devices plugged in later are
+                // only seen after a restart.
+                log.Warn("USB device monitoring (WMI) is not available; Cleware devices are scanned only at start.", pException);
+            }
         }
 
         private IDictionary<long, ClewareDevice> InitializeDevices()

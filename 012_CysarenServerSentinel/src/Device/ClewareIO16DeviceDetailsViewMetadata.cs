@@ -15,6 +15,32 @@ namespace Cysaren.ServerSentinel.Device
     {
         private readonly IValueMetadata[] mPortValueMetadatas;
 
+        /// <summary>
+        /// Creates a new instance of a metadata builder for a ClewareIO16Device.
+        /// </summary>
+        /// <param name="pDisplayedDevice">The ClewareIO16Device instance whose metadata to create</param>
+        public ClewareIO16DeviceDetailsViewMetadata(ClewareIO16Device pDisplayedDevice)
+            : base(pDisplayedDevice)
+        {
+            // Clears the tooltip for the serial number on this details view only.
+            Property(x => x.SerialNumber, _ => _.ToolTip = null);
+            // One value per contact, Contact0 to Contact15.
+            mPortValueMetadatas = new IValueMetadata[16];
+            for (var dindex = 0; dindex < mPortValueMetadatas.Length; dindex++)
+            {
+                mPortValueMetadatas[dindex] = Value(ClewareIO16DeviceResources.Value_Contact_DisplayName.FormatString(dindex));
+            }
+            // The refresh action reads all contacts at once.
+            Action(ClewareIO16DeviceResources.Action_Refresh_DisplayName, RefreshNow);
+            // Starts the first read off the calling thread, so building the metadata does not wait
+            // on the device.
+            System.Threading.Tasks.Task.Run(RefreshLaterAsync);
+        }
+
+        /// <summary>
+        /// Updates the data displayed in the UI immediately or after a short delay in the background.
+        /// </summary>
+        /// <param name="pDisplayNow">True to update the data immediately, false to update it after a short delay.</param>
         private void UpdateDataDisplayed(bool pDisplayNow = true)
         {
             // One value entry per port. Its array index sets the contact that is read.

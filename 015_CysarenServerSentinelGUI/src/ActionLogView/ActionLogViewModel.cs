@@ -13,7 +13,7 @@ using Cysaren.ServerSentinel.GUI.NotificationService;
 using Cysaren.ServerSentinel.GUI.SensorsOverview.DataView;
 using Cysaren.UI;
 using Cysaren.UI.Commands;
-using Cysaren.ServerSentinel.GUI.Utils;
+using Cysaren.ServerSentinel.Utils;
 
 namespace Cysaren.ServerSentinel.GUI.ActionLogView
 {

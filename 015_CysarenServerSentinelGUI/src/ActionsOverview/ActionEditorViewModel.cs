@@ -136,7 +136,7 @@ namespace Cysaren.ServerSentinel.GUI.ActionsOverview
 		{
 			// Without a sensor or condition context, a sample HTTP sensor in Ok state and a plain
 			// ConditionRelation are used, so a test can run from the editor alone.
-			Sensor sensor = SensorContext ?? new HttpSensor() {Name = "Test Sensor", URL = ApplicationSettings.PublisherUrl, SensorData = new HttpSensorData() {StatusFlag = SensorStatus.Ok }};
+			Sensor sensor = SensorContext ?? new HttpSensor() {Name = "Test Sensor", URL = ApplicationSettings.PublisherUrl, SensorData = new HttpSensorData() {StatusFlag = SensorStatus.OK }};
 			Condition condition = ConditionContext ?? new ConditionRelation();
 
 			// ActionRequired is called on the condition before the test, so the condition has been
@@ -202,7 +202,7 @@ namespace Cysaren.ServerSentinel.GUI.ActionsOverview
 						cts.Token.ThrowIfCancellationRequested();
 						progressNotification.Complete();
 
-						if(actionResult.Type == ActionResultTypes.Success)
+						if(actionResult.Type == ActionResultTypes.OK)
 						{
 							OnNotification(new NotificationEventArgs(ActionEditorViewResources.Notification_TestSuccessful_Caption, null,  NotificationType.Information));
 						}
@@ -267,7 +267,7 @@ namespace Cysaren.ServerSentinel.GUI.ActionsOverview
 				
 				progress.Complete();
 
-				if (actionResult.Type == ActionResultTypes.Success)
+				if (actionResult.Type == ActionResultTypes.OK)
 				{
 					OnNotification(new NotificationEventArgs(ActionEditorViewResources.Notification_TestSuccessful_Caption, null , NotificationType.Information));
 				}

@@ -11,7 +11,6 @@ using Cysaren.DataModel.Interfaces;
 using Cysaren.ExtensionMethods;
 using Jam.Observables;
 using Cysaren.ServerSentinel.Attributes;
-using Cysaren.ServerSentinel.Base.IFaces;
 using Cysaren.ServerSentinel.GUI.Commands;
 using Cysaren.ServerSentinel.Group;
 using Cysaren.ServerSentinel.Persistence;

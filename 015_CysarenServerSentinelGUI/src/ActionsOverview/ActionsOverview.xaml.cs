@@ -1,7 +1,7 @@
 using DevExpress.Xpf.Docking;
-using Cysaren.ServerSentinel.Core.Actions;
-using Cysaren.ServerSentinel.Core.ActivityReports;
-using Cysaren.ServerSentinel.GUI.ActionDetails;
+using Cysaren.ServerSentinel.Actions;
+using Cysaren.DataModel.Actions;
+using Cysaren.ServerSentinel.GUI.ActionsOverview;
 using Cysaren.ServerSentinel.GUI.Controls;
 using Cysaren.ServerSentinel.GUI.Editors;
 using System.Windows;

@@ -228,7 +228,7 @@ namespace Cysaren.ServerSentinel.GUI.ActionsOverview
                         }
 
                         break;
-                    case RepositoryChangedAction.Remove:
+                    case RepositoryChangedAction.Delete:
                         foreach (var action in pChangedEventArgs.Items)
                         {
                             // The map entry goes first; removing the view from Items then triggers
@@ -271,7 +271,7 @@ namespace Cysaren.ServerSentinel.GUI.ActionsOverview
                             referencingObjects.ForEach(ro => ro.Add(new ReferencingObjectViewModel(sensor)));
 
                             break;
-                        case RepositoryChangedAction.Remove:
+                        case RepositoryChangedAction.Delete:
                             referencingObjects.ForEach(ro => ro.Remove(r => r.Object.Equals(sensor)));
 
                             break;

@@ -7,7 +7,7 @@ namespace Cysaren.ServerSentinel.GUI.Configuration
 	using System.Resources;
 
 	using Jam.Forms;
-	using Cysaren.ServerSentinel.Core.Configuration;
+	using Cysaren.ServerSentinel.Configuration;
 	using Cysaren.DataModel.Utils;
 
 	#endregion

@@ -25,6 +25,7 @@ using Resources = Cysaren.ServerSentinel.GUI.Properties.Resources;
 
 namespace Cysaren.ServerSentinel.GUI.Configuration
 {
+    using Resources = Cysaren.ServerSentinel.GUI.Properties.Resources; // the folder namespace GUI.Resources would hide the class
   public class   UserControlSettings : UserControl
   {
     #region Events

@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using System.Windows.Forms;
 using Cysaren.ServerSentinel.Core;
-using Cysaren.ServerSentinel.Core.Configuration;
+using Cysaren.ServerSentinel.Configuration;
 
 namespace Cysaren.ServerSentinel.GUI.Configuration
 {

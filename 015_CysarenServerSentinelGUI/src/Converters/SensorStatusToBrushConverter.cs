@@ -26,11 +26,11 @@ namespace Cysaren.ServerSentinel.GUI.Converters
             // status.
             switch (pValue as SensorStatus?)
             {
-                case SensorStatus.Ok:
+                case SensorStatus.OK:
                     return OkBrush;
-                case SensorStatus.Warning:
+                case SensorStatus.WARNING:
                     return WarningBrush;
-                case SensorStatus.Error:
+                case SensorStatus.ERROR:
                     return ErrorBrush;
                 default:
                     return null;

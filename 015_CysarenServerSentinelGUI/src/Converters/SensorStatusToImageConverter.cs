@@ -25,11 +25,11 @@ namespace Cysaren.ServerSentinel.GUI.Converters
             // falls into the default branch.
             switch (pValue as SensorStatus?)
             {
-                case SensorStatus.Ok:
+                case SensorStatus.OK:
                     return OkIcon;
-                case SensorStatus.Warning:
+                case SensorStatus.WARNING:
                     return WarningIcon;
-                case SensorStatus.Error:
+                case SensorStatus.ERROR:
                     return ErrorIcon;
                 default:
                     return null;

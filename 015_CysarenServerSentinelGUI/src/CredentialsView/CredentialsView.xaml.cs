@@ -1,5 +1,5 @@
-using Cysaren.ServerSentinel.Expiration;
-using Cysaren.ServerSentinel.GUI.MainView;
+using Cysaren.ServerSentinel;
+using Cysaren.ServerSentinel.GUI;
 using System.Windows.Controls;
 
 namespace Cysaren.ServerSentinel.GUI.CredentialsView

@@ -146,7 +146,7 @@ namespace Cysaren.ServerSentinel.GUI.CredentialsView
 
 							break;
 						}
-						case RepositoryChangedAction.Save:
+						case RepositoryChangedAction.Update:
 						{
 							// A saved object may now point at different credentials, so it is
 							// removed from every credential first and then re-added where it
@@ -172,7 +172,7 @@ namespace Cysaren.ServerSentinel.GUI.CredentialsView
 				{
 					if (pEventArgs.Action != RepositoryChangedAction.Add)
 					{
-						if (pEventArgs.Action == RepositoryChangedAction.Save)
+						if (pEventArgs.Action == RepositoryChangedAction.Update)
 						{
 							var credentialViewModel = GetViewModel(credential);
 

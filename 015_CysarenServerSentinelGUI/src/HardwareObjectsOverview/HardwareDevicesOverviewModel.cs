@@ -10,7 +10,6 @@ using DevExpress.Xpf.Core;
 using Jam.Diagnostics.Logging;
 using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel;
-using Cysaren.ServerSentinel.DataSets;
 using Cysaren.ServerSentinel.Devices;
 using Cysaren.ServerSentinel.GUI.NotificationService;
 using Cysaren.ServerSentinel.Persistence;
@@ -21,7 +20,7 @@ using DevExpress.Mvvm;
 using Cysaren.ServerSentinel.Actions;
 using Action=Cysaren.ServerSentinel.Actions.Action;
 using Cysaren.DataModel.Interfaces;
-using Cysaren.DataModel.Service.Taskbar;
+using Cysaren.DataModel.Service;
 using Binding = System.Windows.Data.Binding;
 
 namespace Cysaren.ServerSentinel.GUI.HardwareObjectsOverview

@@ -63,17 +63,17 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview
     {
       get
       {
-        if (mStatusCounts[SensorStatus.Error] > 0)
+        if (mStatusCounts[SensorStatus.ERROR] > 0)
         {
           return CombinedSensorStateStatus.Error;
         }
 
-        if (mStatusCounts[SensorStatus.Warning] > 0)
+        if (mStatusCounts[SensorStatus.WARNING] > 0)
         {
           return CombinedSensorStateStatus.Warning;
         }
 
-        if (mStatusCounts[SensorStatus.Ok] > 0)
+        if (mStatusCounts[SensorStatus.OK] > 0)
         {
           return CombinedSensorStateStatus.Ok;
         }
@@ -244,9 +244,9 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview
           ToDictionary(x => x.Key, x => x.Sum(y => y.Count));
 
       bool areCountsDifferent = false;
-      areCountsDifferent |= SetCount(SensorStatus.Ok, singleStatusCounts.GetOrDefault(SensorStatus.Ok, 0) + composedStatusCounts.GetOrDefault(SensorStatus.Ok, 0));
-      areCountsDifferent |= SetCount(SensorStatus.Warning, singleStatusCounts.GetOrDefault(SensorStatus.Warning, 0) + composedStatusCounts.GetOrDefault(SensorStatus.Warning, 0));
-      areCountsDifferent |= SetCount(SensorStatus.Error, singleStatusCounts.GetOrDefault(SensorStatus.Error, 0) + composedStatusCounts.GetOrDefault(SensorStatus.Error, 0));
+      areCountsDifferent |= SetCount(SensorStatus.OK, singleStatusCounts.GetOrDefault(SensorStatus.OK, 0) + composedStatusCounts.GetOrDefault(SensorStatus.OK, 0));
+      areCountsDifferent |= SetCount(SensorStatus.WARNING, singleStatusCounts.GetOrDefault(SensorStatus.WARNING, 0) + composedStatusCounts.GetOrDefault(SensorStatus.WARNING, 0));
+      areCountsDifferent |= SetCount(SensorStatus.ERROR, singleStatusCounts.GetOrDefault(SensorStatus.ERROR, 0) + composedStatusCounts.GetOrDefault(SensorStatus.ERROR, 0));
 
       // Notifications fire only on a real change; a parent group listens for SensorStatusCounts,
       // so skipping them when nothing changed stops needless recalculation up the tree.

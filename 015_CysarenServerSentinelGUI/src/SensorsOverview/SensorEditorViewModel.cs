@@ -223,7 +223,7 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview
                CheckResult checkResult = await Task.Run<CheckResult>(this.PerformSensorTestLocal);
 
                // A null result or an Ok status leaves the sensor data as it is.
-               if (checkResult != null && checkResult.Status != SensorStatus.Ok)
+               if (checkResult != null && checkResult.Status != SensorStatus.OK)
                {
                   this.Sensor.SensorData.StatusFlag = checkResult.Status;
                   this.Sensor.SensorData.ErrorMessage = checkResult.Message;
@@ -240,7 +240,7 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview
             catch (Exception exception)
             {
                this.Sensor.SensorData.Exception = exception;
-               this.Sensor.SensorData.StatusFlag = SensorStatus.Error;
+               this.Sensor.SensorData.StatusFlag = SensorStatus.ERROR;
             }
          }
          finally

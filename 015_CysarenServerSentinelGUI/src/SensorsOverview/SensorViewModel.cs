@@ -5,8 +5,7 @@ using System.Linq.Expressions;
 using System.Windows.Media.Imaging;
 using JetBrains.Annotations;
 using Cysaren.DataModel.Sensors;
-using Cysaren.DataModel.StateInformations;
-using Cysaren.DevelopmentSupport;
+using Jam.Diagnostics;
 using Cysaren.ExtensionMethods;
 using Jam.Observables;
 using Cysaren.ServerSentinel.Configuration;
@@ -162,9 +161,9 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview
             {SensorState.Activated, Images.state_activated_12x.ToBitmapImage()},
             {SensorState.Paused, Images.state_paused_12x.ToBitmapImage()},
             {SensorState.Deactivated, Images.state_deactivated_12x.ToBitmapImage()},
-            {SensorStatus.Ok, Images.status_ok_12x.ToBitmapImage()},
-            {SensorStatus.Warning, Images.status_warning_12x.ToBitmapImage()},
-            {SensorStatus.Error, Images.status_error_12x.ToBitmapImage()}
+            {SensorStatus.OK, Images.status_ok_12x.ToBitmapImage()},
+            {SensorStatus.WARNING, Images.status_warning_12x.ToBitmapImage()},
+            {SensorStatus.ERROR, Images.status_error_12x.ToBitmapImage()}
         };
 
         private Sensor mSensor;
@@ -218,13 +217,13 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview
                 if (LastStatus == null)
                     return CombinedSensorStateStatus.Unknown;
 
-                if (LastStatus == SensorStatus.Ok)
+                if (LastStatus == SensorStatus.OK)
                     return CombinedSensorStateStatus.Ok;
 
-                if (LastStatus == SensorStatus.Warning)
+                if (LastStatus == SensorStatus.WARNING)
                     return CombinedSensorStateStatus.Warning;
 
-                if (LastStatus == SensorStatus.Error)
+                if (LastStatus == SensorStatus.ERROR)
                     return CombinedSensorStateStatus.Error;
 
                 // Reached only if LastStatus holds a value outside Ok, Warning and Error.

@@ -16,7 +16,7 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview
 
 		public int ErrorCount
 		{
-			get { return mCounts[Convert.ToInt32(SensorStatus.Error)].Count; }
+			get { return mCounts[Convert.ToInt32(SensorStatus.ERROR)].Count; }
 		}
 
 		public bool IsReadOnly
@@ -26,12 +26,12 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview
 
 		public int OkCount
 		{
-			get { return mCounts[Convert.ToInt32(SensorStatus.Ok)].Count; }
+			get { return mCounts[Convert.ToInt32(SensorStatus.OK)].Count; }
 		}
 
 		public int WarningCount
 		{
-			get { return mCounts[Convert.ToInt32(SensorStatus.Warning)].Count; }
+			get { return mCounts[Convert.ToInt32(SensorStatus.WARNING)].Count; }
 		}
 
 		public int this[SensorStatus pStatus]
@@ -71,9 +71,9 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview
 		{
 			// Resets to three zero entries in fixed order and always raises Reset, even when every
 			// count was already zero.
-			mCounts[0]  = new StatusCount(SensorStatus.Ok,      0);
-			mCounts[1]  = new StatusCount(SensorStatus.Warning, 0);
-			mCounts[2]  = new StatusCount(SensorStatus.Error,   0);
+			mCounts[0]  = new StatusCount(SensorStatus.OK,      0);
+			mCounts[1]  = new StatusCount(SensorStatus.WARNING, 0);
+			mCounts[2]  = new StatusCount(SensorStatus.ERROR,   0);
 
 			CollectionChanged?.Invoke(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
 		}
@@ -109,9 +109,9 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview
 		/// </summary>
 		private readonly ObservableCollection<StatusCount>  mCounts = new ObservableCollection<StatusCount>
 		                                                             {
-		                                                                new StatusCount(SensorStatus.Ok,      0),
-		                                                                new StatusCount(SensorStatus.Warning, 0),
-		                                                                new StatusCount(SensorStatus.Error,   0),
+		                                                                new StatusCount(SensorStatus.OK,      0),
+		                                                                new StatusCount(SensorStatus.WARNING, 0),
+		                                                                new StatusCount(SensorStatus.ERROR,   0),
 		                                                             };
 	}
 }

@@ -12,7 +12,7 @@ using Cysaren.ExtensionMethods;
 using Jam.Observables;
 using Cysaren.ServerSentinel.Configuration;
 using Cysaren.ServerSentinel.GUI.SensorsOverview.DataView;
-using Cysaren.ServerSentinel.GUI.SensorsOverview.Serializer;
+using Cysaren.ServerSentinel.GUI.SensorsOverview;
 using Cysaren.ServerSentinel.Sensors;
 using Cysaren.ServerSentinel.Wcf;
 using Cysaren.UI.Commands;

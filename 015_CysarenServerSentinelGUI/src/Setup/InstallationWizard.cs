@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 using System.Net.NetworkInformation;
 using System.ServiceProcess;
 using System.Windows.Forms;
-using Cysaren.ServerSentinel.Core.Configuration;
+using Cysaren.ServerSentinel.Configuration;
 using Cysaren.ServerSentinel.Core;
 using Cysaren.ServerSentinel.DatabaseMigration.Forms;
 using Cysaren.ServerSentinel.GUI.UserControls;

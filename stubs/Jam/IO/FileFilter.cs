@@ -36,7 +36,7 @@ namespace Jam.IO
 		/// Returns the filter string for the file types in <paramref name="pFilters"/>, in a fixed order
 		/// with "All files" last; <see cref="FileFilters.Defined"/> adds nothing here (its owner adds its own filter).
 		/// </summary>
-		public static string GetFilterString(FileFilters pFilters)
+		public static string GetFilterString(this FileFilters pFilters)
 		{
 			var lParts = new List<string>();
 			foreach (KeyValuePair<FileFilters, string> lFilter in cFilters)

@@ -15,6 +15,8 @@ namespace Cysaren.DataModel.Attributes
         /// <summary>Offered only in condition editors.</summary>
         ConditionOnly,
         /// <summary>Shown only to experts.</summary>
-        Expert
+        Expert,
+        /// <summary>Shown only in the editors, nowhere else.</summary>
+        Design
     }
 }

@@ -145,7 +145,7 @@ namespace Cysaren.DataModel.Service
         private bool AnalyzeTypes(Assembly pAssembly, List<Type> pReferenceResults, bool pRegisterSource, Version pVersion = null)
         {
             bool ret = false;
-            Type[] types = pAssembly.GetExportedTypes();
+            Type[] types = Cysaren.ServerSentinel.Persistence.NHibernateUtils.GetLoadableTypes(pAssembly).Where(t => t.IsVisible).ToArray(); // exported types; under Mono without WPF ones
             foreach (var type in types)
             {
                 // Every exported INotifyStatus type is created with its parameterless constructor

@@ -304,7 +304,7 @@ namespace Cysaren.DataModel.Service {
       lAssemblies.AddRange(LibraryManager.Instance.LibraryAssemblies);
 
       var lTypeResourceAccessors = lAssemblies //
-        .SelectMany(i => i.DefinedTypes) //
+        .SelectMany(NHibernateUtils.GetLoadableTypes) // Cysaren.dll holds WPF types Mono cannot load
         .Where(i => i.IsAbstract == false && i.BaseType != null) //
         .Where(i => i.BaseType.IsGenericType && i.BaseType.GetGenericTypeDefinition() == typeof(ResourceMapping<>)) //
         .Select(i => Activator.CreateInstance(i, true)).Cast<ITypeResourceAccessor>().ToList();

@@ -145,6 +145,71 @@ namespace Cysaren.ServerSentinel.Configuration
         public static bool UseSOS { get; set; } = true;
 
         /// <summary>
+        /// Name of the service shown to the user (installation, messages).
+        /// </summary>
+        public static string ServiceDisplayName
+        {
+            get { return cProductFolder + " Service"; }
+        }
+
+        /// <summary>
+        /// Days the action log keeps its entries; the service purges older ones every night (0 keeps all).
+        /// </summary>
+        public static int ActionLogPurgeInterval { get; set; } = 30;
+
+        /// <summary>
+        /// Name under which the service is installed.
+        /// </summary>
+        public const string ServiceName = "ServerSentinelService";
+
+        /// <summary>
+        /// Folder of the program files (same as <see cref="AbsoluteBinfolder"/>).
+        /// </summary>
+        public static string ApplicationBasePath
+        {
+            get { return AbsoluteBinfolder; }
+        }
+
+        /// <summary>
+        /// File name of the service program in <see cref="ApplicationBasePath"/>.
+        /// </summary>
+        public static string ServiceExe
+        {
+            get { return cServiceProgram; }
+        }
+
+        /// <summary>
+        /// A new controller of the installed service (<see cref="ServiceName"/>).
+        /// </summary>
+        public static System.ServiceProcess.ServiceController ServiceController
+        {
+            get { return new System.ServiceProcess.ServiceController(ServiceName); }
+        }
+
+        /// <summary>
+        /// Whether the framework may look for remote computers by UPnP (set by <see cref="InitializeJamUtils"/>).
+        /// </summary>
+        public static bool AllowRemoteUpnp { get; private set; }
+
+        /// <summary>
+        /// Prepares the framework for this program: reads the product data of the running exe.
+        /// </summary>
+        /// <param name="allowRemoteUpnp">True to let the framework look for remote computers by UPnP.</param>
+        public static void InitializeJamUtils(bool allowRemoteUpnp = false)
+        {
+            AllowRemoteUpnp = allowRemoteUpnp;
+            Jam.JamUtilsCore.CoreObject.ToString();
+        }
+
+        /// <summary>
+        /// Prepares the trial of the product; it stays in force (the licence check accepts no key).
+        /// </summary>
+        public static void InitializeTrial()
+        {
+            Jam.Trial.Instance?.ToString();
+        }
+
+        /// <summary>
         /// Address an HTTP sensor starts with.
         /// </summary>
         public static string PublisherUrl

@@ -61,6 +61,8 @@ namespace Cysaren.ServerSentinel.Configuration
         WindowsServer2008,
         WindowsServer2008R2,
         WindowsServer2012,
-        WindowsServer2012R2
+        WindowsServer2012R2,
+        WinNT,
+        Win95
     }
 }

@@ -24,7 +24,7 @@ namespace Cysaren.ServerSentinel.Configuration {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("net.pipe://localhost/com/jam/serversentinel/configtesteventbased")]
+        [global::System.Configuration.DefaultSettingValueAttribute("net.tcp://localhost:50200/com/jam/serversentinel/configtesteventbased")]
         [global::System.Configuration.SettingsDescriptionAttribute("Gets or sets the URI of the endpoint used to test the configuration of event based obj" +
             "ects.")]
         public string ConfigTestEventbasedUri {
@@ -38,7 +38,7 @@ namespace Cysaren.ServerSentinel.Configuration {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("net.pipe://localhost/com/jam/serversentinel/configtest")]
+        [global::System.Configuration.DefaultSettingValueAttribute("net.tcp://localhost:50200/com/jam/serversentinel/configtest")]
         [global::System.Configuration.SettingsDescriptionAttribute("Gets or sets the URI of the endpoint used to test the configuration.")]
         public string ConfigTestUri {
             get {

@@ -9,7 +9,7 @@ namespace Cysaren.ServerSentinel.Configuration {
     /// </summary>
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "15.6.0.0")]
-    [global::System.Configuration.SettingsProviderAttribute(typeof(global::Jam.Configuration.XmlFileSettingsProvider))]
+    [global::System.Configuration.SettingsProviderAttribute(typeof(XmlFileSettingsProvider))]
     public sealed class ServiceGeneralSettings : global::System.Configuration.ApplicationSettingsBase {
         
         private static ServiceGeneralSettings defaultInstance = ((ServiceGeneralSettings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new ServiceGeneralSettings())));

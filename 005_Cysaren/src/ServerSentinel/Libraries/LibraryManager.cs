@@ -131,7 +131,9 @@ namespace Cysaren.ServerSentinel.Libraries
 			{
 				// The "Libraries" path is relative, so it resolves against the process's current
 				// directory.
-				using (var catalog = new DirectoryCatalog("Libraries", "*.dll"))
+				// One catalog of the loadable types per file (as DirectoryCatalog, which under Mono fails on
+				// an assembly holding WPF types).
+				using (var catalog = new AggregateCatalog(Directory.GetFiles("Libraries", "*.dll").Select(LoadableTypesCatalog)))
 				using (var container = new CompositionContainer(catalog))
 				{
 					// SatisfyImportsOnce fills the ImportMany list; the container and catalog are
@@ -158,6 +160,19 @@ namespace Cysaren.ServerSentinel.Libraries
 			});
 
 			Logger.DebugFormat("LibraryManager.LoadLibraries executed in {0} milliseconds.", stopwatch.ElapsedMilliseconds);
+		}
+
+		private static TypeCatalog LoadableTypesCatalog(string pFile)
+		{
+			try
+			{
+				return new TypeCatalog(Persistence.NHibernateUtils.GetLoadableTypes(Assembly.LoadFrom(pFile)));
+			}
+			catch (BadImageFormatException)
+			{
+				// Not an assembly (a native library): no types.
+				return new TypeCatalog();
+			}
 		}
 
 		///<summary>

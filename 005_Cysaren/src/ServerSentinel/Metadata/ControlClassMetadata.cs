@@ -27,6 +27,16 @@ namespace Cysaren.ServerSentinel.Metadata
     }
 
     /// <summary>
+    /// Adds a value shown under the display name, set at once to the given value.
+    /// </summary>
+    protected IValueMetadata Value(string pDisplayName, object pValue)
+    {
+      var _Metadata = Value(pDisplayName);
+      _Metadata.Value = pValue;
+      return _Metadata;
+    }
+
+    /// <summary>
     /// Adds an action the user can run under the display name.
     /// </summary>
     protected IExecutableMetadata Action(string pDisplayName, System.Action pAction)

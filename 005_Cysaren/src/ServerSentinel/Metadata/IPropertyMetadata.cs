@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq.Expressions;
 using Jam.Observables;
 using Jam.Validation;
 
@@ -22,5 +23,11 @@ namespace Cysaren.ServerSentinel.Metadata
         void AddValidation(Func<TProperty, bool> pValidationFunc, string pMessage, ValidationSeverity pValidationSeverity = ValidationSeverity.Medium);
 
         new TProperty Value { get; set; }
+
+        /// <summary>
+        /// pAction receives the value of another property of the edited object now and each time
+        /// that property changes (e.g. to enable this property only for some choices there).
+        /// </summary>
+        void OnPropertyChanged<TOther>(Expression<Func<TClass, TOther>> pPropertySelector, Action<TOther> pAction);
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Reflection;
 using Jam.Observables;
 using Jam.ResourceUtils;
@@ -104,6 +105,20 @@ namespace Cysaren.ServerSentinel.Metadata
     }
 
     #endregion
+
+    /// <summary>
+    /// Hands on to the class metadata this property belongs to (through its groups), which calls
+    /// pAction with the other property's value now and on each of its changes.
+    /// </summary>
+    public void OnPropertyChanged<TOther>(Expression<Func<TClass, TOther>> pPropertySelector, Action<TOther> pAction)
+    {
+      var lParent = Parent;
+      while (!(lParent is IClassMetadata<TClass>) && lParent is IMemberMetadata) { lParent = ((IMemberMetadata)lParent).Parent; }
+
+      var lClassMetadata = lParent as IClassMetadata<TClass>;
+      if (lClassMetadata == null) { throw new InvalidOperationException(@"The property metadata belongs to no class metadata."); }
+      lClassMetadata.OnPropertyChanged(pPropertySelector, pAction);
+    }
 
     #region Validation
 

@@ -10,6 +10,7 @@ namespace Cysaren.ServerSentinel.Model
   /// </summary>
   public enum State
   {
+    Undefined,
     Completed
   }
 }

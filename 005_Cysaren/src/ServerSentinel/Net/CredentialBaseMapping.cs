@@ -23,7 +23,7 @@ namespace Cysaren.ServerSentinel.Net
                 x.UnsavedValue(-1);
             });
             // Optimistic concurrency: the Ver member is stored in the Version column.
-            Version("Ver", x => x.Column("Version"));
+            Version("m_Version", x => x.Column("Version"));
             Property(x => x.DisplayName);
             Property(x => x.Guid);
         }

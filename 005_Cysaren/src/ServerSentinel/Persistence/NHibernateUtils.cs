@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using Cysaren.ServerSentinel.Configuration;
+using NHibernate.Cfg.MappingSchema;
 
 namespace Cysaren.ServerSentinel.Persistence
 {
@@ -33,6 +34,59 @@ namespace Cysaren.ServerSentinel.Persistence
             var lFileName = string.Format(CultureInfo.InvariantCulture, "{0}.{1:N}.hbm.xml", pAssembly.GetName().Name, pAssembly.ManifestModule.ModuleVersionId);
 
             return Path.Combine(lDirectory, lFileName);
+        }
+
+        /// <summary>
+        ///   Removes the empty table and column names from a compiled by-code mapping, so NHibernate
+        ///   uses its default names there. The code hides some of these names (pg.ihs), and a hidden
+        ///   name reads as an empty string, which NHibernate would reject.
+        /// </summary>
+        /// <param name = "pMapping">The compiled mapping.</param>
+        /// <returns>The same mapping.</returns>
+        public static HbmMapping WithoutEmptyNames(HbmMapping pMapping)
+        {
+            foreach (var lItem in pMapping.Items ?? new object[0])
+            {
+                var lClass = lItem as HbmClass;
+                var lUnionSubclass = lItem as HbmUnionSubclass;
+                var lJoinedSubclass = lItem as HbmJoinedSubclass;
+
+                if (lClass != null)
+                {
+                    if (lClass.table == string.Empty)
+                        lClass.table = null;
+                    ClearEmptyColumns(lClass.Items);
+                }
+                else if (lUnionSubclass != null)
+                {
+                    if (lUnionSubclass.table == string.Empty)
+                        lUnionSubclass.table = null;
+                    ClearEmptyColumns(lUnionSubclass.Items);
+                }
+                else if (lJoinedSubclass != null)
+                {
+                    if (lJoinedSubclass.table == string.Empty)
+                        lJoinedSubclass.table = null;
+                    ClearEmptyColumns(lJoinedSubclass.Items);
+                }
+            }
+
+            return pMapping;
+        }
+
+        private static void ClearEmptyColumns(object[] pItems)
+        {
+            foreach (var lProperty in (pItems ?? new object[0]).OfType<HbmProperty>())
+            {
+                if (lProperty.column == string.Empty)
+                    lProperty.column = null;
+
+                if (lProperty.Items != null && lProperty.Items.OfType<HbmColumn>().Any(c => string.IsNullOrEmpty(c.name)))
+                    lProperty.Items = lProperty.Items.Where(c => !(c is HbmColumn) || !string.IsNullOrEmpty(((HbmColumn) c).name)).ToArray();
+
+                if (lProperty.Items != null && lProperty.Items.Length == 0)
+                    lProperty.Items = null;
+            }
         }
 
         /// <summary>

@@ -33,7 +33,7 @@ namespace Cysaren.ServerSentinel.Persistence
         private static readonly TimeSpan ConfigurationTimeout = TimeSpan.FromSeconds(120d);
         private static readonly string ConfigurationCachePath = Path.Combine(ApplicationSettings.CommonApplicationDataPath, "");
         private static readonly ILog Logger = LogManager.GetLogger(typeof(PersistenceProvider));
-        private static readonly string ConfigurationPathInstance = Path.Combine(ApplicationSettings.CommonApplicationDataConfigurationPath, "");
+        private static readonly string ConfigurationPathInstance = Path.Combine(ApplicationSettings.CommonApplicationDataConfigurationPath, "DbSettings.xml");
 
         #endregion
 
@@ -169,7 +169,11 @@ namespace Cysaren.ServerSentinel.Persistence
                 {
                     foreach (var type in query)
                     {
-                        var table = Configuration.GetClassMapping(type).Table;
+                        // Sensor data classes without a mapping of their own (no table) get no indexes.
+                        var classMapping = Configuration.GetClassMapping(type);
+                        if (classMapping == null)
+                            continue;
+                        var table = classMapping.Table;
                         // Single throws if a mapped sensor table lacks exactly one "CheckTime",
                         // "Id" or "DataOrigin" column, which aborts the whole batch before Commit.
                         var timestampColumn = table.ColumnIterator.Single(c => c.Name.Equals("CheckTime"));
@@ -203,7 +207,7 @@ namespace Cysaren.ServerSentinel.Persistence
 
             // Only entities explicitly added from the scanned assemblies are compiled, so a
             // library type is mapped only when its assembly is in LibraryAssemblies.
-            Configuration.AddMapping(mapper.CompileMappingForAllExplicitlyAddedEntities());
+            Configuration.AddMapping(NHibernateUtils.WithoutEmptyNames(mapper.CompileMappingForAllExplicitlyAddedEntities()));
             Logger.DebugFormat("addmapping: {0} ms", stopwatch.ElapsedMilliseconds);
         }
 

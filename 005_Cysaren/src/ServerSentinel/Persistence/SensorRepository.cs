@@ -24,8 +24,11 @@ namespace Cysaren.ServerSentinel.Persistence
 
         #region Construction and destruction
 
+        /// <summary>
+        /// Every change is published to <see cref="Events.EventAggregator.SensorRepositoryChangedEvent"/> as well.
+        /// </summary>
         public SensorRepository(ISessionFactory pSessionFactory) : base(
-            pSessionFactory, null)
+            pSessionFactory, Events.EventAggregator.Instance.SensorRepositoryChangedEvent)
         {
         }
 

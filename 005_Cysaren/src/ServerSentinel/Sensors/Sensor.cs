@@ -114,7 +114,7 @@ namespace Cysaren.ServerSentinel.Sensors
         private SensorData m_SensorData;
         private DateTime? m_PausedUntilUtc;
         private SensorState m_State;
-        [DataMember] private ICollection<TriggerBase> m_Triggers;
+        [DataMember] private ICollection<TriggerBase> m_Triggers = new HashSet<TriggerBase>();
 
         #endregion
 

@@ -12,7 +12,7 @@ namespace Cysaren.ServerSentinel.Sensors
 	/// </summary>
 	[KnownType(typeof(CronTrigger))]
 	[KnownType(typeof(IntervalTrigger))]
-	public abstract class TriggerBase : IXmlSerializable
+	public abstract class TriggerBase : ITrigger, IXmlSerializable
 	{
 		/// <summary>
 		/// False when the trigger's settings could never fire (e.g. a bad cron expression).

@@ -120,6 +120,24 @@ namespace Cysaren.ServerSentinel.SNMP.Adapter
       return new IPAddressRange(new IPAddress(lNetwork), new IPAddress(lBroadcast));
     } // Parse
 
+    // Parses an address range given in CIDR notation; false when the text is no such range
+    public static Boolean TryParse(System.String pCidr, out IPAddressRange pRange)
+    {
+      pRange = null;
+      if(pCidr == null || smCidrRegex.IsMatch(pCidr) == false)
+        return false;
+      try
+      {
+        pRange = Parse(pCidr);
+        return true;
+      } // try
+      catch(OverflowException)
+      {
+        // An octet or mask too large for the address arithmetic.
+        return false;
+      } // catch
+    } // TryParse
+
     // Method to check whether an IP address falls within the range denoted by this instance of IPAddressRange
     public Boolean Contains(IPAddress pIPAddress)
     {

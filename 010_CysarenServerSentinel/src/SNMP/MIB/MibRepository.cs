@@ -79,7 +79,7 @@ namespace Cysaren.ServerSentinel.SNMP.MIB
             if (pOid.EndsWith(".0", StringComparison.Ordinal))
             {
                 /* Get the name of the parent */
-                return DictionaryExtensions.GetOrDefault(this.mEntries, pOid.Substring(0, pOid.Length - 2), null);
+                return EnumerableExtensions.GetOrDefault(this.mEntries, pOid.Substring(0, pOid.Length - 2), null);
             }
 
             /* Walk up the OID until a definition is found */
@@ -92,7 +92,7 @@ namespace Cysaren.ServerSentinel.SNMP.MIB
                 /* Strip the last part of the OID */
                 pOid = pOid.Substring(0, pOid.LastIndexOf(".", StringComparison.Ordinal));
                 // A null from the lookup keeps the loop going one level higher.
-                lDefinition = DictionaryExtensions.GetOrDefault(this.mEntries, pOid, (MibDefinition)null);
+                lDefinition = EnumerableExtensions.GetOrDefault(this.mEntries, pOid, (MibDefinition)null);
             }
 
             /* Only definitions with a data type and an access level are returned */

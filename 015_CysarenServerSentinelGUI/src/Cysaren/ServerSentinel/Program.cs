@@ -13,7 +13,7 @@ using Cysaren.DataModel.Service;
 using Cysaren.DataModel.Utils;
 using Cysaren.ExtensionMethods;
 using Jam.Forms;
-using Cysaren.ServerSentinel.Core.Configuration;
+using Cysaren.ServerSentinel.Configuration;
 using Cysaren.ServerSentinel.Core.Logging;
 using Cysaren.ServerSentinel.DatabaseMigration.Forms;
 using Cysaren.ServerSentinel.GUI;

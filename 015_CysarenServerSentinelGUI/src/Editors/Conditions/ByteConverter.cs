@@ -38,19 +38,19 @@ namespace Cysaren.ServerSentinel.GUI.Editors.Conditions {
 				return 0;
 			}
 			else if (longValue % (1024L * 1024L * 1024L * 1024L) == 0) {
-				this.sizeUnit = GUI.UserControls.SizeUnit.Terabyte;
+				this.sizeUnit = GUI.UserControls.SizeUnit.TB;
 				return longValue / (1024L * 1024L * 1024L * 1024L);
 			}
 			else if (longValue % (1024L * 1024L * 1024L) == 0) {
-				this.sizeUnit = GUI.UserControls.SizeUnit.Gigabyte;
+				this.sizeUnit = GUI.UserControls.SizeUnit.GB;
 				return longValue / (1024L * 1024L * 1024L);
 			}
 			else if (longValue % (1024L * 1024L) == 0) {
-				this.sizeUnit = GUI.UserControls.SizeUnit.Megabyte;
+				this.sizeUnit = GUI.UserControls.SizeUnit.MB;
 				return longValue / (1024L * 1024L);
 			}
 			else if (longValue % 1024L == 0) {
-				this.sizeUnit = GUI.UserControls.SizeUnit.Kilobyte;
+				this.sizeUnit = GUI.UserControls.SizeUnit.KB;
 				return longValue / 1024L;
 			}
 			this.sizeUnit = GUI.UserControls.SizeUnit.Byte;
@@ -71,13 +71,13 @@ namespace Cysaren.ServerSentinel.GUI.Editors.Conditions {
 			switch (this.sizeUnit) {
 			case GUI.UserControls.SizeUnit.Byte:
 				return longValue;
-			case GUI.UserControls.SizeUnit.Kilobyte:
+			case GUI.UserControls.SizeUnit.KB:
 				return longValue * 1024L;
-			case GUI.UserControls.SizeUnit.Megabyte:
+			case GUI.UserControls.SizeUnit.MB:
 				return longValue * 1024L * 1024L;
-			case GUI.UserControls.SizeUnit.Gigabyte:
+			case GUI.UserControls.SizeUnit.GB:
 				return longValue * 1024L * 1024L * 1024L;
-			case GUI.UserControls.SizeUnit.Terabyte:
+			case GUI.UserControls.SizeUnit.TB:
 				return longValue * 1024L * 1024L * 1024L * 1024L;
 			default:
 				throw new InvalidOperationException();

@@ -30,25 +30,25 @@ public class ByteUnitConverter : IValueConverter {
 		if(value % (1L << 40) == 0) {
 			_value = value / (1L << 40);
 
-			return SizeUnit.Terabyte;
+			return SizeUnit.TB;
 		}
 
 		if(value % (1L << 30) == 0) {
 			_value = value / (1L << 30);
 
-			return SizeUnit.Gigabyte;
+			return SizeUnit.GB;
 		}
 
 		if(value % (1L << 20) == 0) {
 			_value = value / (1L << 20);
 
-			return SizeUnit.Megabyte;
+			return SizeUnit.MB;
 		}
 
 		if(value % (1L << 10) == 0) {
 			_value = value / (1L << 10);
 
-			return SizeUnit.Kilobyte;
+			return SizeUnit.KB;
 		}
 
 		_value = value;
@@ -64,13 +64,13 @@ public class ByteUnitConverter : IValueConverter {
 		switch((SizeUnit)pValue) {
 			case SizeUnit.Byte:
 				return _value;
-			case SizeUnit.Kilobyte:
+			case SizeUnit.KB:
 				return _value * (1L << 10);
-			case SizeUnit.Megabyte:
+			case SizeUnit.MB:
 				return _value * (1L << 20);
-			case SizeUnit.Gigabyte:
+			case SizeUnit.GB:
 				return _value * (1L << 30);
-			case SizeUnit.Terabyte:
+			case SizeUnit.TB:
 				return _value * (1L << 40);
 			default:
 				throw new InvalidOperationException();

@@ -24,30 +24,30 @@ public class TimeConverter : IValueConverter {
 		TimeSpan span = TimeSpan.FromMilliseconds(value);
 
 		if(span == TimeSpan.Zero) {
-			_unit = TimeUnit.Millisecond;
+			_unit = TimeUnit.Milliseconds;
 
 			return span.TotalMilliseconds;
 		}
 
 		if(!span.TotalHours.HasFraction()) {
-			_unit = TimeUnit.Hour;
+			_unit = TimeUnit.Hours;
 
 			return span.TotalHours;
 		}
 
 		if(!span.TotalMinutes.HasFraction()) {
-			_unit = TimeUnit.Minute;
+			_unit = TimeUnit.Minutes;
 
 			return span.TotalMinutes;
 		}
 
 		if(!span.TotalSeconds.HasFraction()) {
-			_unit = TimeUnit.Second;
+			_unit = TimeUnit.Seconds;
 
 			return span.TotalSeconds;
 		}
 
-		_unit = TimeUnit.Millisecond;
+		_unit = TimeUnit.Milliseconds;
 
 		return span.TotalMilliseconds;
 	}
@@ -58,13 +58,13 @@ public class TimeConverter : IValueConverter {
 		long value = System.Convert.ToInt64(pValue, NumberFormatInfo.InvariantInfo);
 
 		switch(_unit) {
-			case TimeUnit.Millisecond:
+			case TimeUnit.Milliseconds:
 				return value;
-			case TimeUnit.Second:
+			case TimeUnit.Seconds:
 				return value * 1000;
-			case TimeUnit.Minute:
+			case TimeUnit.Minutes:
 				return value * 1000 * 60;
-			case TimeUnit.Hour:
+			case TimeUnit.Hours:
 				return value * 1000 * 60 * 60;
 			default:
 				throw new InvalidOperationException();

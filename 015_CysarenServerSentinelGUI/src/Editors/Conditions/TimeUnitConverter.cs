@@ -15,7 +15,7 @@ public class TimeUnitConverter : IValueConverter {
 
 	public object Convert(object pValue, Type pTargetType, object pParameter, CultureInfo pCulture) {
 		if(pValue == null || pValue is string && string.IsNullOrEmpty((string)pValue)) {
-			return TimeUnit.Millisecond;
+			return TimeUnit.Milliseconds;
 		}
 
 		var value = System.Convert.ToInt64(pValue, NumberFormatInfo.InvariantInfo);
@@ -25,43 +25,43 @@ public class TimeUnitConverter : IValueConverter {
 		if(span == TimeSpan.Zero) {
 			_value = value;
 
-			return TimeUnit.Millisecond;
+			return TimeUnit.Milliseconds;
 		}
 
 		// Hours first so 7200000 gives 2 Hour; 90000 is 1.5 minutes, so it falls to 90 Second.
 		if(!span.TotalHours.HasFraction()) {
 			_value = (long)(span.TotalHours);
 
-			return TimeUnit.Hour;
+			return TimeUnit.Hours;
 		}
 
 		if(!span.TotalMinutes.HasFraction()) {
 			_value = (long)(span.TotalMinutes);
 
-			return TimeUnit.Minute;
+			return TimeUnit.Minutes;
 		}
 
 		if(!span.TotalSeconds.HasFraction()) {
 			_value = (long)(span.TotalSeconds);
 
-			return TimeUnit.Second;
+			return TimeUnit.Seconds;
 		}
 
 		_value = value;
 
-		return TimeUnit.Millisecond;
+		return TimeUnit.Milliseconds;
 	}
 
 	public object ConvertBack(object pValue, Type pTargetType, object pParameter, CultureInfo pCulture) {
 		switch((TimeUnit)pValue) {
-			case TimeUnit.Millisecond:
+			case TimeUnit.Milliseconds:
 				return _value;
-			case TimeUnit.Second:
+			case TimeUnit.Seconds:
 				// Recomputes milliseconds from the stored count, e.g. 2 Hour gives 7200000.
 				return _value * 1000;
-			case TimeUnit.Minute:
+			case TimeUnit.Minutes:
 				return _value * 1000 * 60;
-			case TimeUnit.Hour:
+			case TimeUnit.Hours:
 				return _value * 1000 * 60 * 60;
 			default:
 				throw new InvalidOperationException();

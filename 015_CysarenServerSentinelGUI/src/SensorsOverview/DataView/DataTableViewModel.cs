@@ -92,7 +92,7 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview.DataView
 		{
 			// Only removals need handling here. Added or changed data arrives through
 			// UpdateInternal.
-			if (e.Action != RepositoryChangedAction.Remove)
+			if (e.Action != RepositoryChangedAction.Delete)
 				return;
 
 			if (SensorDataCollection == null || SensorDataCollection.IsEmpty())

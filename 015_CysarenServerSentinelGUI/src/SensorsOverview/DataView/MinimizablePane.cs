@@ -3,7 +3,7 @@ using System.Windows.Input;
 using DevExpress.Xpf.Charts;
 using Cysaren.ExtensionMethods;
 using System.Linq;
-using Cysaren.ServerSentinel.GUI.WindowCommanding;
+using Cysaren.ServerSentinel.GUI.Commands;
 
 namespace Cysaren.ServerSentinel.GUI.SensorsOverview.DataView
 {

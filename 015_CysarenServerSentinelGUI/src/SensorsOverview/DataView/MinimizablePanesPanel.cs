@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using Cysaren.ServerSentinel.Core.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using DevExpress.Xpf.Charts;
 using DevExpress.Xpf.Charts.Native;
 

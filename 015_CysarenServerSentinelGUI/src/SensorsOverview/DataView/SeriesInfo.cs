@@ -4,7 +4,7 @@ using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
 using Cysaren.ServerSentinel.Sensors;
-using Cysaren.ServerSentinel.WcfAdapters;
+using Cysaren.ServerSentinel.Wcf;
 using Jam.Observables;
 
 namespace Cysaren.ServerSentinel.GUI.SensorsOverview.DataView {

@@ -10,7 +10,7 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview.DataView {
   /// </summary>
   public class TimeUnitConverterFactory : IValueConverter {
     public object Convert(object pValue, Type pTargetType, object pArameter, CultureInfo pCulture) {
-      var aTimeUnit = (pValue as TimeUnit?) ?? TimeUnit.Second;
+      var aTimeUnit = (pValue as TimeUnit?) ?? TimeUnit.Seconds;
       return new TimeUnitConverter(aTimeUnit);
     }
 

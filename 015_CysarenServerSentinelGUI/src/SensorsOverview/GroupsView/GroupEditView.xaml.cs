@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using Cysaren.ServerSentinel.GUI.MainWindowView;
+using Cysaren.ServerSentinel.GUI;
 
 namespace Cysaren.ServerSentinel.GUI.SensorsOverview.GroupsView
 {

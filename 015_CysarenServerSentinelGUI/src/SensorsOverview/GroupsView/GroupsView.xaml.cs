@@ -2,7 +2,7 @@ using System.Linq;
 using System.Windows;
 using DevExpress.Xpf.Grid;
 using Cysaren.ServerSentinel.Group;
-using Cysaren.ServerSentinel.GUI.MainWindowView;
+using Cysaren.ServerSentinel.GUI;
 using Cysaren.ServerSentinel.GUI.SensorsOverview;
 using Cysaren.ServerSentinel.Persistence;
 using Jam.Forms;

@@ -1,9 +1,8 @@
 using System.Linq;
 using JetBrains.Annotations;
 using Cysaren.ExtensionMethods;
-using Cysaren.ServerSentinel.GUI.OverviewCommon;
+using Cysaren.ServerSentinel.GUI.SensorsOverview;
 using Cysaren.ServerSentinel.Sensors;
-using Cysaren.ServerSentinel.Sensors.Base;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Grid.TreeList;
 

@@ -1,7 +1,7 @@
 using System.Linq;
 using System.Windows;
 using DevExpress.Xpf.Grid;
-using Cysaren.ServerSentinel.GUI.MainWindowView;
+using Cysaren.ServerSentinel.GUI;
 using Cysaren.ServerSentinel.GUI.SensorsOverview;
 using Jam.Forms;
 

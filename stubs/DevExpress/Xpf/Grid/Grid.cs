@@ -814,6 +814,24 @@ namespace DevExpress.Xpf.Grid
 
 	#endregion
 
+	#region Master-detail
+
+	/// <summary>
+	/// The element that shows the detail content of a master row.
+	/// </summary>
+	public class DetailContentControl : ContentControl
+	{
+	}
+
+	/// <summary>
+	/// The element that shows the header of a detail.
+	/// </summary>
+	public class DetailHeaderControl : ContentControl
+	{
+	}
+
+	#endregion
+
 	#region Hit tests
 
 	/// <summary>
@@ -1034,12 +1052,12 @@ namespace DevExpress.Xpf.Grid
 			return TableDragIndicatorPosition.None;
 		}
 
-		protected GridViewHitInfoBase GetHitInfo(DependencyObject element)
+		protected virtual GridViewHitInfoBase GetHitInfo(DependencyObject element)
 		{
 			return null;
 		}
 
-		protected GridViewHitInfoBase GetHitInfo(DevExpress.Xpf.Core.IndependentMouseEventArgs e)
+		protected virtual GridViewHitInfoBase GetHitInfo(DevExpress.Xpf.Core.IndependentMouseEventArgs e)
 		{
 			return null;
 		}
@@ -1049,12 +1067,12 @@ namespace DevExpress.Xpf.Grid
 			return null;
 		}
 
-		protected DropTargetType GetDropTargetTypeByHitElement(UIElement hitElement)
+		protected virtual DropTargetType GetDropTargetTypeByHitElement(UIElement hitElement)
 		{
 			return DropTargetType.None;
 		}
 
-		protected FrameworkElement GetRowElement(UIElement hitElement)
+		protected virtual FrameworkElement GetRowElement(UIElement hitElement)
 		{
 			return null;
 		}

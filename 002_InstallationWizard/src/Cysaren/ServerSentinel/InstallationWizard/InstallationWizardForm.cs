@@ -4,7 +4,7 @@ using Jam.Forms;
 using Jam.Forms.ActiveDirectory;
 using Jam.Forms.Wizard;
 using Cysaren.ServerSentinel.Configuration;
-using Cysaren.ServerSentinel.Presentation;
+using Cysaren.ServerSentinel;
 using System;
 using System.Drawing;
 using System.ServiceProcess;

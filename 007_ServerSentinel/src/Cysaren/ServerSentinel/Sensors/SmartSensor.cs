@@ -33,7 +33,7 @@ namespace Cysaren.ServerSentinel.Sensors
   [SensorEditor(typeof(EditSensorSmart))]
   [DataContract]
   [SentinelObject(HelpUrl = "Sensors_SmartSensor.html")]
-  [TypeCategory(SensorCategory.Storage)]
+  [TypeCategory(SensorCategory.Harddisk)]
   public class SmartSensor : Sensor, IListHarddisks, IHasCredential, IHasCredential<Net.Credential>, IHasCredentialReadOnly<Net.Credential>, IDescriptive
   {
     private const string UncHostPropertyName = "UncHost";

@@ -37,7 +37,7 @@ namespace Cysaren.ServerSentinel.Sensors
     [JoinedSubclass(0, ExtendsType = typeof(Sensor))]
     [Key(1, Column = "Sensor_Id")]
     [SensorEditor(typeof(EditVDSSensor))]
-    [TypeCategory(SensorCategory.Hardware)]
+    [TypeCategory(SensorCategory.Harddisk)]
     [SentinelObject(HelpUrl = "Sensors_RaidSensor.html")]
     [DataContract]
     public class VDSSensor : Sensor, IHasCredential

@@ -1,0 +1,12 @@
+using Jam.ResourceUtils;
+using Cysaren.ServerSentinel.Cleware;
+
+namespace Cysaren.ServerSentinel.Device
+{
+    /// <summary>
+    /// Binds the shared Cleware base mapping to TemperatureDevice.
+    /// </summary>
+    public class ClewareDeviceBaseOfTemperatureDeviceMapping : ClewareDeviceBaseOfTDeviceMapping<TemperatureDevice>
+    {
+    }
+}
