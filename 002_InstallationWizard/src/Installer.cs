@@ -51,12 +51,11 @@ internal class Installer
 
       RestoreTrial();
 
-      // The same controller is reused below to restart the service, so it must be refreshed before
-      // its status is read.
+      // The same controller is reused below to restart the service; its status is read fresh from the
+      // service manager (the controller's own Refresh and Status need the Windows one).
       ServiceController serviceController = ApplicationSettings.ServiceController;
-      serviceController.Refresh();
       if(!ApplicationSettings.IsRemoteClient &&
-        serviceController.IsInstalled() && serviceController.Status != ServiceControllerStatus.Stopped)
+        serviceController.IsInstalled() && Jam.ServiceProcess.Service.GetServiceStatus(serviceController.ServiceName, serviceController.MachineName) != ServiceControllerStatus.Stopped)
       {
         progress.Report(new DetailedProgress(p, 8));
         // The service has to be stopped before the schema update and file deletions, which may

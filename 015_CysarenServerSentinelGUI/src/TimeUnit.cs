@@ -25,6 +25,13 @@ namespace Cysaren.ServerSentinel.GUI {
         /// 60 seconds
         /// </summary>
         Minutes = 2,
+        /// <summary>
+        /// Measured in hours
+        ///
+        /// 3,600,000 milliseconds
+        /// 60 minutes
+        /// </summary>
+        Hours = 3,
 
     }
 }

@@ -4,6 +4,7 @@ using Cysaren.DataModel.Service;
 using System.ServiceProcess;
 using System.ComponentModel.Design;
 using System.ComponentModel;
+using Cysaren.ServerSentinel.Configuration;
 
 namespace Cysaren.ServerSentinel.GUI
 {
@@ -29,7 +30,7 @@ namespace Cysaren.ServerSentinel.GUI
         private static ServiceController Service
         {
             // Static, so every instance of this button drives the same shared controller.
-            get { return WatchConfig.Instance.SentinelServiceController; }
+            get { return ApplicationSettings.ServiceController; }
         }
 
         #region Constructors

@@ -240,7 +240,7 @@ namespace Cysaren.ServerSentinel.Sensors
                 // Then check the inbox to see incoming email
                 InboxProtocol protocol = IncomingMailServerProtocol;
                 // An IncomingMailServerProtocol value that matches neither case leaves the result
-                // at Idle, so no inbox is checked even though the message was already sent.
+                // at UNKNOWN, so no inbox is checked even though the message was already sent.
                 switch (protocol)
                 {
                     case InboxProtocol.POP3:

@@ -14,7 +14,7 @@ using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Ribbon;
 using Cysaren.DataModel;
 using Cysaren.DataModel.Attributes;
-using Cysaren.DataModel.Service.WatchConfig;
+using static Cysaren.DataModel.Service.WatchConfig;
 using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Attributes;
 using Cysaren.UI.Commands;

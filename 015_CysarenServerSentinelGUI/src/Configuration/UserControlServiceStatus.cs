@@ -21,6 +21,7 @@ using Cysaren.DataModel.UserControls;
 
 using Cysaren.ServerSentinel.GUI.Properties;
 using Cysaren.ServerSentinel.GUI.Resources;
+using Cysaren.ServerSentinel.Configuration;
 
 
 
@@ -87,7 +88,7 @@ namespace Cysaren.ServerSentinel.GUI.Configuration
 			// Re-read the status after the join instead of trusting the thread: the join may have
 			// timed out, or the start may have failed inside the thread, and the buttons must show
 			// the real state.
-			if( Service.GetServiceStatus( WatchConfig.Instance.SentinelServiceController.ServiceName, WatchConfig.Instance.SentinelServiceController.MachineName ) == ServiceControllerStatus.Running )
+			if( Service.GetServiceStatus( ApplicationSettings.ServiceController.ServiceName, ApplicationSettings.ServiceController.MachineName ) == ServiceControllerStatus.Running )
 			{
 				SetButtonsEnable( ButtonDisplayState.Started );
 			}
@@ -104,9 +105,9 @@ namespace Cysaren.ServerSentinel.GUI.Configuration
 		{
 			// A disabled service cannot be started, so no thread is created. WorkerThread then
 			// keeps whatever thread it last held, which may be an earlier, finished one.
-			if( Service.GetServiceStartTyp( WatchConfig.Instance.SentinelServiceController.ServiceName, WatchConfig.Instance.SentinelServiceController.MachineName ) == ServiceStartMode.Disabled )
+			if( Service.GetServiceStartTyp( ApplicationSettings.ServiceController.ServiceName, ApplicationSettings.ServiceController.MachineName ) == ServiceStartMode.Disabled )
 			{
-				InvokeSetStatusLabel( String.Format( CultureInfo.CurrentCulture, Properties.Resources.ServiceDisabled, WatchConfig.Instance.SentinelServiceController.DisplayName ) );
+				InvokeSetStatusLabel( String.Format( CultureInfo.CurrentCulture, Properties.Resources.ServiceDisabled, ApplicationSettings.ServiceController.DisplayName ) );
 				return;
 			}
 
@@ -116,7 +117,7 @@ namespace Cysaren.ServerSentinel.GUI.Configuration
 			{
 				try
 				{
-					Service.SimpleStartService( WatchConfig.Instance.SentinelServiceController.ServiceName, WatchConfig.Instance.SentinelServiceController.MachineName );
+					Service.SimpleStartService( ApplicationSettings.ServiceController.ServiceName, ApplicationSettings.ServiceController.MachineName );
 				}
 				catch( System.ComponentModel.Win32Exception e )
 				{
@@ -154,7 +155,7 @@ namespace Cysaren.ServerSentinel.GUI.Configuration
 			if( WorkerThread != null )
 				WorkerThread.Join( 60 * 1000 );  // Block for at most 60 seconds
 
-			if( Service.GetServiceStatus( WatchConfig.Instance.SentinelServiceController.ServiceName, WatchConfig.Instance.SentinelServiceController.MachineName ) == ServiceControllerStatus.Stopped )
+			if( Service.GetServiceStatus( ApplicationSettings.ServiceController.ServiceName, ApplicationSettings.ServiceController.MachineName ) == ServiceControllerStatus.Stopped )
 			{
 				SetButtonsEnable( ButtonDisplayState.Stopped );
 			}
@@ -178,7 +179,7 @@ namespace Cysaren.ServerSentinel.GUI.Configuration
 			{
 				try
 				{
-					Service.SimpleStopService( WatchConfig.Instance.SentinelServiceController.ServiceName, WatchConfig.Instance.SentinelServiceController.MachineName );
+					Service.SimpleStopService( ApplicationSettings.ServiceController.ServiceName, ApplicationSettings.ServiceController.MachineName );
 				}
 				catch( System.ComponentModel.Win32Exception excption )
 				{
@@ -205,7 +206,7 @@ namespace Cysaren.ServerSentinel.GUI.Configuration
 			{
 				this.Cursor = Cursors.WaitCursor;
 				
-				ServiceController sc = WatchConfig.Instance.SentinelServiceController;
+				ServiceController sc = ApplicationSettings.ServiceController;
 
 				// Get the current service info (this may time out in case the service is not running)
 				sc.Refresh();
@@ -586,12 +587,12 @@ namespace Cysaren.ServerSentinel.GUI.Configuration
 			// because the add works locally.
 			if( netComputerComboBox1.Text.ToUpperInvariant().Equals( "" ) )
 			{
-				WatchConfig.Instance.SentinelServiceController.MachineName = "localhost";
+				ApplicationSettings.ServiceController.MachineName = "localhost";
 				buttonAddExtension.Enabled = true;
 			}
 			else
 			{
-				WatchConfig.Instance.SentinelServiceController.MachineName = netComputerComboBox1.Text;
+				ApplicationSettings.ServiceController.MachineName = netComputerComboBox1.Text;
 				buttonAddExtension.Enabled = false;
 			}
 			

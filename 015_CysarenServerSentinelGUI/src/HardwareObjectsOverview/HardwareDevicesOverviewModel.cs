@@ -15,7 +15,7 @@ using Cysaren.ServerSentinel.GUI.NotificationService;
 using Cysaren.ServerSentinel.Persistence;
 using Cysaren.ServerSentinel.Sensors;
 using Cysaren.ServerSentinel.GUI;
-using Cysaren.DataModel.Service.WatchConfig;
+using static Cysaren.DataModel.Service.WatchConfig;
 using DevExpress.Mvvm;
 using Cysaren.ServerSentinel.Actions;
 using Action=Cysaren.ServerSentinel.Actions.Action;

@@ -22,7 +22,7 @@ using Cysaren.ServerSentinel.Libraries;
 using Cysaren.ServerSentinel.Persistence;
 using Cysaren.ServerSentinel.Sensors;
 using Cysaren.UI.Commands;
-using Cysaren.DataModel.Service.WatchConfig;
+using static Cysaren.DataModel.Service.WatchConfig;
 using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Configuration;
 using Cysaren.ServerSentinel.Database;

@@ -98,7 +98,7 @@ namespace Cysaren.ServerSentinel.Sensors
         private ExclusionTimes m_ExclusionTimes;
         private byte[] m_Comment;
         private string m_Description;
-        private SensorStatusInformation m_StatusInformation;
+        private SensorStatusInformation m_StatusInformation = new SensorStatusInformation();
         private bool m_IsCancelled;
         private DateTime m_Timestamp;
         private SensorGroup m_ParentGroup;

@@ -15,6 +15,7 @@ namespace Cysaren.ServerSentinel.GUI.Editors.Conditions {
     using Cysaren.ExtensionMethods;
     using UI.Adorners;
     using UI.Commands;
+    using JetBrains.Annotations;
     using UI.Controls.ListViewDragDrop;
     using Action = Cysaren.ServerSentinel.Actions.Action;
     using ListControl = System.Windows.Controls.ListBox;
