@@ -7,7 +7,6 @@ using Cysaren.ServerSentinel.GUI.Properties;
 
 namespace Cysaren.ServerSentinel.GUI
 {
-    using Resources = Cysaren.ServerSentinel.GUI.Properties.Resources; // the folder namespace GUI.Resources would hide the class
 	public partial class UserControlConditionEdit : UserControl, INotifyPropertyChanged
 	{
 		public const string cPropertyCondition = "Condition";
@@ -132,7 +131,7 @@ namespace Cysaren.ServerSentinel.GUI
 			}
 
 			// In other modes the label keeps the spinner's current count.
-			this.radioButtonWarnOnceAfter.Text = string.Format( CultureInfo.CurrentCulture, Resources.UserControlConditionEdit_Desc_Repeated, value );
+			this.radioButtonWarnOnceAfter.Text = string.Format( CultureInfo.CurrentCulture, Properties.Resources.UserControlConditionEdit_Desc_Repeated, value );
 			this.IgnoreChanges = false;
 		}
 

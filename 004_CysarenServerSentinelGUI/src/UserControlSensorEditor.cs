@@ -31,7 +31,6 @@ using WIN = System.Windows.Forms;
 
 namespace Cysaren.ServerSentinel.GUI
 {
-    using Resources = Cysaren.ServerSentinel.GUI.Properties.Resources; // the folder namespace GUI.Resources would hide the class
 	///<summary>Shows all properties of a Sensor derived object.</summary>
 	///<permission cref="System.Security.PermissionSet">Public Access</permission>
 	// ReSharper disable once RedundantExtendsListEntry
@@ -447,7 +446,7 @@ namespace Cysaren.ServerSentinel.GUI
 			bool fEnableTestButton =
 				Sensor.GetType().GetCustomAttribute<SentinelObjectAttribute>()?.TestButtonEnabled ?? true;
 
-			string toolTip = fEnableTestButton ? Resources.strSensorTestEnabled : Resources.strSensorTestDisabled;
+			string toolTip = fEnableTestButton ? Properties.Resources.strSensorTestEnabled : Properties.Resources.strSensorTestDisabled;
 			toolTipSensorTask.SetToolTip( extendedPanelSensorTasks, toolTip );
 			toolStripButtonRunTest.Enabled = fEnableTestButton;
 			if( fEnableTestButton )
@@ -609,15 +608,15 @@ namespace Cysaren.ServerSentinel.GUI
 			if( pInProgress )
 			{
 				toolStripLabelCheckInProgress.Visible = true;
-				toolStripButtonRunTest.Text = Resources.strTestSensorExecutingLabel;
-				toolStripButtonRunTest.Image = Resources.Working;
+				toolStripButtonRunTest.Text = Properties.Resources.strTestSensorExecutingLabel;
+				toolStripButtonRunTest.Image = Properties.Resources.Working;
 				this.Cursor = WIN.Cursors.WaitCursor;
 				return;
 			}
 
 			toolStripLabelCheckInProgress.Visible = false;
-			toolStripButtonRunTest.Text = Resources.strTestSensorIdleLabel;
-			toolStripButtonRunTest.Image = Resources.RunTest;
+			toolStripButtonRunTest.Text = Properties.Resources.strTestSensorIdleLabel;
+			toolStripButtonRunTest.Image = Properties.Resources.RunTest;
 			this.Cursor = WIN.Cursors.Default;
 		}
 
@@ -638,8 +637,8 @@ namespace Cysaren.ServerSentinel.GUI
 					if( pArgs.ConditionEvaluationException != null )
 					{
 						WIN.MessageBox.Show(
-							Resources.strSensorTestErrorFormat.FormatString( pArgs.ConditionEvaluationException.ToLocalizedString() ),
-							Resources.strSensorTestErrorCaption, WIN.MessageBoxButtons.OK, WIN.MessageBoxIcon.Exclamation );
+							Properties.Resources.strSensorTestErrorFormat.FormatString( pArgs.ConditionEvaluationException.ToLocalizedString() ),
+							Properties.Resources.strSensorTestErrorCaption, WIN.MessageBoxButtons.OK, WIN.MessageBoxIcon.Exclamation );
 					}
 
 					// ShowSensorData runs on a thread pool thread through BeginInvoke.
@@ -661,8 +660,8 @@ namespace Cysaren.ServerSentinel.GUI
 					if( pArgs.ConditionEvaluationException != null )
 					{
 						WIN.MessageBox.Show(
-							Resources.strSensorTestErrorFormat.FormatString( pArgs.ConditionEvaluationException.ToLocalizedString() ),
-							Resources.strSensorTestErrorCaption, WIN.MessageBoxButtons.OK, WIN.MessageBoxIcon.Exclamation );
+							Properties.Resources.strSensorTestErrorFormat.FormatString( pArgs.ConditionEvaluationException.ToLocalizedString() ),
+							Properties.Resources.strSensorTestErrorCaption, WIN.MessageBoxButtons.OK, WIN.MessageBoxIcon.Exclamation );
 					}
 
 					var showHandler = new SensorDataHandler( ShowSensorData );

@@ -31,7 +31,7 @@ namespace Cysaren.ServerSentinel.GUI
             // The saved preference short-circuits the dialog: any value other than the two handled
             // here falls through and shows the form. The returned results must match the mapping
             // in OnClosed, so OK means hide and Cancel means quit in both places.
-            switch (Cysaren.ServerSentinel.Core.Configuration.Settings.Gui.General.CloseOperation)
+            switch (Cysaren.ServerSentinel.Configuration.Settings.Gui.General.CloseOperation)
             {
                 case CloseOperation.CloseProgram:
                     return System.Windows.Forms.DialogResult.Cancel;
@@ -63,11 +63,11 @@ namespace Cysaren.ServerSentinel.GUI
 
                 if (DialogResult == System.Windows.Forms.DialogResult.OK)
                 {
-                    Cysaren.ServerSentinel.Core.Configuration.Settings.Gui.General.CloseOperation = CloseOperation.HideMainWindow;
+                    Cysaren.ServerSentinel.Configuration.Settings.Gui.General.CloseOperation = CloseOperation.HideMainWindow;
                 }
                 else if (DialogResult == System.Windows.Forms.DialogResult.Cancel)
                 {
-                    Cysaren.ServerSentinel.Core.Configuration.Settings.Gui.General.CloseOperation = CloseOperation.CloseProgram;
+                    Cysaren.ServerSentinel.Configuration.Settings.Gui.General.CloseOperation = CloseOperation.CloseProgram;
                 }
             }
         }
