@@ -55,7 +55,7 @@ internal class Installer
       // service manager (the controller's own Refresh and Status need the Windows one).
       ServiceController serviceController = ApplicationSettings.ServiceController;
       if(!ApplicationSettings.IsRemoteClient &&
-        serviceController.IsInstalled() && Jam.ServiceProcess.Service.GetServiceStatus(serviceController.ServiceName, serviceController.MachineName) != ServiceControllerStatus.Stopped)
+        serviceController.IsInstalled() && Jam.ServiceProcess.Service.GetServiceStatus(ApplicationSettings.ServiceName, ".") != ServiceControllerStatus.Stopped)
       {
         progress.Report(new DetailedProgress(p, 8));
         // The service has to be stopped before the schema update and file deletions, which may

@@ -10,6 +10,8 @@ internal static class Program
 	[STAThread]
 	internal static int Main(string[] args)
 	{
+		// Libraries/*.dll and the files the updater removes are found relative to the program folder.
+		Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
 		LogHelper.InitializeGuiLoggers();
 		ApplicationSettings.InitializeJamUtils(allowRemoteUpnp: true);
 		// Switch match is exact and case-sensitive.

@@ -631,7 +631,7 @@ namespace Cysaren.ServerSentinel.GUI
 			{
 				case ThreadCheckResultBehaviour.None:
 					return;
-				case ThreadCheckResultBehaviour.ShowResult:
+				case ThreadCheckResultBehaviour.Show:
 				{
 					ApplicationStatus.Instance.CursorReset();
 					if( pArgs.ConditionEvaluationException != null )
@@ -648,12 +648,12 @@ namespace Cysaren.ServerSentinel.GUI
 					showHandler.BeginInvoke( pArgs.SensorData, OnSensorDataShown, showHandler );
 					return;
 				}
-				case ThreadCheckResultBehaviour.PersistResult:
+				case ThreadCheckResultBehaviour.Save:
 					// The PersistResult case stores the data but does not reset the progress state
 					// here.
 					Sensor.PersistCheckResult( pArgs.SensorData, true );
 					return;
-				case ThreadCheckResultBehaviour.PersistAndShowResult:
+				case ThreadCheckResultBehaviour.SaveAndShow:
 				{
 					Sensor.PersistCheckResult( pArgs.SensorData, true );
 					ApplicationStatus.Instance.CursorReset();
@@ -671,6 +671,21 @@ namespace Cysaren.ServerSentinel.GUI
 				default:
 					return;
 			}
+		}
+
+		///<summary>Tests the edited sensor in the background and shows the result; a test that runs is cancelled.</summary>
+		private void toolStripButtonRunTest_Click( object sender, EventArgs e )
+		{
+			if( _mThreadedCheck != null )
+			{
+				AbortTest();
+				return;
+			}
+
+			SetTestInProgress( true );
+			_mThreadedCheck = new ThreadedSensorCheck( this, Sensor, ThreadCheckResultBehaviour.Show );
+			_mThreadedCheck.CheckPerformed += OnCheckPerformed;
+			_mThreadedCheck.Start();
 		}
 
 		///<summary>Cancels a running sensor test and resets the task toolbar.</summary>

@@ -32,6 +32,7 @@ using DataModel = Cysaren.DataModel;
 using DevExpress.Xpf.Core;
 using NHibernate;
 using Jam.Reflection;
+using Jam;
 
 namespace Cysaren.ServerSentinel.GUI
 {

@@ -223,7 +223,7 @@ namespace Cysaren.ServerSentinel.GUI
 							var notificationEventArgs = new NotificationEventArgs(
 								MainWindowResources.Notification_ExportSuccessful_Header,
 								MainWindowResources.Notification_ExportSuccessful_Message.FormatString(path),
-								NotificationType.Info);
+								NotificationType.Information);
 
 							RaiseNotification(notificationEventArgs);
 						}
@@ -286,7 +286,7 @@ namespace Cysaren.ServerSentinel.GUI
 						var notificationEventArgs = new NotificationEventArgs(
 							MainWindowResources.Notification_ImportSuccessful_Header,
 							MainWindowResources.Notification_ImportSuccessful_Message.FormatString(path),
-							NotificationType.Info);
+							NotificationType.Information);
 
 						RaiseNotification(notificationEventArgs);
 					}

@@ -91,6 +91,20 @@ namespace Cysaren.ServerSentinel.GUI.Controls
         }
 
         /// <summary>
+        /// Stops the service if it runs and starts it again, so it reads the new port.
+        /// </summary>
+        private void RestartSentinelService()
+        {
+            var timeout = TimeSpan.FromMinutes(1);
+            m_SctrlSentinelService.Refresh();
+            if (m_SctrlSentinelService.Status != ServiceControllerStatus.Stopped)
+            {
+                Jam.ServiceProcess.ServiceControllerExtensions.Stop(m_SctrlSentinelService, timeout);
+            }
+            Jam.ServiceProcess.ServiceControllerExtensions.Start(m_SctrlSentinelService, timeout);
+        }
+
+        /// <summary>
         /// Clean up any resources being used.
         /// </summary>
         protected override void Dispose(bool disposing)

@@ -10,6 +10,7 @@ using Jam.Shell;
 namespace Cysaren.ServerSentinel.GUI.DbSettings
 {
     using Resources = Cysaren.ServerSentinel.GUI.Properties.Resources; // the folder namespace GUI.Resources would hide the class
+    using Configuration = Cysaren.DataModel.DbSettings.Configuration; // the namespace GUI.Configuration would hide the class
 	/// <summary>
 	/// Settings panel for a local database file; a chosen path that does not exist yet is created
 	/// when validity is read.

@@ -103,9 +103,9 @@ namespace Cysaren.ServerSentinel.GUI.HelperForms
             this.buttonOk = new System.Windows.Forms.Button();
             this.tabControl = new System.Windows.Forms.TabControl();
             this.tabPageGeneral = new System.Windows.Forms.TabPage();
-            this.userControlConditionOptions = new Cysaren.ServerSentinel.GUI.HelperForms.UserControlConditionOptions();
+            this.userControlConditionOptions = new Cysaren.ServerSentinel.GUI.UserControlConditionOptions();
             this.tabPageEvaluation = new System.Windows.Forms.TabPage();
-            this.userControlConditionEdit = new Cysaren.ServerSentinel.GUI.HelperForms.UserControlConditionEdit();
+            this.userControlConditionEdit = new Cysaren.ServerSentinel.GUI.UserControlConditionEdit();
             this.tabPageExclusionTime = new System.Windows.Forms.TabPage();
             this.tableLayoutPanelExclusionTime = new System.Windows.Forms.TableLayoutPanel();
             this._userControlExcludeTimes = new Cysaren.DataModel.Time.UserControlEditExclusionTimes();

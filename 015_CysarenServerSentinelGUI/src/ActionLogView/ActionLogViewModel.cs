@@ -47,7 +47,7 @@ namespace Cysaren.ServerSentinel.GUI.ActionLogView
                             var confirmation = new ConfirmationEventArgs(
                                 ActionLogViewResources.Notification_ConfirmDeleteAll_Caption,
                                 ActionLogViewResources.Notification_ConfirmDeleteAll_Message,
-                                NotificationType.Message);
+                                NotificationType.Question);
                             RaiseNotification(confirmation);
                             // Result is read right after raising the notification, so the handler
                             // must fill it in before returning. Anything other than true,
@@ -166,7 +166,7 @@ namespace Cysaren.ServerSentinel.GUI.ActionLogView
             var confirmation = new ConfirmationEventArgs(
                 ActionLogViewResources.Notification_ConfirmDeleteAll_Caption,
                 ActionLogViewResources.Notification_ConfirmDelete_Message,
-                NotificationType.Message);
+                NotificationType.Question);
             RaiseNotification(confirmation);
             var result = confirmation.Result;
             if (result == true)

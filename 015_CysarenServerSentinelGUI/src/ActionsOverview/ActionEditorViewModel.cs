@@ -9,7 +9,7 @@ namespace Cysaren.ServerSentinel.GUI.ActionsOverview
 	using DataModel.Attributes;
 	using DataModel.Service;
 	using Jam.Diagnostics.Logging;
-	using ExtensionMethods.IntPtrExtensions;
+	using ExtensionMethods;
 	using Jam.FeatureToggling;
 	using Cysaren.ServerSentinel.GUI.NotificationService;
 	using Sensors;

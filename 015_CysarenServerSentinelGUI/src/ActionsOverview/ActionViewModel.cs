@@ -183,7 +183,7 @@ namespace Cysaren.ServerSentinel.GUI.ActionsOverview
              ActionRepositoryChangedEventArgs pEventArgs)
         {
             // Only updates are handled; added or removed actions leave this view model unchanged.
-            if (pEventArgs.Action != RepositoryChangedAction.Updated)
+            if (pEventArgs.Action != RepositoryChangedAction.Update)
             {
                 return;
             }

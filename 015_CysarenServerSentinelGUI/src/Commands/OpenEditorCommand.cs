@@ -20,6 +20,7 @@ using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows;
 using Action = Cysaren.ServerSentinel.Actions.Action;
+using Condition = Cysaren.ServerSentinel.Conditions.Condition;
 
 namespace Cysaren.ServerSentinel.GUI.Commands
 {

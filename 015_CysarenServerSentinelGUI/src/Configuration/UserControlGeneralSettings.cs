@@ -193,7 +193,7 @@ namespace Cysaren.ServerSentinel.GUI.Configuration
             }
             else if ( radioButtonSystemTray.Checked )
             {
-               return Cysaren.DevExpressComponents.Behaviors.CloseOperation.SystemTray;
+               return Cysaren.DevExpressComponents.Behaviors.CloseOperation.Minimize;
             }
             else
             {
@@ -215,7 +215,7 @@ namespace Cysaren.ServerSentinel.GUI.Configuration
                   radioButtonAsk.Checked = true;
                   break;
 
-               case Cysaren.DevExpressComponents.Behaviors.CloseOperation.SystemTray:
+               case Cysaren.DevExpressComponents.Behaviors.CloseOperation.Minimize:
                   radioButtonSystemTray.Checked = true;
                   break;
 

@@ -496,7 +496,7 @@ namespace Cysaren.ServerSentinel.GUI.Configuration
         tabPageGeneralSettings.UseVisualStyleBackColor = true;
 
         // userControlGeneralSettings
-        userControlGeneralSettings.DefaultCloseOperation = CloseOperation.None;
+        userControlGeneralSettings.DefaultCloseOperation = CloseOperation.Close;
         resources.ApplyResources( userControlGeneralSettings, "userControlGeneralSettings" );
         helpProvider.SetHelpKeyword( userControlGeneralSettings, "Settings.html" );
         helpProvider.SetHelpNavigator( userControlGeneralSettings, HelpNavigator.Topic );

@@ -121,7 +121,7 @@ namespace Cysaren.ServerSentinel.GUI.Controls {
         private void HardwareDeviceRepositoryOnChanged(object sender, HardwareDeviceRepositoryChangedEventArgs e) {
             UpdateConfiguration();
 
-            if (e.Action != RepositoryChangedAction.Removed) {
+            if (e.Action != RepositoryChangedAction.Delete) {
                 return;
             }
 

@@ -42,7 +42,7 @@ namespace Cysaren.ServerSentinel.GUI.Controls {
 
       // Only an exact match on the declared type counts here; a List of triggers or a derived
       // collection type does not match.
-      if (metadata.PropertyType == typeof(ICollection<TriggerBase>)) {
+      if (metadata.PropertyType == typeof(ICollection<Cysaren.ServerSentinel.Sensors.TriggerBase>)) {
         return element.FindResource("RowTemplate_TriggerProperty") as DataTemplate;
       }
 

@@ -22,8 +22,8 @@ namespace Cysaren.ServerSentinel.GUI.HardwareObjectsOverview {
         /// </summary>
         public string TypeDisplayName { get { return Device.GetType().GetDisplayName(); } }
 
-        private readonly System.Collections.ObjectModel.ObservableCollection<Cysaren.ServerSentinel.GUI.HardwareObjectsOverview.ReferencingObjectViewModel> referencingObjectsField = new System.Collections.ObjectModel.ObservableCollection<Cysaren.ServerSentinel.GUI.HardwareObjectsOverview.ReferencingObjectViewModel>();
-        public System.Collections.ObjectModel.ObservableCollection<Cysaren.ServerSentinel.GUI.HardwareObjectsOverview.ReferencingObjectViewModel> ReferencingObjects { get { return referencingObjectsField; } }
+        private readonly System.Collections.ObjectModel.ObservableCollection<Cysaren.ServerSentinel.GUI.ReferencingObjectViewModel> referencingObjectsField = new System.Collections.ObjectModel.ObservableCollection<Cysaren.ServerSentinel.GUI.ReferencingObjectViewModel>();
+        public System.Collections.ObjectModel.ObservableCollection<Cysaren.ServerSentinel.GUI.ReferencingObjectViewModel> ReferencingObjects { get { return referencingObjectsField; } }
          #region Constructor(s)
          public HardwareDeviceViewModel(Cysaren.ServerSentinel.Devices.IDevice pDevice, System.Collections.Generic.IEnumerable<Cysaren.DataModel.Interfaces.IDescriptive> pReferencingObjects) {
              this.deviceField = pDevice;

@@ -120,7 +120,7 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview
 			// all work on the same rows.
 			var itemsToDelete = pParameter.ToList();
 
-			var confirmation = new ConfirmationEventArgs(notificationType: NotificationType.Confirmation,
+			var confirmation = new ConfirmationEventArgs(notificationType: NotificationType.Question,
 				caption: BaseViewModelResources.Confirmation_Delete_Caption,
 				message: GetDeleteConfirmationMessage(itemsToDelete));
 
@@ -190,7 +190,7 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview
 
 			var notification = new CustomActionsEventArgs(caption: BaseViewModelResources.Confirmation_DeleteGroupContent_Caption.FormatString(pSensorGroup.Name),
 				message: BaseViewModelResources.Confirmation_DeleteGroupContent_Message,
-				notificationType: NotificationType.Confirmation);
+				notificationType: NotificationType.Question);
 
 			notification.Actions.Add(new CustomAction(() => { result = DeleteGroupOperation.DeleteContent; },
 				BaseViewModelResources.Confirmation_DeleteGroupContent_DeleteContentAction_Caption));
@@ -209,7 +209,7 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview
 		private Boolean ConfirmDeleteOperationAsync(Sensor pSensor, IEnumerable<Sensor> pDependencies)
 		{
 			String dependencyNames = pDependencies.Select(dependecy => " ● " + dependecy.Name + " (" + dependecy.ParentGroup.Name + ")").ToString(Environment.NewLine);
-			var confirmation = new ConfirmationEventArgs(BaseViewModelResources.Confirmation_Delete_Caption, BaseViewModelResources.Confirmation_DeleteDependency_Message.FormatString(pSensor.Name, dependencyNames), NotificationType.Confirmation);
+			var confirmation = new ConfirmationEventArgs(BaseViewModelResources.Confirmation_Delete_Caption, BaseViewModelResources.Confirmation_DeleteDependency_Message.FormatString(pSensor.Name, dependencyNames), NotificationType.Question);
 
 			RaiseNotification(confirmation);
 

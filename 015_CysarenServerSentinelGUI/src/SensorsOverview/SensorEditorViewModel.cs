@@ -25,6 +25,7 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview
    using Conditions;
    using Cysaren.DataModel.CodeGeneration;
    using Sensors;
+   using Condition = Cysaren.ServerSentinel.Conditions.Condition;
 
    public class SensorEditorViewModel : ObservableObject, INotify
    {

@@ -33,7 +33,7 @@ namespace Cysaren.ServerSentinel.Persistence
         private static readonly TimeSpan ConfigurationTimeout = TimeSpan.FromSeconds(120d);
         private static readonly string ConfigurationCachePath = Path.Combine(ApplicationSettings.CommonApplicationDataPath, "");
         private static readonly ILog Logger = LogManager.GetLogger(typeof(PersistenceProvider));
-        private static readonly string ConfigurationPathInstance = Path.Combine(ApplicationSettings.CommonApplicationDataConfigurationPath, "DbSettings.xml");
+        private static readonly string ConfigurationPathInstance = Path.Combine(ApplicationSettings.CommonApplicationDataConfigurationPath, "");
 
         #endregion
 

@@ -18,6 +18,7 @@ namespace Cysaren.ServerSentinel.GUI.Editors.Conditions {
     using JetBrains.Annotations;
     using UI.Controls.ListViewDragDrop;
     using Action = Cysaren.ServerSentinel.Actions.Action;
+    using Condition = Cysaren.ServerSentinel.Conditions.Condition;
     using ListControl = System.Windows.Controls.ListBox;
     using ListItemControl = System.Windows.Controls.ListBoxItem;
     using Windows = System.Windows.Controls;

@@ -225,7 +225,7 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview.DataView
         {
             // None keeps the chart's default legend marker. Every other value gets a custom Path
             // template.
-            if (pLegendMarker == LegendMarker.None) return;
+            if (pLegendMarker == LegendMarker.Default) return;
             var visualTree = new FrameworkElementFactory(typeof(Path));
             visualTree.SetValue(Path.DataProperty, GetLegendMarkerGeometry(pLegendMarker));
             // These bindings resolve against the legend item's data context, so the custom shape

@@ -125,9 +125,20 @@ namespace Cysaren.ServerSentinel.Service
 				attempt++;
 				// A fresh configuration instance is created on every attempt, so each retry tests
 				// the connection with newly built settings.
-				WatchConfig config = WatchConfig.CreateInstance(false);
+				bool connected;
+				try
+				{
+					connected = WatchConfig.CreateInstance(false).CheckConnection();
+				}
+				catch (Exception ex)
+				{
+					// Building the session factory already connects (NHibernate reads the database's
+					// keywords), so an unreachable database can throw here; it counts as a failed attempt.
+					logger.Error("Unable to set up the database access.", ex);
+					connected = false;
+				}
 
-				if (config.CheckConnection())
+				if (connected)
 				{
 					break;
 				}
