@@ -70,6 +70,23 @@ namespace Cysaren.ServerSentinel.GUI.DbSettings
 				settingsValid = flag;
 				return flag;
 			}
+			set
+			{
+				// As with the other databases, the events fire only on a change of state.
+				if (settingsValid == value)
+				{
+					return;
+				}
+				settingsValid = value;
+				if (value)
+				{
+					settingsChangedValid?.Invoke(this, new SettingsChangedEventArgs());
+				}
+				else
+				{
+					settingsChangedInvalid?.Invoke(this, new SettingsChangedEventArgs());
+				}
+			}
 		}
 
 		public bool CreateEnabled

@@ -42,6 +42,17 @@ namespace Cysaren.ServerSentinel.GUI.ActionsOverview
 
 		private Sensor _sensorContext;
 
+		/// <summary>
+		/// Edits the given action; the help topic comes from its SentinelObjectAttribute.
+		/// </summary>
+		public ActionEditorViewModel(Action pAction)
+		{
+			_action = pAction ?? throw new ArgumentNullException(nameof(pAction));
+			_helpTopic = pAction.GetType().GetCustomAttribute<SentinelObjectAttribute>()?.HelpUrl;
+			_saveCommand = new DelegateCommand(SaveActionCommand_Executed, null);
+			_testCommand = new AsyncDelegateCommand(TestActionCommand_Executed, CanExecuteTestCommand);
+		}
+
 		public Condition ConditionContext
 		{
 			get { return _conditionContext; }

@@ -13,7 +13,7 @@ namespace Cysaren.ServerSentinel.GUI.Behaviors
         protected override void OnAttached()
         {
             this.AssociatedObject.PreviewKeyDown +=
-                this.AssociatedObject_PreviewKeyDown;
+                AssociatedObject_PreviewKeyDown;
 
             base.OnAttached();
         }
@@ -21,7 +21,7 @@ namespace Cysaren.ServerSentinel.GUI.Behaviors
         protected override void OnDetaching()
         {
             this.AssociatedObject.PreviewKeyDown -=
-                this.AssociatedObject_PreviewKeyDown;
+                AssociatedObject_PreviewKeyDown;
 
             base.OnDetaching();
         }

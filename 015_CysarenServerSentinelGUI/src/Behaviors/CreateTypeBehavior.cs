@@ -138,12 +138,12 @@ namespace Cysaren.ServerSentinel.GUI.Behaviors
 			_typesItemCache = new List<BarButtonItem>();
 			_recentlyCreatedItems = new BarSubItem
 			                        {
-				                        Content = CreateTypeBehaviorResources.RecentlyCreated,
+				                        Content = CreateTypeBehaviorResources.Button_RecentlyCreated_Content,
 				                        IsVisible = false
 			                        };
 			_recentlyCreatedItems.Items.Add(new BarStaticItem
 			                                {
-				                                Content = CreateTypeBehaviorResources.Empty,
+				                                Content = CreateTypeBehaviorResources.Label_Empty_Content,
 				                                IsEnabled = false
 			                                });
 			_recentlyCreatedItems.SetValue(RibbonControl.AllowAddingToToolbarProperty, false);

@@ -11,7 +11,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Jam.ComponentModel;
 using Cysaren.ExtensionMethods;
-using Cysaren.Properties;
+using Cysaren.ServerSentinel.GUI.Properties;
 using Cysaren.ServerSentinel.Sensors;
 using Cysaren.UI.Commands;
 using Jam.Utils;
@@ -211,7 +211,7 @@ namespace Cysaren.ServerSentinel.GUI.Controls
 		{
 			var retval = new ListItem
 			{
-				Header = Cysaren.Properties.Resources.TemplateVariableContext_CreateToolStripMenuItems_User_templates,
+				Header = Properties.Resources.TemplateVariableContext_CreateToolStripMenuItems_User_templates,
 			};
 
 			foreach (var p in UserTextTemplateList.Instance)

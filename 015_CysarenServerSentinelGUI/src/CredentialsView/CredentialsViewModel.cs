@@ -70,7 +70,7 @@ namespace Cysaren.ServerSentinel.GUI.CredentialsView
 
 			var confirmation = new ConfirmationEventArgs(CredentialsViewResources.Confirmation_Delete_Caption,
 				CredentialsViewResources.Confirmation_Delete_Message.FormatString(credentialViewModels.Count),
-				NotificationType.OkCancel);
+				NotificationType.Question);
 
 			RaiseNotification(confirmation);
 

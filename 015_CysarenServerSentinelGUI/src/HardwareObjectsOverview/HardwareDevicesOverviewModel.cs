@@ -39,7 +39,7 @@ namespace Cysaren.ServerSentinel.GUI.HardwareObjectsOverview
 
         public static IEnumerable<Type> DeviceTypes
         {
-            get { return InstanceFactory.GetAvailableTypesForBaseType(typeof(DeviceBase)); }
+            get { return WatchConfig.InstanceFactory.GetAvailableTypesForBaseType(typeof(DeviceBase)); }
         }
 
         public string Name

@@ -1923,5 +1923,15 @@ namespace Cysaren.ServerSentinel.GUI.Properties {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string TemplateVariableContext_CreateToolStripMenuItems_User_templates {
+            get {
+                return ResourceManager.GetString("TemplateVariableContext_CreateToolStripMenuItems_User_templates", resourceCulture);
+            }
+        }
+        
     }
 }

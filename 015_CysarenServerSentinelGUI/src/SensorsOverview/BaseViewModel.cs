@@ -120,9 +120,9 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview
 			// all work on the same rows.
 			var itemsToDelete = pParameter.ToList();
 
-			var confirmation = new ConfirmationEventArgs(notificationType: NotificationType.Question,
-				caption: BaseViewModelResources.Confirmation_Delete_Caption,
-				message: GetDeleteConfirmationMessage(itemsToDelete));
+			var confirmation = new ConfirmationEventArgs(pType: NotificationType.Question,
+				pCaption: BaseViewModelResources.Confirmation_Delete_Caption,
+				pMessage: GetDeleteConfirmationMessage(itemsToDelete));
 
 			this.RaiseNotification(confirmation);
 
@@ -188,14 +188,14 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview
 		{
 			DeleteGroupOperation result = DeleteGroupOperation.Cancel;
 
-			var notification = new CustomActionsEventArgs(caption: BaseViewModelResources.Confirmation_DeleteGroupContent_Caption.FormatString(pSensorGroup.Name),
-				message: BaseViewModelResources.Confirmation_DeleteGroupContent_Message,
-				notificationType: NotificationType.Question);
+			var notification = new CustomActionsEventArgs(pCaption: BaseViewModelResources.Confirmation_DeleteGroupContent_Caption.FormatString(pSensorGroup.Name),
+				pMessage: BaseViewModelResources.Confirmation_DeleteGroupContent_Message,
+				pType: NotificationType.Question);
 
 			notification.Actions.Add(new CustomAction(() => { result = DeleteGroupOperation.DeleteContent; },
 				BaseViewModelResources.Confirmation_DeleteGroupContent_DeleteContentAction_Caption));
 
-			notification.Actions.Add(new CustomAction(() => { result = DeleteGroupOperation.DeleteGroupOnly; },
+			notification.Actions.Add(new CustomAction(() => { result = DeleteGroupOperation.MoveContent; },
 				BaseViewModelResources.Confirmation_DeleteGroupContent_DeleteGroupOnlyAction_Caption,
 				BaseViewModelResources.Confirmation_DeleteGroupContent_DeleteGroupOnlyAction_Description));
 			RaiseNotification(notification);

@@ -236,7 +236,7 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview
                // A check exception is recorded as Failed with its inner exception, and any other
                // exception as Error.
                this.Sensor.SensorData.Exception = sensorCheckException.InnerException;
-               this.Sensor.SensorData.StatusFlag = SensorStatus.Failed;
+               this.Sensor.SensorData.StatusFlag = SensorStatus.ERROR;
             }
             catch (Exception exception)
             {

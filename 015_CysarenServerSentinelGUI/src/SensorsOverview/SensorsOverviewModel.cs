@@ -27,6 +27,7 @@ using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Configuration;
 using Cysaren.ServerSentinel.Database;
 using Cysaren.ServerSentinel.GUI.SensorsOverview.SensorsView;
+using Condition = Cysaren.ServerSentinel.Conditions.Condition;
 
 namespace Cysaren.ServerSentinel.GUI.SensorsOverview
 {
@@ -868,7 +869,7 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview
         private SensorGroup GetParentGroupForNewItem()
         {
             SensorGroup lParentGroup = this.GroupRepository.Single ( pSensorGroup => pSensorGroup.Guid == SensorGroup.RootGuid );
-            if ( Equals ( this.FocusedViewModel, this.SensorsViewModel ) && this.SensorsViewModel.ViewType == ViewType.List )
+            if ( Equals ( this.FocusedViewModel, this.SensorsViewModel ) && this.SensorsViewModel.ViewType == ViewType.Table )
             {
                 GroupViewModel lFocusGroupViewModel = this.SensorsViewModel.SelectedItem as GroupViewModel;
                 if ( lFocusGroupViewModel != null )
@@ -1016,7 +1017,7 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview
                     {
                         this.AddViewModel ( lElement, pElementFunc, pViewModelFunc, pDictionary );
                     }
-                    else if ( pArgs.Action == RepositoryChangedAction.Move )
+                    else if ( pArgs.Action == RepositoryChangedAction.Delete )
                     {
                         this.RemoveViewModel ( lElement, pViewModelFunc, pDictionary );
                     }

@@ -40,6 +40,31 @@ namespace Jam.ServiceModel
 		#endregion
 
 		/// <summary>
+		/// Applies the attribute of the contract (or of its callback contract) of <paramref name="pEndpoint"/> to it, for
+		/// runtimes that do not take contract behaviours from attributes (Mono): adds it to the contract's behaviours and
+		/// replaces the serializers now, since such a runtime builds the operations' formatters before it calls the
+		/// contract behaviours. Called by <see cref="ServiceHost{T}"/> and <see cref="WCFClientChannelFactory"/>
+		/// before the host opens or the channel is created.
+		/// </summary>
+		public static void ApplyTo(ServiceEndpoint pEndpoint)
+		{
+			if (pEndpoint == null)
+				throw new ArgumentNullException(nameof(pEndpoint));
+			ContractDescription lContract = pEndpoint.Contract;
+			var lAttribute = lContract.Behaviors.Find<NetDataContractSerializerAttribute>() ?? Find(lContract.ContractType) ?? Find(lContract.CallbackContractType);
+			if (lAttribute == null)
+				return;
+			if (!lContract.Behaviors.Contains(lAttribute))
+				lContract.Behaviors.Add(lAttribute);
+			ReplaceSerializers(lContract);
+		}
+
+		private static NetDataContractSerializerAttribute Find(Type pContractType)
+		{
+			return pContractType == null ? null : (NetDataContractSerializerAttribute)GetCustomAttribute(pContractType, typeof(NetDataContractSerializerAttribute));
+		}
+
+		/// <summary>
 		/// Puts a NetDataContractSerializer behaviour in place of the DataContractSerializer behaviour of each operation.
 		/// </summary>
 		private static void ReplaceSerializers(ContractDescription pContract)

@@ -1,5 +1,6 @@
 // Stand-in for the maker's framework, Jam.ServiceModel.ServiceHost<T>: a typed System.ServiceModel.ServiceHost.
 using System;
+using System.ServiceModel.Description;
 
 namespace Jam.ServiceModel
 {
@@ -21,6 +22,16 @@ namespace Jam.ServiceModel
 		/// </summary>
 		public ServiceHost(T pSingleton, params Uri[] pBaseAddresses) : base(pSingleton, pBaseAddresses)
 		{
+		}
+
+		/// <summary>
+		/// Applies the <see cref="NetDataContractSerializerAttribute"/> of the endpoints' contracts before the runtime is built.
+		/// </summary>
+		protected override void OnOpening()
+		{
+			base.OnOpening();
+			foreach (ServiceEndpoint lEndpoint in Description.Endpoints)
+				NetDataContractSerializerAttribute.ApplyTo(lEndpoint);
 		}
 	}
 }

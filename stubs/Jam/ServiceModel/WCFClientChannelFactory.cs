@@ -46,6 +46,7 @@ namespace Jam.ServiceModel
 			ChannelFactory<TInterface> lFactory = pCallback == null || pCallback is CallBackDummy
 				? new ChannelFactory<TInterface>(pServiceHost.CreateBinding(lTimeout), lAddress)
 				: new DuplexChannelFactory<TInterface>(new InstanceContext(pCallback), pServiceHost.CreateBinding(lTimeout), lAddress);
+			NetDataContractSerializerAttribute.ApplyTo(lFactory.Endpoint);
 			pServiceHost.Own(lFactory);
 			Stopwatch lWatch = Stopwatch.StartNew();
 			while (true)

@@ -11,6 +11,7 @@ namespace Cysaren.ServerSentinel.GUI.Editors.Conditions {
         String,
         Time,
         TimeSpan,
+        Boolean,
 
     }
 }

@@ -1,6 +1,6 @@
 namespace Cysaren.ServerSentinel.GUI.SensorsOverview.DataView {
     using DevExpress.Xpf.Grid;
-    using Cysaren.DevExpress;
+    using Cysaren.DevExpressComponents.Controls;
     using Jam.Observables;
     using System;
     using System.Xml.Serialization;

@@ -39,7 +39,7 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview.DataView
 		private static void OnCustomDrawCrosshair(object pSender, CustomDrawCrosshairEventArgs e)
 		{
 			ChartControl chart = (ChartControl)pSender;
-			XYDiagram2D diagram = (XYDiagram2D)chart.Diagram;
+			DevExpress.Xpf.Charts.XYDiagram2D diagram = (DevExpress.Xpf.Charts.XYDiagram2D)chart.Diagram;
 
 			AutomaticDateTimeScaleOptions dateOptions = (AutomaticDateTimeScaleOptions)diagram.AxisX.DateTimeScaleOptions;
 			AggregateFunction agg = dateOptions.AggregateFunction;

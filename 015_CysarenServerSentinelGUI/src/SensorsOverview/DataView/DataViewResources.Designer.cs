@@ -63,11 +63,27 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview.DataView {
             }
         }
                 /// <summary>
+        ///   Looks up a localized string similar to Size [{0}].
+        /// </summary>
+        internal static string AxisYTitle_Size {
+            get {
+                return ResourceManager.GetString("AxisYTitle_Size", resourceCulture);
+            }
+        }
+                /// <summary>
         ///   Looks up a localized string similar to Temperature.
         /// </summary>
         internal static string AxisYTitle_Temperature {
             get {
                 return ResourceManager.GetString("AxisYTitle_Temperature", resourceCulture);
+            }
+        }
+                /// <summary>
+        ///   Looks up a localized string similar to Time [{0}].
+        /// </summary>
+        internal static string AxisYTitle_Time {
+            get {
+                return ResourceManager.GetString("AxisYTitle_Time", resourceCulture);
             }
         }
                 /// <summary>

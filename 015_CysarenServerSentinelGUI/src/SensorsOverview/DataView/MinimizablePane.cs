@@ -4,6 +4,7 @@ using DevExpress.Xpf.Charts;
 using Cysaren.ExtensionMethods;
 using System.Linq;
 using Cysaren.ServerSentinel.GUI.Commands;
+using Cysaren.UI.Commands;
 
 namespace Cysaren.ServerSentinel.GUI.SensorsOverview.DataView
 {
@@ -119,9 +120,9 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview.DataView
         /// </summary>
         public MinimizablePane()
         {
-            pMaximizeCommand = new CommandDelegate(HandleMaximize);
-            pMinimizeCommand = new CommandDelegate(HandleMinimize);
-            pRestoreCommand = new CommandDelegate(HandleNormalize);
+            pMaximizeCommand = new DelegateCommand(HandleMaximize);
+            pMinimizeCommand = new DelegateCommand(HandleMinimize);
+            pRestoreCommand = new DelegateCommand(HandleNormalize);
         }
 
         #endregion

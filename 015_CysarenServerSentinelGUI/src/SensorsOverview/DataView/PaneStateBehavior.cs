@@ -36,7 +36,7 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview.DataView
 			#endregion static
 
 			private readonly ChartControl mChart;
-			private readonly XYDiagram2D mDiagram;
+			private readonly DevExpress.Xpf.Charts.XYDiagram2D mDiagram;
 			private readonly FrameworkElement mLegend;
 			private readonly Grid mGrid;
 			private readonly Pane mPane;
@@ -56,7 +56,7 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview.DataView
 				this.mPane = pPane;
 				// These casts need the pane to sit directly in an XYDiagram2D inside a
 				// ChartControl. Any other parent throws InvalidCastException.
-				this.mDiagram = (XYDiagram2D)pPane.Parent;
+				this.mDiagram = (DevExpress.Xpf.Charts.XYDiagram2D)pPane.Parent;
 				this.mChart = (ChartControl)this.mDiagram.Parent;
 				this.mLegend = this.mChart.Legend;
 				// The pane's Grid.Row is used against this grid's RowDefinitions, so the pane must

@@ -10,7 +10,7 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview.DataView {
   /// </summary>
   public class SizeUnitConverterFactory : IValueConverter {
     public object Convert(object pValue, Type pTargetType, object pParameter, CultureInfo pCulture) {
-      var aByteUnit = (pValue as ByteUnit?) ?? ByteUnit.GiByte;
+      var aByteUnit = (pValue as ByteUnit?) ?? ByteUnit.GigaByte;
       return new ByteUnitConverter(aByteUnit);
     }
 

@@ -39,7 +39,7 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview.GroupsView {
         /// leaves the matching property null rather than failing the type initializer.
         /// </summary>
         static GroupEditViewModel() {
-            Image iconDesktop = GroupIcon.Desktop.GetIcon(Jam.Utils.IconSize.x32);
+            Image iconDesktop = GroupIcon.Client.GetIcon(Jam.Utils.IconSize.x32);
             if (iconDesktop == null) {
                 IconDesktop = null;
             } else {

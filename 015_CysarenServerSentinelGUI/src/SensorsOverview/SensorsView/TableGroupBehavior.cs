@@ -216,17 +216,17 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview.SensorsView {
             SensorViewModel lRow = pRow as SensorViewModel;
             if (lRow != null && pPropertyName.EndsWith(ExtensionMethods.TExtensions.GetPropertyName<SensorViewModel, string>(lRow, x => x.CheckInterval), StringComparison.Ordinal)) {
                 switch (lRow.TriggerType) {
-                    case TriggerType.IntervalTrigger:
+                    case TriggerType.Simple:
                         // Assumes TriggerType IntervalTrigger means the sensor has at least one
                         // interval trigger; First throws otherwise.
                         TimeSpan iTi = lRow.Sensor.Triggers.OfType<IntervalTrigger>().First().Interval;
 
                         return this.toIntervalString(iTi);
-                    case TriggerType.DailyTrigger:
+                    case TriggerType.Daily:
                         return SensorsViewResources.CustomColumnGroupHeader_Daily;
-                    case TriggerType.WeeklyTrigger:
+                    case TriggerType.Weekly:
                         return SensorsViewResources.CustomColumnGroupHeader_Weekly;
-                    case TriggerType.MonthlyTrigger:
+                    case TriggerType.Monthly:
                         // Other trigger types fall through to the generic caption below.
                         return SensorsViewResources.CustomColumnGroupHeader_Monthly;
                 }

@@ -277,6 +277,9 @@ namespace Cysaren.ServerSentinel.Service
 			// are saved here.
 			PerformRetrospectiveArchiving();
 			ServiceHostManager.Instance.StopHost();
+			// The configuration test host is stopped with the agent master, so a stop frees both ports.
+			serverSentinelNamedPipeService?.CloseSafely();
+			serverSentinelNamedPipeService = null;
 
 			logger.InfoFormat("{0} stopped gracefully", "ServerSentinelService");
 		}
