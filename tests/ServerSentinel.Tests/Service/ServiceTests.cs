@@ -26,6 +26,15 @@ using Xunit;
 namespace ServerSentinel.Tests.Service
 {
 	/// <summary>
+	/// The service, WatchConfig and the database settings are one per process: these tests run
+	/// alone, after the tests that run in parallel.
+	/// </summary>
+	[CollectionDefinition("WatchConfig", DisableParallelization = true)]
+	public class WatchConfigCollection
+	{
+	}
+
+	/// <summary>
 	/// The service (S1–S4), started and stopped as `ServerSentinelServiceHost.exe /noservice` does
 	/// (ServerSentinelService.StartFromConsole / StopFromConsole), each test on its own SQLite database.
 	/// </summary>
