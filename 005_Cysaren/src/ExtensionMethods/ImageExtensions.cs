@@ -29,5 +29,13 @@ namespace Cysaren.ExtensionMethods
                 return lResult;
             }
         }
+
+        /// <summary>
+        /// The image as a WPF image source (see <see cref="ToBitmapImage"/>).
+        /// </summary>
+        public static BitmapSource ToBitmapSource(this Image pImage)
+        {
+            return pImage.ToBitmapImage();
+        }
     }
 }

@@ -62,6 +62,11 @@ namespace Cysaren.ExtensionMethods
             return ResourceProviderExtensions.GetIcon(pMember, pSize);
         }
 
+        public static Image GetIcon(this Enum pValue, IconSize pSize)
+        {
+            return ResourceProviderExtensions.GetIcon(pValue, pSize);
+        }
+
         public static bool IsAttributeDefined<TAttribute>(this MemberInfo pMember, bool pInherit) where TAttribute : Attribute
         {
             return pMember.IsDefined(typeof(TAttribute), pInherit);
@@ -114,6 +119,23 @@ namespace Cysaren.ExtensionMethods
                 default:
                     return false;
             }
+        }
+
+        /// <summary>
+        /// True for the integral types (also when nullable).
+        /// </summary>
+        public static bool IsInteger(this Type pType)
+        {
+            return pType.IsNumeric() && !pType.IsDecimal();
+        }
+
+        /// <summary>
+        /// True for the floating-point and decimal types (also when nullable).
+        /// </summary>
+        public static bool IsDecimal(this Type pType)
+        {
+            var lType = Nullable.GetUnderlyingType(pType) ?? pType;
+            return lType == typeof(float) || lType == typeof(double) || lType == typeof(decimal);
         }
 
         /// <summary>

@@ -105,7 +105,7 @@ namespace Cysaren.ServerSentinel
             get; set;
         }
 
-        public virtual void OnPropertyChanged(String pPropertyName)
+        public virtual void OnPropertyChanged([System.Runtime.CompilerServices.CallerMemberName] String pPropertyName = null)
         {
             // While IgnorePropertyChange is true, no PropertyChanged event is raised at all.
             if (IgnorePropertyChange) { return; }

@@ -29,7 +29,7 @@ namespace Cysaren.ServerSentinel.Actions
     [JoinedSubclass(0, ExtendsType = typeof(Action))]
     [Key(1, Column = "Action_Id")]
     [SentinelObject(HelpUrl = "Actions_SnmpAction.html")]
-    [TypeCategory(ActionCategory.SNMP)]
+    [TypeCategory(ActionCategory.Network)]
     [DataContract]
     public class ActionSnmp : Action, IHasSnmpV3Credential, ISnmpConfig
     {

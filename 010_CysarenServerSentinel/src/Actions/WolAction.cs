@@ -21,7 +21,7 @@ namespace Cysaren.ServerSentinel.Actions
 	[JoinedSubclass(ExtendsType = typeof(Action))]
 	[Key(Column = "Action_Id")]
 	[SentinelObject(HelpUrl = "Actions_WoL.html")]
-	[TypeCategory(ActionCategory.ClientManagement)]
+	[TypeCategory(ActionCategory.Network)]
 	[DataContract]
 	public class WolAction : Action
 	{

@@ -29,7 +29,7 @@ namespace Cysaren.ServerSentinel.Sensors
 {
     [SentinelObject(HelpUrl = "Sensors_SnmpRequestSensor.html")]
     [JoinedSubclass(0, ExtendsType = typeof(SnmpSensor))]
-    [TypeCategory(Cysaren.ServerSentinel.Group.SensorCategory.DeviceHealth)]
+    [TypeCategory(Cysaren.ServerSentinel.Group.SensorCategory.Network)]
     [DataContract]
     [Key(1, Column = "SnmpSensor_Id")]
     public class SnmpRequestSensor : SnmpSensor, IHasSnmpV3Credential, IProvideInitialSetup, ISnmpConfig

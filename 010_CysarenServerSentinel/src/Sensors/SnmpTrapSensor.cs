@@ -36,7 +36,7 @@ namespace Cysaren.ServerSentinel.Sensors {
     [JoinedSubclass(0, ExtendsType = typeof(SnmpSensor))]
     [Key(1, Column = "SnmpSensor_Id")]
     [SentinelObject(HelpUrl = "Sensors_SnmpTrapSensor.html", TestButtonEnabled = true)]
-    [TypeCategory(SensorCategory.Other)]
+    [TypeCategory(SensorCategory.None)]
     [DataContract]
     public class SnmpTrapSensor : SnmpSensor, IEventbasedSensor {
 

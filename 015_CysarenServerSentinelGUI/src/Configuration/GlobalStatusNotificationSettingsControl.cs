@@ -101,7 +101,7 @@ namespace Cysaren.ServerSentinel.GUI.Configuration
          bool useSignalLights = useSignalLightsCheckBox.Checked;
          // The sensor choice only matters when lights are on and the mode is not
          // ACTIVE_CONNECTION_STATE.
-         bool showModeOfNotification = useSignalLights && (GlobalNotificationMode)modeEnumComboBox.SelectedEnum != GlobalNotificationMode.ACTIVE_CONNECTION_STATE;
+         bool showModeOfNotification = useSignalLights && (GlobalNotificationMode)modeEnumComboBox.SelectedEnum != GlobalNotificationMode.AllSensors;
          modeEnumComboBox.Enabled = useSignalLights;
          sensorCheckedListBox.Enabled = showModeOfNotification;
          selectAllButton.Enabled = showModeOfNotification;
@@ -111,7 +111,7 @@ namespace Cysaren.ServerSentinel.GUI.Configuration
 
       private void LabelModeOfNotificationEnum_SelectedIndexChanged(object sender, EventArgs e)
       {
-         bool showModeOfNotification = (GlobalNotificationMode)modeEnumComboBox.SelectedEnum != GlobalNotificationMode.ACTIVE_CONNECTION_STATE;
+         bool showModeOfNotification = (GlobalNotificationMode)modeEnumComboBox.SelectedEnum != GlobalNotificationMode.AllSensors;
          sensorCheckedListBox.Enabled = showModeOfNotification;
          selectAllButton.Enabled = showModeOfNotification;
          selectNoneButton.Enabled = showModeOfNotification;

@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using NHibernate.Linq;
 using Cysaren.DataModel.Interfaces;
+using Cysaren.ExtensionMethods;
 using Jam.Observables;
 using Cysaren.ServerSentinel.GUI.Commands;
 using Cysaren.ServerSentinel.Net;

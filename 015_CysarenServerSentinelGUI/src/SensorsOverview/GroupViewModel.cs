@@ -225,7 +225,7 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview
 
     /// <summary>
     /// Recomputes totals from scratch on every call, so repeated calls are harmless. Direct sensor
-    /// children count only when in the State state and holding a status; subgroups contribute their
+    /// children count only when in the Activated state and holding a status; subgroups contribute their
     /// own totals, so counts roll up through any depth. Example: two OK sensors plus a subgroup
     /// with 1 OK and 1 Error give Ok=3, Error=1.
     /// </summary>
@@ -233,7 +233,7 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview
     {
       var singleStatusCounts =
         Children.OfType<SensorViewModel>().
-          Where(x => x.State == SensorState.State && x.LastStatus.HasValue).
+          Where(x => x.State == SensorState.Activated && x.LastStatus.HasValue).
           Select(x => x.LastStatus).GroupBy(x => x).
           ToDictionary(x => x.Key, x => x.Count());
 

@@ -12,6 +12,7 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using Jam.Diagnostics.Logging;
 using Jam.Observables;
+using Jam.Collections;
 using Cysaren.ServerSentinel.Conditions;
 using Cysaren.ServerSentinel.GUI.Commands;
 using Cysaren.ServerSentinel.GUI.NotificationService;

@@ -161,12 +161,12 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview
                     // The set drops an item equal to one already received, so repeated data does
                     // not add rows.
                     mReceivedSensorData.Add(lInterface.GenerateInterface());
-                    IEnumerable<dynamic> lDataSource = ClassFactory.GetClasses(mReceivedSensorData);
+                    IEnumerable<dynamic> lDataSource = ReflectionHelper.ToExpandoObject(mReceivedSensorData);
                     // A new list is assigned on every item because the collection is not
                     // observable; only replacing it raises ReceivedSensorData and refreshes the
                     // grid.
                     ReceivedSensorData = new List<object>(lDataSource);
-                    ColumnHeaderCollection = GridLayoutBuilder.CreateGridLayout(mReceivedSensorData, lGridView);
+                    ColumnHeaderCollection = ReflectionHelper.GetColumnInfoCollection(mReceivedSensorData, lGridView);
                 }));
             }
             else
@@ -175,7 +175,7 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview
                 {
                     mReceivedSensorData.Add(pSensorData);
                     ReceivedSensorData = new List<object>(mReceivedSensorData);
-                    ColumnHeaderCollection = GridLayoutBuilder.CreateGridLayout(mReceivedSensorData, lGridView);
+                    ColumnHeaderCollection = ReflectionHelper.GetColumnInfoCollection(mReceivedSensorData, lGridView);
                 }));
             }
         }

@@ -177,6 +177,24 @@ namespace Jam.Observables
 		}
 
 		/// <summary>
+		/// Raises PropertyChanged for the property <paramref name="pProperty"/> names, which changed from
+		/// <paramref name="pOldValue"/> to <paramref name="pNewValue"/>.
+		/// </summary>
+		protected void OnPropertyChanged<T>(Expression<Func<T>> pProperty, T pOldValue, T pNewValue)
+		{
+			if (!Equals(pOldValue, pNewValue))
+				OnPropertyChanged(GetPropertyName(pProperty));
+		}
+
+		/// <summary>
+		/// Raises PropertyChanged with an empty property name: bound views read every property anew.
+		/// </summary>
+		public void OnAllPropertiesChanged()
+		{
+			OnPropertyChanged(string.Empty);
+		}
+
+		/// <summary>
 		/// Raises PropertyChanging for <paramref name="pPropertyName"/> (the calling property when omitted).
 		/// </summary>
 		protected virtual void OnPropertyChanging([CallerMemberName] string pPropertyName = null)

@@ -35,6 +35,14 @@ namespace Jam.Utils
 		}
 
 		/// <summary>
+		/// Converts a number (or its text) of any type to a long, with the invariant culture.
+		/// </summary>
+		public static long ToInt64(this object pValue)
+		{
+			return Convert.ToInt64(pValue, System.Globalization.CultureInfo.InvariantCulture);
+		}
+
+		/// <summary>
 		/// Serializes <paramref name="pObject"/> (which must be serializable) with the binary formatter;
 		/// null gives an empty array.
 		/// </summary>

@@ -43,6 +43,20 @@ namespace Jam.Utils
 		public StringSplitOptions TextStringSplitOptions { get; set; }
 
 		/// <summary>
+		/// Whether <see cref="Add"/> adds an entry that the list holds already (true by default).
+		/// </summary>
+		public bool AllowDuplicates { get; set; } = true;
+
+		/// <summary>
+		/// Adds <paramref name="pEntry"/>, unless duplicates are not allowed and the list holds it already.
+		/// </summary>
+		public new void Add(string pEntry)
+		{
+			if (AllowDuplicates || !Contains(pEntry))
+				base.Add(pEntry);
+		}
+
+		/// <summary>
 		/// The separators a text of entries is split at (those given to the constructor that splits a text).
 		/// </summary>
 		public string[] Separators { get; set; }

@@ -19,19 +19,28 @@ namespace Jam.Utils
 		#region Bytes
 
 		/// <summary>
-		/// Formats <paramref name="pBytes"/> bytes as <paramref name="pOptions"/> say.
+		/// Formats <paramref name="pBytes"/> bytes in a suitable unit with two decimals.
 		/// </summary>
-		public static FormattedObject FormatByte(long pBytes, FormattingOptions<ByteUnit> pOptions)
+		public static FormattedObject FormatByte(this long pBytes)
 		{
-			return Format(pBytes, (int)pOptions.TargetUnit, pOptions.Mode, pOptions.NumberOfDecimals, pOptions.CustomThreshold, cByteSteps, cByteUnitStrings, typeof(ByteUnit));
+			return FormatByte(pBytes, new FormattingOptions<ByteUnit>());
+		}
+
+		/// <summary>
+		/// Formats <paramref name="pBytes"/> bytes as <paramref name="pOptions"/> say; the unit enum
+		/// <typeparamref name="TUnit"/> counts from bytes (0) up in steps of 1024, as <see cref="ByteUnit"/> does.
+		/// </summary>
+		public static FormattedObject FormatByte<TUnit>(this long pBytes, FormattingOptions<TUnit> pOptions) where TUnit : struct
+		{
+			return Format(pBytes, Convert.ToInt32(pOptions.TargetUnit), pOptions.Mode, pOptions.NumberOfDecimals, pOptions.CustomThreshold, cByteSteps, cByteUnitStrings, typeof(ByteUnit));
 		}
 
 		/// <summary>
 		/// Formats <paramref name="pBytes"/> bytes in the unit <paramref name="pUnit"/> with two decimals.
 		/// </summary>
-		public static FormattedObject FormatByte(long pBytes, ByteUnit pUnit)
+		public static FormattedObject FormatByte<TUnit>(this long pBytes, TUnit pUnit) where TUnit : struct, Enum
 		{
-			return FormatByte(pBytes, new FormattingOptions<ByteUnit>(FormattingMode.Manual, 2) { TargetUnit = pUnit });
+			return FormatByte(pBytes, new FormattingOptions<TUnit>(FormattingMode.Manual, 2) { TargetUnit = pUnit });
 		}
 
 		#endregion
@@ -39,19 +48,28 @@ namespace Jam.Utils
 		#region Time
 
 		/// <summary>
-		/// Formats <paramref name="pMilliseconds"/> milliseconds as <paramref name="pOptions"/> say.
+		/// Formats <paramref name="pMilliseconds"/> milliseconds in a suitable unit with two decimals.
 		/// </summary>
-		public static FormattedObject FormatTime(long pMilliseconds, FormattingOptions<TimeUnit> pOptions)
+		public static FormattedObject FormatTime(this long pMilliseconds)
 		{
-			return Format(pMilliseconds, (int)pOptions.TargetUnit, pOptions.Mode, pOptions.NumberOfDecimals, pOptions.CustomThreshold, cTimeSteps, cTimeUnitStrings, typeof(TimeUnit));
+			return FormatTime(pMilliseconds, new FormattingOptions<TimeUnit>());
+		}
+
+		/// <summary>
+		/// Formats <paramref name="pMilliseconds"/> milliseconds as <paramref name="pOptions"/> say; the unit enum
+		/// <typeparamref name="TUnit"/> counts from milliseconds (0) up, as <see cref="TimeUnit"/> does.
+		/// </summary>
+		public static FormattedObject FormatTime<TUnit>(this long pMilliseconds, FormattingOptions<TUnit> pOptions) where TUnit : struct
+		{
+			return Format(pMilliseconds, Convert.ToInt32(pOptions.TargetUnit), pOptions.Mode, pOptions.NumberOfDecimals, pOptions.CustomThreshold, cTimeSteps, cTimeUnitStrings, typeof(TimeUnit));
 		}
 
 		/// <summary>
 		/// Formats <paramref name="pMilliseconds"/> milliseconds in the unit <paramref name="pUnit"/> with two decimals.
 		/// </summary>
-		public static FormattedObject FormatTime(long pMilliseconds, TimeUnit pUnit)
+		public static FormattedObject FormatTime<TUnit>(this long pMilliseconds, TUnit pUnit) where TUnit : struct, Enum
 		{
-			return FormatTime(pMilliseconds, new FormattingOptions<TimeUnit>(FormattingMode.Manual, 2) { TargetUnit = pUnit });
+			return FormatTime(pMilliseconds, new FormattingOptions<TUnit>(FormattingMode.Manual, 2) { TargetUnit = pUnit });
 		}
 
 		#endregion

@@ -5,6 +5,7 @@ namespace Cysaren.DataModel.Sensors {
   /// </summary>
   public enum LifetimeOperation {
     PullData,
-    EventCollector
+    EventCollector,
+    Manual
     }
   }

@@ -18,6 +18,16 @@ namespace Cysaren.ServerSentinel.Conditions
         CHANGED,
         NOT_CHANGED,
         YOUNGER,
-        OLDER
+        OLDER,
+        IsSet,
+        IsNotSet,
+        IsEmpty,
+        IsNotEmpty,
+        Times_LT,
+        Times_LE,
+        Times_GT,
+        Times_GE,
+        Boolean_Equals,
+        Boolean_NotEquals
     }
 }

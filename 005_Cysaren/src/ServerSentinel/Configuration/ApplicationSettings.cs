@@ -27,6 +27,7 @@ namespace Cysaren.ServerSentinel.Configuration
         private const string cProductFolder = "ServerSentinel";
         private const string cConfigurationFolder = "Configuration";
         private const string cServiceProgram = "ServerSentinelServiceHost.exe";
+        private const string cProductHelpName = "Server_Sentinel";
 
         #endregion
 
@@ -107,11 +108,19 @@ namespace Cysaren.ServerSentinel.Configuration
         }
 
         /// <summary>
+        /// Data folder of the current user (GUI settings, logs, start-up profile).
+        /// </summary>
+        public static string ApplicationDataPath
+        {
+            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), cCompanyFolder, cProductFolder); }
+        }
+
+        /// <summary>
         /// Settings files of the current user (GUI settings).
         /// </summary>
         public static string ApplicationDataConfigurationPath
         {
-            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), cCompanyFolder, cProductFolder, cConfigurationFolder); }
+            get { return Path.Combine(ApplicationDataPath, cConfigurationFolder); }
         }
 
         /// <summary>
@@ -207,6 +216,51 @@ namespace Cysaren.ServerSentinel.Configuration
         public static void InitializeTrial()
         {
             Jam.Trial.Instance?.ToString();
+        }
+
+        /// <summary>
+        /// Help file of the program (compiled HTML help) in <see cref="ApplicationBasePath"/>.
+        /// </summary>
+        public static string HelpFilePath
+        {
+            get { return Path.Combine(ApplicationBasePath, cProductHelpName + ".chm"); }
+        }
+
+        /// <summary>
+        /// Manual of the program as PDF in <see cref="ApplicationBasePath"/>.
+        /// </summary>
+        public static string PdfHelpFilePath
+        {
+            get { return Path.Combine(ApplicationBasePath, cProductHelpName + ".pdf"); }
+        }
+
+        /// <summary>
+        /// Milliseconds the GUI waits for the service (start, stop, answers) before it gives up.
+        /// </summary>
+        public static int MaximumWaitTime { get; set; } = 60000;
+
+        /// <summary>
+        /// True for a version sold under another brand, which shows the program's own icon and about dialog.
+        /// </summary>
+        public static bool IsBrandingVersion
+        {
+            get { return false; }
+        }
+
+        /// <summary>
+        /// Mail address of the support.
+        /// </summary>
+        public static string EMailAddress
+        {
+            get { return Jam.JamUtilsCore.CoreObject.ProductMailAddress; }
+        }
+
+        /// <summary>
+        /// Web site of the program.
+        /// </summary>
+        public static string ApplicationUrl
+        {
+            get { return PublisherUrl; }
         }
 
         /// <summary>

@@ -387,6 +387,14 @@ namespace Cysaren.ServerSentinel.GUI.Editors.Conditions {
             Actions.ForEach(x => x.AcceptChanges());
         }
 
+        /// <summary>
+        /// Checks the action rows; a row without an action reports its error through
+        /// ActionControl.ErrorsChangedEvent.
+        /// </summary>
+        public void Validate() {
+            AcceptChanges();
+        }
+
         public ICollection<ActionControl> Actions {
             get {
                 return (ICollection<ActionControl>)GetValue(ActionsProperty);

@@ -117,6 +117,19 @@ namespace Cysaren.ServerSentinel.GUI.Editors.Conditions
             FocusableProperty.OverrideMetadata(typeof(ConditionsControl), new FrameworkPropertyMetadata(false));
         }
 
+        /// <summary>
+        /// Starts with no entries; the entries are built once DataType, Conditions and
+        /// AvailableActions are set, and the errors of their action rows are collected here.
+        /// </summary>
+        public ConditionsControl()
+        {
+            m_ErrorEmitters = new HashSet<Control>();
+            m_DeleteCommand = new UI.Commands.DelegateCommand<ConditionControl>(DeleteCondition);
+            ConditionControls = new ObservableCollection<ConditionControl>();
+            ConditionControls.CollectionChanged += OnConditionsChanged;
+            AddHandler(ActionControl.ErrorsChangedEvent, new RoutedEventHandler(HandleActionControlErrorChangedEvent));
+        }
+
         #endregion
         #region Events
 
@@ -137,13 +150,13 @@ namespace Cysaren.ServerSentinel.GUI.Editors.Conditions
             switch (pPosition)
             {
                 case InsertPosition.Simple:
-                    condition.Criterion = new BinaryCriterion("StatusFlag", BinaryOperator.Equals, SensorStatus.Online);
+                    condition.Criterion = new BinaryCriterion(new PropertyOperand("StatusFlag"), BinaryOperator.Equality, new ConstantOperand(SensorStatus.OK));
                     break;
                 case InsertPosition.Complex:
                     // The count is read before the new condition is added, so the first complex
                     // condition is numbered 1, the second 2, and so on.
                     condition.Name = Properties.Resources.Condition_Header_Complex.FormatStringInv(Conditions.Count + 1);
-                    condition.Criterion = new ConditionalCriterion(ConditionalOperator.Or, new Criterion[] { new BinaryCriterion("StatusFlag", BinaryOperator.Equals, new ConstantOperand(SensorStatus.Online)) });
+                    condition.Criterion = new ConditionalCriterion(ServerSentinel.Conditions.ConditionalOperator.Or, new Criterion[] { new BinaryCriterion(new PropertyOperand("StatusFlag"), BinaryOperator.Equality, new ConstantOperand(SensorStatus.OK)) });
                     break;
                 case InsertPosition.True:
                     condition.Name = Properties.Resources.Condition_Header_ExecuteAlways;

@@ -47,6 +47,16 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview.SensorsView
         public ICommand CreateRemoteDesktopConnectionCommand => createRemoteDesktopConnectionCommand;
         public ObservableCollection<CombinedSensorStateStatus> FilterStatuses => filterStatuses;
         //===========================================================================
+        public SensorsViewModel(Persistence.ISensorRepository pSensorRepository, Persistence.IGroupRepository pGroupRepository)
+            : base(pSensorRepository, pGroupRepository)
+        {
+            goUpCommand = new DelegateCommand(ExecuteUpLevel);
+            checkNowCommand = new AsyncDelegateCommand<RowViewModelBase>(ExecuteCheckNowAsync, CanCheckNow);
+            createRemoteDesktopConnectionCommand = new DelegateCommand<RowViewModelBase>(ExecuteCreateRemoteConnection, CanCreateRemoteConnection);
+            openCommand = new DelegateCommand<RowViewModelBase>(ExecuteOpen);
+            filterStatuses = new ObservableCollection<CombinedSensorStateStatus>();
+        }
+        //===========================================================================
         public GroupViewModel GroupViewModel
         {
             get { return groupViewModel; }
@@ -165,12 +175,12 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview.SensorsView
                     // The token only stops the task from starting; sensor.Execute itself ignores
                     // it. The IsCancellationRequested check below is what discards a result the
                     // user cancelled.
-                    await Task.Run(() => sensor.Execute(true, testMode: false, userInitiated: true), cancellationTokenSource.Token);
+                    await Task.Run(() => sensor.Execute(true), cancellationTokenSource.Token);
                     if (cancellationTokenSource.Token.IsCancellationRequested)
                         return;
                     // The check result is persisted only when the check was not cancelled and did
                     // not throw.
-                    Sensor.PersistCheckResult(sensor.SensorData, persistSensorTest: false);
+                    Sensor.PersistCheckResult(sensor.SensorData, false);
                 }
                 catch (Exception exception)
                 {

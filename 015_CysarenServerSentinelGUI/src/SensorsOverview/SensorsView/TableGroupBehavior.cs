@@ -55,7 +55,7 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview.SensorsView {
                                   IntervalGroupHeaders pKey, string pHeader) {
                 // Start equal to stop is allowed but then Includes can never match.
                 if (pIntervalStart > pIntervalStop) 
-                    throw new Cysaren.InvalidArgumentException(string.Format(CultureInfo.CurrentCulture,
+                    throw new Jam.InvalidArgumentException(string.Format(CultureInfo.CurrentCulture,
                             "{0} is greater than {1} ", nameof(pIntervalStart), nameof(pIntervalStop)));
 
                 this._intervalStart = pIntervalStart;

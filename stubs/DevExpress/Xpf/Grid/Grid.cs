@@ -400,12 +400,12 @@ namespace DevExpress.Xpf.Grid
 			return null;
 		}
 
-		public bool IsMasterRowExpanded(int rowHandle)
+		public bool IsMasterRowExpanded(int rowHandle, object descriptor = null)
 		{
 			return false;
 		}
 
-		public void CollapseMasterRow(int rowHandle)
+		public void CollapseMasterRow(int rowHandle, object descriptor = null)
 		{
 		}
 
