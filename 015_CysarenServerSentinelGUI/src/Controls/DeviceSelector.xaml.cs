@@ -56,6 +56,18 @@ namespace Cysaren.ServerSentinel.GUI.Controls {
                     FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
         }
 
+        /// <summary>
+        /// The create command takes the device type to add; the list follows the hardware device
+        /// repository until the control is unloaded.
+        /// </summary>
+        public DeviceSelector() {
+            _createCommand = new UI.Commands.DelegateCommand<Type>(Add);
+            _editCommand = new UI.Commands.DelegateCommand(EditExecuted, CanExecuteEdit);
+
+            WatchConfig.Instance.HardwareDeviceRepository.Changed += HardwareDeviceRepositoryOnChanged;
+            Unloaded += OnUnloaded;
+        }
+
         private IDevice _createdWidget;
 
         /// <summary>

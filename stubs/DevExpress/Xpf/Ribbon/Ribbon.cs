@@ -154,7 +154,14 @@ namespace DevExpress.Xpf.Ribbon
 	/// </summary>
 	public class BackstageButtonItem : BackstageItemBase
 	{
-		public System.Windows.Input.ICommand Command { get; set; }
+		public static readonly DependencyProperty CommandProperty =
+			DependencyProperty.Register("Command", typeof(System.Windows.Input.ICommand), typeof(BackstageButtonItem));
+
+		public System.Windows.Input.ICommand Command
+		{
+			get { return (System.Windows.Input.ICommand)GetValue(CommandProperty); }
+			set { SetValue(CommandProperty, value); }
+		}
 
 		public object CommandParameter { get; set; }
 
