@@ -19,6 +19,11 @@ namespace Cysaren.ServerSentinel.Sensors
             this.Property(i => i.AllocatedSize);
             this.Property(i => i.DirectoryCount);
             this.Property(i => i.FileCount);
+            // SizeSensorData, the unmapped base class, has its values stored here.
+            this.Property(i => i.Size);
+            this.Property(i => i.CreationTime);
+            this.Property(i => i.LastAccess);
+            this.Property(i => i.LastWrite);
         }
 
         #endregion

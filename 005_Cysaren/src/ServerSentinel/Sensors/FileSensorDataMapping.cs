@@ -17,6 +17,11 @@ namespace Cysaren.ServerSentinel.Sensors
             this.Property(m => m.ContentNumeric);
             // Capped at 1024 characters in the column definition.
             this.Property(m => m.Extension, p => p.Length(1024));
+            // SizeSensorData, the unmapped base class, has its values stored here.
+            this.Property(m => m.Size);
+            this.Property(m => m.CreationTime);
+            this.Property(m => m.LastAccess);
+            this.Property(m => m.LastWrite);
         }
     }
 }
