@@ -283,7 +283,7 @@ namespace Cysaren.ServerSentinel.Sensors
 		public virtual void SetupInitialValues()
 		{
 			Host = Environment.MachineName;
-			Path = Directory.GetDirectoryRoot(Environment.GetFolderPath(Environment.SpecialFolder.System));
+			Path = Directory.GetDirectoryRoot(Environment.GetFolderPath(Environment.SpecialFolder.System) + System.IO.Path.DirectorySeparatorChar);
 		}
 		#endregion
 		
