@@ -33,7 +33,8 @@ namespace LumiSoft.Net.DNS.Client
 
 		/// <summary>
 		/// IP addresses of the DNS servers to ask, in order; the next one is asked only when the previous
-		/// one does not answer. Null or empty: the name servers this machine is configured with.
+		/// one does not answer. Null or empty: the name servers this machine is configured with. A server
+		/// is asked on port 53, or on the port given after its IPv4 address ("127.0.0.1:12053").
 		/// </summary>
 		public static string[] DnsServers { get; set; }
 
@@ -130,7 +131,7 @@ namespace LumiSoft.Net.DNS.Client
 		/// </summary>
 		private static LookupClient GetLookupClient()
 		{
-			IPAddress[] lServers = ParseServers(DnsServers);
+			IPEndPoint[] lServers = ParseServers(DnsServers);
 			if (!UseDnsCache)
 				return new LookupClient(CreateOptions(lServers, false));
 
@@ -146,7 +147,7 @@ namespace LumiSoft.Net.DNS.Client
 			}
 		}
 
-		private static LookupClientOptions CreateOptions(IPAddress[] pServers, bool pUseCache)
+		private static LookupClientOptions CreateOptions(IPEndPoint[] pServers, bool pUseCache)
 		{
 			// No servers given: DnsClient resolves the ones this machine is configured with.
 			LookupClientOptions lOptions = pServers.Length == 0 ? new LookupClientOptions() : new LookupClientOptions(pServers);
@@ -160,17 +161,23 @@ namespace LumiSoft.Net.DNS.Client
 			return lOptions;
 		}
 
-		private static IPAddress[] ParseServers(string[] pServers)
+		private static IPEndPoint[] ParseServers(string[] pServers)
 		{
-			List<IPAddress> lResult = new List<IPAddress>();
+			List<IPEndPoint> lResult = new List<IPEndPoint>();
 			if (pServers == null)
 				return lResult.ToArray();
 
 			foreach (string lServer in pServers)
 			{
+				// One colon: an IPv4 address with its port (an IPv6 address has at least two colons).
+				string lAddressText = (lServer ?? string.Empty).Trim();
+				string[] lParts = lAddressText.Split(':');
+				int lPort = 53;
+				if (lParts.Length == 2 && !int.TryParse(lParts[1], out lPort))
+					continue;
 				IPAddress lAddress;
-				if (!string.IsNullOrWhiteSpace(lServer) && IPAddress.TryParse(lServer.Trim(), out lAddress))
-					lResult.Add(lAddress);
+				if (IPAddress.TryParse(lParts.Length == 2 ? lParts[0] : lAddressText, out lAddress))
+					lResult.Add(new IPEndPoint(lAddress, lPort));
 			}
 			return lResult.ToArray();
 		}
