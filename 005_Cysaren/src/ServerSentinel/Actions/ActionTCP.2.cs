@@ -47,8 +47,8 @@ namespace Cysaren.ServerSentinel.Actions
         private const string _TcpActionPortKey = "TcpActionPort";
         private int _TcpActionPort = 80;
         /// <summary>
-        /// Marker for a script line that only sleeps; StringList also splits on it, so it must keep
-        /// the trailing '|' that PerformTCPActions splits on.
+        /// Marker for a script line that only sleeps; it must keep the trailing '|' that
+        /// PerformTCPActions splits on.
         /// </summary>
         private const string _DelayKeyword = "Perform delay for|";
         private const int _DefaultReadDelay = 250;
@@ -140,9 +140,8 @@ namespace Cysaren.ServerSentinel.Actions
         [Browsable( false )]
         public virtual StringCollectionEx StringList
         {
-            // Splits on new lines and on the delay marker, so a marker line comes back as its
-            // remaining digits, not as "Perform delay for|1000".
-            get { return new StringCollectionEx( _Commands, new[] { Environment.NewLine, _DelayKeyword }, StringSplitOptions.None ); }
+            // Splits on new lines only, so a marker line comes back whole, as "Perform delay for|1000".
+            get { return new StringCollectionEx( _Commands, new[] { Environment.NewLine }, StringSplitOptions.None ); }
         }
 
         /// <summary>
