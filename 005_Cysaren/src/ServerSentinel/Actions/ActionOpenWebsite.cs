@@ -93,10 +93,10 @@ namespace Cysaren.ServerSentinel.Actions
 				using (var httpClient = new HttpHelper())
 				{
 					httpClient.Timeout = TimeSpan.FromMinutes(1);
-					// Blocks on .Result until the response headers arrive, for at most the
-					// one-minute timeout. The body is never read; the empty using only disposes
-					// the response.
-					using (var response = httpClient.GetAsync(new Uri(url), HttpCompletionOption.ResponseHeadersRead).Result)
+					// Blocks until the response headers arrive, for at most the one-minute timeout;
+					// GetResult throws the request's own exception. The body is never read; the empty
+					// using only disposes the response.
+					using (var response = httpClient.GetAsync(new Uri(url), HttpCompletionOption.ResponseHeadersRead).GetAwaiter().GetResult())
 					{
 					}
 				}
