@@ -45,7 +45,7 @@ namespace ServerSentinel.Tests.Service
 		/// A fresh folder with an empty Libraries folder and a SQLite database holding the root group,
 		/// opened as the service opens it (WatchConfig.CreateInstance).
 		/// </summary>
-		private static WatchConfig CreateDatabase(out string pFolder)
+		internal static WatchConfig CreateDatabase(out string pFolder)
 		{
 			pFolder = Path.Combine(Path.GetTempPath(), "service-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(Path.Combine(pFolder, "Libraries"));
@@ -72,7 +72,7 @@ namespace ServerSentinel.Tests.Service
 		/// A new activated FileSensor checked every second (Sensor has no constructor: its rules and
 		/// triggers are set as Sensor.CopyTo sets them). Without a path its check reports WARNING.
 		/// </summary>
-		private static FileSensor NewSensor(WatchConfig pConfig, string pName)
+		internal static FileSensor NewSensor(WatchConfig pConfig, string pName)
 		{
 			var lSensor = new FileSensor { Name = pName, ParentGroup = pConfig.GroupRepository.Single(), State = SensorState.Activated, Timestamp = DateTime.Now };
 			lSensor.Rules = new ObservableCollection<Condition>();
@@ -112,7 +112,7 @@ namespace ServerSentinel.Tests.Service
 			}
 		}
 
-		private static void WaitFor(Func<bool> pCondition, string pWhat)
+		internal static void WaitFor(Func<bool> pCondition, string pWhat)
 		{
 			Stopwatch lWatch = Stopwatch.StartNew();
 			while (!pCondition())
