@@ -8,6 +8,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.ServiceProcess;
+using System.Threading;
 
 namespace Jam.ServiceProcess
 {
@@ -53,16 +54,19 @@ namespace Jam.ServiceProcess
 			using (var lStream = new FileStream(lLockFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
 			using (var lReader = new StreamReader(lStream))
 				lText = lReader.ReadToEnd().Trim();
-			if (!int.TryParse(lText, out lPid))
-				return 0;
+			return int.TryParse(lText, out lPid) && IsRunning(lPid) ? lPid : 0;
+		}
+
+		private static bool IsRunning(int pPid)
+		{
 			try
 			{
-				using (Process lProcess = Process.GetProcessById(lPid))
-					return lProcess.HasExited ? 0 : lPid;
+				using (Process lProcess = Process.GetProcessById(pPid))
+					return !lProcess.HasExited;
 			}
 			catch (ArgumentException)
 			{
-				return 0;
+				return false;
 			}
 		}
 
@@ -130,7 +134,8 @@ namespace Jam.ServiceProcess
 		}
 
 		/// <summary>
-		/// Ends the service process with SIGTERM, on which mono-service stops the service.
+		/// Ends the service process with SIGTERM, on which mono-service stops the service, and waits up to
+		/// 30 seconds until the process has ended (mono-service removes the lock file before that).
 		/// </summary>
 		internal static void Stop(string pServiceName)
 		{
@@ -138,6 +143,8 @@ namespace Jam.ServiceProcess
 			if (lPid > 0)
 				using (Process lKill = Process.Start(new ProcessStartInfo("kill", lPid.ToString()) { UseShellExecute = false }))
 					lKill.WaitForExit();
+			for (int i = 0; lPid > 0 && i < 300 && IsRunning(lPid); i++)
+				Thread.Sleep(100);
 		}
 	}
 }

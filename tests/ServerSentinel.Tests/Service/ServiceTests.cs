@@ -216,7 +216,7 @@ namespace ServerSentinel.Tests.Service
 		}
 
 		[Fact]
-		public void S4_HousekeepingPurgesActionLogAndDeletedSensors()
+		public void S4_HousekeepingPurgesActionLogSensorDataAndDeletedSensors()
 		{
 			WatchConfig lConfig = CreateDatabase(out string lFolder);
 			FileSensor lKept = NewSensor(lConfig, "kept");
@@ -228,18 +228,91 @@ namespace ServerSentinel.Tests.Service
 			{
 				foreach (int lDaysAgo in new[] { ApplicationSettings.ActionLogPurgeInterval + 1, 0 })
 					lSession.Save(new ActionLog { SensorName = "kept", ActionName = lDaysAgo.ToString(), CreationTime = DateTime.Now.AddDays(-lDaysAgo) });
+				foreach (int lDaysAgo in new[] { Settings.Database.PurgeOlderThanXDays + 1, 0 })
+				{
+					SensorData lData = lKept.CreateSensorData();
+					lData.CheckTime = DateTime.Now.AddDays(-lDaysAgo);
+					// The setter is internal; Sensor.SensorData sets the origin so.
+					typeof(SensorData).GetProperty(nameof(SensorData.DataOrigin)).SetValue(lData, lKept);
+					lSession.Save(lData);
+				}
 				lTransaction.Commit();
 			}
 			lConfig.SensorRepository.Delete(lDeleted);
 
+			// The jobs the service schedules daily (QuartzScheduler), in their order.
 			new ActionLogPurgeJob().Execute(null).Wait();
+			new SensorDataPurgeJob().Execute(null).Wait();
 			new DeleteSensorsJob().Execute(null).Wait();
 
 			Assert.Equal("0", ActionLogRepository.Get().Single().ActionName);
+			Assert.True(SavedData(lKept).Single().CheckTime > DateTime.Now.AddDays(-1));
 			var lSensors = new SensorRepository(lConfig.SessionFactory);
 			lSensors.Initialize();
 			Assert.Equal(lKept.Guid, lSensors.Single().Guid);
 			Assert.Null(lSensors.Get(typeof(FileSensor), lDeleted.Id));
+		}
+
+		/// <summary>Runs the built service exe with pArgs, as a user does, and returns its exit code.</summary>
+		private static int RunServiceExe(string pArgs)
+		{
+			// The test assembly's folder is tests/ServerSentinel.Tests/bin; the service is built into the repo's bin.
+			string lExe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "bin", "ServerSentinelServiceHost.exe");
+			using (Process lProcess = Process.Start(new ProcessStartInfo("mono", "\"" + Path.GetFullPath(lExe) + "\" " + pArgs) { UseShellExecute = false }))
+			{
+				lProcess.WaitForExit();
+				return lProcess.ExitCode;
+			}
+		}
+
+		/// <summary>
+		/// The pid of the started service, once it handles SIGTERM: mono-service writes its lock file (the
+		/// stand-in's Running) before it has run OnStart and set up its signal handlers (SIGTERM, 15, is bit 14 of SigCgt).
+		/// </summary>
+		private static int StartedServicePid(string pServices)
+		{
+			int lPid = int.Parse(File.ReadAllText(Path.Combine(pServices, ApplicationSettings.ServiceName + ".lock")).Trim());
+			WaitFor(() => (Convert.ToUInt64(File.ReadAllLines("/proc/" + lPid + "/status").Single(l => l.StartsWith("SigCgt:")).Substring(7).Trim(), 16) & (1UL << 14)) != 0, "the service's SIGTERM handler");
+			return lPid;
+		}
+
+		[Fact]
+		public void S6_ServiceManagerStopsTheServiceWhileItRetriesItsDatabase()
+		{
+			// The service-manager stand-in (Jam.ServiceProcess) keeps its registrations in a folder of the test's own.
+			string lServices = Path.Combine(Path.GetTempPath(), "services-" + Guid.NewGuid().ToString("N"));
+			Environment.SetEnvironmentVariable("JAM_SERVICES_DIR", lServices);
+			int lPid = 0;
+			try
+			{
+				Assert.Equal(0, RunServiceExe("-install"));
+				Assert.Equal(0, RunServiceExe("-start"));
+				// No database settings are stored (their file name is hidden), so the service retries its connection.
+				lPid = StartedServicePid(lServices);
+
+				// The GUI's restart (Jam.ServiceProcess.ServiceControllerExtensions): Stop returns once the process has ended.
+				Jam.ServiceProcess.ServiceControllerExtensions.Stop(ApplicationSettings.ServiceController, TimeSpan.FromMinutes(1));
+				Assert.Throws<ArgumentException>(() => Process.GetProcessById(lPid));
+				Jam.ServiceProcess.ServiceControllerExtensions.Start(ApplicationSettings.ServiceController, TimeSpan.FromMinutes(1));
+				lPid = StartedServicePid(lServices);
+
+				Assert.Equal(0, RunServiceExe("-uninstall"));
+				Assert.Throws<ArgumentException>(() => Process.GetProcessById(lPid));
+				Assert.False(Jam.ServiceProcess.Service.IsServiceInstalled(ApplicationSettings.ServiceName));
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("JAM_SERVICES_DIR", null);
+				// A service the test failed to stop does not outlive it.
+				try
+				{
+					if (lPid > 0)
+						Process.GetProcessById(lPid).Kill();
+				}
+				catch (ArgumentException)
+				{
+				}
+			}
 		}
 	}
 }

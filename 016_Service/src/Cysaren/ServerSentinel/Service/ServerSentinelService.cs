@@ -250,7 +250,8 @@ namespace Cysaren.ServerSentinel.Service
 			Thread.Sleep(150);
 
 			// Create service worker thread and return immediately, since OnStart() needs to finish quickly
-			new Thread(new ThreadStart(ServiceWorkerProc)).Start();
+			// (a background thread: a stopped service's process ends also while it still retries the database connection)
+			new Thread(new ThreadStart(ServiceWorkerProc)) { IsBackground = true }.Start();
 		}
 
 		// ----------------------------------------------------------------------
@@ -274,8 +275,9 @@ namespace Cysaren.ServerSentinel.Service
 			}
 
 			// Runs after the worker pool has stopped, so no worker writes conditions while they
-			// are saved here.
-			PerformRetrospectiveArchiving();
+			// are saved here. A service stopped while it still retries the database has nothing to save.
+			if (WatchConfig.InstanceAvailable)
+				PerformRetrospectiveArchiving();
 			ServiceHostManager.Instance.StopHost();
 			// The configuration test host is stopped with the agent master, so a stop frees both ports.
 			serverSentinelNamedPipeService?.CloseSafely();
