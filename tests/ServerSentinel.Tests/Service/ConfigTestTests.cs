@@ -120,5 +120,75 @@ namespace ServerSentinel.Tests.Service
 				File.Delete(lFile);
 			}
 		}
+
+		/// <summary>
+		/// Collects the sensor data the service publishes, as the GUI's ConfigTestCallback hands it on.
+		/// </summary>
+		[CallbackBehavior(UseSynchronizationContext = false, ConcurrencyMode = ConcurrencyMode.Multiple)]
+		private sealed class Callback : IConfigTestCallback
+		{
+			internal readonly List<SensorData> Published = new List<SensorData>();
+			internal readonly ManualResetEventSlim Received = new ManualResetEventSlim();
+
+			public void Publish(SensorData pSensorData)
+			{
+				lock (Published)
+					Published.Add(pSensorData);
+				Received.Set();
+			}
+		}
+
+		[Fact]
+		public void S5_EventbasedTestPublishesToTheCallbackUntilStopTest()
+		{
+			string lFolder = Path.Combine(Path.GetTempPath(), "configtest-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(lFolder);
+			// A file system sensor (the event-based one) on the folder, reporting created files.
+			var lSensor = new FileSystemSensor { Name = "folder", Path = lFolder, TriggerOnCreate = true, NotifyFilters = NotifyFilters.FileName };
+			lSensor.Rules = new ObservableCollection<Condition>();
+			typeof(Sensor).GetField("m_Triggers", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(lSensor, new HashSet<TriggerBase>());
+			var lCallback = new Callback();
+			// A StopTest left waiting fails within seconds, not at the binding's ten minutes.
+			NetTcpBinding lBinding = CreateBinding();
+			lBinding.SendTimeout = TimeSpan.FromSeconds(20);
+
+			ServiceHost<ConfigTestService> lHost = OpenHost(out Uri _, out Uri lEventbasedUri);
+			try
+			{
+				// As the GUI's TestEventbasedSensorViewModel: a duplex client whose callback receives the data.
+				DuplexChannelFactory<IConfigTestEventbasedService> lFactory = Prepare(new DuplexChannelFactory<IConfigTestEventbasedService>(new InstanceContext(lCallback), lBinding, new EndpointAddress(lEventbasedUri)));
+				try
+				{
+					IConfigTestEventbasedService lProxy = lFactory.CreateChannel();
+					lProxy.StartTest(lSensor);
+					string lCreated = Path.Combine(lFolder, "created.txt");
+					File.WriteAllText(lCreated, "x");
+					Assert.True(lCallback.Received.Wait(TimeSpan.FromSeconds(20)), "No sensor data was published.");
+					FileSystemSensorData lData;
+					lock (lCallback.Published)
+						lData = Assert.IsType<FileSystemSensorData>(lCallback.Published[0]);
+					Assert.Equal(WatcherChangeTypes.Created, lData.Event);
+					Assert.Equal(lCreated, lData.Path);
+
+					// StopTest ends the sensor: a file created afterwards is not published. (Mono closes a duplex
+					// session channel only after a minute's timeout; the GUI's Dispose then aborts it, as the test does.)
+					lProxy.StopTest();
+					((ICommunicationObject)lProxy).Abort();
+					File.WriteAllText(Path.Combine(lFolder, "after.txt"), "x");
+					Thread.Sleep(500);
+					lock (lCallback.Published)
+						Assert.Single(lCallback.Published);
+				}
+				finally
+				{
+					Close(lFactory);
+				}
+			}
+			finally
+			{
+				Close(lHost);
+				Directory.Delete(lFolder, true);
+			}
+		}
 	}
 }

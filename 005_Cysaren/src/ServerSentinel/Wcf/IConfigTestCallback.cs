@@ -14,7 +14,9 @@ namespace Cysaren.ServerSentinel.Wcf {
         /// <summary>   Publishes sensor data. </summary>
         ///
         /// <param name="pSensorData">  The sensor data. </param>
-        [ OperationContract ]
+        // One-way: under Mono's WCF the service's callback channel waits for a reply on the session channel its
+        // dispatcher reads, so the reply is lost there and the client's next call (StopTest) is taken for it.
+        [ OperationContract( IsOneWay = true ) ]
         void Publish( SensorData pSensorData );
     }
 }
