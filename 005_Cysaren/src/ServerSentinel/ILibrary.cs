@@ -18,9 +18,10 @@ namespace Cysaren.ServerSentinel
         /// </summary>
         IDatabaseUpdater GetDatabaseUpdater(PersistenceProvider pPersistenceProvider);
         /// <summary>
-        /// Supplies a WPF template for editing a property described by metadata.
+        /// Supplies a WPF template (a DataTemplate) for editing a property described by metadata. Typed object:
+        /// under Mono, which has no WPF, a virtual method naming a WPF type keeps every library class from loading.
         /// </summary>
-        DataTemplate GetDataTemplate(IPropertyMetadata pPropertyMetadata);
+        object GetDataTemplate(IPropertyMetadata pPropertyMetadata);
         void Initialize();
         void Shutdown();
     }

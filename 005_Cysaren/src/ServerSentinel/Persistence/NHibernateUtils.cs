@@ -114,13 +114,15 @@ namespace Cysaren.ServerSentinel.Persistence
 
         /// <summary>
         ///   A type that was found can still fail to load once its fields or interfaces are
-        ///   inspected; the interface test below loads them.
+        ///   inspected; the interface test below loads them, and those of its base's type arguments
+        ///   (a ResourceMapping&lt;T&gt; of a T that cannot load cannot be created either).
         /// </summary>
         private static bool IsLoadable(Type pType)
         {
             try
             {
                 typeof(IDisposable).IsAssignableFrom(pType);
+                Array.ForEach(pType.BaseType?.GetGenericArguments() ?? Type.EmptyTypes, pArgument => typeof(IDisposable).IsAssignableFrom(pArgument));
                 return true;
             }
             catch (TypeLoadException)
