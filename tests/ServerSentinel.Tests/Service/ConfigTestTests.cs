@@ -24,7 +24,7 @@ namespace ServerSentinel.Tests.Service
 	/// </summary>
 	public class ConfigTestTests
 	{
-		private static int FreePort()
+		internal static int FreePort()
 		{
 			var lListener = new TcpListener(IPAddress.Loopback, 0);
 			lListener.Start();
