@@ -166,7 +166,9 @@ namespace Cysaren.ServerSentinel.Libraries
 		{
 			try
 			{
-				return new TypeCatalog(Persistence.NHibernateUtils.GetLoadableTypes(Assembly.LoadFrom(pFile)));
+				// Only the library classes: ILibrary's [InheritedExport] is the only export, and MEF would read the
+				// members of every other type, which fails under Mono on a member naming a WPF type.
+				return new TypeCatalog(Persistence.NHibernateUtils.GetLoadableTypes(Assembly.LoadFrom(pFile)).Where(typeof(ILibrary).IsAssignableFrom));
 			}
 			catch (BadImageFormatException)
 			{
