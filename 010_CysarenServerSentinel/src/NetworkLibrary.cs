@@ -77,7 +77,7 @@ namespace Cysaren.ServerSentinel
         /// </summary>
         /// <param name="pPropertyMetadata">The <see cref="IPropertyMetadata" /> for the <see cref="DataTemplate" />.</param>
         /// <returns>The <see cref="DataTemplate" /> for the specified <see cref="IPropertyMetadata" />, or <b>null</b> if there is no known <see cref="DataTemplate" /> for the <see cref="IPropertyMetadata" />.</returns>
-        public override DataTemplate GetDataTemplate(IPropertyMetadata pPropertyMetadata)
+        public override object GetDataTemplate(IPropertyMetadata pPropertyMetadata)
         {
             // Every property whose additional settings are SNMP settings gets the same date-time
             // template; any other metadata falls through to the base lookup.

@@ -18,9 +18,10 @@ namespace Cysaren.ServerSentinel
         /// </summary>
         IDatabaseUpdater GetDatabaseUpdater(PersistenceProvider pPersistenceProvider);
         /// <summary>
-        /// Supplies a WPF template for editing a property described by metadata.
+        /// Supplies a WPF template (a DataTemplate) for editing a property described by metadata; typed
+        /// object, so that the libraries load where WPF is missing (under Mono).
         /// </summary>
-        DataTemplate GetDataTemplate(IPropertyMetadata pPropertyMetadata);
+        object GetDataTemplate(IPropertyMetadata pPropertyMetadata);
         void Initialize();
         void Shutdown();
     }

@@ -28,7 +28,7 @@ namespace Cysaren.ServerSentinel
 
         public virtual IDatabaseUpdater GetDatabaseUpdater(PersistenceProvider pPersistenceProvider) => null;
 
-        public virtual DataTemplate GetDataTemplate(
+        public virtual object GetDataTemplate(
             IPropertyMetadata pPropertyMetadata)
         {
             return null;

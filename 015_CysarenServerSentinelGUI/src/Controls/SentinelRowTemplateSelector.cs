@@ -27,7 +27,7 @@ namespace Cysaren.ServerSentinel.GUI.Controls {
       if (metadata == null) return base.SelectTemplate(pItem, pContainer);
 
       List<DataTemplate> libraryTemplates = m_LibraryManager.Libraries
-        .Select(pLibrary => pLibrary.GetDataTemplate(metadata))
+        .Select(pLibrary => pLibrary.GetDataTemplate(metadata) as DataTemplate)
         .Where(pTemplate => pTemplate != null)
         .ToList();
 

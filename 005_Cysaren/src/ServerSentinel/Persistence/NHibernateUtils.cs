@@ -114,13 +114,18 @@ namespace Cysaren.ServerSentinel.Persistence
 
         /// <summary>
         ///   A type that was found can still fail to load once its fields or interfaces are
-        ///   inspected; the interface test below loads them.
+        ///   inspected; the interface test below loads them, then the fields' types and the type
+        ///   arguments of a generic base (e.g. the class a resource mapping describes).
         /// </summary>
         private static bool IsLoadable(Type pType)
         {
             try
             {
-                typeof(IDisposable).IsAssignableFrom(pType);
+                foreach (Type lType in new[] { pType }.Concat(pType.BaseType?.GetGenericArguments() ?? Type.EmptyTypes))
+                {
+                    typeof(IDisposable).IsAssignableFrom(lType);
+                    lType.GetFields(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Select(f => f.FieldType).ToList();
+                }
                 return true;
             }
             catch (TypeLoadException)
