@@ -75,12 +75,16 @@ namespace Cysaren.ExtensionMethods
             return (TAttribute)Attribute.GetCustomAttribute(pType, typeof(TAttribute), true);
         }
 
+        /// <summary>
+        /// True when the type implements the interface; an open generic interface (e.g.
+        /// IHasCredential&lt;&gt;) matches each of its constructed forms.
+        /// </summary>
         public static bool ImplementsInterface(this Type pType, Type pInterface)
         {
             if (pType == null) throw new ArgumentNullException(nameof(pType));
             if (pInterface == null) throw new ArgumentNullException(nameof(pInterface));
 
-            return pInterface.IsAssignableFrom(pType) && pType != pInterface;
+            return (pInterface.IsAssignableFrom(pType) || pType.GetInterfaces().Any(i => i.IsGenericType && i.GetGenericTypeDefinition() == pInterface)) && pType != pInterface;
         }
 
         public static bool ImplementsInterface<TInterface>(this Type pType)
