@@ -23,15 +23,15 @@ namespace Cysaren.ServerSentinel.Configuration
         public GuiWcfSettings WcfSettings { get { return wcfSettings; } }
         internal static GuiSettings Instance { get { return instance; } }
         /// <summary>
-        /// Resets general, log, formatting and view sections; the service connection section is not
+        /// Re-reads general, log, formatting and view sections; the service connection section is not
         /// touched here.
         /// </summary>
         public void Reload()
         {
-            General.Reset();
-            Log.Reset();
-            ValueFormatting.Reset();
-            View.Reset();
+            General.Reload();
+            Log.Reload();
+            ValueFormatting.Reload();
+            View.Reload();
         }
         /// <summary>
         /// Saves the same four sections as Reload, in the same order; the service connection

@@ -36,15 +36,15 @@ namespace Cysaren.ServerSentinel.Configuration
         public ServiceSettings() { }
 
         /// <summary>
-        /// Restores the default configuration for all settings.
+        /// Re-reads the stored configuration for all settings.
         /// </summary>
         public void Reload()
         {
-            // Reset discards each group's current values in favour of its defaults, in this order.
-            // WcfSettings is neither reset here nor saved by Save.
-            General.Reset();
-            Log.Reset();
-            ValueFormatting.Reset();
+            // Each group re-reads its stored values, in this order.
+            // WcfSettings is neither reloaded here nor saved by Save.
+            General.Reload();
+            Log.Reload();
+            ValueFormatting.Reload();
         }
 
         /// <summary>

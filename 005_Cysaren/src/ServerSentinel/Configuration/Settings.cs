@@ -82,13 +82,13 @@ namespace Cysaren.ServerSentinel.Configuration
         }
 
         /// <summary>
-        /// Database and Template are reset to their default values, while Gui and Service re-read
-        /// their stored values.
+        /// Every group re-reads its stored values (Reload: under Mono, Reset first saves the values
+        /// in memory over them).
         /// </summary>
         public static void Reload()
         {
-            Database.Reset();
-            Template.Reset();
+            Database.Reload();
+            Template.Reload();
             Gui.Reload();
             Service.Reload();
         }
