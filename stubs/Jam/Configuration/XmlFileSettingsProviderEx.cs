@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Configuration;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Xml;
 using System.Xml.Linq;
@@ -129,7 +130,9 @@ namespace Jam.Configuration
 		}
 
 		/// <summary>
-		/// Writes <paramref name="pValues"/> into the settings file, keeping the other settings classes' elements.
+		/// Writes the changed values of <paramref name="pValues"/> into the settings file (a plain save writes only
+		/// changed values, see the core's SettingsBaseExtensions.Save), keeping the other stored values and the other
+		/// settings classes' elements.
 		/// </summary>
 		public override void SetPropertyValues(SettingsContext pContext, SettingsPropertyValueCollection pValues)
 		{
@@ -163,9 +166,11 @@ namespace Jam.Configuration
 					lGroup = new XElement(lGroupName);
 					lDocument.Root.Add(lGroup);
 				}
-				lGroup.RemoveNodes();
 				foreach (SettingsPropertyValue lValue in pValues)
 				{
+					if (!lValue.IsDirty)
+						continue;
+					lGroup.Elements(SettingElement).Where(e => (string)e.Attribute(NameAttribute) == lValue.Name).Remove();
 					object lSerialized = lValue.SerializedValue;
 					if (lSerialized == null)
 						continue;
