@@ -18,7 +18,7 @@ using Cysaren.ServerSentinel.Libraries;
 using Cysaren.ServerSentinel.Net;
 using Cysaren.ServerSentinel.Persistence;
 using Cysaren.ServerSentinel.Sensors;
-using Jam.Text;
+using LumiSoft.Net;
 using Xunit;
 
 namespace ServerSentinel.Tests.Core
@@ -152,7 +152,8 @@ namespace ServerSentinel.Tests.Core
 			int lDataLimit = Settings.Gui.View.DataLimit;
 			int lThreadInterval = Settings.Service.General.ThreadInterval;
 			string lSmtpServer = Settings.Template.SmtpServer;
-			ByteUnit lByteUnit = Settings.Service.ValueFormatting.TargetByteUnit;
+			SslMode lEncryption = Settings.Template.SmtpEncryptionMode;
+			string lSubject = Settings.Template.NotificationSubjectTemplate;
 			try
 			{
 				Settings.Database.PurgeOlderThanXDays = 17;
@@ -164,17 +165,19 @@ namespace ServerSentinel.Tests.Core
 				Assert.Contains(">123<", File.ReadAllText(Path.Combine(ApplicationSettings.ApplicationDataConfigurationPath, "View.GUI.settings")));
 				Assert.Contains(">17<", File.ReadAllText(Path.Combine(ApplicationSettings.CommonApplicationDataConfigurationPath, "Database.settings")));
 
-				// Another process (the GUI, for the service) writes a setting through its own instance.
-				ByteUnit lOther = lByteUnit == ByteUnit.MegaByte ? ByteUnit.GigaByte : ByteUnit.MegaByte;
-				var lGuiCopy = new ServiceFormattingSettings { TargetByteUnit = lOther };
-				lGuiCopy.Save();
+				// The service goes on using its settings while another process (the GUI) changes the mail server
+				// through its own instance; the service's reload sees the change and keeps the rest.
+				Assert.Equal(lEncryption, Settings.Template.SmtpEncryptionMode);
+				SslMode lOtherEncryption = lEncryption == SslMode.SSL ? SslMode.None : SslMode.SSL;
+				new TemplateSettings { SmtpServer = "other.example", SmtpEncryptionMode = lOtherEncryption }.Save();
 				Settings.Reload();
 
-				Assert.Equal(lOther, Settings.Service.ValueFormatting.TargetByteUnit);
+				Assert.Equal("other.example", Settings.Template.SmtpServer);
+				Assert.Equal(lOtherEncryption, Settings.Template.SmtpEncryptionMode);
+				Assert.Equal(lSubject, Settings.Template.NotificationSubjectTemplate);
 				Assert.Equal(17, Settings.Database.PurgeOlderThanXDays);
 				Assert.Equal(123, Settings.Gui.View.DataLimit);
 				Assert.Equal(1234, Settings.Service.General.ThreadInterval);
-				Assert.Equal("mail.example", Settings.Template.SmtpServer);
 			}
 			finally
 			{
@@ -182,7 +185,7 @@ namespace ServerSentinel.Tests.Core
 				Settings.Gui.View.DataLimit = lDataLimit;
 				Settings.Service.General.ThreadInterval = lThreadInterval;
 				Settings.Template.SmtpServer = lSmtpServer;
-				Settings.Service.ValueFormatting.TargetByteUnit = lByteUnit;
+				Settings.Template.SmtpEncryptionMode = lEncryption;
 				Settings.Save();
 			}
 		}
