@@ -107,7 +107,7 @@ namespace ServerSentinel.Tests.Core
 			// As the GUI's export and import commands do, on the current WatchConfig.
 			new ConfigurationSerializer(lConfig).Export(lFile);
 			Assert.Equal(ApplicationSettings.ApplicationVersion.ToString(3), (string)XDocument.Load(lFile).Root.Attribute("Version"));
-			WatchConfig lImported = CreateWatchConfig(out string lOtherFolder);
+			WatchConfig lImported = CreateWatchConfig(out _);
 			new ConfigurationSerializer(lImported).Import(lFile);
 
 			// Read back by new repositories, in new sessions.
