@@ -121,6 +121,8 @@ namespace Cysaren.ServerSentinel.Persistence
             try
             {
                 typeof(IDisposable).IsAssignableFrom(pType);
+                // A type built on another (a resource mapping of a sensor) cannot load without it either.
+                Array.ForEach(pType.BaseType?.GetGenericArguments() ?? Type.EmptyTypes, pArgument => typeof(IDisposable).IsAssignableFrom(pArgument));
                 return true;
             }
             catch (TypeLoadException)
