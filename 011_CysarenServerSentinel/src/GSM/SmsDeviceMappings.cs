@@ -15,6 +15,7 @@ namespace Cysaren.ServerSentinel.GSM
         {
             Abstract(true);
             Id(x => x.Id, x => x.Generator(Generators.HighLow));
+            Property(x => x.Credit);
         }
     }
 
@@ -29,7 +30,6 @@ namespace Cysaren.ServerSentinel.GSM
             Table("Device_Android");
             Property(x => x.Host, o => o.NotNullable(true));
             Property(x => x.Port, o => o.NotNullable(true));
-            Property(x => x.Credit);
         }
     }
 }
