@@ -119,7 +119,25 @@ namespace ServerSentinel.Tests.Plugins
 				Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", null);
 			}
 		}
-	
+
+		[Fact]
+		public void O4_WriteEventLogActionReportsALogItCannotWrite()
+		{
+			Condition lCondition = PluginHost.Fire(out Sensor lSensor);
+			// The event log's folder is a file.
+			string lLogs = Path.GetTempFileName();
+			Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", "local:" + lLogs);
+			try
+			{
+				var lAction = new ActionWriteEventLog { Name = "event log", UncHost = "localhost", MessageTemplate = "disk full" };
+				Assert.Equal(ActionResultTypes.Error, lAction.Execute(lSensor, lCondition).Type);
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", null);
+			}
+		}
+
 		/// <summary>
 		/// A GSM modem on a pseudo-terminal: the GsmComm stand-in opens its slave side as the modem's serial port,
 		/// the test answers on the master side: OK to every command, the prompt to AT+CMGS, after which it takes the
