@@ -10,7 +10,7 @@ namespace Jam.Forms
 	/// An editable combo box of computer names; its list holds <see cref="LocalHostItem"/>, the name
 	/// of this computer. With <see cref="LowerCase"/> the text is kept in lower case.
 	/// </summary>
-	public class NetComputerComboBox : JamComboBox
+	public class NetComputerComboBox : JamComboBox, ISupportInitialize
 	{
 		#region Construction
 
@@ -69,6 +69,20 @@ namespace Jam.Forms
 				return;
 			}
 			base.OnTextChanged(e);
+		}
+
+		#endregion
+
+		#region ISupportInitialize
+
+		/// <summary>Begins the designer's initialization; nothing to hold back.</summary>
+		public void BeginInit()
+		{
+		}
+
+		/// <summary>Ends the designer's initialization.</summary>
+		public void EndInit()
+		{
 		}
 
 		#endregion
