@@ -1,6 +1,7 @@
 // Stand-in for the maker's framework, the ServiceController extensions of Jam.ServiceProcess, over
 // the service manager stand-in (ServiceRegistry).
 using System;
+using System.Reflection;
 using System.ServiceProcess;
 
 namespace Jam.ServiceProcess
@@ -15,7 +16,7 @@ namespace Jam.ServiceProcess
 		/// </summary>
 		public static bool IsInstalled(this ServiceController pController)
 		{
-			return Service.IsServiceInstalled(pController.ServiceName);
+			return Service.IsServiceInstalled(NameOf(pController));
 		}
 
 		/// <summary>
@@ -23,7 +24,7 @@ namespace Jam.ServiceProcess
 		/// </summary>
 		public static ServiceStartMode GetStartType(this ServiceController pController)
 		{
-			return Service.GetServiceStartTyp(pController.ServiceName, pController.MachineName);
+			return Service.GetServiceStartTyp(NameOf(pController), pController.MachineName);
 		}
 
 		/// <summary>
@@ -31,7 +32,7 @@ namespace Jam.ServiceProcess
 		/// </summary>
 		public static void Start(this ServiceController pController, TimeSpan pTimeout)
 		{
-			Service.StartService(pController.ServiceName, pController.MachineName, pTimeout);
+			Service.StartService(NameOf(pController), pController.MachineName, pTimeout);
 		}
 
 		/// <summary>
@@ -39,7 +40,24 @@ namespace Jam.ServiceProcess
 		/// </summary>
 		public static void Stop(this ServiceController pController, TimeSpan pTimeout)
 		{
-			Service.StopService(pController.ServiceName, pController.MachineName, pTimeout);
+			Service.StopService(NameOf(pController), pController.MachineName, pTimeout);
+		}
+
+		/// <summary>
+		/// Returns the service name the controller was created with; Mono's controller does not give its
+		/// ServiceName on Unix (it asks the Windows service manager), so it is read from the field that
+		/// holds the constructor's argument.
+		/// </summary>
+		private static string NameOf(ServiceController pController)
+		{
+			try
+			{
+				return pController.ServiceName;
+			}
+			catch (NotImplementedException)
+			{
+				return (string)typeof(ServiceController).GetField("_name", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pController);
+			}
 		}
 	}
 }
