@@ -241,10 +241,11 @@ namespace Cysaren.ServerSentinel
                     foreach (var data in pSensorData)
                     {
                         // Lazy items are inserted through their Downcast object rather than the
-                        // wrapper itself.
+                        // wrapper itself, named by their mapped class (NHibernate 5 loads them as a
+                        // field-interception subclass, which it does not map).
                         if (data is IUseLaziness @lazy)
                         {
-                            session.Insert(@lazy.Downcast);
+                            session.Insert(NHibernate.Proxy.NHibernateProxyHelper.GuessClass(@lazy.Downcast).FullName, @lazy.Downcast);
                             continue;
                         }
                         session.Insert(data);

@@ -63,7 +63,14 @@ namespace Cysaren.ServerSentinel
 			// A second session loads the full list into memory, and the count above can differ if
 			// rows change in between.
 			using (var sourceSession = SourceSessionFactory.OpenSession())
+			{
 				entities = sourceSession.Query<TEntity>().ToList();
+				// Replication cascades only into loaded collections and objects, and it runs after
+				// this session has closed, so they are loaded now.
+				var loaded = new HashSet<object>();
+				foreach (var entity in entities)
+					LoadReferences(sourceSession, entity, loaded);
+			}
 
 			// Ordering is applied before replication, so entities can be written in the order
 			// their references need.
@@ -88,6 +95,33 @@ namespace Cysaren.ServerSentinel
 			}
 
 			_log.InfoFormat("Migration abgeschlossen für '{0}'.", pEntityNameForProgress);
+		}
+
+		/// <summary>
+		/// Loads the collections and referenced objects of pEntity, and theirs, through pSession.
+		/// </summary>
+		private static void LoadReferences(ISession pSession, object pEntity, HashSet<object> pLoaded)
+		{
+			if (pEntity == null || !pLoaded.Add(pEntity))
+				return;
+			NHibernateUtil.Initialize(pEntity);
+			var metadata = pSession.SessionFactory.GetClassMetadata(NHibernateUtil.GetClass(pEntity));
+			if (metadata == null)
+				return;
+			for (int i = 0; i < metadata.PropertyNames.Length; i++)
+			{
+				if (!metadata.PropertyTypes[i].IsAssociationType)
+					continue;
+				object value = metadata.GetPropertyValue(pEntity, metadata.PropertyNames[i]);
+				if (!metadata.PropertyTypes[i].IsCollectionType)
+				{
+					LoadReferences(pSession, value, pLoaded);
+					continue;
+				}
+				NHibernateUtil.Initialize(value);
+				foreach (var element in (System.Collections.IEnumerable)value ?? new object[0])
+					LoadReferences(pSession, element, pLoaded);
+			}
 		}
 	}
 }
