@@ -32,6 +32,8 @@ namespace Cysaren.ServerSentinel.GUI.Configuration
             mainWindowModel = pMainWindowModel;
 
             userControlSettings = new UserControlSettings { Dock = DockStyle.Fill };
+            // The General tab reads and writes the main window's close operation.
+            userControlSettings.GeneralSettingsControl.MainWindowModel = mainWindowModel;
             buttonOk = new Button { Text = "OK", Width = 90, Dock = DockStyle.Right, DialogResult = DialogResult.OK };
             buttonCancel = new Button { Text = "Cancel", Width = 90, Dock = DockStyle.Right, DialogResult = DialogResult.Cancel };
             var panelButtons = new Panel { Dock = DockStyle.Bottom, Height = 34, Padding = new Padding(6) };

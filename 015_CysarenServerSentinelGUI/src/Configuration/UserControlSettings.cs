@@ -63,6 +63,15 @@ namespace Cysaren.ServerSentinel.GUI.Configuration
     private UserControlServiceSettings              userControlServiceSettings1;
     #endregion
 
+    #region Constructors
+
+    public          UserControlSettings()
+      {
+        InitializeComponent();
+      }
+
+    #endregion
+
     #region Properties
 
     protected bool DatabaseSettingsValid { get { return _databaseSettingsValid; } }
