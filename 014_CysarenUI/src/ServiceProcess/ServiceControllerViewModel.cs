@@ -108,10 +108,7 @@ namespace Cysaren.UI.ServiceProcess
                 {
                     installed = mServiceController.IsInstalled();
                     if (installed)
-                    {
-                        mServiceController.Refresh();
-                        status = mServiceController.Status;
-                    }
+                        status = mServiceController.GetStatus();
                 }
             }
             catch (Exception ex) when (ex is InvalidOperationException || ex is Win32Exception)

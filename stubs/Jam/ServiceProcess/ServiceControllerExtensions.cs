@@ -28,6 +28,14 @@ namespace Jam.ServiceProcess
 		}
 
 		/// <summary>
+		/// Returns the status of the service (Mono's ServiceController.Status asks the Windows service manager).
+		/// </summary>
+		public static ServiceControllerStatus GetStatus(this ServiceController pController)
+		{
+			return Service.GetServiceStatus(NameOf(pController), pController.MachineName);
+		}
+
+		/// <summary>
 		/// Starts the service and waits up to <paramref name="pTimeout"/> until it runs.
 		/// </summary>
 		public static void Start(this ServiceController pController, TimeSpan pTimeout)
