@@ -254,7 +254,7 @@ namespace ServerSentinel.Tests.Service
 		}
 
 		/// <summary>Runs the built service exe with pArgs, as a user does, and returns its exit code.</summary>
-		private static int RunServiceExe(string pArgs)
+		internal static int RunServiceExe(string pArgs)
 		{
 			// The test assembly's folder is tests/ServerSentinel.Tests/bin; the service is built into the repo's bin.
 			string lExe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "bin", "ServerSentinelServiceHost.exe");
@@ -269,7 +269,7 @@ namespace ServerSentinel.Tests.Service
 		/// The pid of the started service, once it handles SIGTERM: mono-service writes its lock file (the
 		/// stand-in's Running) before it has run OnStart and set up its signal handlers (SIGTERM, 15, is bit 14 of SigCgt).
 		/// </summary>
-		private static int StartedServicePid(string pServices)
+		internal static int StartedServicePid(string pServices)
 		{
 			int lPid = int.Parse(File.ReadAllText(Path.Combine(pServices, ApplicationSettings.ServiceName + ".lock")).Trim());
 			WaitFor(() => (Convert.ToUInt64(File.ReadAllLines("/proc/" + lPid + "/status").Single(l => l.StartsWith("SigCgt:")).Substring(7).Trim(), 16) & (1UL << 14)) != 0, "the service's SIGTERM handler");
