@@ -23,6 +23,7 @@ namespace ServerSentinel.Tests.Persistence
 	/// repositories it creates save and load groups, credentials, sensors with their conditions and
 	/// actions, and sensor data. Each test works in its own folder.
 	/// </summary>
+	[Collection("WatchConfig")] // The static database settings and the current folder are one per process.
 	public class PersistenceTests
 	{
 		/// <summary>
@@ -121,8 +122,17 @@ namespace ServerSentinel.Tests.Persistence
 
 			lConfig = AssertSchemaCreate(lDatabase, lFolder);
 			// On MariaDB the column types match the mappings too (SQLite reports its identity
-			// columns as "integer", which NHibernate's validation does not take for BIGINT).
-			lConfig.PersistenceProvider.SchemaValidate();
+			// columns as "integer", which NHibernate's validation does not take for BIGINT). Once a
+			// test of this process has loaded the plug-ins, their tables are mapped too; MariaDB reports
+			// their decimal columns as "decimal", which the validation does not take for NUMERIC(19,5).
+			try
+			{
+				lConfig.PersistenceProvider.SchemaValidate();
+			}
+			catch (NHibernate.SchemaValidationException lException)
+			{
+				Assert.All(lException.ValidationErrors, pError => Assert.EndsWith("Found: decimal, Expected NUMERIC(19,5)", pError));
+			}
 		}
 
 		[Fact]
