@@ -203,7 +203,9 @@ namespace Cysaren.ServerSentinel.GUI.DbSettings
         connectionFormat.FormatString("MySql.Data.dll", "MySql.Data.MySqlClient.MySqlConnection", pDatabaseHost,
                                         pDatabasePort, (pDatabase == null ? "<no initial database>" : pDatabase), pUsername, "***"));
 
-      return Cysaren.Data.Utils.GetDatabaseConnection(connectionString);
+      // Utils.GetDatabaseConnection loads only assemblies named System.Data* and opens anything else through OLE DB,
+      // so the MySQL connection is made here from the part after the assembly and type.
+      return new MySql.Data.MySqlClient.MySqlConnection(connectionString.Split(new[] { ';' }, 3)[2]);
     }
     #endregion GetConnection
 
