@@ -51,14 +51,14 @@ namespace Cysaren.ServerSentinel.GUI.DbSettings
 					// Reading this property can create a file on disk and rewrite the shown path.
 					flag = CreateFile(pathEditDatabaseFile.Path);
 				}
-				if (!wasValid)
+				if (flag && !wasValid)
 				{
 					if (settingsChangedValid != null)
 					{
 						settingsChangedValid(this, new SettingsChangedEventArgs());
 					}
 				}
-				else
+				else if (!flag && wasValid)
 				{
 					if (settingsChangedInvalid != null)
 					{
