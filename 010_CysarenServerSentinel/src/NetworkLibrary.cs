@@ -30,9 +30,9 @@ namespace Cysaren.ServerSentinel
         private static MibRepository mMibRepository;
 
         /// <summary>
-        /// The <see cref="Lazy{T}"/> <see cref="ResourceDictionary"/> used to cache the <see cref="DataTemplate"/>s loaded from this library.
+        /// The <see cref="Lazy{T}"/> <see cref="ResourceDictionary"/> used to cache the <see cref="DataTemplate"/>s loaded from this library (typed object, so that the library loads where WPF is missing, as under Mono).
         /// </summary>
-        private readonly Lazy<ResourceDictionary> _templateResourceDictionaryCache;
+        private readonly Lazy<object> _templateResourceDictionaryCache;
 
         /// <summary>
         /// The location where the application's library can be found on the file-system.
@@ -46,7 +46,7 @@ namespace Cysaren.ServerSentinel
         {
             // The dictionary is built on first use and only once even under concurrent callers, so
             // the XAML resource is parsed a single time per instance.
-            _templateResourceDictionaryCache = new Lazy<ResourceDictionary>(
+            _templateResourceDictionaryCache = new Lazy<object>(
                 () => new ResourceDictionary { Source = new Uri("/Cysaren.ServerSentinel.NetworkLibrary;component/Templates.xaml", UriKind.RelativeOrAbsolute) },
                 LazyThreadSafetyMode.ExecutionAndPublication);
         }
@@ -84,7 +84,7 @@ namespace Cysaren.ServerSentinel
             if (pPropertyMetadata.AdditionalSettings is SnmpSettings)
             {
                 // Returns null if the resource exists under this key but is not a DataTemplate.
-                return _templateResourceDictionaryCache.Value["snmpDateTimeDataTemplate"] as DataTemplate;
+                return ((ResourceDictionary)_templateResourceDictionaryCache.Value)["snmpDateTimeDataTemplate"] as DataTemplate;
             }
 
             return base.GetDataTemplate(pPropertyMetadata);
