@@ -35,7 +35,7 @@ namespace Cysaren.ServerSentinel.SNMP.MIB
     /// Captures everything before "DEFINITIONS ... TAGS ::= BEGIN" as the module name. The tag
     /// keyword is optional.
     /// </summary>
-    private static readonly Regex         smModuleNameRegex        = new Regex(@"(?<ModuleName>.*\w+)\s+DEFINITIONS\s+(?<Tag>IMPLICIT|EXPLICIT|AUTOMATIC)?\s+TAGS\s+::=\s+BEGIN", RegexOptions.Compiled);
+    private static readonly Regex         smModuleNameRegex        = new Regex(@"(?<ModuleName>.*\w+)\s+DEFINITIONS\s+((?<Tag>IMPLICIT|EXPLICIT|AUTOMATIC)\s+TAGS\s+)?::=\s+BEGIN", RegexOptions.Compiled);
     /// <summary>
     /// Lazy match up to the first ';' after IMPORTS. Each line inside must end in '\n', so an
     /// import list that sits on a single line before the ';' gives no match.
