@@ -18,7 +18,7 @@ namespace Cysaren.ServerSentinel.SNMP.MIB
             this.Id(x => x.Guid, x => { x.Generator(Generators.GuidComb); x.Access(Accessor.NoSetter); });
             // Whole MIB text is stored as a CLOB and must be present; a null Content fails the
             // insert.
-            this.Property(x => x.Content, x => { x.Access(Accessor.NoSetter); x.NotNullable(true); x.Type(NHibernate.NHibernateUtil.StringClob); });
+            this.Property(x => x.Content, x => { x.Access(Accessor.NoSetter); x.NotNullable(true); x.Type(NHibernate.NHibernateUtil.StringClob); x.Length(16777215); });
             this.Property(x => x.FilePath, x => { x.Access(Accessor.NoSetter); x.NotNullable(true); });
         }
     }
