@@ -197,7 +197,7 @@ namespace ServerSentinel.Tests.Core
 
 			// Every library in bin/Libraries is loaded (the native libusbaccess.so beside them is passed over)
 			// and adds its sensor or action types.
-			Assert.Equal(new[] { "HarddiskLibrary", "MailLibrary", "MiscLibrary", "OSLibrary", "USBLibrary" },
+			Assert.Equal(new[] { "HarddiskLibrary", "MailLibrary", "MiscLibrary", "NetworkLibrary", "OSLibrary", "USBLibrary" },
 				LibraryManager.Instance.Libraries.Select(l => l.GetType().Name).OrderBy(n => n));
 			List<Type> lTypes = WatchConfig.InstanceFactory.GetAvailableTypesForBaseTypes(new[] { typeof(Sensor), typeof(Cysaren.ServerSentinel.Actions.Action) });
 			Assert.All(LibraryManager.Instance.Libraries, l => Assert.Contains(lTypes, t => t.Assembly == l.GetType().Assembly));
