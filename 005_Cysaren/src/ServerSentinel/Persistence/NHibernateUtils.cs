@@ -115,8 +115,7 @@ namespace Cysaren.ServerSentinel.Persistence
         /// <summary>
         ///   A type that was found can still fail to load once its fields or interfaces are
         ///   inspected; the interface test below loads them, then the fields' types and the type
-        ///   arguments of a generic base (e.g. the class a resource mapping describes), and the return
-        ///   types of its methods, which MEF reads (e.g. a view model's handler of a WPF event).
+        ///   arguments of a generic base (e.g. the class a resource mapping describes).
         /// </summary>
         private static bool IsLoadable(Type pType)
         {
@@ -126,7 +125,6 @@ namespace Cysaren.ServerSentinel.Persistence
                 {
                     typeof(IDisposable).IsAssignableFrom(lType);
                     lType.GetFields(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Select(f => f.FieldType).ToList();
-                    lType.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Select(m => m.ReturnType).ToList();
                 }
                 return true;
             }
