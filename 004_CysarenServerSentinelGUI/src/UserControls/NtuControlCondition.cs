@@ -195,21 +195,16 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
         }
 
         /// <summary>
-        /// Selects the condition's property in the list of the given sensor-data type's properties.
+        /// Selects the condition's property in the list of the sensor-data type's properties, unless a property is
+        /// selected already (the user's choice, which the derived rows analyse before it is written to the condition).
+        /// The derived rows pass the type they analyse: the sensor-data type or the selected property's type.
         /// </summary>
         protected virtual void AnalyzeType(Type pDataType)
         {
-            if (pDataType != m_Datatype)
-            {
-                m_Datatype = pDataType;
-                FillPropertyNames();
-            }
-
             if (ConditionToEdit == null)
                 return;
 
-            var item = comboPropertyName.SelectedItem as PropertyItem;
-            if (item == null || item.Property.Name != ConditionToEdit.PropertyName)
+            if (comboPropertyName.SelectedItem == null)
             {
                 bool initializing = Initializing;
                 Initializing = true;
