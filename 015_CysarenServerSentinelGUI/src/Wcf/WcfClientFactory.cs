@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ServiceModel;
 using Cysaren.ServerSentinel.Configuration;
+using Jam.ServiceModel;
 
 namespace Cysaren.ServerSentinel.Wcf
 {
@@ -18,7 +19,7 @@ namespace Cysaren.ServerSentinel.Wcf
         public static WcfClientProxy<T> Create<T>()
             where T : class
         {
-            return new WcfClientProxy<T>(new ChannelFactory<T>(BuildBinding(), GetEndpointAddress(typeof(T))));
+            return new WcfClientProxy<T>(Prepare(new ChannelFactory<T>(BuildBinding(), GetEndpointAddress(typeof(T)))));
         }
 
         /// <summary>
@@ -32,7 +33,18 @@ namespace Cysaren.ServerSentinel.Wcf
             if (pCallback == null)
                 throw new ArgumentNullException(nameof(pCallback));
 
-            return new WcfClientProxy<T>(new DuplexChannelFactory<T>(new InstanceContext(pCallback), BuildBinding(), GetEndpointAddress(typeof(T))));
+            return new WcfClientProxy<T>(Prepare(new DuplexChannelFactory<T>(new InstanceContext(pCallback), BuildBinding(), GetEndpointAddress(typeof(T)))));
+        }
+
+        /// <summary>
+        /// Applies the contract's [NetDataContractSerializer], as the framework's own channel factory does: Mono does
+        /// not take contract behaviours from the contract's attributes.
+        /// </summary>
+        private static TFactory Prepare<TFactory>(TFactory pFactory)
+            where TFactory : ChannelFactory
+        {
+            NetDataContractSerializerAttribute.ApplyTo(pFactory.Endpoint);
+            return pFactory;
         }
 
         private static NetTcpBinding BuildBinding()

@@ -1,4 +1,5 @@
 using System;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
@@ -45,7 +46,7 @@ namespace Cysaren.ServerSentinel.Wcf
                     _Channel = channel;
                     return;
                 }
-                catch (Exception ex) when (attempt < Retries && (ex is EndpointNotFoundException || ex is TimeoutException))
+                catch (Exception ex) when (attempt < Retries && (ex is EndpointNotFoundException || ex is SocketException || ex is TimeoutException))
                 {
                     Thread.Sleep(TimeSpan.FromSeconds(1));
                 }
@@ -88,6 +89,7 @@ namespace Cysaren.ServerSentinel.Wcf
             switch (pException)
             {
                 case EndpointNotFoundException _:
+                case SocketException _: // Mono's net.tcp channel reports a refused connection so
                     return new WcfClientExtendedException(
                         "The ServerSentinel service could not be reached at " + address + ".",
                         "Make sure the ServerSentinel service is running and that its port is open.",
