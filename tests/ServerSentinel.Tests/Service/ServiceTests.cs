@@ -93,7 +93,7 @@ namespace ServerSentinel.Tests.Service
 		/// Runs the service on a free loopback port for the config-test endpoint (the agent master takes
 		/// the next one) while pWhile runs, and stops it however pWhile ends.
 		/// </summary>
-		private static void RunService(Action<int> pWhile)
+		internal static void RunService(Action<int> pWhile)
 		{
 			var lListener = new TcpListener(IPAddress.Loopback, 0);
 			lListener.Start();
@@ -122,7 +122,7 @@ namespace ServerSentinel.Tests.Service
 			}
 		}
 
-		private static bool IsListening(int pPort)
+		internal static bool IsListening(int pPort)
 		{
 			try
 			{
