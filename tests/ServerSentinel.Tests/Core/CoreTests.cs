@@ -74,14 +74,11 @@ namespace ServerSentinel.Tests.Core
 		}
 
 		/// <summary>
-		/// A new activated sensor in the group (Sensor has no constructor: its rules and triggers are
-		/// set as Sensor.CopyTo sets them).
+		/// A new activated sensor in the group.
 		/// </summary>
 		private static T NewSensor<T>(string pName, SensorGroup pGroup) where T : Sensor, new()
 		{
 			var lSensor = new T { Name = pName, ParentGroup = pGroup, State = SensorState.Activated, Timestamp = DateTime.Now };
-			lSensor.Rules = new ObservableCollection<Condition>();
-			typeof(Sensor).GetField("m_Triggers", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(lSensor, new HashSet<TriggerBase>());
 			return lSensor;
 		}
 

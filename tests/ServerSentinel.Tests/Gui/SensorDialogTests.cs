@@ -119,7 +119,6 @@ namespace ServerSentinel.Tests.Gui
 		private static TSensor NewSensor<TSensor>(WatchConfig pConfig) where TSensor : Sensor
 		{
 			var lSensor = (TSensor)WatchConfig.InstanceFactory.InstantiateByName(typeof(TSensor).FullName);
-			lSensor.Rules = new ObservableCollection<Condition>();
 			lSensor.State = SensorState.Activated;
 			lSensor.ParentGroup = pConfig.GroupRepository.Single();
 			lSensor.Timestamp = DateTime.Now;

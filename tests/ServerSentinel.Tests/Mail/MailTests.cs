@@ -95,8 +95,6 @@ namespace ServerSentinel.Tests.Mail
 		{
 			pSensor.ParentGroup = mConfig.GroupRepository.Single();
 			pSensor.State = SensorState.Activated;
-			pSensor.Rules = new ObservableCollection<Condition>();
-			typeof(Sensor).GetField("m_Triggers", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pSensor, new HashSet<TriggerBase>());
 			return pSensor;
 		}
 

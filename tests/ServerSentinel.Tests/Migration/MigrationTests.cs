@@ -60,8 +60,6 @@ namespace ServerSentinel.Tests.Migration
 			var lAction = new ActionWriteToFile { Name = "log", FilePath = Path.Combine(lFolder, "log.txt") };
 			lSource.ActionRepository.Add(lAction);
 			var lSensor = new FileSensor { Name = "file", ParentGroup = lSource.GroupRepository.Single(), State = SensorState.Activated, Timestamp = DateTime.Now };
-			lSensor.Rules = new ObservableCollection<Condition>();
-			typeof(Sensor).GetField("m_Triggers", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(lSensor, new HashSet<TriggerBase>());
 			var lCondition = new ConditionRelation { Name = "not OK", PropertyName = "StatusFlag", Operator = ConditionOperator.NOT_EQUAL, Value = SensorStatus.OK.ToString() };
 			lCondition.AssociatedActions.Add(lAction);
 			lSensor.Rules.Add(lCondition);

@@ -70,7 +70,6 @@ namespace ServerSentinel.Tests.Network
 			pSensor.ParentGroup = mConfig.GroupRepository.Single();
 			pSensor.State = SensorState.Activated;
 			pSensor.Rules = new ObservableCollection<Condition>(pRules);
-			typeof(Sensor).GetField("m_Triggers", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pSensor, new HashSet<TriggerBase>());
 			mConfig.SensorRepository.Add(pSensor);
 			return pSensor;
 		}

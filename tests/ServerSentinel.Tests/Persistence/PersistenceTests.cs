@@ -69,8 +69,6 @@ namespace ServerSentinel.Tests.Persistence
 		private static FileSensor NewSensor(string pName, SensorGroup pGroup)
 		{
 			var lSensor = new FileSensor { Name = pName, ParentGroup = pGroup, State = SensorState.Activated, Timestamp = DateTime.Now };
-			lSensor.Rules = new ObservableCollection<Condition>();
-			typeof(Sensor).GetField("m_Triggers", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(lSensor, new HashSet<TriggerBase>());
 			return lSensor;
 		}
 

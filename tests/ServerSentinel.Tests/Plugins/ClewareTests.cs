@@ -97,7 +97,6 @@ namespace ServerSentinel.Tests.Plugins
 			pSensor.Name = pSensor.GetType().Name;
 			pSensor.ParentGroup = mConfig.GroupRepository.Single();
 			pSensor.State = SensorState.Activated;
-			pSensor.Rules = new ObservableCollection<Condition>();
 			mConfig.SensorRepository.Add(pSensor);
 			return pSensor;
 		}

@@ -306,7 +306,7 @@ namespace ServerSentinel.Tests.Plugins
 		public void X1_XapMessageReachesTheSensorsData()
 		{
 			// As the editor leaves it: the initial host, the source chosen from those heard (XapListener.FilterCache).
-			var lSensor = new XapSensor { Name = "xap", ParentGroup = mConfig.GroupRepository.Single(), State = SensorState.Activated, Rules = new ObservableCollection<Condition>() };
+			var lSensor = new XapSensor { Name = "xap", ParentGroup = mConfig.GroupRepository.Single(), State = SensorState.Activated };
 			lSensor.SetupInitialValues();
 			lSensor.MessageFilter = "acme.thermo.kitchen";
 			mConfig.SensorRepository.Add(lSensor);

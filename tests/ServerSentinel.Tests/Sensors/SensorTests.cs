@@ -86,7 +86,6 @@ namespace ServerSentinel.Tests.Sensors
 			pSensor.State = SensorState.Activated;
 			pSensor.Timestamp = DateTime.Now;
 			pSensor.Rules = new ObservableCollection<Condition>(pRules);
-			typeof(Sensor).GetField("m_Triggers", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pSensor, new HashSet<TriggerBase>());
 			lConfig.SensorRepository.Add(pSensor);
 			return pSensor;
 		}

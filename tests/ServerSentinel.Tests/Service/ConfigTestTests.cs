@@ -89,8 +89,6 @@ namespace ServerSentinel.Tests.Service
 			// A file sensor on this host, as the GUI's sensor editor hands it to TestSensor; Sensor has no
 			// constructor, so its rules and triggers are set as Sensor.CopyTo sets them on a copy.
 			var lSensor = new FileSensor { Name = "file", ScanPath = lFile };
-			lSensor.Rules = new ObservableCollection<Condition>();
-			typeof(Sensor).GetField("m_Triggers", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(lSensor, new HashSet<TriggerBase>());
 
 			ServiceHost<ConfigTestService> lHost = OpenHost(out Uri lConfigTestUri, out Uri _);
 			try
@@ -145,8 +143,6 @@ namespace ServerSentinel.Tests.Service
 			Directory.CreateDirectory(lFolder);
 			// A file system sensor (the event-based one) on the folder, reporting created files.
 			var lSensor = new FileSystemSensor { Name = "folder", Path = lFolder, TriggerOnCreate = true, NotifyFilters = NotifyFilters.FileName };
-			lSensor.Rules = new ObservableCollection<Condition>();
-			typeof(Sensor).GetField("m_Triggers", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(lSensor, new HashSet<TriggerBase>());
 			var lCallback = new Callback();
 			// A StopTest left waiting fails within seconds, not at the binding's ten minutes.
 			NetTcpBinding lBinding = CreateBinding();

@@ -69,14 +69,11 @@ namespace ServerSentinel.Tests.Service
 		}
 
 		/// <summary>
-		/// A new activated FileSensor checked every second (Sensor has no constructor: its rules and
-		/// triggers are set as Sensor.CopyTo sets them). Without a path its check reports WARNING.
+		/// A new activated FileSensor checked every second. Without a path its check reports WARNING.
 		/// </summary>
 		internal static FileSensor NewSensor(WatchConfig pConfig, string pName)
 		{
 			var lSensor = new FileSensor { Name = pName, ParentGroup = pConfig.GroupRepository.Single(), State = SensorState.Activated, Timestamp = DateTime.Now };
-			lSensor.Rules = new ObservableCollection<Condition>();
-			typeof(Sensor).GetField("m_Triggers", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(lSensor, new HashSet<TriggerBase>());
 			lSensor.Triggers.Add(new IntervalTrigger(TimeSpan.FromSeconds(1)));
 			return lSensor;
 		}

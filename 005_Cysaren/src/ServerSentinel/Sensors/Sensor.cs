@@ -118,6 +118,19 @@ namespace Cysaren.ServerSentinel.Sensors
 
         #endregion
 
+        /// <summary>
+        /// A new sensor has no rules yet; its rules' changes are reported as changes of Rules, and
+        /// each check's duration is measured as the response time of its data.
+        /// </summary>
+        protected Sensor()
+        {
+            m_RulesCollectionChangedHandler = OnRulesCollectionChanged;
+            m_LatencyTimer = new Stopwatch();
+            Rules = new ObservableCollection<Condition>();
+            BeforeCheck += OnLatencyResetTimer;
+            AfterCheck += OnLatencyTimerStop;
+        }
+
         public abstract SensorData CreateSensorData();
 
         #region Implementation of ITimestamp
