@@ -178,7 +178,7 @@ namespace ServerSentinel.Tests.Gui
 		/// whose channel factory leaves an ambient transaction scope on the thread that opens it (completed, not
 		/// disposed, when the factory closes); database calls on that thread fail afterwards.
 		/// </summary>
-		private static void OffThread(System.Action pWork)
+		internal static void OffThread(System.Action pWork)
 		{
 			Exception lError = null;
 			var lThread = new System.Threading.Thread(() =>

@@ -84,39 +84,42 @@ namespace ServerSentinel.Tests.Service
 		[Fact]
 		public void S5_ConfigTestServiceTestsASensorOverWcf()
 		{
-			string lFile = Path.Combine(Path.GetTempPath(), "configtest-" + Guid.NewGuid().ToString("N") + ".txt");
-			File.WriteAllText(lFile, "12345");
-			// A file sensor on this host, as the GUI's sensor editor hands it to TestSensor; Sensor has no
-			// constructor, so its rules and triggers are set as Sensor.CopyTo sets them on a copy.
-			var lSensor = new FileSensor { Name = "file", ScanPath = lFile };
-
-			ServiceHost<ConfigTestService> lHost = OpenHost(out Uri lConfigTestUri, out Uri _);
-			try
+			// On a thread of its own: the channel factory leaves a transaction scope on its thread (see OffThread).
+			Gui.SensorDialogTests.OffThread(() =>
 			{
-				ChannelFactory<IConfigTestService> lFactory = Prepare(new ChannelFactory<IConfigTestService>(CreateBinding(), new EndpointAddress(lConfigTestUri)));
+				string lFile = Path.Combine(Path.GetTempPath(), "configtest-" + Guid.NewGuid().ToString("N") + ".txt");
+				File.WriteAllText(lFile, "12345");
+				// A file sensor on this host, as the GUI's sensor editor hands it to TestSensor.
+				var lSensor = new FileSensor { Name = "file", ScanPath = lFile };
+
+				ServiceHost<ConfigTestService> lHost = OpenHost(out Uri lConfigTestUri, out Uri _);
 				try
 				{
-					IConfigTestService lProxy = lFactory.CreateChannel();
-					SensorData lResult = lProxy.Test(lSensor);
-					Close((ICommunicationObject)lProxy);
+					ChannelFactory<IConfigTestService> lFactory = Prepare(new ChannelFactory<IConfigTestService>(CreateBinding(), new EndpointAddress(lConfigTestUri)));
+					try
+					{
+						IConfigTestService lProxy = lFactory.CreateChannel();
+						SensorData lResult = lProxy.Test(lSensor);
+						Close((ICommunicationObject)lProxy);
 
-					// The derived data class comes back (NetDataContractSerializer), with what Check collected.
-					FileSensorData lData = Assert.IsType<FileSensorData>(lResult);
-					Assert.Equal(SensorStatus.OK, lData.StatusFlag);
-					Assert.Equal(5, lData.Size);
-					Assert.Equal(".txt", lData.Extension);
-					Assert.Equal(File.GetLastWriteTime(lFile), lData.LastWrite);
+						// The derived data class comes back (NetDataContractSerializer), with what Check collected.
+						FileSensorData lData = Assert.IsType<FileSensorData>(lResult);
+						Assert.Equal(SensorStatus.OK, lData.StatusFlag);
+						Assert.Equal(5, lData.Size);
+						Assert.Equal(".txt", lData.Extension);
+						Assert.Equal(File.GetLastWriteTime(lFile), lData.LastWrite);
+					}
+					finally
+					{
+						Close(lFactory);
+					}
 				}
 				finally
 				{
-					Close(lFactory);
+					Close(lHost);
+					File.Delete(lFile);
 				}
-			}
-			finally
-			{
-				Close(lHost);
-				File.Delete(lFile);
-			}
+			});
 		}
 
 		/// <summary>
@@ -139,52 +142,56 @@ namespace ServerSentinel.Tests.Service
 		[Fact]
 		public void S5_EventbasedTestPublishesToTheCallbackUntilStopTest()
 		{
-			string lFolder = Path.Combine(Path.GetTempPath(), "configtest-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(lFolder);
-			// A file system sensor (the event-based one) on the folder, reporting created files.
-			var lSensor = new FileSystemSensor { Name = "folder", Path = lFolder, TriggerOnCreate = true, NotifyFilters = NotifyFilters.FileName };
-			var lCallback = new Callback();
-			// A StopTest left waiting fails within seconds, not at the binding's ten minutes.
-			NetTcpBinding lBinding = CreateBinding();
-			lBinding.SendTimeout = TimeSpan.FromSeconds(20);
-
-			ServiceHost<ConfigTestService> lHost = OpenHost(out Uri _, out Uri lEventbasedUri);
-			try
+			// On a thread of its own: the channel factory leaves a transaction scope on its thread (see OffThread).
+			Gui.SensorDialogTests.OffThread(() =>
 			{
-				// As the GUI's TestEventbasedSensorViewModel: a duplex client whose callback receives the data.
-				DuplexChannelFactory<IConfigTestEventbasedService> lFactory = Prepare(new DuplexChannelFactory<IConfigTestEventbasedService>(new InstanceContext(lCallback), lBinding, new EndpointAddress(lEventbasedUri)));
+				string lFolder = Path.Combine(Path.GetTempPath(), "configtest-" + Guid.NewGuid().ToString("N"));
+				Directory.CreateDirectory(lFolder);
+				// A file system sensor (the event-based one) on the folder, reporting created files.
+				var lSensor = new FileSystemSensor { Name = "folder", Path = lFolder, TriggerOnCreate = true, NotifyFilters = NotifyFilters.FileName };
+				var lCallback = new Callback();
+				// A StopTest left waiting fails within seconds, not at the binding's ten minutes.
+				NetTcpBinding lBinding = CreateBinding();
+				lBinding.SendTimeout = TimeSpan.FromSeconds(20);
+
+				ServiceHost<ConfigTestService> lHost = OpenHost(out Uri _, out Uri lEventbasedUri);
 				try
 				{
-					IConfigTestEventbasedService lProxy = lFactory.CreateChannel();
-					lProxy.StartTest(lSensor);
-					string lCreated = Path.Combine(lFolder, "created.txt");
-					File.WriteAllText(lCreated, "x");
-					Assert.True(lCallback.Received.Wait(TimeSpan.FromSeconds(20)), "No sensor data was published.");
-					FileSystemSensorData lData;
-					lock (lCallback.Published)
-						lData = Assert.IsType<FileSystemSensorData>(lCallback.Published[0]);
-					Assert.Equal(WatcherChangeTypes.Created, lData.Event);
-					Assert.Equal(lCreated, lData.Path);
+					// As the GUI's TestEventbasedSensorViewModel: a duplex client whose callback receives the data.
+					DuplexChannelFactory<IConfigTestEventbasedService> lFactory = Prepare(new DuplexChannelFactory<IConfigTestEventbasedService>(new InstanceContext(lCallback), lBinding, new EndpointAddress(lEventbasedUri)));
+					try
+					{
+						IConfigTestEventbasedService lProxy = lFactory.CreateChannel();
+						lProxy.StartTest(lSensor);
+						string lCreated = Path.Combine(lFolder, "created.txt");
+						File.WriteAllText(lCreated, "x");
+						Assert.True(lCallback.Received.Wait(TimeSpan.FromSeconds(20)), "No sensor data was published.");
+						FileSystemSensorData lData;
+						lock (lCallback.Published)
+							lData = Assert.IsType<FileSystemSensorData>(lCallback.Published[0]);
+						Assert.Equal(WatcherChangeTypes.Created, lData.Event);
+						Assert.Equal(lCreated, lData.Path);
 
-					// StopTest ends the sensor: a file created afterwards is not published. (Mono closes a duplex
-					// session channel only after a minute's timeout; the GUI's Dispose then aborts it, as the test does.)
-					lProxy.StopTest();
-					((ICommunicationObject)lProxy).Abort();
-					File.WriteAllText(Path.Combine(lFolder, "after.txt"), "x");
-					Thread.Sleep(500);
-					lock (lCallback.Published)
-						Assert.Single(lCallback.Published);
+						// StopTest ends the sensor: a file created afterwards is not published. (Mono closes a duplex
+						// session channel only after a minute's timeout; the GUI's Dispose then aborts it, as the test does.)
+						lProxy.StopTest();
+						((ICommunicationObject)lProxy).Abort();
+						File.WriteAllText(Path.Combine(lFolder, "after.txt"), "x");
+						Thread.Sleep(500);
+						lock (lCallback.Published)
+							Assert.Single(lCallback.Published);
+					}
+					finally
+					{
+						Close(lFactory);
+					}
 				}
 				finally
 				{
-					Close(lFactory);
+					Close(lHost);
+					Directory.Delete(lFolder, true);
 				}
-			}
-			finally
-			{
-				Close(lHost);
-				Directory.Delete(lFolder, true);
-			}
+			});
 		}
 	}
 }
