@@ -1,6 +1,6 @@
 // Stand-in for the maker's framework, Jam.Win32Wrapper.ConsoleApi. On Windows it calls kernel32;
 // elsewhere the process's terminal is its console: Ctrl+C arrives as Console.CancelKeyPress and the
-// end of the process as AppDomain.ProcessExit (reported as CTRL_CLOSE).
+// end of the process that no Ctrl+C began as AppDomain.ProcessExit (reported as CTRL_CLOSE).
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -59,8 +59,11 @@ namespace Jam.Win32Wrapper
 				Tuple<ConsoleCancelEventHandler, EventHandler> lHandlers;
 				if (pAdd)
 				{
-					ConsoleCancelEventHandler lCancel = (s, e) => e.Cancel = pHandler(e.SpecialKey == ConsoleSpecialKey.ControlBreak ? ConsoleCtrlEvent.CTRL_BREAK : ConsoleCtrlEvent.CTRL_C);
-					EventHandler lExit = (s, e) => pHandler(ConsoleCtrlEvent.CTRL_CLOSE);
+					// One event per termination: an end that Ctrl+C began (the handler did not keep the process) is
+					// not reported again as CTRL_CLOSE.
+					bool lEndReported = false;
+					ConsoleCancelEventHandler lCancel = (s, e) => lEndReported = !(e.Cancel = pHandler(e.SpecialKey == ConsoleSpecialKey.ControlBreak ? ConsoleCtrlEvent.CTRL_BREAK : ConsoleCtrlEvent.CTRL_C));
+					EventHandler lExit = (s, e) => { if (!lEndReported) pHandler(ConsoleCtrlEvent.CTRL_CLOSE); };
 					Console.CancelKeyPress += lCancel;
 					AppDomain.CurrentDomain.ProcessExit += lExit;
 					cHandlers[pHandler] = Tuple.Create(lCancel, lExit);
