@@ -8,7 +8,7 @@
 // </auto-generated>
 //------------------------------------------------------------------------------
 
-// Generated from Criteria.g4 by ANTLR 4.6.6
+// Generated from CriteriaLexer.g4 by ANTLR 4.6.6
 
 // Unreachable code detected
 #pragma warning disable 0162
@@ -97,7 +97,7 @@ public partial class CriteriaLexer : Lexer {
 		}
 	}
 
-	public override string GrammarFileName { get { return "Criteria.g4"; } }
+	public override string GrammarFileName { get { return "CriteriaLexer.g4"; } }
 
 	public override string[] RuleNames { get { return ruleNames; } }
 

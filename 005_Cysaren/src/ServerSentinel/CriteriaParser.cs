@@ -8,7 +8,7 @@
 // </auto-generated>
 //------------------------------------------------------------------------------
 
-// Generated from Criteria.g4 by ANTLR 4.6.6
+// Generated from CriteriaParser.g4 by ANTLR 4.6.6
 
 // Unreachable code detected
 #pragma warning disable 0162
@@ -35,16 +35,16 @@ public partial class CriteriaParser : Parser {
 		GREATER_EQUAL=10, LESS=11, LESS_EQUAL=12, LPAREN=13, RPAREN=14, TRUE=15, 
 		VARIABLE=16, PROPERTY=17, STRING=18, ERROR_CHAR=19;
 	public const int
-		RULE_conditional_expression = 0, RULE_conditionalOrExpression = 1, RULE_conditionalAndExpression = 2, 
-		RULE_logicalXorExpression = 3, RULE_unaryExpression = 4, RULE_primaryExpression = 5, 
-		RULE_trueExpression = 6, RULE_equalityExpression = 7, RULE_relationalExpression = 8, 
-		RULE_methodAccess = 9, RULE_methodInvocation = 10, RULE_argumentList = 11, 
-		RULE_argument = 12, RULE_stringLiteral = 13, RULE_variable = 14, RULE_identifier = 15;
+		RULE_conditional_expression = 0, RULE_conditional_or_expression = 1, RULE_conditional_and_expression = 2, 
+		RULE_exclusive_or_expression = 3, RULE_equality_expression = 4, RULE_relational_expression = 5, 
+		RULE_unary_expression = 6, RULE_primary_expression = 7, RULE_method_access = 8, 
+		RULE_method_invocation = 9, RULE_argument_list = 10, RULE_argument = 11, 
+		RULE_string_literal = 12, RULE_variable = 13, RULE_identifier = 14;
 	public static readonly string[] ruleNames = {
-		"conditional_expression", "conditionalOrExpression", "conditionalAndExpression", 
-		"logicalXorExpression", "unaryExpression", "primaryExpression", "trueExpression", 
-		"equalityExpression", "relationalExpression", "methodAccess", "methodInvocation", 
-		"argumentList", "argument", "stringLiteral", "variable", "identifier"
+		"conditional_expression", "conditional_or_expression", "conditional_and_expression", 
+		"exclusive_or_expression", "equality_expression", "relational_expression", 
+		"unary_expression", "primary_expression", "method_access", "method_invocation", 
+		"argument_list", "argument", "string_literal", "variable", "identifier"
 	};
 
 	private static readonly string[] _LiteralNames = {
@@ -95,7 +95,7 @@ public partial class CriteriaParser : Parser {
 		}
 	}
 
-	public override string GrammarFileName { get { return "Criteria.g4"; } }
+	public override string GrammarFileName { get { return "CriteriaParser.g4"; } }
 
 	public override string[] RuleNames { get { return ruleNames; } }
 
@@ -107,8 +107,8 @@ public partial class CriteriaParser : Parser {
 		_interp = new ParserATNSimulator(this,_ATN);
 	}
 	public partial class Conditional_expressionContext : ParserRuleContext {
-		public ConditionalOrExpressionContext conditionalOrExpression() {
-			return GetRuleContext<ConditionalOrExpressionContext>(0);
+		public Conditional_or_expressionContext conditional_or_expression() {
+			return GetRuleContext<Conditional_or_expressionContext>(0);
 		}
 		public ITerminalNode Eof() { return GetToken(CriteriaParser.Eof, 0); }
 		public Conditional_expressionContext(ParserRuleContext parent, int invokingState)
@@ -117,15 +117,15 @@ public partial class CriteriaParser : Parser {
 		}
 		public override int RuleIndex { get { return RULE_conditional_expression; } }
 		public override void EnterRule(IParseTreeListener listener) {
-			ICriteriaListener typedListener = listener as ICriteriaListener;
+			ICriteriaParserListener typedListener = listener as ICriteriaParserListener;
 			if (typedListener != null) typedListener.EnterConditional_expression(this);
 		}
 		public override void ExitRule(IParseTreeListener listener) {
-			ICriteriaListener typedListener = listener as ICriteriaListener;
+			ICriteriaParserListener typedListener = listener as ICriteriaParserListener;
 			if (typedListener != null) typedListener.ExitConditional_expression(this);
 		}
 		public override TResult Accept<TResult>(IParseTreeVisitor<TResult> visitor) {
-			ICriteriaVisitor<TResult> typedVisitor = visitor as ICriteriaVisitor<TResult>;
+			ICriteriaParserVisitor<TResult> typedVisitor = visitor as ICriteriaParserVisitor<TResult>;
 			if (typedVisitor != null) return typedVisitor.VisitConditional_expression(this);
 			else return visitor.VisitChildren(this);
 		}
@@ -138,8 +138,8 @@ public partial class CriteriaParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 32; conditionalOrExpression();
-			State = 33; Match(Eof);
+			State = 30; conditional_or_expression();
+			State = 31; Match(Eof);
 			}
 		}
 		catch (RecognitionException re) {
@@ -153,57 +153,66 @@ public partial class CriteriaParser : Parser {
 		return _localctx;
 	}
 
-	public partial class ConditionalOrExpressionContext : ParserRuleContext {
-		public ConditionalAndExpressionContext[] conditionalAndExpression() {
-			return GetRuleContexts<ConditionalAndExpressionContext>();
+	public partial class Conditional_or_expressionContext : ParserRuleContext {
+		public Conditional_or_expressionContext(ParserRuleContext parent, int invokingState)
+			: base(parent, invokingState)
+		{
 		}
-		public ConditionalAndExpressionContext conditionalAndExpression(int i) {
-			return GetRuleContext<ConditionalAndExpressionContext>(i);
+		public override int RuleIndex { get { return RULE_conditional_or_expression; } }
+	 
+		public Conditional_or_expressionContext() { }
+		public virtual void CopyFrom(Conditional_or_expressionContext context) {
+			base.CopyFrom(context);
+		}
+	}
+	public partial class ConditionalOrExpressionContext : Conditional_or_expressionContext {
+		public Conditional_and_expressionContext[] conditional_and_expression() {
+			return GetRuleContexts<Conditional_and_expressionContext>();
+		}
+		public Conditional_and_expressionContext conditional_and_expression(int i) {
+			return GetRuleContext<Conditional_and_expressionContext>(i);
 		}
 		public ITerminalNode[] OR() { return GetTokens(CriteriaParser.OR); }
 		public ITerminalNode OR(int i) {
 			return GetToken(CriteriaParser.OR, i);
 		}
-		public ConditionalOrExpressionContext(ParserRuleContext parent, int invokingState)
-			: base(parent, invokingState)
-		{
-		}
-		public override int RuleIndex { get { return RULE_conditionalOrExpression; } }
+		public ConditionalOrExpressionContext(Conditional_or_expressionContext context) { CopyFrom(context); }
 		public override void EnterRule(IParseTreeListener listener) {
-			ICriteriaListener typedListener = listener as ICriteriaListener;
+			ICriteriaParserListener typedListener = listener as ICriteriaParserListener;
 			if (typedListener != null) typedListener.EnterConditionalOrExpression(this);
 		}
 		public override void ExitRule(IParseTreeListener listener) {
-			ICriteriaListener typedListener = listener as ICriteriaListener;
+			ICriteriaParserListener typedListener = listener as ICriteriaParserListener;
 			if (typedListener != null) typedListener.ExitConditionalOrExpression(this);
 		}
 		public override TResult Accept<TResult>(IParseTreeVisitor<TResult> visitor) {
-			ICriteriaVisitor<TResult> typedVisitor = visitor as ICriteriaVisitor<TResult>;
+			ICriteriaParserVisitor<TResult> typedVisitor = visitor as ICriteriaParserVisitor<TResult>;
 			if (typedVisitor != null) return typedVisitor.VisitConditionalOrExpression(this);
 			else return visitor.VisitChildren(this);
 		}
 	}
 
 	[RuleVersion(0)]
-	public ConditionalOrExpressionContext conditionalOrExpression() {
-		ConditionalOrExpressionContext _localctx = new ConditionalOrExpressionContext(_ctx, State);
-		EnterRule(_localctx, 2, RULE_conditionalOrExpression);
+	public Conditional_or_expressionContext conditional_or_expression() {
+		Conditional_or_expressionContext _localctx = new Conditional_or_expressionContext(_ctx, State);
+		EnterRule(_localctx, 2, RULE_conditional_or_expression);
 		int _la;
 		try {
+			_localctx = new ConditionalOrExpressionContext(_localctx);
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 35; conditionalAndExpression();
-			State = 40;
+			State = 33; conditional_and_expression();
+			State = 38;
 			_errHandler.Sync(this);
 			_la = _input.La(1);
 			while (_la==OR) {
 				{
 				{
-				State = 36; Match(OR);
-				State = 37; conditionalAndExpression();
+				State = 34; Match(OR);
+				State = 35; conditional_and_expression();
 				}
 				}
-				State = 42;
+				State = 40;
 				_errHandler.Sync(this);
 				_la = _input.La(1);
 			}
@@ -220,57 +229,66 @@ public partial class CriteriaParser : Parser {
 		return _localctx;
 	}
 
-	public partial class ConditionalAndExpressionContext : ParserRuleContext {
-		public LogicalXorExpressionContext[] logicalXorExpression() {
-			return GetRuleContexts<LogicalXorExpressionContext>();
+	public partial class Conditional_and_expressionContext : ParserRuleContext {
+		public Conditional_and_expressionContext(ParserRuleContext parent, int invokingState)
+			: base(parent, invokingState)
+		{
 		}
-		public LogicalXorExpressionContext logicalXorExpression(int i) {
-			return GetRuleContext<LogicalXorExpressionContext>(i);
+		public override int RuleIndex { get { return RULE_conditional_and_expression; } }
+	 
+		public Conditional_and_expressionContext() { }
+		public virtual void CopyFrom(Conditional_and_expressionContext context) {
+			base.CopyFrom(context);
+		}
+	}
+	public partial class ConditionalAndExpressionContext : Conditional_and_expressionContext {
+		public Exclusive_or_expressionContext[] exclusive_or_expression() {
+			return GetRuleContexts<Exclusive_or_expressionContext>();
+		}
+		public Exclusive_or_expressionContext exclusive_or_expression(int i) {
+			return GetRuleContext<Exclusive_or_expressionContext>(i);
 		}
 		public ITerminalNode[] AND() { return GetTokens(CriteriaParser.AND); }
 		public ITerminalNode AND(int i) {
 			return GetToken(CriteriaParser.AND, i);
 		}
-		public ConditionalAndExpressionContext(ParserRuleContext parent, int invokingState)
-			: base(parent, invokingState)
-		{
-		}
-		public override int RuleIndex { get { return RULE_conditionalAndExpression; } }
+		public ConditionalAndExpressionContext(Conditional_and_expressionContext context) { CopyFrom(context); }
 		public override void EnterRule(IParseTreeListener listener) {
-			ICriteriaListener typedListener = listener as ICriteriaListener;
+			ICriteriaParserListener typedListener = listener as ICriteriaParserListener;
 			if (typedListener != null) typedListener.EnterConditionalAndExpression(this);
 		}
 		public override void ExitRule(IParseTreeListener listener) {
-			ICriteriaListener typedListener = listener as ICriteriaListener;
+			ICriteriaParserListener typedListener = listener as ICriteriaParserListener;
 			if (typedListener != null) typedListener.ExitConditionalAndExpression(this);
 		}
 		public override TResult Accept<TResult>(IParseTreeVisitor<TResult> visitor) {
-			ICriteriaVisitor<TResult> typedVisitor = visitor as ICriteriaVisitor<TResult>;
+			ICriteriaParserVisitor<TResult> typedVisitor = visitor as ICriteriaParserVisitor<TResult>;
 			if (typedVisitor != null) return typedVisitor.VisitConditionalAndExpression(this);
 			else return visitor.VisitChildren(this);
 		}
 	}
 
 	[RuleVersion(0)]
-	public ConditionalAndExpressionContext conditionalAndExpression() {
-		ConditionalAndExpressionContext _localctx = new ConditionalAndExpressionContext(_ctx, State);
-		EnterRule(_localctx, 4, RULE_conditionalAndExpression);
+	public Conditional_and_expressionContext conditional_and_expression() {
+		Conditional_and_expressionContext _localctx = new Conditional_and_expressionContext(_ctx, State);
+		EnterRule(_localctx, 4, RULE_conditional_and_expression);
 		int _la;
 		try {
+			_localctx = new ConditionalAndExpressionContext(_localctx);
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 43; logicalXorExpression();
-			State = 48;
+			State = 41; exclusive_or_expression();
+			State = 46;
 			_errHandler.Sync(this);
 			_la = _input.La(1);
 			while (_la==AND) {
 				{
 				{
-				State = 44; Match(AND);
-				State = 45; logicalXorExpression();
+				State = 42; Match(AND);
+				State = 43; exclusive_or_expression();
 				}
 				}
-				State = 50;
+				State = 48;
 				_errHandler.Sync(this);
 				_la = _input.La(1);
 			}
@@ -287,57 +305,66 @@ public partial class CriteriaParser : Parser {
 		return _localctx;
 	}
 
-	public partial class LogicalXorExpressionContext : ParserRuleContext {
-		public UnaryExpressionContext[] unaryExpression() {
-			return GetRuleContexts<UnaryExpressionContext>();
+	public partial class Exclusive_or_expressionContext : ParserRuleContext {
+		public Exclusive_or_expressionContext(ParserRuleContext parent, int invokingState)
+			: base(parent, invokingState)
+		{
 		}
-		public UnaryExpressionContext unaryExpression(int i) {
-			return GetRuleContext<UnaryExpressionContext>(i);
+		public override int RuleIndex { get { return RULE_exclusive_or_expression; } }
+	 
+		public Exclusive_or_expressionContext() { }
+		public virtual void CopyFrom(Exclusive_or_expressionContext context) {
+			base.CopyFrom(context);
+		}
+	}
+	public partial class LogicalXorExpressionContext : Exclusive_or_expressionContext {
+		public Unary_expressionContext[] unary_expression() {
+			return GetRuleContexts<Unary_expressionContext>();
+		}
+		public Unary_expressionContext unary_expression(int i) {
+			return GetRuleContext<Unary_expressionContext>(i);
 		}
 		public ITerminalNode[] XOR() { return GetTokens(CriteriaParser.XOR); }
 		public ITerminalNode XOR(int i) {
 			return GetToken(CriteriaParser.XOR, i);
 		}
-		public LogicalXorExpressionContext(ParserRuleContext parent, int invokingState)
-			: base(parent, invokingState)
-		{
-		}
-		public override int RuleIndex { get { return RULE_logicalXorExpression; } }
+		public LogicalXorExpressionContext(Exclusive_or_expressionContext context) { CopyFrom(context); }
 		public override void EnterRule(IParseTreeListener listener) {
-			ICriteriaListener typedListener = listener as ICriteriaListener;
+			ICriteriaParserListener typedListener = listener as ICriteriaParserListener;
 			if (typedListener != null) typedListener.EnterLogicalXorExpression(this);
 		}
 		public override void ExitRule(IParseTreeListener listener) {
-			ICriteriaListener typedListener = listener as ICriteriaListener;
+			ICriteriaParserListener typedListener = listener as ICriteriaParserListener;
 			if (typedListener != null) typedListener.ExitLogicalXorExpression(this);
 		}
 		public override TResult Accept<TResult>(IParseTreeVisitor<TResult> visitor) {
-			ICriteriaVisitor<TResult> typedVisitor = visitor as ICriteriaVisitor<TResult>;
+			ICriteriaParserVisitor<TResult> typedVisitor = visitor as ICriteriaParserVisitor<TResult>;
 			if (typedVisitor != null) return typedVisitor.VisitLogicalXorExpression(this);
 			else return visitor.VisitChildren(this);
 		}
 	}
 
 	[RuleVersion(0)]
-	public LogicalXorExpressionContext logicalXorExpression() {
-		LogicalXorExpressionContext _localctx = new LogicalXorExpressionContext(_ctx, State);
-		EnterRule(_localctx, 6, RULE_logicalXorExpression);
+	public Exclusive_or_expressionContext exclusive_or_expression() {
+		Exclusive_or_expressionContext _localctx = new Exclusive_or_expressionContext(_ctx, State);
+		EnterRule(_localctx, 6, RULE_exclusive_or_expression);
 		int _la;
 		try {
+			_localctx = new LogicalXorExpressionContext(_localctx);
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 51; unaryExpression();
-			State = 56;
+			State = 49; unary_expression();
+			State = 54;
 			_errHandler.Sync(this);
 			_la = _input.La(1);
 			while (_la==XOR) {
 				{
 				{
-				State = 52; Match(XOR);
-				State = 53; unaryExpression();
+				State = 50; Match(XOR);
+				State = 51; unary_expression();
 				}
 				}
-				State = 58;
+				State = 56;
 				_errHandler.Sync(this);
 				_la = _input.La(1);
 			}
@@ -354,57 +381,258 @@ public partial class CriteriaParser : Parser {
 		return _localctx;
 	}
 
-	public partial class UnaryExpressionContext : ParserRuleContext {
-		public IToken Operator;
-		public UnaryExpressionContext unaryExpression() {
-			return GetRuleContext<UnaryExpressionContext>(0);
-		}
-		public ITerminalNode NOT() { return GetToken(CriteriaParser.NOT, 0); }
-		public PrimaryExpressionContext primaryExpression() {
-			return GetRuleContext<PrimaryExpressionContext>(0);
-		}
-		public UnaryExpressionContext(ParserRuleContext parent, int invokingState)
+	public partial class Equality_expressionContext : ParserRuleContext {
+		public Equality_expressionContext(ParserRuleContext parent, int invokingState)
 			: base(parent, invokingState)
 		{
 		}
-		public override int RuleIndex { get { return RULE_unaryExpression; } }
+		public override int RuleIndex { get { return RULE_equality_expression; } }
+	 
+		public Equality_expressionContext() { }
+		public virtual void CopyFrom(Equality_expressionContext context) {
+			base.CopyFrom(context);
+		}
+	}
+	public partial class EqualityExpressionContext : Equality_expressionContext {
+		public IToken Operator;
+		public IdentifierContext identifier() {
+			return GetRuleContext<IdentifierContext>(0);
+		}
+		public ArgumentContext argument() {
+			return GetRuleContext<ArgumentContext>(0);
+		}
+		public ITerminalNode EQUAL() { return GetToken(CriteriaParser.EQUAL, 0); }
+		public ITerminalNode NOT_EQUAL() { return GetToken(CriteriaParser.NOT_EQUAL, 0); }
+		public EqualityExpressionContext(Equality_expressionContext context) { CopyFrom(context); }
 		public override void EnterRule(IParseTreeListener listener) {
-			ICriteriaListener typedListener = listener as ICriteriaListener;
+			ICriteriaParserListener typedListener = listener as ICriteriaParserListener;
+			if (typedListener != null) typedListener.EnterEqualityExpression(this);
+		}
+		public override void ExitRule(IParseTreeListener listener) {
+			ICriteriaParserListener typedListener = listener as ICriteriaParserListener;
+			if (typedListener != null) typedListener.ExitEqualityExpression(this);
+		}
+		public override TResult Accept<TResult>(IParseTreeVisitor<TResult> visitor) {
+			ICriteriaParserVisitor<TResult> typedVisitor = visitor as ICriteriaParserVisitor<TResult>;
+			if (typedVisitor != null) return typedVisitor.VisitEqualityExpression(this);
+			else return visitor.VisitChildren(this);
+		}
+	}
+
+	[RuleVersion(0)]
+	public Equality_expressionContext equality_expression() {
+		Equality_expressionContext _localctx = new Equality_expressionContext(_ctx, State);
+		EnterRule(_localctx, 8, RULE_equality_expression);
+		int _la;
+		try {
+			_localctx = new EqualityExpressionContext(_localctx);
+			EnterOuterAlt(_localctx, 1);
+			{
+			State = 57; identifier();
+			State = 58;
+			((EqualityExpressionContext)_localctx).Operator = _input.Lt(1);
+			_la = _input.La(1);
+			if ( !(_la==EQUAL || _la==NOT_EQUAL) ) {
+				((EqualityExpressionContext)_localctx).Operator = _errHandler.RecoverInline(this);
+			} else {
+				if (_input.La(1) == TokenConstants.Eof) {
+					matchedEOF = true;
+				}
+
+				_errHandler.ReportMatch(this);
+				Consume();
+			}
+			State = 59; argument();
+			}
+		}
+		catch (RecognitionException re) {
+			_localctx.exception = re;
+			_errHandler.ReportError(this, re);
+			_errHandler.Recover(this, re);
+		}
+		finally {
+			ExitRule();
+		}
+		return _localctx;
+	}
+
+	public partial class Relational_expressionContext : ParserRuleContext {
+		public Relational_expressionContext(ParserRuleContext parent, int invokingState)
+			: base(parent, invokingState)
+		{
+		}
+		public override int RuleIndex { get { return RULE_relational_expression; } }
+	 
+		public Relational_expressionContext() { }
+		public virtual void CopyFrom(Relational_expressionContext context) {
+			base.CopyFrom(context);
+		}
+	}
+	public partial class RelationalExpressionContext : Relational_expressionContext {
+		public IToken Operator;
+		public IdentifierContext identifier() {
+			return GetRuleContext<IdentifierContext>(0);
+		}
+		public ArgumentContext argument() {
+			return GetRuleContext<ArgumentContext>(0);
+		}
+		public ITerminalNode GREATER() { return GetToken(CriteriaParser.GREATER, 0); }
+		public ITerminalNode GREATER_EQUAL() { return GetToken(CriteriaParser.GREATER_EQUAL, 0); }
+		public ITerminalNode LESS() { return GetToken(CriteriaParser.LESS, 0); }
+		public ITerminalNode LESS_EQUAL() { return GetToken(CriteriaParser.LESS_EQUAL, 0); }
+		public RelationalExpressionContext(Relational_expressionContext context) { CopyFrom(context); }
+		public override void EnterRule(IParseTreeListener listener) {
+			ICriteriaParserListener typedListener = listener as ICriteriaParserListener;
+			if (typedListener != null) typedListener.EnterRelationalExpression(this);
+		}
+		public override void ExitRule(IParseTreeListener listener) {
+			ICriteriaParserListener typedListener = listener as ICriteriaParserListener;
+			if (typedListener != null) typedListener.ExitRelationalExpression(this);
+		}
+		public override TResult Accept<TResult>(IParseTreeVisitor<TResult> visitor) {
+			ICriteriaParserVisitor<TResult> typedVisitor = visitor as ICriteriaParserVisitor<TResult>;
+			if (typedVisitor != null) return typedVisitor.VisitRelationalExpression(this);
+			else return visitor.VisitChildren(this);
+		}
+	}
+
+	[RuleVersion(0)]
+	public Relational_expressionContext relational_expression() {
+		Relational_expressionContext _localctx = new Relational_expressionContext(_ctx, State);
+		EnterRule(_localctx, 10, RULE_relational_expression);
+		int _la;
+		try {
+			_localctx = new RelationalExpressionContext(_localctx);
+			EnterOuterAlt(_localctx, 1);
+			{
+			State = 61; identifier();
+			State = 62;
+			((RelationalExpressionContext)_localctx).Operator = _input.Lt(1);
+			_la = _input.La(1);
+			if ( !((((_la) & ~0x3f) == 0 && ((1L << _la) & ((1L << GREATER) | (1L << GREATER_EQUAL) | (1L << LESS) | (1L << LESS_EQUAL))) != 0)) ) {
+				((RelationalExpressionContext)_localctx).Operator = _errHandler.RecoverInline(this);
+			} else {
+				if (_input.La(1) == TokenConstants.Eof) {
+					matchedEOF = true;
+				}
+
+				_errHandler.ReportMatch(this);
+				Consume();
+			}
+			State = 63; argument();
+			}
+		}
+		catch (RecognitionException re) {
+			_localctx.exception = re;
+			_errHandler.ReportError(this, re);
+			_errHandler.Recover(this, re);
+		}
+		finally {
+			ExitRule();
+		}
+		return _localctx;
+	}
+
+	public partial class Unary_expressionContext : ParserRuleContext {
+		public Unary_expressionContext(ParserRuleContext parent, int invokingState)
+			: base(parent, invokingState)
+		{
+		}
+		public override int RuleIndex { get { return RULE_unary_expression; } }
+	 
+		public Unary_expressionContext() { }
+		public virtual void CopyFrom(Unary_expressionContext context) {
+			base.CopyFrom(context);
+		}
+	}
+	public partial class PrimaryExpressionContext : Unary_expressionContext {
+		public Primary_expressionContext primary_expression() {
+			return GetRuleContext<Primary_expressionContext>(0);
+		}
+		public PrimaryExpressionContext(Unary_expressionContext context) { CopyFrom(context); }
+		public override void EnterRule(IParseTreeListener listener) {
+			ICriteriaParserListener typedListener = listener as ICriteriaParserListener;
+			if (typedListener != null) typedListener.EnterPrimaryExpression(this);
+		}
+		public override void ExitRule(IParseTreeListener listener) {
+			ICriteriaParserListener typedListener = listener as ICriteriaParserListener;
+			if (typedListener != null) typedListener.ExitPrimaryExpression(this);
+		}
+		public override TResult Accept<TResult>(IParseTreeVisitor<TResult> visitor) {
+			ICriteriaParserVisitor<TResult> typedVisitor = visitor as ICriteriaParserVisitor<TResult>;
+			if (typedVisitor != null) return typedVisitor.VisitPrimaryExpression(this);
+			else return visitor.VisitChildren(this);
+		}
+	}
+	public partial class TrueExpressionContext : Unary_expressionContext {
+		public ITerminalNode TRUE() { return GetToken(CriteriaParser.TRUE, 0); }
+		public TrueExpressionContext(Unary_expressionContext context) { CopyFrom(context); }
+		public override void EnterRule(IParseTreeListener listener) {
+			ICriteriaParserListener typedListener = listener as ICriteriaParserListener;
+			if (typedListener != null) typedListener.EnterTrueExpression(this);
+		}
+		public override void ExitRule(IParseTreeListener listener) {
+			ICriteriaParserListener typedListener = listener as ICriteriaParserListener;
+			if (typedListener != null) typedListener.ExitTrueExpression(this);
+		}
+		public override TResult Accept<TResult>(IParseTreeVisitor<TResult> visitor) {
+			ICriteriaParserVisitor<TResult> typedVisitor = visitor as ICriteriaParserVisitor<TResult>;
+			if (typedVisitor != null) return typedVisitor.VisitTrueExpression(this);
+			else return visitor.VisitChildren(this);
+		}
+	}
+	public partial class UnaryExpressionContext : Unary_expressionContext {
+		public IToken Operator;
+		public Unary_expressionContext unary_expression() {
+			return GetRuleContext<Unary_expressionContext>(0);
+		}
+		public ITerminalNode NOT() { return GetToken(CriteriaParser.NOT, 0); }
+		public UnaryExpressionContext(Unary_expressionContext context) { CopyFrom(context); }
+		public override void EnterRule(IParseTreeListener listener) {
+			ICriteriaParserListener typedListener = listener as ICriteriaParserListener;
 			if (typedListener != null) typedListener.EnterUnaryExpression(this);
 		}
 		public override void ExitRule(IParseTreeListener listener) {
-			ICriteriaListener typedListener = listener as ICriteriaListener;
+			ICriteriaParserListener typedListener = listener as ICriteriaParserListener;
 			if (typedListener != null) typedListener.ExitUnaryExpression(this);
 		}
 		public override TResult Accept<TResult>(IParseTreeVisitor<TResult> visitor) {
-			ICriteriaVisitor<TResult> typedVisitor = visitor as ICriteriaVisitor<TResult>;
+			ICriteriaParserVisitor<TResult> typedVisitor = visitor as ICriteriaParserVisitor<TResult>;
 			if (typedVisitor != null) return typedVisitor.VisitUnaryExpression(this);
 			else return visitor.VisitChildren(this);
 		}
 	}
 
 	[RuleVersion(0)]
-	public UnaryExpressionContext unaryExpression() {
-		UnaryExpressionContext _localctx = new UnaryExpressionContext(_ctx, State);
-		EnterRule(_localctx, 8, RULE_unaryExpression);
+	public Unary_expressionContext unary_expression() {
+		Unary_expressionContext _localctx = new Unary_expressionContext(_ctx, State);
+		EnterRule(_localctx, 12, RULE_unary_expression);
 		try {
-			State = 62;
+			State = 69;
 			_errHandler.Sync(this);
 			switch (_input.La(1)) {
-			case NOT:
-				EnterOuterAlt(_localctx, 1);
-				{
-				State = 59; _localctx.Operator = Match(NOT);
-				State = 60; unaryExpression();
-				}
-				break;
 			case FUNCTION:
 			case LPAREN:
-			case TRUE:
 			case PROPERTY:
+				_localctx = new PrimaryExpressionContext(_localctx);
+				EnterOuterAlt(_localctx, 1);
+				{
+				State = 65; primary_expression();
+				}
+				break;
+			case TRUE:
+				_localctx = new TrueExpressionContext(_localctx);
 				EnterOuterAlt(_localctx, 2);
 				{
-				State = 61; primaryExpression();
+				State = 66; Match(TRUE);
+				}
+				break;
+			case NOT:
+				_localctx = new UnaryExpressionContext(_localctx);
+				EnterOuterAlt(_localctx, 3);
+				{
+				State = 67; ((UnaryExpressionContext)_localctx).Operator = Match(NOT);
+				State = 68; unary_expression();
 				}
 				break;
 			default:
@@ -422,86 +650,76 @@ public partial class CriteriaParser : Parser {
 		return _localctx;
 	}
 
-	public partial class PrimaryExpressionContext : ParserRuleContext {
+	public partial class Primary_expressionContext : ParserRuleContext {
 		public ITerminalNode LPAREN() { return GetToken(CriteriaParser.LPAREN, 0); }
-		public ConditionalOrExpressionContext conditionalOrExpression() {
-			return GetRuleContext<ConditionalOrExpressionContext>(0);
+		public Conditional_or_expressionContext conditional_or_expression() {
+			return GetRuleContext<Conditional_or_expressionContext>(0);
 		}
 		public ITerminalNode RPAREN() { return GetToken(CriteriaParser.RPAREN, 0); }
-		public TrueExpressionContext trueExpression() {
-			return GetRuleContext<TrueExpressionContext>(0);
+		public Method_accessContext method_access() {
+			return GetRuleContext<Method_accessContext>(0);
 		}
-		public MethodAccessContext methodAccess() {
-			return GetRuleContext<MethodAccessContext>(0);
+		public Equality_expressionContext equality_expression() {
+			return GetRuleContext<Equality_expressionContext>(0);
 		}
-		public EqualityExpressionContext equalityExpression() {
-			return GetRuleContext<EqualityExpressionContext>(0);
+		public Relational_expressionContext relational_expression() {
+			return GetRuleContext<Relational_expressionContext>(0);
 		}
-		public RelationalExpressionContext relationalExpression() {
-			return GetRuleContext<RelationalExpressionContext>(0);
-		}
-		public PrimaryExpressionContext(ParserRuleContext parent, int invokingState)
+		public Primary_expressionContext(ParserRuleContext parent, int invokingState)
 			: base(parent, invokingState)
 		{
 		}
-		public override int RuleIndex { get { return RULE_primaryExpression; } }
+		public override int RuleIndex { get { return RULE_primary_expression; } }
 		public override void EnterRule(IParseTreeListener listener) {
-			ICriteriaListener typedListener = listener as ICriteriaListener;
-			if (typedListener != null) typedListener.EnterPrimaryExpression(this);
+			ICriteriaParserListener typedListener = listener as ICriteriaParserListener;
+			if (typedListener != null) typedListener.EnterPrimary_expression(this);
 		}
 		public override void ExitRule(IParseTreeListener listener) {
-			ICriteriaListener typedListener = listener as ICriteriaListener;
-			if (typedListener != null) typedListener.ExitPrimaryExpression(this);
+			ICriteriaParserListener typedListener = listener as ICriteriaParserListener;
+			if (typedListener != null) typedListener.ExitPrimary_expression(this);
 		}
 		public override TResult Accept<TResult>(IParseTreeVisitor<TResult> visitor) {
-			ICriteriaVisitor<TResult> typedVisitor = visitor as ICriteriaVisitor<TResult>;
-			if (typedVisitor != null) return typedVisitor.VisitPrimaryExpression(this);
+			ICriteriaParserVisitor<TResult> typedVisitor = visitor as ICriteriaParserVisitor<TResult>;
+			if (typedVisitor != null) return typedVisitor.VisitPrimary_expression(this);
 			else return visitor.VisitChildren(this);
 		}
 	}
 
 	[RuleVersion(0)]
-	public PrimaryExpressionContext primaryExpression() {
-		PrimaryExpressionContext _localctx = new PrimaryExpressionContext(_ctx, State);
-		EnterRule(_localctx, 10, RULE_primaryExpression);
+	public Primary_expressionContext primary_expression() {
+		Primary_expressionContext _localctx = new Primary_expressionContext(_ctx, State);
+		EnterRule(_localctx, 14, RULE_primary_expression);
 		try {
-			State = 72;
+			State = 78;
 			_errHandler.Sync(this);
 			switch ( Interpreter.AdaptivePredict(_input,4,_ctx) ) {
 			case 1:
 				EnterOuterAlt(_localctx, 1);
 				{
-				State = 64; Match(LPAREN);
-				State = 65; conditionalOrExpression();
-				State = 66; Match(RPAREN);
+				State = 71; Match(LPAREN);
+				State = 72; conditional_or_expression();
+				State = 73; Match(RPAREN);
 				}
 				break;
 
 			case 2:
 				EnterOuterAlt(_localctx, 2);
 				{
-				State = 68; trueExpression();
+				State = 75; method_access();
 				}
 				break;
 
 			case 3:
 				EnterOuterAlt(_localctx, 3);
 				{
-				State = 69; methodAccess();
+				State = 76; equality_expression();
 				}
 				break;
 
 			case 4:
 				EnterOuterAlt(_localctx, 4);
 				{
-				State = 70; equalityExpression();
-				}
-				break;
-
-			case 5:
-				EnterOuterAlt(_localctx, 5);
-				{
-				State = 71; relationalExpression();
+				State = 77; relational_expression();
 				}
 				break;
 			}
@@ -517,219 +735,51 @@ public partial class CriteriaParser : Parser {
 		return _localctx;
 	}
 
-	public partial class TrueExpressionContext : ParserRuleContext {
-		public ITerminalNode TRUE() { return GetToken(CriteriaParser.TRUE, 0); }
-		public TrueExpressionContext(ParserRuleContext parent, int invokingState)
+	public partial class Method_accessContext : ParserRuleContext {
+		public Method_accessContext(ParserRuleContext parent, int invokingState)
 			: base(parent, invokingState)
 		{
 		}
-		public override int RuleIndex { get { return RULE_trueExpression; } }
-		public override void EnterRule(IParseTreeListener listener) {
-			ICriteriaListener typedListener = listener as ICriteriaListener;
-			if (typedListener != null) typedListener.EnterTrueExpression(this);
-		}
-		public override void ExitRule(IParseTreeListener listener) {
-			ICriteriaListener typedListener = listener as ICriteriaListener;
-			if (typedListener != null) typedListener.ExitTrueExpression(this);
-		}
-		public override TResult Accept<TResult>(IParseTreeVisitor<TResult> visitor) {
-			ICriteriaVisitor<TResult> typedVisitor = visitor as ICriteriaVisitor<TResult>;
-			if (typedVisitor != null) return typedVisitor.VisitTrueExpression(this);
-			else return visitor.VisitChildren(this);
+		public override int RuleIndex { get { return RULE_method_access; } }
+	 
+		public Method_accessContext() { }
+		public virtual void CopyFrom(Method_accessContext context) {
+			base.CopyFrom(context);
 		}
 	}
-
-	[RuleVersion(0)]
-	public TrueExpressionContext trueExpression() {
-		TrueExpressionContext _localctx = new TrueExpressionContext(_ctx, State);
-		EnterRule(_localctx, 12, RULE_trueExpression);
-		try {
-			EnterOuterAlt(_localctx, 1);
-			{
-			State = 74; Match(TRUE);
-			}
-		}
-		catch (RecognitionException re) {
-			_localctx.exception = re;
-			_errHandler.ReportError(this, re);
-			_errHandler.Recover(this, re);
-		}
-		finally {
-			ExitRule();
-		}
-		return _localctx;
-	}
-
-	public partial class EqualityExpressionContext : ParserRuleContext {
-		public IToken Operator;
-		public IdentifierContext identifier() {
-			return GetRuleContext<IdentifierContext>(0);
-		}
-		public ArgumentContext argument() {
-			return GetRuleContext<ArgumentContext>(0);
-		}
-		public ITerminalNode EQUAL() { return GetToken(CriteriaParser.EQUAL, 0); }
-		public ITerminalNode NOT_EQUAL() { return GetToken(CriteriaParser.NOT_EQUAL, 0); }
-		public EqualityExpressionContext(ParserRuleContext parent, int invokingState)
-			: base(parent, invokingState)
-		{
-		}
-		public override int RuleIndex { get { return RULE_equalityExpression; } }
-		public override void EnterRule(IParseTreeListener listener) {
-			ICriteriaListener typedListener = listener as ICriteriaListener;
-			if (typedListener != null) typedListener.EnterEqualityExpression(this);
-		}
-		public override void ExitRule(IParseTreeListener listener) {
-			ICriteriaListener typedListener = listener as ICriteriaListener;
-			if (typedListener != null) typedListener.ExitEqualityExpression(this);
-		}
-		public override TResult Accept<TResult>(IParseTreeVisitor<TResult> visitor) {
-			ICriteriaVisitor<TResult> typedVisitor = visitor as ICriteriaVisitor<TResult>;
-			if (typedVisitor != null) return typedVisitor.VisitEqualityExpression(this);
-			else return visitor.VisitChildren(this);
-		}
-	}
-
-	[RuleVersion(0)]
-	public EqualityExpressionContext equalityExpression() {
-		EqualityExpressionContext _localctx = new EqualityExpressionContext(_ctx, State);
-		EnterRule(_localctx, 14, RULE_equalityExpression);
-		int _la;
-		try {
-			EnterOuterAlt(_localctx, 1);
-			{
-			State = 76; identifier();
-			State = 77;
-			_localctx.Operator = _input.Lt(1);
-			_la = _input.La(1);
-			if ( !(_la==EQUAL || _la==NOT_EQUAL) ) {
-				_localctx.Operator = _errHandler.RecoverInline(this);
-			} else {
-				if (_input.La(1) == TokenConstants.Eof) {
-					matchedEOF = true;
-				}
-
-				_errHandler.ReportMatch(this);
-				Consume();
-			}
-			State = 78; argument();
-			}
-		}
-		catch (RecognitionException re) {
-			_localctx.exception = re;
-			_errHandler.ReportError(this, re);
-			_errHandler.Recover(this, re);
-		}
-		finally {
-			ExitRule();
-		}
-		return _localctx;
-	}
-
-	public partial class RelationalExpressionContext : ParserRuleContext {
-		public IToken Operator;
-		public IdentifierContext identifier() {
-			return GetRuleContext<IdentifierContext>(0);
-		}
-		public ArgumentContext argument() {
-			return GetRuleContext<ArgumentContext>(0);
-		}
-		public ITerminalNode GREATER() { return GetToken(CriteriaParser.GREATER, 0); }
-		public ITerminalNode GREATER_EQUAL() { return GetToken(CriteriaParser.GREATER_EQUAL, 0); }
-		public ITerminalNode LESS() { return GetToken(CriteriaParser.LESS, 0); }
-		public ITerminalNode LESS_EQUAL() { return GetToken(CriteriaParser.LESS_EQUAL, 0); }
-		public RelationalExpressionContext(ParserRuleContext parent, int invokingState)
-			: base(parent, invokingState)
-		{
-		}
-		public override int RuleIndex { get { return RULE_relationalExpression; } }
-		public override void EnterRule(IParseTreeListener listener) {
-			ICriteriaListener typedListener = listener as ICriteriaListener;
-			if (typedListener != null) typedListener.EnterRelationalExpression(this);
-		}
-		public override void ExitRule(IParseTreeListener listener) {
-			ICriteriaListener typedListener = listener as ICriteriaListener;
-			if (typedListener != null) typedListener.ExitRelationalExpression(this);
-		}
-		public override TResult Accept<TResult>(IParseTreeVisitor<TResult> visitor) {
-			ICriteriaVisitor<TResult> typedVisitor = visitor as ICriteriaVisitor<TResult>;
-			if (typedVisitor != null) return typedVisitor.VisitRelationalExpression(this);
-			else return visitor.VisitChildren(this);
-		}
-	}
-
-	[RuleVersion(0)]
-	public RelationalExpressionContext relationalExpression() {
-		RelationalExpressionContext _localctx = new RelationalExpressionContext(_ctx, State);
-		EnterRule(_localctx, 16, RULE_relationalExpression);
-		int _la;
-		try {
-			EnterOuterAlt(_localctx, 1);
-			{
-			State = 80; identifier();
-			State = 81;
-			_localctx.Operator = _input.Lt(1);
-			_la = _input.La(1);
-			if ( !((((_la) & ~0x3f) == 0 && ((1L << _la) & ((1L << GREATER) | (1L << GREATER_EQUAL) | (1L << LESS) | (1L << LESS_EQUAL))) != 0)) ) {
-				_localctx.Operator = _errHandler.RecoverInline(this);
-			} else {
-				if (_input.La(1) == TokenConstants.Eof) {
-					matchedEOF = true;
-				}
-
-				_errHandler.ReportMatch(this);
-				Consume();
-			}
-			State = 82; argument();
-			}
-		}
-		catch (RecognitionException re) {
-			_localctx.exception = re;
-			_errHandler.ReportError(this, re);
-			_errHandler.Recover(this, re);
-		}
-		finally {
-			ExitRule();
-		}
-		return _localctx;
-	}
-
-	public partial class MethodAccessContext : ParserRuleContext {
+	public partial class MethodAccessContext : Method_accessContext {
 		public IToken Function;
-		public MethodInvocationContext MethodInvocation;
+		public Method_invocationContext MethodInvocation;
 		public ITerminalNode FUNCTION() { return GetToken(CriteriaParser.FUNCTION, 0); }
-		public MethodInvocationContext methodInvocation() {
-			return GetRuleContext<MethodInvocationContext>(0);
+		public Method_invocationContext method_invocation() {
+			return GetRuleContext<Method_invocationContext>(0);
 		}
-		public MethodAccessContext(ParserRuleContext parent, int invokingState)
-			: base(parent, invokingState)
-		{
-		}
-		public override int RuleIndex { get { return RULE_methodAccess; } }
+		public MethodAccessContext(Method_accessContext context) { CopyFrom(context); }
 		public override void EnterRule(IParseTreeListener listener) {
-			ICriteriaListener typedListener = listener as ICriteriaListener;
+			ICriteriaParserListener typedListener = listener as ICriteriaParserListener;
 			if (typedListener != null) typedListener.EnterMethodAccess(this);
 		}
 		public override void ExitRule(IParseTreeListener listener) {
-			ICriteriaListener typedListener = listener as ICriteriaListener;
+			ICriteriaParserListener typedListener = listener as ICriteriaParserListener;
 			if (typedListener != null) typedListener.ExitMethodAccess(this);
 		}
 		public override TResult Accept<TResult>(IParseTreeVisitor<TResult> visitor) {
-			ICriteriaVisitor<TResult> typedVisitor = visitor as ICriteriaVisitor<TResult>;
+			ICriteriaParserVisitor<TResult> typedVisitor = visitor as ICriteriaParserVisitor<TResult>;
 			if (typedVisitor != null) return typedVisitor.VisitMethodAccess(this);
 			else return visitor.VisitChildren(this);
 		}
 	}
 
 	[RuleVersion(0)]
-	public MethodAccessContext methodAccess() {
-		MethodAccessContext _localctx = new MethodAccessContext(_ctx, State);
-		EnterRule(_localctx, 18, RULE_methodAccess);
+	public Method_accessContext method_access() {
+		Method_accessContext _localctx = new Method_accessContext(_ctx, State);
+		EnterRule(_localctx, 16, RULE_method_access);
 		try {
+			_localctx = new MethodAccessContext(_localctx);
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 84; _localctx.Function = Match(FUNCTION);
-			State = 85; _localctx.MethodInvocation = methodInvocation();
+			State = 80; ((MethodAccessContext)_localctx).Function = Match(FUNCTION);
+			State = 81; ((MethodAccessContext)_localctx).MethodInvocation = method_invocation();
 			}
 		}
 		catch (RecognitionException re) {
@@ -743,39 +793,39 @@ public partial class CriteriaParser : Parser {
 		return _localctx;
 	}
 
-	public partial class MethodInvocationContext : ParserRuleContext {
-		public ArgumentListContext Arguments;
-		public ArgumentListContext argumentList() {
-			return GetRuleContext<ArgumentListContext>(0);
+	public partial class Method_invocationContext : ParserRuleContext {
+		public Argument_listContext Arguments;
+		public Argument_listContext argument_list() {
+			return GetRuleContext<Argument_listContext>(0);
 		}
-		public MethodInvocationContext(ParserRuleContext parent, int invokingState)
+		public Method_invocationContext(ParserRuleContext parent, int invokingState)
 			: base(parent, invokingState)
 		{
 		}
-		public override int RuleIndex { get { return RULE_methodInvocation; } }
+		public override int RuleIndex { get { return RULE_method_invocation; } }
 		public override void EnterRule(IParseTreeListener listener) {
-			ICriteriaListener typedListener = listener as ICriteriaListener;
-			if (typedListener != null) typedListener.EnterMethodInvocation(this);
+			ICriteriaParserListener typedListener = listener as ICriteriaParserListener;
+			if (typedListener != null) typedListener.EnterMethod_invocation(this);
 		}
 		public override void ExitRule(IParseTreeListener listener) {
-			ICriteriaListener typedListener = listener as ICriteriaListener;
-			if (typedListener != null) typedListener.ExitMethodInvocation(this);
+			ICriteriaParserListener typedListener = listener as ICriteriaParserListener;
+			if (typedListener != null) typedListener.ExitMethod_invocation(this);
 		}
 		public override TResult Accept<TResult>(IParseTreeVisitor<TResult> visitor) {
-			ICriteriaVisitor<TResult> typedVisitor = visitor as ICriteriaVisitor<TResult>;
-			if (typedVisitor != null) return typedVisitor.VisitMethodInvocation(this);
+			ICriteriaParserVisitor<TResult> typedVisitor = visitor as ICriteriaParserVisitor<TResult>;
+			if (typedVisitor != null) return typedVisitor.VisitMethod_invocation(this);
 			else return visitor.VisitChildren(this);
 		}
 	}
 
 	[RuleVersion(0)]
-	public MethodInvocationContext methodInvocation() {
-		MethodInvocationContext _localctx = new MethodInvocationContext(_ctx, State);
-		EnterRule(_localctx, 20, RULE_methodInvocation);
+	public Method_invocationContext method_invocation() {
+		Method_invocationContext _localctx = new Method_invocationContext(_ctx, State);
+		EnterRule(_localctx, 18, RULE_method_invocation);
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 87; _localctx.Arguments = argumentList();
+			State = 83; _localctx.Arguments = argument_list();
 			}
 		}
 		catch (RecognitionException re) {
@@ -789,50 +839,50 @@ public partial class CriteriaParser : Parser {
 		return _localctx;
 	}
 
-	public partial class ArgumentListContext : ParserRuleContext {
+	public partial class Argument_listContext : ParserRuleContext {
 		public ArgumentContext[] argument() {
 			return GetRuleContexts<ArgumentContext>();
 		}
 		public ArgumentContext argument(int i) {
 			return GetRuleContext<ArgumentContext>(i);
 		}
-		public ArgumentListContext(ParserRuleContext parent, int invokingState)
+		public Argument_listContext(ParserRuleContext parent, int invokingState)
 			: base(parent, invokingState)
 		{
 		}
-		public override int RuleIndex { get { return RULE_argumentList; } }
+		public override int RuleIndex { get { return RULE_argument_list; } }
 		public override void EnterRule(IParseTreeListener listener) {
-			ICriteriaListener typedListener = listener as ICriteriaListener;
-			if (typedListener != null) typedListener.EnterArgumentList(this);
+			ICriteriaParserListener typedListener = listener as ICriteriaParserListener;
+			if (typedListener != null) typedListener.EnterArgument_list(this);
 		}
 		public override void ExitRule(IParseTreeListener listener) {
-			ICriteriaListener typedListener = listener as ICriteriaListener;
-			if (typedListener != null) typedListener.ExitArgumentList(this);
+			ICriteriaParserListener typedListener = listener as ICriteriaParserListener;
+			if (typedListener != null) typedListener.ExitArgument_list(this);
 		}
 		public override TResult Accept<TResult>(IParseTreeVisitor<TResult> visitor) {
-			ICriteriaVisitor<TResult> typedVisitor = visitor as ICriteriaVisitor<TResult>;
-			if (typedVisitor != null) return typedVisitor.VisitArgumentList(this);
+			ICriteriaParserVisitor<TResult> typedVisitor = visitor as ICriteriaParserVisitor<TResult>;
+			if (typedVisitor != null) return typedVisitor.VisitArgument_list(this);
 			else return visitor.VisitChildren(this);
 		}
 	}
 
 	[RuleVersion(0)]
-	public ArgumentListContext argumentList() {
-		ArgumentListContext _localctx = new ArgumentListContext(_ctx, State);
-		EnterRule(_localctx, 22, RULE_argumentList);
+	public Argument_listContext argument_list() {
+		Argument_listContext _localctx = new Argument_listContext(_ctx, State);
+		EnterRule(_localctx, 20, RULE_argument_list);
 		int _la;
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 89;
+			State = 85;
 			if (!(_input.La(1) == PROPERTY)) throw new FailedPredicateException(this, "_input.La(1) == PROPERTY");
-			State = 90; argument();
-			State = 92;
+			State = 86; argument();
+			State = 88;
 			_errHandler.Sync(this);
 			_la = _input.La(1);
 			if ((((_la) & ~0x3f) == 0 && ((1L << _la) & ((1L << VARIABLE) | (1L << PROPERTY) | (1L << STRING))) != 0)) {
 				{
-				State = 91; argument();
+				State = 87; argument();
 				}
 			}
 
@@ -853,8 +903,8 @@ public partial class CriteriaParser : Parser {
 		public IdentifierContext identifier() {
 			return GetRuleContext<IdentifierContext>(0);
 		}
-		public StringLiteralContext stringLiteral() {
-			return GetRuleContext<StringLiteralContext>(0);
+		public String_literalContext string_literal() {
+			return GetRuleContext<String_literalContext>(0);
 		}
 		public VariableContext variable() {
 			return GetRuleContext<VariableContext>(0);
@@ -865,15 +915,15 @@ public partial class CriteriaParser : Parser {
 		}
 		public override int RuleIndex { get { return RULE_argument; } }
 		public override void EnterRule(IParseTreeListener listener) {
-			ICriteriaListener typedListener = listener as ICriteriaListener;
+			ICriteriaParserListener typedListener = listener as ICriteriaParserListener;
 			if (typedListener != null) typedListener.EnterArgument(this);
 		}
 		public override void ExitRule(IParseTreeListener listener) {
-			ICriteriaListener typedListener = listener as ICriteriaListener;
+			ICriteriaParserListener typedListener = listener as ICriteriaParserListener;
 			if (typedListener != null) typedListener.ExitArgument(this);
 		}
 		public override TResult Accept<TResult>(IParseTreeVisitor<TResult> visitor) {
-			ICriteriaVisitor<TResult> typedVisitor = visitor as ICriteriaVisitor<TResult>;
+			ICriteriaParserVisitor<TResult> typedVisitor = visitor as ICriteriaParserVisitor<TResult>;
 			if (typedVisitor != null) return typedVisitor.VisitArgument(this);
 			else return visitor.VisitChildren(this);
 		}
@@ -882,27 +932,27 @@ public partial class CriteriaParser : Parser {
 	[RuleVersion(0)]
 	public ArgumentContext argument() {
 		ArgumentContext _localctx = new ArgumentContext(_ctx, State);
-		EnterRule(_localctx, 24, RULE_argument);
+		EnterRule(_localctx, 22, RULE_argument);
 		try {
-			State = 97;
+			State = 93;
 			_errHandler.Sync(this);
 			switch (_input.La(1)) {
 			case PROPERTY:
 				EnterOuterAlt(_localctx, 1);
 				{
-				State = 94; identifier();
+				State = 90; identifier();
 				}
 				break;
 			case STRING:
 				EnterOuterAlt(_localctx, 2);
 				{
-				State = 95; stringLiteral();
+				State = 91; string_literal();
 				}
 				break;
 			case VARIABLE:
 				EnterOuterAlt(_localctx, 3);
 				{
-				State = 96; variable();
+				State = 92; variable();
 				}
 				break;
 			default:
@@ -920,37 +970,46 @@ public partial class CriteriaParser : Parser {
 		return _localctx;
 	}
 
-	public partial class StringLiteralContext : ParserRuleContext {
-		public IToken RegularString;
-		public ITerminalNode STRING() { return GetToken(CriteriaParser.STRING, 0); }
-		public StringLiteralContext(ParserRuleContext parent, int invokingState)
+	public partial class String_literalContext : ParserRuleContext {
+		public String_literalContext(ParserRuleContext parent, int invokingState)
 			: base(parent, invokingState)
 		{
 		}
-		public override int RuleIndex { get { return RULE_stringLiteral; } }
+		public override int RuleIndex { get { return RULE_string_literal; } }
+	 
+		public String_literalContext() { }
+		public virtual void CopyFrom(String_literalContext context) {
+			base.CopyFrom(context);
+		}
+	}
+	public partial class StringLiteralContext : String_literalContext {
+		public IToken RegularString;
+		public ITerminalNode STRING() { return GetToken(CriteriaParser.STRING, 0); }
+		public StringLiteralContext(String_literalContext context) { CopyFrom(context); }
 		public override void EnterRule(IParseTreeListener listener) {
-			ICriteriaListener typedListener = listener as ICriteriaListener;
+			ICriteriaParserListener typedListener = listener as ICriteriaParserListener;
 			if (typedListener != null) typedListener.EnterStringLiteral(this);
 		}
 		public override void ExitRule(IParseTreeListener listener) {
-			ICriteriaListener typedListener = listener as ICriteriaListener;
+			ICriteriaParserListener typedListener = listener as ICriteriaParserListener;
 			if (typedListener != null) typedListener.ExitStringLiteral(this);
 		}
 		public override TResult Accept<TResult>(IParseTreeVisitor<TResult> visitor) {
-			ICriteriaVisitor<TResult> typedVisitor = visitor as ICriteriaVisitor<TResult>;
+			ICriteriaParserVisitor<TResult> typedVisitor = visitor as ICriteriaParserVisitor<TResult>;
 			if (typedVisitor != null) return typedVisitor.VisitStringLiteral(this);
 			else return visitor.VisitChildren(this);
 		}
 	}
 
 	[RuleVersion(0)]
-	public StringLiteralContext stringLiteral() {
-		StringLiteralContext _localctx = new StringLiteralContext(_ctx, State);
-		EnterRule(_localctx, 26, RULE_stringLiteral);
+	public String_literalContext string_literal() {
+		String_literalContext _localctx = new String_literalContext(_ctx, State);
+		EnterRule(_localctx, 24, RULE_string_literal);
 		try {
+			_localctx = new StringLiteralContext(_localctx);
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 99; _localctx.RegularString = Match(STRING);
+			State = 95; ((StringLiteralContext)_localctx).RegularString = Match(STRING);
 			}
 		}
 		catch (RecognitionException re) {
@@ -973,15 +1032,15 @@ public partial class CriteriaParser : Parser {
 		}
 		public override int RuleIndex { get { return RULE_variable; } }
 		public override void EnterRule(IParseTreeListener listener) {
-			ICriteriaListener typedListener = listener as ICriteriaListener;
+			ICriteriaParserListener typedListener = listener as ICriteriaParserListener;
 			if (typedListener != null) typedListener.EnterVariable(this);
 		}
 		public override void ExitRule(IParseTreeListener listener) {
-			ICriteriaListener typedListener = listener as ICriteriaListener;
+			ICriteriaParserListener typedListener = listener as ICriteriaParserListener;
 			if (typedListener != null) typedListener.ExitVariable(this);
 		}
 		public override TResult Accept<TResult>(IParseTreeVisitor<TResult> visitor) {
-			ICriteriaVisitor<TResult> typedVisitor = visitor as ICriteriaVisitor<TResult>;
+			ICriteriaParserVisitor<TResult> typedVisitor = visitor as ICriteriaParserVisitor<TResult>;
 			if (typedVisitor != null) return typedVisitor.VisitVariable(this);
 			else return visitor.VisitChildren(this);
 		}
@@ -990,11 +1049,11 @@ public partial class CriteriaParser : Parser {
 	[RuleVersion(0)]
 	public VariableContext variable() {
 		VariableContext _localctx = new VariableContext(_ctx, State);
-		EnterRule(_localctx, 28, RULE_variable);
+		EnterRule(_localctx, 26, RULE_variable);
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 101; _localctx.Identifier = Match(VARIABLE);
+			State = 97; _localctx.Identifier = Match(VARIABLE);
 			}
 		}
 		catch (RecognitionException re) {
@@ -1017,15 +1076,15 @@ public partial class CriteriaParser : Parser {
 		}
 		public override int RuleIndex { get { return RULE_identifier; } }
 		public override void EnterRule(IParseTreeListener listener) {
-			ICriteriaListener typedListener = listener as ICriteriaListener;
+			ICriteriaParserListener typedListener = listener as ICriteriaParserListener;
 			if (typedListener != null) typedListener.EnterIdentifier(this);
 		}
 		public override void ExitRule(IParseTreeListener listener) {
-			ICriteriaListener typedListener = listener as ICriteriaListener;
+			ICriteriaParserListener typedListener = listener as ICriteriaParserListener;
 			if (typedListener != null) typedListener.ExitIdentifier(this);
 		}
 		public override TResult Accept<TResult>(IParseTreeVisitor<TResult> visitor) {
-			ICriteriaVisitor<TResult> typedVisitor = visitor as ICriteriaVisitor<TResult>;
+			ICriteriaParserVisitor<TResult> typedVisitor = visitor as ICriteriaParserVisitor<TResult>;
 			if (typedVisitor != null) return typedVisitor.VisitIdentifier(this);
 			else return visitor.VisitChildren(this);
 		}
@@ -1034,11 +1093,11 @@ public partial class CriteriaParser : Parser {
 	[RuleVersion(0)]
 	public IdentifierContext identifier() {
 		IdentifierContext _localctx = new IdentifierContext(_ctx, State);
-		EnterRule(_localctx, 30, RULE_identifier);
+		EnterRule(_localctx, 28, RULE_identifier);
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 103; _localctx.Identifier = Match(PROPERTY);
+			State = 99; _localctx.Identifier = Match(PROPERTY);
 			}
 		}
 		catch (RecognitionException re) {
@@ -1054,11 +1113,11 @@ public partial class CriteriaParser : Parser {
 
 	public override bool Sempred(RuleContext _localctx, int ruleIndex, int predIndex) {
 		switch (ruleIndex) {
-		case 11: return argumentList_sempred((ArgumentListContext)_localctx, predIndex);
+		case 10: return argument_list_sempred((Argument_listContext)_localctx, predIndex);
 		}
 		return true;
 	}
-	private bool argumentList_sempred(ArgumentListContext _localctx, int predIndex) {
+	private bool argument_list_sempred(Argument_listContext _localctx, int predIndex) {
 		switch (predIndex) {
 		case 0: return _input.La(1) == PROPERTY;
 		}
@@ -1066,41 +1125,40 @@ public partial class CriteriaParser : Parser {
 	}
 
 	public static readonly string _serializedATN =
-		"\x3\xAF6F\x8320\x479D\xB75C\x4880\x1605\x191C\xAB37\x3\x15l\x4\x2\t\x2"+
+		"\x3\xAF6F\x8320\x479D\xB75C\x4880\x1605\x191C\xAB37\x3\x15h\x4\x2\t\x2"+
 		"\x4\x3\t\x3\x4\x4\t\x4\x4\x5\t\x5\x4\x6\t\x6\x4\a\t\a\x4\b\t\b\x4\t\t"+
 		"\t\x4\n\t\n\x4\v\t\v\x4\f\t\f\x4\r\t\r\x4\xE\t\xE\x4\xF\t\xF\x4\x10\t"+
-		"\x10\x4\x11\t\x11\x3\x2\x3\x2\x3\x2\x3\x3\x3\x3\x3\x3\a\x3)\n\x3\f\x3"+
-		"\xE\x3,\v\x3\x3\x4\x3\x4\x3\x4\a\x4\x31\n\x4\f\x4\xE\x4\x34\v\x4\x3\x5"+
-		"\x3\x5\x3\x5\a\x5\x39\n\x5\f\x5\xE\x5<\v\x5\x3\x6\x3\x6\x3\x6\x5\x6\x41"+
-		"\n\x6\x3\a\x3\a\x3\a\x3\a\x3\a\x3\a\x3\a\x3\a\x5\aK\n\a\x3\b\x3\b\x3\t"+
-		"\x3\t\x3\t\x3\t\x3\n\x3\n\x3\n\x3\n\x3\v\x3\v\x3\v\x3\f\x3\f\x3\r\x3\r"+
-		"\x3\r\x5\r_\n\r\x3\xE\x3\xE\x3\xE\x5\xE\x64\n\xE\x3\xF\x3\xF\x3\x10\x3"+
-		"\x10\x3\x11\x3\x11\x3\x11\x2\x2\x2\x12\x2\x2\x4\x2\x6\x2\b\x2\n\x2\f\x2"+
-		"\xE\x2\x10\x2\x12\x2\x14\x2\x16\x2\x18\x2\x1A\x2\x1C\x2\x1E\x2 \x2\x2"+
-		"\x4\x3\x2\t\n\x3\x2\v\xE\x66\x2\"\x3\x2\x2\x2\x4%\x3\x2\x2\x2\x6-\x3\x2"+
-		"\x2\x2\b\x35\x3\x2\x2\x2\n@\x3\x2\x2\x2\fJ\x3\x2\x2\x2\xEL\x3\x2\x2\x2"+
-		"\x10N\x3\x2\x2\x2\x12R\x3\x2\x2\x2\x14V\x3\x2\x2\x2\x16Y\x3\x2\x2\x2\x18"+
-		"[\x3\x2\x2\x2\x1A\x63\x3\x2\x2\x2\x1C\x65\x3\x2\x2\x2\x1Eg\x3\x2\x2\x2"+
-		" i\x3\x2\x2\x2\"#\x5\x4\x3\x2#$\a\x2\x2\x3$\x3\x3\x2\x2\x2%*\x5\x6\x4"+
-		"\x2&\'\a\x5\x2\x2\')\x5\x6\x4\x2(&\x3\x2\x2\x2),\x3\x2\x2\x2*(\x3\x2\x2"+
-		"\x2*+\x3\x2\x2\x2+\x5\x3\x2\x2\x2,*\x3\x2\x2\x2-\x32\x5\b\x5\x2./\a\x4"+
-		"\x2\x2/\x31\x5\b\x5\x2\x30.\x3\x2\x2\x2\x31\x34\x3\x2\x2\x2\x32\x30\x3"+
-		"\x2\x2\x2\x32\x33\x3\x2\x2\x2\x33\a\x3\x2\x2\x2\x34\x32\x3\x2\x2\x2\x35"+
-		":\x5\n\x6\x2\x36\x37\a\x6\x2\x2\x37\x39\x5\n\x6\x2\x38\x36\x3\x2\x2\x2"+
-		"\x39<\x3\x2\x2\x2:\x38\x3\x2\x2\x2:;\x3\x2\x2\x2;\t\x3\x2\x2\x2<:\x3\x2"+
-		"\x2\x2=>\a\a\x2\x2>\x41\x5\n\x6\x2?\x41\x5\f\a\x2@=\x3\x2\x2\x2@?\x3\x2"+
-		"\x2\x2\x41\v\x3\x2\x2\x2\x42\x43\a\xF\x2\x2\x43\x44\x5\x4\x3\x2\x44\x45"+
-		"\a\x10\x2\x2\x45K\x3\x2\x2\x2\x46K\x5\xE\b\x2GK\x5\x14\v\x2HK\x5\x10\t"+
-		"\x2IK\x5\x12\n\x2J\x42\x3\x2\x2\x2J\x46\x3\x2\x2\x2JG\x3\x2\x2\x2JH\x3"+
-		"\x2\x2\x2JI\x3\x2\x2\x2K\r\x3\x2\x2\x2LM\a\x11\x2\x2M\xF\x3\x2\x2\x2N"+
-		"O\x5 \x11\x2OP\t\x2\x2\x2PQ\x5\x1A\xE\x2Q\x11\x3\x2\x2\x2RS\x5 \x11\x2"+
-		"ST\t\x3\x2\x2TU\x5\x1A\xE\x2U\x13\x3\x2\x2\x2VW\a\b\x2\x2WX\x5\x16\f\x2"+
-		"X\x15\x3\x2\x2\x2YZ\x5\x18\r\x2Z\x17\x3\x2\x2\x2[\\\x6\r\x2\x2\\^\x5\x1A"+
-		"\xE\x2]_\x5\x1A\xE\x2^]\x3\x2\x2\x2^_\x3\x2\x2\x2_\x19\x3\x2\x2\x2`\x64"+
-		"\x5 \x11\x2\x61\x64\x5\x1C\xF\x2\x62\x64\x5\x1E\x10\x2\x63`\x3\x2\x2\x2"+
-		"\x63\x61\x3\x2\x2\x2\x63\x62\x3\x2\x2\x2\x64\x1B\x3\x2\x2\x2\x65\x66\a"+
-		"\x14\x2\x2\x66\x1D\x3\x2\x2\x2gh\a\x12\x2\x2h\x1F\x3\x2\x2\x2ij\a\x13"+
-		"\x2\x2j!\x3\x2\x2\x2\t*\x32:@J^\x63";
+		"\x10\x3\x2\x3\x2\x3\x2\x3\x3\x3\x3\x3\x3\a\x3\'\n\x3\f\x3\xE\x3*\v\x3"+
+		"\x3\x4\x3\x4\x3\x4\a\x4/\n\x4\f\x4\xE\x4\x32\v\x4\x3\x5\x3\x5\x3\x5\a"+
+		"\x5\x37\n\x5\f\x5\xE\x5:\v\x5\x3\x6\x3\x6\x3\x6\x3\x6\x3\a\x3\a\x3\a\x3"+
+		"\a\x3\b\x3\b\x3\b\x3\b\x5\bH\n\b\x3\t\x3\t\x3\t\x3\t\x3\t\x3\t\x3\t\x5"+
+		"\tQ\n\t\x3\n\x3\n\x3\n\x3\v\x3\v\x3\f\x3\f\x3\f\x5\f[\n\f\x3\r\x3\r\x3"+
+		"\r\x5\r`\n\r\x3\xE\x3\xE\x3\xF\x3\xF\x3\x10\x3\x10\x3\x10\x2\x2\x2\x11"+
+		"\x2\x2\x4\x2\x6\x2\b\x2\n\x2\f\x2\xE\x2\x10\x2\x12\x2\x14\x2\x16\x2\x18"+
+		"\x2\x1A\x2\x1C\x2\x1E\x2\x2\x4\x3\x2\t\n\x3\x2\v\xE\x63\x2 \x3\x2\x2\x2"+
+		"\x4#\x3\x2\x2\x2\x6+\x3\x2\x2\x2\b\x33\x3\x2\x2\x2\n;\x3\x2\x2\x2\f?\x3"+
+		"\x2\x2\x2\xEG\x3\x2\x2\x2\x10P\x3\x2\x2\x2\x12R\x3\x2\x2\x2\x14U\x3\x2"+
+		"\x2\x2\x16W\x3\x2\x2\x2\x18_\x3\x2\x2\x2\x1A\x61\x3\x2\x2\x2\x1C\x63\x3"+
+		"\x2\x2\x2\x1E\x65\x3\x2\x2\x2 !\x5\x4\x3\x2!\"\a\x2\x2\x3\"\x3\x3\x2\x2"+
+		"\x2#(\x5\x6\x4\x2$%\a\x5\x2\x2%\'\x5\x6\x4\x2&$\x3\x2\x2\x2\'*\x3\x2\x2"+
+		"\x2(&\x3\x2\x2\x2()\x3\x2\x2\x2)\x5\x3\x2\x2\x2*(\x3\x2\x2\x2+\x30\x5"+
+		"\b\x5\x2,-\a\x4\x2\x2-/\x5\b\x5\x2.,\x3\x2\x2\x2/\x32\x3\x2\x2\x2\x30"+
+		".\x3\x2\x2\x2\x30\x31\x3\x2\x2\x2\x31\a\x3\x2\x2\x2\x32\x30\x3\x2\x2\x2"+
+		"\x33\x38\x5\xE\b\x2\x34\x35\a\x6\x2\x2\x35\x37\x5\xE\b\x2\x36\x34\x3\x2"+
+		"\x2\x2\x37:\x3\x2\x2\x2\x38\x36\x3\x2\x2\x2\x38\x39\x3\x2\x2\x2\x39\t"+
+		"\x3\x2\x2\x2:\x38\x3\x2\x2\x2;<\x5\x1E\x10\x2<=\t\x2\x2\x2=>\x5\x18\r"+
+		"\x2>\v\x3\x2\x2\x2?@\x5\x1E\x10\x2@\x41\t\x3\x2\x2\x41\x42\x5\x18\r\x2"+
+		"\x42\r\x3\x2\x2\x2\x43H\x5\x10\t\x2\x44H\a\x11\x2\x2\x45\x46\a\a\x2\x2"+
+		"\x46H\x5\xE\b\x2G\x43\x3\x2\x2\x2G\x44\x3\x2\x2\x2G\x45\x3\x2\x2\x2H\xF"+
+		"\x3\x2\x2\x2IJ\a\xF\x2\x2JK\x5\x4\x3\x2KL\a\x10\x2\x2LQ\x3\x2\x2\x2MQ"+
+		"\x5\x12\n\x2NQ\x5\n\x6\x2OQ\x5\f\a\x2PI\x3\x2\x2\x2PM\x3\x2\x2\x2PN\x3"+
+		"\x2\x2\x2PO\x3\x2\x2\x2Q\x11\x3\x2\x2\x2RS\a\b\x2\x2ST\x5\x14\v\x2T\x13"+
+		"\x3\x2\x2\x2UV\x5\x16\f\x2V\x15\x3\x2\x2\x2WX\x6\f\x2\x2XZ\x5\x18\r\x2"+
+		"Y[\x5\x18\r\x2ZY\x3\x2\x2\x2Z[\x3\x2\x2\x2[\x17\x3\x2\x2\x2\\`\x5\x1E"+
+		"\x10\x2]`\x5\x1A\xE\x2^`\x5\x1C\xF\x2_\\\x3\x2\x2\x2_]\x3\x2\x2\x2_^\x3"+
+		"\x2\x2\x2`\x19\x3\x2\x2\x2\x61\x62\a\x14\x2\x2\x62\x1B\x3\x2\x2\x2\x63"+
+		"\x64\a\x12\x2\x2\x64\x1D\x3\x2\x2\x2\x65\x66\a\x13\x2\x2\x66\x1F\x3\x2"+
+		"\x2\x2\t(\x30\x38GPZ_";
 	public static readonly ATN _ATN =
 		new ATNDeserializer().Deserialize(_serializedATN.ToCharArray());
 }

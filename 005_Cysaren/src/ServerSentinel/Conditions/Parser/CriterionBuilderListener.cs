@@ -13,7 +13,7 @@ namespace Cysaren.ServerSentinel.Conditions.Parser
     /// </summary>
     internal class CriterionBuilderListener
       :
-      CriteriaBaseListener
+      CriteriaParserBaseListener
     {
         #region Private data member
 
