@@ -59,10 +59,15 @@ namespace Jam.Win32Wrapper
 				Tuple<ConsoleCancelEventHandler, EventHandler> lHandlers;
 				if (pAdd)
 				{
-					// One event per termination: an end that Ctrl+C began (the handler did not keep the process) is
-					// not reported again as CTRL_CLOSE.
+					// One event per termination: an end that Ctrl+C began (the handler did not keep the process; the
+					// process may end while the handler still runs) is not reported again as CTRL_CLOSE.
 					bool lEndReported = false;
-					ConsoleCancelEventHandler lCancel = (s, e) => lEndReported = !(e.Cancel = pHandler(e.SpecialKey == ConsoleSpecialKey.ControlBreak ? ConsoleCtrlEvent.CTRL_BREAK : ConsoleCtrlEvent.CTRL_C));
+					ConsoleCancelEventHandler lCancel = (s, e) =>
+					{
+						lEndReported = true;
+						e.Cancel = pHandler(e.SpecialKey == ConsoleSpecialKey.ControlBreak ? ConsoleCtrlEvent.CTRL_BREAK : ConsoleCtrlEvent.CTRL_C);
+						lEndReported = !e.Cancel;
+					};
 					EventHandler lExit = (s, e) => { if (!lEndReported) pHandler(ConsoleCtrlEvent.CTRL_CLOSE); };
 					Console.CancelKeyPress += lCancel;
 					AppDomain.CurrentDomain.ProcessExit += lExit;
