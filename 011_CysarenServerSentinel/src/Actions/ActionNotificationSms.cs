@@ -590,7 +590,7 @@ namespace Cysaren.ServerSentinel.Actions
 									// reflecting only the notice.
 									__mysms = GsmComm.PduConverter.TextDataConverter.StringTo7Bit(__mysms, false, out __containsInvalidCharacters);
 
-									if ((__mtext.Length + __mysms.Length) > 160)
+									if ((__mtext.Length + 4 + __mysms.Length) > 160)
 									{
 										// The result stays at exactly 160. The text is cut to 157
 										// - L - 1 characters, then 4 characters of "... " and the

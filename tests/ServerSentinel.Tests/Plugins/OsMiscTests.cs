@@ -240,6 +240,25 @@ namespace ServerSentinel.Tests.Plugins
 			}
 		}
 
+		[Fact]
+		public void O6_SmsActionWithLittleCreditLeftSendsOneMessageWithTheNotice()
+		{
+			Condition lCondition = PluginHost.Fire(out Sensor lSensor);
+			using (var lModem = new PtyModem())
+			{
+				// Credit for five messages: the low-credit notice (hidden, empty) follows "... ", the text is cut to fit.
+				var lDevice = new GsmDevice { Name = "modem", ComPort = lModem.Port, Credit = 0.45m };
+				mConfig.HardwareDeviceRepository.Add(lDevice);
+				var lAction = new ActionNotificationSms { Name = "sms", Device = lDevice, Recipients = "+49 170 1234567", Price = 0.09m, MessageTemplate = new string('x', 200) };
+
+				Assert.Equal(ActionResultTypes.OK, lAction.Execute(lSensor, lCondition).Type);
+
+				Assert.Equal(0.36m, ((GsmDevice)mConfig.HardwareDeviceRepository.Get(typeof(GsmDevice), lDevice.Guid)).Credit);
+				// One message of 160 septets (user data length A0).
+				Assert.StartsWith("0011000C919471103254760000AAA0", lModem.Pdu.Result);
+			}
+		}
+
 		/// <summary>
 		/// A phone on the network (AndroidNetworkDevice): a listener of the test on loopback takes the request and
 		/// answers with pAnswer; the task gives the three lines it received.
