@@ -7,11 +7,13 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.ServiceProcess;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 using Cysaren.DataModel.DbSettings;
 using Cysaren.DataModel.Service;
 using Cysaren.ServerSentinel;
 using Cysaren.ServerSentinel.Configuration;
 using Cysaren.ServerSentinel.Group;
+using Cysaren.ServerSentinel.InstallationWizard;
 using Cysaren.ServerSentinel.Persistence;
 using ServiceManager = Jam.ServiceProcess.Service;
 using Xunit;
@@ -19,7 +21,8 @@ using Xunit;
 namespace ServerSentinel.Tests.Setup
 {
 	/// <summary>
-	/// The installation wizard (I1): its install steps (Installer, internal to InstallationWizard.exe), run as
+	/// The installation wizard (I1): its form up to its first page's Next, which stops at the stored database
+	/// settings' hidden file name, and its install steps (Installer, internal to InstallationWizard.exe), run as
 	/// the wizard's last page runs them, on a SQLite database in a fresh folder, with the service manager
 	/// stand-in's registrations in a folder of their own (JAM_SERVICES_DIR, inherited by the programs it starts).
 	/// </summary>
@@ -68,6 +71,30 @@ namespace ServerSentinel.Tests.Setup
 			var lTask = (Task)lInstaller.GetType().GetMethod("InstallAsync", BindingFlags.NonPublic | BindingFlags.Instance)
 				.Invoke(lInstaller, new object[] { new Progress<DetailedProgress>() });
 			lTask.GetAwaiter().GetResult();
+		}
+
+		private static T Field<T>(InstallationWizardForm pForm, string pName)
+		{
+			return (T)typeof(InstallationWizardForm).GetField(pName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pForm);
+		}
+
+		[Fact]
+		public void I1_WizardOpensOnTheBackupAndDatabasePage()
+		{
+			// Created and shown as Program.Main does without /silent: the form builds its pages (the database page
+			// with the database control of all four engines), Shown shows the first page.
+			using (var lForm = new InstallationWizardForm(false))
+			{
+				lForm.Show();
+				Application.DoEvents();
+
+				// The first page: with no stored database settings file (its name is hidden, the path is a folder) the
+				// backup options are hidden and cleared; the current (default) database is chosen. Next then reads that
+				// file and stops (README).
+				Assert.False(Field<GroupBox>(lForm, "backupConfigurationGroupBox").Visible);
+				Assert.False(Field<CheckBox>(lForm, "backupConfigurationCheckBox").Checked);
+				Assert.True(Field<RadioButton>(lForm, "databaseDefaultRadioButton").Checked);
+			}
 		}
 
 		[Fact]
