@@ -76,9 +76,9 @@ namespace Cysaren.DataModel.CodeGeneration
             var keepTheseChars = new Regex(@"[^A-Za-z_0-9@]+", RegexOptions.Compiled);
             pValue = keepTheseChars.Replace(pValue, string.Empty);
             var startsWithValidChar = new Regex(@"[A-Za-z_@]", RegexOptions.Compiled);
-            // An identifier cannot start with a digit, so "9Volt" becomes "@9Volt".
+            // An identifier cannot start with a digit, so "9Volt" becomes "_9Volt".
             if (pValue.Length > 0 && !startsWithValidChar.IsMatch(pValue[0].ToString(CultureInfo.InvariantCulture)))
-                pValue = "@" + pValue;
+                pValue = "_" + pValue;
             // Input made only of removed characters, or an empty string, falls back to the name
             // Sensor.
             if (pValue.Length == 0)
