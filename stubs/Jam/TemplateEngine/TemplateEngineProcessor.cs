@@ -311,7 +311,16 @@ namespace Jam.TemplateEngine
 			if (pProperty != null && pProperty.IsDefined(typeof(TypeConverterAttribute), true))
 			{
 				PropertyDescriptor lDescriptor = TypeDescriptor.GetProperties(pProperty.ReflectedType ?? pProperty.DeclaringType)[pProperty.Name];
-				TypeConverter lConverter = lDescriptor?.Converter;
+				TypeConverter lConverter;
+				try
+				{
+					lConverter = lDescriptor?.Converter;
+				}
+				catch (TypeLoadException)
+				{
+					// A converter that is also a WPF value converter cannot be loaded where WPF is missing (Mono): the general rules apply.
+					lConverter = null;
+				}
 				if (lConverter != null && lConverter.CanConvertTo(typeof(string)))
 				{
 					try
