@@ -173,6 +173,45 @@ namespace ServerSentinel.Tests.Actions
 			Assert.Contains("disk full", lEntry.ErrorMessage);
 		}
 
+		[Fact]
+		public void C24_ExecuteProgramThatCannotBeStartedIsLoggedAndTheDataSaved()
+		{
+			var lAction = NewAction<ActionExecute>("run");
+			lAction.Filename = Path.Combine(mFolder, "no such program");
+			FileSensor lSensor = SensorWith(lAction);
+
+			// The action throws; the sensor's action-error report (its hidden format text reads "") goes on.
+			Fire(lSensor);
+
+			ActionLog lEntry = LogEntries(lSensor).Single();
+			Assert.Equal(ActionResultTypes.Error, lEntry.ResultType);
+			Assert.Contains("no such program", lEntry.ErrorMessage);
+			Assert.Equal(SensorStatus.WARNING, SensorDataRepository.Instance.Get(lSensor, 10).Single().StatusFlag);
+		}
+
+		[Fact]
+		public void C3_RelationConditionWithoutCriterionRunsItsActions()
+		{
+			var lAction = NewAction<ActionWriteToFile>("write");
+			lAction.FilePath = Path.Combine(mFolder, "alert.txt");
+			mConfig.ActionRepository.Add(lAction);
+			// A new disk sensor with its default condition (a relation without criterion or name), as the GUI creates it,
+			// given a threshold it meets and the action.
+			var lSensor = new DiskSensor { Name = "disk", Path = mFolder, ParentGroup = mConfig.GroupRepository.Single(), State = SensorState.Activated, Timestamp = DateTime.Now };
+			var lCondition = (ConditionRelation)lSensor.CreateDefaultCondition();
+			lCondition.Value = "101";
+			lCondition.AssociatedActions.Clear();
+			lCondition.AssociatedActions.Add(lAction);
+			lSensor.Rules.Add(lCondition);
+			mConfig.SensorRepository.Add(lSensor);
+
+			Fire(lSensor);
+
+			Assert.True(File.Exists(lAction.FilePath));
+			Assert.Equal(ActionResultTypes.OK, LogEntries(lSensor).Single().ResultType);
+			Assert.Single(SensorDataRepository.Instance.Get(lSensor, 10));
+		}
+
 		/// <summary>
 		/// A peer on a free loopback port that serves one connection with pServe.
 		/// </summary>

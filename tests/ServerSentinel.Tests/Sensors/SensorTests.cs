@@ -392,10 +392,10 @@ namespace ServerSentinel.Tests.Sensors
 			var lData = Check<ExecSensorData>(lSensor);
 
 			Assert.True(File.Exists(lMarker));
+			// An exit code other than 0 is an error when no condition reads ExitCode.
 			Assert.Equal(SensorStatus.ERROR, lData.StatusFlag);
-			ExecHelperData lRun = ExecHelper.ExecuteProcess(lSensor);
-			Assert.Equal(3, lRun.ExitCode);
-			Assert.Equal("42", lRun.OutputStream.Trim());
+			Assert.Equal(3, lData.ExitCode);
+			Assert.Equal("42", lData.OutputStreamContent);
 		}
 
 		[Fact]
@@ -448,10 +448,11 @@ namespace ServerSentinel.Tests.Sensors
 			var lSensor = new XmlSensor { XmlPath = lFile };
 			lSensor.XPaths.Add(new XPath("load", "/status/load"));
 
-			var lData = Check<XmlSensorData>(lSensor);
+			// The XPath's value is a property of the generated data class, which the condition reads.
+			var lData = Check<XmlSensorData>(lSensor, Warn("load", ConditionOperator.EQUAL, 17));
 
 			Assert.Contains("17", lSensor.ClassSpecification);
-			Assert.Equal(SensorStatus.ERROR, lData.StatusFlag);
+			Assert.Equal(SensorStatus.WARNING, lData.StatusFlag);
 		}
 
 		[Fact]
