@@ -56,10 +56,8 @@ namespace Cysaren.ServerSentinel.Sensors
 
                 {
                     var id = xBlock["id"];
-                    // The id is appended to the block name, so it drops the '@' that CleanupTypeString
-                    // puts before a leading digit ("temp" and id "1" give "temp1").
                     if (id != null)
-                        xBlockId += CleanupTypeString(id.ToString()).TrimStart('@');
+                        xBlockId += CleanupTypeString(id.ToString());
                 }
 
                 foreach(var it in xBlock.Keys)
