@@ -101,7 +101,7 @@ namespace Cysaren.ServerSentinel.Sensors
             var relation = new ConditionRelation();
             var relationConstruction = relation; // Workaround for ReSharper.
             relationConstruction.Description = string.Format(CultureInfo.CurrentCulture, Properties.Resources.DefaultConditionDescription, Name, GetType().Name);
-            relationConstruction.PropertyName = @"FileSensorData.Size";
+            relationConstruction.PropertyName = @"Size";
             relation.Operator = ConditionOperator.LESSER;
             // The default condition compares the size in bytes against 100 MB, which is 104857600
             // bytes = 100 * 1024 * 1024.
