@@ -41,7 +41,7 @@ namespace Cysaren.ServerSentinel.GUI.Configuration
             panelButtons.Controls.Add(buttonCancel);
 
             SuspendLayout();
-            Text = Application.ProductName;
+            Text = Jam.Utils.AssemblyHelper.Product;
             StartPosition = FormStartPosition.CenterParent;
             MinimizeBox = false;
             ShowInTaskbar = false;

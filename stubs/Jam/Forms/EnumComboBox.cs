@@ -121,7 +121,7 @@ namespace Jam.Forms
 
 		/// <summary>
 		/// Fills <see cref="EnumValues"/> with the members of <see cref="EnumType"/> and the items with
-		/// their display texts, keeping the selected value if it is still listed.
+		/// their display texts, keeping the selected value if it is still listed, else selecting the first.
 		/// </summary>
 		protected virtual void UpdateItems()
 		{
@@ -135,6 +135,9 @@ namespace Jam.Forms
 			this.EndUpdate();
 			if (lSelected != null)
 				this.SelectedEnum = lSelected;
+			// A list of values always has one selected (the callers cast SelectedEnum to their enum).
+			if (this.SelectedIndex < 0 && this.Items.Count > 0)
+				this.SelectedIndex = 0;
 		}
 
 		private int IndexOfValue(object pValue)

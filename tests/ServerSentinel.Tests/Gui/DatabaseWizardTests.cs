@@ -1,16 +1,21 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Cysaren.DataModel.DbSettings;
+using Cysaren.ServerSentinel.GUI;
 using Cysaren.ServerSentinel.GUI.DbSettings;
+using Cysaren.ServerSentinel.Libraries;
+using Cysaren.ServerSentinel.Persistence;
+using ServerSentinel.Tests.Service;
 using Xunit;
 
 namespace ServerSentinel.Tests.Gui
 {
 	/// <summary>
-	/// The database settings dialog (G10, RestoreDbSettings): it cannot be created (its UserControlDatabaseConfig
-	/// creates the MS SQL control, which lists two hidden names), so the tests drive the SQLite and MySQL controls as
-	/// UserControlDatabaseConfig does, up to the save of the settings, whose file name is hidden.
+	/// The database settings dialog (G10, RestoreDbSettings) as App.RestoreDatabase opens it, and its SQLite and MySQL
+	/// controls driven as its UserControlDatabaseConfig drives them. The stored settings' file name is hidden, so the
+	/// tests hand the database in use in themselves (ServiceTests.CreateDatabase) and its save fails (README).
 	/// </summary>
 	[Collection("WatchConfig")] // The GUI tests create their WinForms controls one at a time.
 	public class DatabaseWizardTests
@@ -36,20 +41,38 @@ namespace ServerSentinel.Tests.Gui
 				"textBoxUsername", "serversentinel", "textBoxPassword", pPassword };
 		}
 
-		[Theory]
-		[InlineData("SQLite")]
-		[InlineData("MariaDB")]
-		public void G10_EngineControlTestsTheDatabaseAndAppliesItsSettings(string pEngine)
+		/// <summary>
+		/// The user chooses a new SQLite file and clicks OK: the settings are applied and the new database gets its
+		/// schema. Their save to the hidden file name fails with a message, after which the dialog closes with the
+		/// chosen database in use (README).
+		/// </summary>
+		[Fact]
+		public void G10_DatabaseSettingsDialogSwitchesToANewSqliteDatabase()
 		{
-			string lFile = Path.Combine(Path.GetTempPath(), "dbwizard-" + Guid.NewGuid().ToString("N"));
-			IConfigureDbSettings lControl = Choose(pEngine, out Configuration lConfiguration,
-				pEngine == "SQLite" ? new[] { "pathEditDatabaseFile", lFile } : MariaDbFields("serversentinel"));
+			ServiceTests.CreateDatabase(out string lFolder);
+			string lFile = Path.Combine(lFolder, "chosen");
+			using (var lDialog = new RestoreDbSettings())
+			{
+				Assert.Equal(DialogResult.OK, SensorDialogTests.Drive(() => lDialog.ShowDialog(),
+					() => lDialog.Controls.Find("pathEditDatabaseFile", true).Single().Text = lFile,
+					() => ((Button)lDialog.AcceptButton).PerformClick(),
+					() => Application.OpenForms.Cast<Form>().Single(x => x != lDialog).Close()));
+			}
+
+			Assert.Equal("Data Source=" + lFile + ".db;Version=3", ((Configuration)PersistenceProvider.HibernateConfigurator).ConnectionString);
+			Assert.False(new PersistenceProvider(LibraryManager.Instance, false).IsDatabaseEmpty);
+		}
+
+		[Fact]
+		public void G10_MySqlControlTestsTheConnectionAndAppliesItsSettings()
+		{
+			IConfigureDbSettings lControl = Choose("MariaDB", out Configuration lConfiguration, MariaDbFields("serversentinel"));
 			int lValid = 0;
 			lControl.SettingsChangedValid += (pSender, pArgs) => lValid++;
 
 			// OK (UserControlDatabaseConfig.ApplySettings): the settings changed and are valid. Reading SettingsValid
-			// tests the MySQL connection as the control's Test connection button does (without its message box) and
-			// creates the new SQLite file (adding ".db"); the dialog's OK button follows the valid event.
+			// tests the MySQL connection as the control's Test connection button does (without its message box); the
+			// dialog's OK button follows the valid event.
 			Assert.True(lControl.SettingsChanged(lConfiguration));
 			Assert.True(lControl.SettingsValid);
 			Assert.Equal(1, lValid);
@@ -57,11 +80,7 @@ namespace ServerSentinel.Tests.Gui
 
 			// The configuration ApplySettings hands to PersistenceProvider.SaveConfiguration and NHibernate.
 			Assert.False(lControl.SettingsChanged(lConfiguration));
-			Assert.Equal(pEngine == "SQLite"
-				? "Data Source=" + lFile + ".db;Version=3"
-				: "Host=127.0.0.1;port=13306;Database=serversentinel;Uid=serversentinel;Pwd=serversentinel", lConfiguration.ConnectionString);
-			if (pEngine == "SQLite")
-				Assert.True(File.Exists(lFile + ".db"));
+			Assert.Equal("Host=127.0.0.1;port=13306;Database=serversentinel;Uid=serversentinel;Pwd=serversentinel", lConfiguration.ConnectionString);
 		}
 
 		[Theory]

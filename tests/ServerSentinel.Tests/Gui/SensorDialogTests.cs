@@ -5,16 +5,20 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Cysaren.DataModel.Attributes;
+using Cysaren.DataModel.Editors;
 using Cysaren.DataModel.Sensors;
 using Cysaren.DataModel.Service;
 using Cysaren.DataModel.UserControls;
 using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Actions;
+using Cysaren.ServerSentinel.Components;
 using Cysaren.ServerSentinel.Conditions;
 using Cysaren.ServerSentinel.Configuration;
 using Cysaren.ServerSentinel.GUI.HelperForms;
 using Cysaren.ServerSentinel.GUI.SensorsOverview.DataView;
 using Cysaren.ServerSentinel.GUI.UserControls;
+using Cysaren.ServerSentinel.Net;
 using Cysaren.ServerSentinel.Persistence;
 using Cysaren.ServerSentinel.Sensors;
 using Cysaren.ServerSentinel.Service.Scheduler.Quartz;
@@ -42,7 +46,7 @@ namespace ServerSentinel.Tests.Gui
 		/// so when a step opens another modal window (a message box) the next steps run in that window's loop (Mono
 		/// does not tick a timer again while its handler runs). Returns what pShow returned.
 		/// </summary>
-		private static DialogResult Drive(Func<DialogResult> pShow, params System.Action[] pSteps)
+		internal static DialogResult Drive(Func<DialogResult> pShow, params System.Action[] pSteps)
 		{
 			Exception lError = null;
 			int lDone = 0;
@@ -315,6 +319,27 @@ namespace ServerSentinel.Tests.Gui
 			var lSaved = new SensorRepository(lConfig.SessionFactory);
 			lSaved.Initialize();
 			Assert.Empty(lSaved);
+		}
+
+		/// <summary>
+		/// G2, a sensor type with an editor panel of its own that holds the credential selector: the file sensor's panel
+		/// (EditSensorFile), as UserControlSensorEditor takes it from the sensor's SensorEditorAttribute, shows the sensor's
+		/// credential. Handing the sensor to the editor then stops at the panel's general settings, whose trigger view is
+		/// WPF (README, GUI).
+		/// </summary>
+		[Fact]
+		public void G2_FileSensorEditorPanelShowsTheSensorsCredential()
+		{
+			WatchConfig lConfig = ServiceTests.CreateDatabase(out string lFolder);
+			var lCredential = new Credential { DisplayName = "share", Username = "reader" };
+			lConfig.CredentialRepository.Add(lCredential);
+			FileSensor lSensor = NewSensor<FileSensor>(lConfig);
+			lSensor.ScanPath = @"\\fileserver\share\watched.txt";
+			lSensor.Credential = lCredential;
+
+			IEditSentinelObject<Sensor> lEditor = typeof(FileSensor).GetCustomAttribute<SensorEditorAttribute>().Editor;
+			lEditor.SentinelObject = lSensor;
+			Assert.Same(lCredential, Find<CredentialUserControl>((Control)lEditor).SelectedCredential);
 		}
 
 		/// <summary>

@@ -6,9 +6,11 @@ using System.Reflection;
 using System.Runtime.Serialization;
 using System.ServiceProcess;
 using System.Windows.Forms;
+using Cysaren.DataModel.Service;
 using Cysaren.ServerSentinel.Configuration;
 using Cysaren.ServerSentinel.GUI;
 using Cysaren.ServerSentinel.GUI.Configuration;
+using Cysaren.ServerSentinel.Net;
 using Cysaren.UI.ServiceProcess;
 using Jam.Security;
 using ServerSentinel.Tests.Service;
@@ -74,16 +76,53 @@ namespace ServerSentinel.Tests.Gui
 				throw new InvalidOperationException("Driving the dialog failed.", lError);
 		}
 
-		[Fact]
-		public void G7_SettingsDialogIsBuiltUpToTheEmailTabsHiddenText()
+		/// <summary>The settings dialog as MainWindowModel.Settings_Executed opens it (there owned by the WPF main window).</summary>
+		private static DialogResult ShowSettings(Action<ApplicationSettingsForm> pDrive)
 		{
-			ServiceTests.CreateDatabase(out string lFolder);
+			using (var lForm = new ApplicationSettingsForm(NewMainWindowModel()))
+			{
+				Drive(() => lForm.ShowDialog(), pDrive);
+				return lForm.DialogResult;
+			}
+		}
 
-			// As MainWindowModel.Settings_Executed creates it. Its tabs are built up to the E-mail tab, whose
-			// credential picker (CredentialUserControl) lists its placeholder text first: that text is hidden
-			// (Resources.itb reads null) and the list takes no null, so the dialog does not open (README).
-			var lError = Assert.Throws<ArgumentNullException>(() => new ApplicationSettingsForm(NewMainWindowModel()));
-			Assert.Contains("CredentialUserControl.RefreshCredentials", lError.StackTrace);
+		[Fact]
+		public void G7_SettingsDialogSavesTheMailSettingsAndShowsThemWhenReopened()
+		{
+			WatchConfig lConfig = ServiceTests.CreateDatabase(out string lFolder);
+			var lCredential = new Credential { DisplayName = "smtp", Username = "ssmail" };
+			lConfig.CredentialRepository.Add(lCredential);
+			string lServer = Settings.Template.SmtpServer;
+			long? lCredentialId = Settings.Template.SmtpCredentialId;
+			try
+			{
+				// The E-mail tab (MailSettingsControl): the user enters the SMTP server and picks the stored credential
+				// in the credential selector (after its hidden placeholder, an empty entry); OK saves the settings.
+				Assert.Equal(DialogResult.OK, ShowSettings(pForm =>
+				{
+					var lMail = Find<MailSettingsControl>(pForm, "mailSettingsControl");
+					lMail.Server = "smtp.example";
+					lMail.Credential = lCredential;
+					pForm.AcceptButton.PerformClick();
+				}));
+				Settings.Template.Reload();
+				Assert.Equal("smtp.example", Settings.Template.SmtpServer);
+
+				// Reopened, the dialog shows what was stored.
+				Assert.Equal(DialogResult.OK, ShowSettings(pForm =>
+				{
+					var lMail = Find<MailSettingsControl>(pForm, "mailSettingsControl");
+					Assert.Equal("smtp.example", lMail.Server);
+					Assert.Equal(lCredential.Guid, lMail.Credential?.Guid);
+					pForm.AcceptButton.PerformClick();
+				}));
+			}
+			finally
+			{
+				Settings.Template.SmtpServer = lServer;
+				Settings.Template.SmtpCredentialId = lCredentialId;
+				Settings.Template.Save();
+			}
 		}
 
 		[Fact]
