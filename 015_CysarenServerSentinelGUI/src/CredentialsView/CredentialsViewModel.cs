@@ -24,6 +24,18 @@ namespace Cysaren.ServerSentinel.GUI.CredentialsView
 			}
 		}
 
+		public CredentialsViewModel()
+		{
+			_credentialViewModels = new Dictionary<Guid, CredentialViewModel>();
+
+			WatchConfig.Instance.CredentialRepository.Changed += HandlerCredentialRepositoryChanged;
+			WatchConfig.Instance.SensorRepository.Changed += HandlerSensorRepositoryChanged;
+			WatchConfig.Instance.ActionRepository.Changed += HandlerActionRepositoryChanged;
+			WatchConfig.Instance.HardwareDeviceRepository.Changed += HandlerHardwareDeviceRepositoryChanged;
+			// The credentials are loaded before any referencing object arrives (see AddReference).
+			WatchConfig.Instance.CredentialRepository.Initialize();
+		}
+
 		void AddReference(IDescriptive pParent)
 		{
 			var hasCredential = pParent as IHasCredentialReadOnly<CredentialBase>;
