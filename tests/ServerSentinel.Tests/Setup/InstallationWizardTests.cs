@@ -73,11 +73,6 @@ namespace ServerSentinel.Tests.Setup
 			lTask.GetAwaiter().GetResult();
 		}
 
-		private static T Field<T>(InstallationWizardForm pForm, string pName)
-		{
-			return (T)typeof(InstallationWizardForm).GetField(pName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pForm);
-		}
-
 		[Fact]
 		public void I1_WizardOpensOnTheBackupAndDatabasePage()
 		{
@@ -91,9 +86,9 @@ namespace ServerSentinel.Tests.Setup
 				// The first page: with no stored database settings file (its name is hidden, the path is a folder) the
 				// backup options are hidden and cleared; the current (default) database is chosen. Next then reads that
 				// file and stops (README).
-				Assert.False(Field<GroupBox>(lForm, "backupConfigurationGroupBox").Visible);
-				Assert.False(Field<CheckBox>(lForm, "backupConfigurationCheckBox").Checked);
-				Assert.True(Field<RadioButton>(lForm, "databaseDefaultRadioButton").Checked);
+				Assert.False(((GroupBox)lForm.Controls.Find("backupConfigurationGroupBox", true).Single()).Visible);
+				Assert.False(((CheckBox)lForm.Controls.Find("backupConfigurationCheckBox", true).Single()).Checked);
+				Assert.True(((RadioButton)lForm.Controls.Find("databaseDefaultRadioButton", true).Single()).Checked);
 			}
 		}
 
