@@ -289,7 +289,11 @@ namespace ServerSentinel.Tests.Briderix
 					Assert.Equal(1, lGet.ErrorIndex);
 					Assert.IsType<NoSuchObject>(Get(lSocket, lAgentEP, SnmpVersion.Two, null, "1.3.6.1.2.1.1.99.0").Variables[0].Value);
 
-					// Past the last variable: v1 NoSuchName, v2 EndOfMibView.
+					// A value its definition makes not accessible: v2 get marks it, get-next passes over it.
+					lAgent.Variables.Add(new Variable("1.3.6.1.4.1.99999.1.1.0", new Integer(7)) { Definition = new MibNode(Usage.Object, "1.3.6.1.4.1.99999.1.1", "INTEGER", Access.NotAccessible, Status.Mandatory, null, "hidden", typeof(Integer), null, null, null, null, null, null, "TEST-MIB", null) });
+					Assert.IsType<NoSuchObject>(Get(lSocket, lAgentEP, SnmpVersion.Two, null, "1.3.6.1.4.1.99999.1.1.0").Variables[0].Value);
+
+					// Past the last readable variable: v1 NoSuchName, v2 EndOfMibView.
 					foreach (SnmpVersion lVersion in new[] { SnmpVersion.One, SnmpVersion.Two })
 					{
 						var lNext = new GetNextMessage { Version = lVersion, Community = "public" };

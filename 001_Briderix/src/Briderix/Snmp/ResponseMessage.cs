@@ -243,9 +243,9 @@ namespace Briderix.Snmp {
 				foreach (Variable var in request.Variables) {
 					nextValue = entity.Variables.GetNext (var.Id);
 					
-					// Entries with no value that still count as readable are skipped, so the walk
-					// continues past placeholders.
-					while (nextValue != null && nextValue.Value == null && IsReadable (nextValue)) {
+					// Entries with no value or that are not readable are skipped, so the walk
+					// continues past them.
+					while (nextValue != null && (nextValue.Value == null || !IsReadable (nextValue))) {
 						nextValue = entity.Variables.GetNext (nextValue.Id);
 					}
 
@@ -314,7 +314,7 @@ namespace Briderix.Snmp {
 									var.Value = new Briderix.Snmp.SimpleType.NoSuchInstance ();
 								}
 							}
-						} else if (value.Value == null) {
+						} else {
 							var.Value = new Briderix.Snmp.SimpleType.NoSuchObject ();
 						}
 					}
