@@ -263,7 +263,7 @@ namespace Briderix.Snmp
 
             // 65536 bytes exceeds the largest UDP payload, so a datagram is never truncated.
             byte[] data = new byte[65536];
-            EndPoint originEP = new System.Net.IPEndPoint(IPAddress.Any, 0);
+            EndPoint originEP = new System.Net.IPEndPoint(Socket.AddressFamily == AddressFamily.InterNetworkV6 ? IPAddress.IPv6Any : IPAddress.Any, 0);
             // This call blocks until a datagram arrives or ReceiveTimeout expires. The placeholder
             // origin is replaced by the sender's endpoint.
             int size = Socket.ReceiveFrom(data, ref originEP);
@@ -322,9 +322,10 @@ namespace Briderix.Snmp
                 byte[] data = e.Buffer;
                 int bytesRead = e.BytesTransferred;
                 System.Net.IPEndPoint originEP = e.RemoteEndPoint as System.Net.IPEndPoint;
+                SocketError socketError = e.SocketError;
 
                 // Keep receiving...
-                if (e.SocketError == SocketError.Success || e.SocketError == SocketError.ConnectionReset)
+                if (socketError == SocketError.Success || socketError == SocketError.ConnectionReset)
                     BeginReceive(e);
                 else
                     // Kill this operation if there was an error.
@@ -334,7 +335,7 @@ namespace Briderix.Snmp
                 // earlier send, keeps the loop alive but produces no message. OperationAborted,
                 // raised when the socket is closed, ends the loop silently. Other errors end it
                 // and are reported.
-                if (e.SocketError == SocketError.Success)
+                if (socketError == SocketError.Success)
                 {
                     MessageBase message = MessageBase.Create(new Segment(data, 0, bytesRead), originEP, null, this);
                     message.Destination = Socket.LocalEndPoint as System.Net.IPEndPoint;
@@ -350,8 +351,8 @@ namespace Briderix.Snmp
                     else if (((e.UserToken as object[])[0]) is RequestReceived && message is RequestMessage)
                         ((e.UserToken as object[])[0] as RequestReceived)((this as Agent), message as RequestMessage, (e.UserToken as object[])[1]);
                 }
-                else if (e.SocketError != SocketError.OperationAborted)
-                    Marshal(new SocketException((int)e.SocketError));
+                else if (socketError != SocketError.OperationAborted)
+                    Marshal(new SocketException((int)socketError));
             }
             catch (Exception ex)
             {
