@@ -267,6 +267,18 @@ namespace Briderix.Snmp
 			}
 		}
 
+		private bool SenderMatches(System.Net.IPEndPoint target, System.Net.IPEndPoint sender)
+		{
+			// dual mode sockets report IPv4 senders as IPv4-mapped IPv6 addresses; they are mapped back before matching
+			if (dualMode && target.AddressFamily == AddressFamily.InterNetwork) {
+				IPAddress _senderAddress = sender.Address;
+				if (_senderAddress.IsIPv4MappedToIPv6)
+					_senderAddress = _senderAddress.MapToIPv4();
+				return sender.Port == target.Port && _senderAddress.Equals(target.Address);
+			}
+			return target.GetHashCode() == sender.GetHashCode();
+		}
+
 		private void StopTimeoutTimer()
 		{
 			if (_async != null) {
@@ -306,12 +318,14 @@ namespace Briderix.Snmp
 					_response.DeliveryStatus = DeliveryStatus.Received;
 					Entity.RaiseMessageReceivedEvent(_response);
 					// validate the incoming reply
-					if ((_target.GetHashCode() != (asyncEvent.RemoteEndPoint as System.Net.IPEndPoint).GetHashCode()) || // valid sender
+					if (!SenderMatches(_target, asyncEvent.RemoteEndPoint as System.Net.IPEndPoint) || // valid sender
 						(_request.Version == SnmpVersion.Three ? (_request.Security.Id != _response.Security.Id) : (_request.Id != _response.Id))) { // valid ID
-						ReceiveFromAsync(asyncEvent); // wait for the next packet
+						if (!ReceiveFromAsync(asyncEvent)) // wait for the next packet
+							ReceiveCompleted(this, asyncEvent);
 					}
 					else if ((_response is ReportMessage) && HandleReportMessage(_response as ReportMessage, _request, asyncEvent.RemoteEndPoint as System.Net.IPEndPoint)) { // reset timer
-						ReceiveFromAsync(asyncEvent);
+						if (!ReceiveFromAsync(asyncEvent))
+							ReceiveCompleted(this, asyncEvent);
 					}
 					else {
 						StopTimeoutTimer();
