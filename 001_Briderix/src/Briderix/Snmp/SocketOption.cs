@@ -251,7 +251,7 @@ namespace Briderix.Snmp
             get
             {
                 if (owner.Socket != null)
-                    return (bool)owner.Socket.GetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress);
+                    return (int)owner.Socket.GetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress) != 0;
                 return mReuseAddress;
             }
             set
