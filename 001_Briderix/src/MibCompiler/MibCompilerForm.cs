@@ -330,9 +330,11 @@ namespace MibCompiler
 
 				try
 				{
-					fs = new FileStream(file, FileMode.Open, FileAccess.Read);
-					mibNodes.Parse(fs);
-					fs.Close();
+					using (fs = new FileStream(file, FileMode.Open, FileAccess.Read))
+					{
+						mibNodes.Parse(fs);
+						fs.Close();
+					}
 				}
 				catch (Exception ex)
 				{
