@@ -174,6 +174,7 @@ namespace MibCompiler
                                 description = string.Empty;
                                 status = string.Empty;
                                 displayHint = string.Empty;
+                                reference = string.Empty;
                                 name = string.Empty;
                             }
                         }
@@ -549,9 +550,11 @@ namespace MibCompiler
                                             if (!inmibcomment) description += tokens[i] + " ";
                                             // A token ending in a doubled quote is an escaped
                                             // quote inside the text, so the string does not close
-                                            // there.
-                                            if (tokens[i].EndsWith("\"\""))
-                                                inquote = false;
+                                            // there. Only an even run of quotes after the opening
+                                            // quote is escaped, so "" alone is an empty string.
+                                            var quotedText = inquote ? tokens[i] : tokens[i].Substring(1);
+                                            if (quotedText.EndsWith("\"\"") && (quotedText.Length - quotedText.TrimEnd('"').Length) % 2 == 0)
+                                                inquote = true;
                                             else if ((tokens[i].EndsWith("\"")) && ((inquote) || (tokens[i].StartsWith("\""))))
                                             {
                                                 inquote = false;
