@@ -302,14 +302,16 @@ namespace Cysaren.ServerSentinel.InstallationWizard
       try
       {
         // Progress<T> was created on the UI thread, so ProgressChanged runs there and may touch
-        // labels and the progress bar directly; a failure is logged and rethrown, leaving Back,
-        // Next and Cancel disabled.
+        // labels and the progress bar directly; a failure is logged and shown, leaving Back and
+        // Next disabled and Cancel enabled.
         await new Installer(arguments).InstallAsync(progress);
       }
       catch (Exception ex)
       {
         s_log.Error("Error during installation.", ex);
-        throw;
+        MessageBox.Show(ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        this.wizard.CancelEnabled = true;
+        return;
       }
 
       this.wizard.NextEnabled = true;
