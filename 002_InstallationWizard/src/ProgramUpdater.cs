@@ -107,6 +107,13 @@ class ProgramUpdater
       // A relative database file name is resolved against the old cfg folder before the file is
       // moved, since that folder is deleted afterwards.
       string fullPath = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), configSQLite.Filename));
+      if(fullPath.StartsWith(Path.GetDirectoryName(file) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
+      {
+        string newPath = Path.Combine(ApplicationSettings.CommonApplicationDataPath, "configs", Path.GetFileName(fullPath));
+        if(File.Exists(fullPath))
+          File.Copy(fullPath, newPath, true);
+        fullPath = newPath;
+      }
       configSQLite.Filename = fullPath;
       ConfigurationFactory.Save(file, configSQLite);
     }
