@@ -95,21 +95,21 @@ namespace Cysaren.DevExpressComponents.AttachedProperties
 
         /// <summary>
         /// Runs on every change of the value, so setting it again adds another ShowingDockHints
-        /// handler; the handler also ignores the new value and hides hints even after it is set to
+        /// handler; the handler reads the current value, so hints are shown again once it is set to
         /// false.
         /// </summary>
         static void HideAllDockHints(DependencyObject pDependencyObject, DependencyPropertyChangedEventArgs pArgs)
         {
             var HidingTarget = pDependencyObject as LayoutPanel;
             if (HidingTarget == null) throw new InvalidOperationException("HideAllDockHints property can only be attached to LayoutPanel type.");
-            // The parent DockLayoutManager must already be in the logical tree when the value is
-            // set, otherwise the lookup yields null and the += throws.
-            HidingTarget.FindLogicalParent<DevExpress.Xpf.Docking.DockLayoutManager>().ShowingDockHints += (sender, args) =>
+            // If the parent DockLayoutManager is not yet in the logical tree when the value is
+            // set, the subscription waits until the panel is loaded.
+            WhenManagerAvailable(HidingTarget, Manager => Manager.ShowingDockHints += (sender, args) =>
             {
                 // The handler is shared by every panel in the manager, so it only acts when this
                 // panel is the one being dragged.
-                if (Object.Equals(args.DraggingTarget, HidingTarget)) args.HideAll();
-            };
+                if (Object.Equals(args.DraggingTarget, HidingTarget) && GetHideAllDockHints(HidingTarget)) args.HideAll();
+            });
         }
 
         #endregion
@@ -159,14 +159,14 @@ namespace Cysaren.DevExpressComponents.AttachedProperties
         };
 
         /// <summary>
-        /// Same rules as HideAllDockHints: one handler is added per change, and the parent manager
-        /// must already be reachable.
+        /// Same rules as HideAllDockHints: one handler is added per change, and the subscription
+        /// waits until the parent manager is reachable.
         /// </summary>
         static void HideDockHints(DependencyObject pDependencyObject, DependencyPropertyChangedEventArgs pArgs)
         {
             var HidingTarget = pDependencyObject as LayoutPanel;
             if (HidingTarget == null) throw new InvalidOperationException("HideDockHints property can only be attached to LayoutPanel type.");
-            HidingTarget.FindLogicalParent<DevExpress.Xpf.Docking.DockLayoutManager>().ShowingDockHints += (sender, args) =>
+            WhenManagerAvailable(HidingTarget, Manager => Manager.ShowingDockHints += (sender, args) =>
             {
                 if (Object.Equals(args.DraggingTarget, HidingTarget))
                 {
@@ -187,7 +187,26 @@ namespace Cysaren.DevExpressComponents.AttachedProperties
                         args.Hide(hint);
                     });
                 }
+            });
+        }
+
+        private static void WhenManagerAvailable(LayoutPanel pPanel, Action<DevExpress.Xpf.Docking.DockLayoutManager> pAction)
+        {
+            var Manager = pPanel.FindLogicalParent<DevExpress.Xpf.Docking.DockLayoutManager>();
+            if (Manager != null)
+            {
+                pAction(Manager);
+                return;
+            }
+            RoutedEventHandler OnLoaded = null;
+            OnLoaded = (sender, args) =>
+            {
+                var LoadedManager = pPanel.FindLogicalParent<DevExpress.Xpf.Docking.DockLayoutManager>();
+                if (LoadedManager == null) return;
+                pPanel.Loaded -= OnLoaded;
+                pAction(LoadedManager);
             };
+            pPanel.Loaded += OnLoaded;
         }
 
         #endregion
