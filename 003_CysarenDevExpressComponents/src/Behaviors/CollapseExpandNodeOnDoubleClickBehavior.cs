@@ -18,9 +18,12 @@ namespace Cysaren.DevExpressComponents.Behaviors {
 
         private static void AssociatedObjectOnRowDoubleClick(object pSender, RowDoubleClickEventArgs pE) {
             var treeListView = (TreeListView)pSender;
-            // Assumes the double click hit a row with a node; a click elsewhere may give no node
+            // The double click may not hit a row with a node; a click elsewhere may give no node
             // here.
             TreeListNode node = treeListView.GetNodeByRowHandle(pE.HitInfo.RowHandle);
+            if (node == null) {
+                return;
+            }
 
             if (node.IsExpanded) {
                 treeListView.CollapseNode(node.RowHandle);
