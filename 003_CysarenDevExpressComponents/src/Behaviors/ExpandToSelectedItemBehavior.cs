@@ -32,8 +32,8 @@ namespace Cysaren.DevExpressComponents.Behaviors {
         }
 
         /// <summary>
-        /// Climbs upward and stops at the first ancestor that is already expanded, on the
-        /// assumption that everything above it is open too.
+        /// Climbs upward to the root, expanding every collapsed ancestor along the way, since an
+        /// expanded ancestor may still sit beneath a collapsed one.
         /// </summary>
         private static void ExpandNodeParents(TreeListNode pNode) {
             while (pNode.ParentNode != null) {
@@ -43,7 +43,7 @@ namespace Cysaren.DevExpressComponents.Behaviors {
                     pNode.ParentNode.IsExpanded = true;
                     pNode = pNode.ParentNode;
                 } else {
-                    break;
+                    pNode = pNode.ParentNode;
                 }
             }
         }
