@@ -249,7 +249,7 @@ namespace Cysaren.DevExpressComponents.Behaviors
 
         private void OnIconChanged()
         {
-            if ( notifyIcon != null )
+            if ( notifyIcon != null && Icon != null )
             {
                 // Before attach there is no NotifyIcon yet; ResetNotifyIcon picks up the current
                 // Icon then.
@@ -395,7 +395,7 @@ namespace Cysaren.DevExpressComponents.Behaviors
                 }
             }
 
-            if ( closeOperation == Behaviors.CloseOperation.Minimize )
+            if ( closeOperation == Behaviors.CloseOperation.Minimize && IsEnabled )
             {
                 HideAssociatedObject();
                 // Cancelling keeps the window alive, so the tray icon can show it again later.
