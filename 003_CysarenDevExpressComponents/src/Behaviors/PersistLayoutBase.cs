@@ -287,11 +287,14 @@ namespace Cysaren.DevExpressComponents.Behaviors
 		#region EventHandlers
 
 		/// <summary>
-		/// Saves on every data context change, so the layout is kept before the grid's content is
-		/// replaced.
+		/// Saves to the layout file on every data context change, so the layout is kept before the
+		/// grid's content is replaced; the bound Layout text already points at the new source here.
 		/// </summary>
 		private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
 		{
+			if (_LayoutLoadedState == LayoutLoadedState.Layout)
+				return;
+
 			Persist();
 		}
 
