@@ -45,18 +45,12 @@ namespace Cysaren.DevExpressComponents.Controls {
         }
 
         /// <summary>
-        /// Both columns are Auto, so the icon and caption take their natural widths. With no Glyph,
+        /// The icon and caption sit side by side at their natural widths. With no Glyph,
         /// the image stays empty but still keeps its 3-unit right margin.
         /// </summary>
         DataTemplate CreateTemplate() {
-            FrameworkElementFactory root = new FrameworkElementFactory(typeof(Grid));
-            FrameworkElementFactory c1 = new FrameworkElementFactory(typeof(ColumnDefinition));
-            c1.SetValue(ColumnDefinition.WidthProperty, GridLength.Auto);
-            root.AppendChild(c1);
-
-            FrameworkElementFactory c2 = new FrameworkElementFactory(typeof(ColumnDefinition));
-            c2.SetValue(ColumnDefinition.WidthProperty, GridLength.Auto);
-            root.AppendChild(c2);
+            FrameworkElementFactory root = new FrameworkElementFactory(typeof(StackPanel));
+            root.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal);
 
             FrameworkElementFactory glyph = new FrameworkElementFactory(typeof(Image));
             glyph.SetValue(FrameworkElement.MarginProperty, new Thickness(0, 0, 3, 0));
