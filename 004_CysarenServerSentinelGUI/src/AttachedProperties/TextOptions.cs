@@ -117,9 +117,9 @@ namespace Cysaren.ServerSentinel.GUI.AttachedProperties
 			pFrameworkElement.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
 
 			string vText = vTextBlock?.Text ?? vAccessText?.Text ?? vTextEdit?.Text;
-			// Unless UseAutomaticAccessKey is set, the first character is dropped before measuring
+			// When UseAutomaticAccessKey is set, the first character is dropped before measuring
 			// and before it is used as the tooltip.
-			if(GetUseAutomaticAccessKey(pFrameworkElement) == false) { vText = vText?.Substring(1); }
+			if(GetUseAutomaticAccessKey(pFrameworkElement)) { vText = vText?.Substring(1); }
 
 			Size vTextSize = CreateText(vText, pFrameworkElement);
 			// The tooltip is shown only when the text is more than one unit wider than the
