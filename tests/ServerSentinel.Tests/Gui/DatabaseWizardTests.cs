@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Cysaren.DataModel.DbSettings;
+using Cysaren.DataModel.DbSettingsControls;
 using Cysaren.ServerSentinel.GUI;
 using Cysaren.ServerSentinel.GUI.DbSettings;
 using Cysaren.ServerSentinel.Libraries;
@@ -81,6 +82,19 @@ namespace ServerSentinel.Tests.Gui
 			// The configuration ApplySettings hands to PersistenceProvider.SaveConfiguration and NHibernate.
 			Assert.False(lControl.SettingsChanged(lConfiguration));
 			Assert.Equal("Host=127.0.0.1;port=13306;Database=serversentinel;Uid=serversentinel;Pwd=serversentinel", lConfiguration.ConnectionString);
+		}
+
+		[Fact]
+		public void G10_FirebirdControlReportsEditedCredentialsAsChanged()
+		{
+			var lConfiguration = new ConfigurationFirebird("serversentinel.fdb");
+			IConfigureDbSettings lControl = new ConfigureFirebirdSettings();
+			lControl.ShowDbSettingsOf(lConfiguration);
+			Assert.False(lControl.SettingsChanged(lConfiguration));
+
+			// OK applies only what SettingsChanged reports (RestoreDbSettings.ButtonOk_Click).
+			lControl.Control.Controls.Find("usernameTextBox", true)[0].Text = "serversentinel";
+			Assert.True(lControl.SettingsChanged(lConfiguration));
 		}
 
 		[Theory]

@@ -77,9 +77,16 @@ namespace Cysaren.DataModel.DbSettingsControls
             var lCast = pConfigurartion as ConfigurationFirebird;
             if (lCast == null) throw new ArgumentException("Argument: pConfiguration is null");
 
-            // Only the database file is compared, ignoring case, so a path differing only in
-            // letter case counts as unchanged.
-            if (!string.Equals(lCast.DatabaseFile, databaseFilePathEdit.Text, StringComparison.OrdinalIgnoreCase))
+            // The database file, host, port and credentials are all compared exactly.
+            if (!string.Equals(lCast.DatabaseFile, databaseFilePathEdit.Text, StringComparison.Ordinal))
+                return true;
+            if (!string.Equals(lCast.Host, hostComputerComboBox.Text, StringComparison.Ordinal))
+                return true;
+            if (lCast.Port != (int) portNumericUpDown.Value)
+                return true;
+            if (!string.Equals(lCast.Username, usernameTextBox.Text, StringComparison.Ordinal))
+                return true;
+            if (!string.Equals(lCast.Password, passwordTextBox.Text, StringComparison.Ordinal))
                 return true;
 
             return false;
@@ -148,7 +155,9 @@ namespace Cysaren.DataModel.DbSettingsControls
         {
             var lConfiguration = mConfiguration;
             // mConfiguration is set only by ShowDbSettingsOf, so that must run before a test. The
-            // edited path is written into it so TestExistingSchema sees the file being tested.
+            // edited path is written into it so TestExistingSchema sees the file being tested,
+            // and the stored path is restored afterwards.
+            var lPreviousDatabaseFile = lConfiguration.DatabaseFile;
             lConfiguration.DatabaseFile = databaseFilePathEdit.Text;
 
             try
@@ -178,6 +187,10 @@ namespace Cysaren.DataModel.DbSettingsControls
             catch (FbException e)
             {
                 errorInformationLabel.Text = e.Message;
+            }
+            finally
+            {
+                lConfiguration.DatabaseFile = lPreviousDatabaseFile;
             }
             return true;
         }
