@@ -360,9 +360,11 @@ namespace Cysaren.ServerSentinel.GUI.DbSettings
       CatalogList comboBoxCatalogs = new CatalogList();
       try
       {
+        string host = null, username = null, password = null;
+        Invoke(new MethodInvoker(() => { host = serverComputerDatabaseHost.Text; username = textBoxUsername.Text; password = textBoxPassword.Text; }));
         if (!UseWindowsAuthentication)
         {
-          using (System.Data.Common.DbConnection databaseConnection = GetSqlAuthenticationConnection(serverComputerDatabaseHost.Text, null, textBoxUsername.Text, textBoxPassword.Text))
+          using (System.Data.Common.DbConnection databaseConnection = GetSqlAuthenticationConnection(host, null, username, password))
           {
             databaseConnection.Open();
 
@@ -373,7 +375,7 @@ namespace Cysaren.ServerSentinel.GUI.DbSettings
         }
         else
         {
-          using (System.Data.Common.DbConnection databaseConnection = GetWindowsAuthenticationConnection(serverComputerDatabaseHost.Text, null))
+          using (System.Data.Common.DbConnection databaseConnection = GetWindowsAuthenticationConnection(host, null))
           {
             databaseConnection.Open();
 
