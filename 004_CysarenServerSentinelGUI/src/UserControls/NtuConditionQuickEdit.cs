@@ -38,6 +38,7 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
                 {
                     if (sensor != null)
                     {
+                        sensor.CreatedNewSensorData -= OnCreatedNewSensorData;
                         var rules = sensor.Rules;
                         // Only an ObservableCollection raises change events; any other Rules type
                         // is shown but not tracked.
@@ -57,9 +58,8 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
                             {
                                 observableRules.CollectionChanged += OnRulesCollectionChanged;
                             }
-                            // CreatedNewSensorData is subscribed here but never unsubscribed when
-                            // the sensor is replaced, so each assignment of the same sensor adds
-                            // another subscription.
+                            // CreatedNewSensorData is subscribed here and removed from the previous
+                            // sensor above, so each assignment leaves a single subscription.
                             this.ntuModelConditions1.Sensor.CreatedNewSensorData += OnCreatedNewSensorData;
                         }
                     }
