@@ -256,8 +256,8 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
             {
                 ConditionSensorData lo = cmd.ConditionToEdit;
                 Int32 currentIndex = ConditionModel.IndexOf(lo);
-                // The last condition stays where it is.
-                if (currentIndex < ConditionModel.Count - 1)
+                // The last condition, or -1 when not found, stays where it is.
+                if (currentIndex >= 0 && currentIndex < ConditionModel.Count - 1)
                 {
                     var notifier = ConditionModel as INotifyCollectionChanged;
                     if (notifier != null)
