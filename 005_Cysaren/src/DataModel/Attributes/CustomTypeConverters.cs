@@ -278,11 +278,11 @@ namespace Cysaren.DataModel.Attributes
                         break;
                 }
 
-                // "d" is not a valid format for double, so this format call throws and the catch
+                // The general format is used for the double; if the conversion fails, the catch
                 // below formats the original object instead.
                 return new FormattedObject(string.Format(
                                                             CultureInfo.CurrentCulture,
-                                                            "{0:d}",
+                                                            "{0}",
                                                             number
                                                         ),
                                            null
@@ -293,7 +293,7 @@ namespace Cysaren.DataModel.Attributes
                 return new FormattedObject(
                                             string.Format(
                                                             CultureInfo.CurrentCulture,
-                                                            "{0:d}", pObject
+                                                            "{0}", pObject
                                                           ),
                                             null
                                           );
