@@ -126,9 +126,8 @@ namespace Cysaren.DataModel.CodeGeneration
             namespace2.Imports.Add(new CodeNamespaceImport("System.ComponentModel"));
             namespace2.Imports.Add(new CodeNamespaceImport(typeof (TemplateEngineSourceAttribute).Namespace));
             namespace2.Imports.Add(new CodeNamespaceImport(typeof (DescriptionAttribute).Namespace));
-            // BaseType's namespace is imported before the null check below, so a null BaseType
-            // throws here and the SensorData fallback is not reached.
-            namespace2.Imports.Add(new CodeNamespaceImport(pClassSpecifier.BaseType.Namespace));
+            // The base type's namespace is imported, with SensorData used when BaseType is null.
+            namespace2.Imports.Add(new CodeNamespaceImport((pClassSpecifier.BaseType ?? typeof (SensorData)).Namespace));
             var declaration = new CodeTypeDeclaration(pClassSpecifier.TypeName);
             namespace2.Types.Add(declaration);
             declaration.BaseTypes.Add(pClassSpecifier.BaseType ?? typeof (SensorData));
@@ -201,7 +200,7 @@ namespace Cysaren.DataModel.CodeGeneration
             parameters.ReferencedAssemblies.Add(typeof (SensorData).Assembly.Location);
             parameters.ReferencedAssemblies.Add(typeof (LocalizedDisplayNameAttribute).Assembly.Location);
             parameters.ReferencedAssemblies.Add(typeof (System.Numerics.BigInteger).Assembly.Location);
-            parameters.ReferencedAssemblies.Add(cs.BaseType.Assembly.Location);
+            parameters.ReferencedAssemblies.Add((cs.BaseType ?? typeof (SensorData)).Assembly.Location);
             CompilerResults results;
             using (var provider = new CSharpCodeProvider(providerOptions))
                 results = provider.CompileAssemblyFromSource(parameters, new [] {pCode});
