@@ -134,6 +134,16 @@ namespace ServerSentinel.Tests.Persistence
 		}
 
 		[Fact]
+		public void C1_ConnectionStringsCarryTheSettingsAndAPasswordWithQuoteAndSemicolon()
+		{
+			const string cPassword = "a\"b;c";
+			var lMySql = new MySql.Data.MySqlClient.MySqlConnectionStringBuilder(new ConfigurationMySQL { Server = "db", ServerPort = "3306", Database = "mon", Username = "u", Password = cPassword }.ConnectionString);
+			Assert.Equal(cPassword, lMySql.Password);
+			var lMsSql = new System.Data.Common.DbConnectionStringBuilder { ConnectionString = new ConfigurationMsSQL { Server = "db", Catalog = "mon", Username = "u", Password = cPassword }.ConnectionString };
+			Assert.Equal(new object[] { "db", "mon", cPassword }, new[] { lMsSql["Server"], lMsSql["Database"], lMsSql["Pwd"] });
+		}
+
+		[Fact]
 		public void C2_RepositoriesSaveAndLoad()
 		{
 			string lFolder = NewFolder();

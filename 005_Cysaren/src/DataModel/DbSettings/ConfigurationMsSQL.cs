@@ -17,9 +17,9 @@ namespace Cysaren.DataModel.DbSettings
 
     private const string MSSQL_2012_DIALECT = "NHibernate.Dialect.MsSql2012Dialect";
 
-    private const string CONNECTION_STRING_SSPI = "Zero Configuration DSN=SQL Server;Server=$#server#$;Database=$#catalog#$;Trusted_Connection=Yes";
+    private const string CONNECTION_STRING_SSPI = "Zero Configuration DSN=SQL Server;Server={0};Database={1};Trusted_Connection=Yes";
 
-    private const string CONNECTION_STRING_PASSWORD = "Zero Configuration DSN=SQL Server;Server=$#server#$;Database=$#catalog#$;Uid=$#uid#$;Pwd=$#pwd#$";
+    private const string CONNECTION_STRING_PASSWORD = "Zero Configuration DSN=SQL Server;Server={0};Database={1};Uid={2};Pwd={3}";
 
     /// <summary>
     /// Double quotes in the password are doubled before insertion, so a"b becomes a""b.
