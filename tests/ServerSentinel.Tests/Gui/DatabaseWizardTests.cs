@@ -81,7 +81,7 @@ namespace ServerSentinel.Tests.Gui
 
 			// The configuration ApplySettings hands to PersistenceProvider.SaveConfiguration and NHibernate.
 			Assert.False(lControl.SettingsChanged(lConfiguration));
-			Assert.Equal("Host=127.0.0.1;port=13306;Database=serversentinel;Uid=serversentinel;Pwd=serversentinel", lConfiguration.ConnectionString);
+			Assert.Equal("Host=127.0.0.1;port=13306;Database=serversentinel;Uid=serversentinel;Pwd=\"serversentinel\"", lConfiguration.ConnectionString);
 		}
 
 		[Fact]

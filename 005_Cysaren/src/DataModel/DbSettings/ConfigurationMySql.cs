@@ -12,9 +12,9 @@ namespace Cysaren.DataModel.DbSettings
   {
     /// <summary>
     /// For example, server db, port 3306, database mon, user u and password a"b give
-    /// "Host=db;port=3306;Database=mon;Uid=u;Pwd=a""b".
+    /// "Host=db;port=3306;Database=mon;Uid=u;Pwd="a""b"".
     /// </summary>
-    private const string CONNECTION_STRING = "Host={0};port={1};Database={2};Uid={3};Pwd={4}";
+    private const string CONNECTION_STRING = "Host={0};port={1};Database={2};Uid={3};Pwd=\"{4}\"";
     private const string STRING_ESCAPE = @"""";
     private const string STRING_ESCAPE_BY = @"""""";
     private const string STRING_CLOB = "longtext";
