@@ -176,7 +176,11 @@ namespace Cysaren.DataModel.Editors
 				// A new host makes the previous drive selection meaningless, so the first entry is
 				// selected instead.
 				if (inDrive.Items.Count > 0)
+				{
 					inDrive.SelectedIndex = 0;
+					loDrive.Text = (inDrive.SelectedItem as VolumeListItem).Name;
+					_Sensor.Path = loDrive.Text;
+				}
 			}
 			else if (pSender == loCredential)
 				_Sensor.Credential = loCredential.SelectedCredential;
