@@ -262,6 +262,7 @@ namespace Cysaren.DataModel
                 // process could otherwise exit before anyone is listening, and its stop event
                 // would be lost.
                 ManualResetEvent exitEvent = new ManualResetEvent(false);
+                ManualResetEvent createdEvent = new ManualResetEvent(false);
                 WqlEventQuery query = new WqlEventQuery("SELECT * FROM " + WmiProcessStopTrace);
                 ManagementEventWatcher watcher = new ManagementEventWatcher(scope, query);
                 Thread thread = null;
@@ -275,9 +276,9 @@ namespace Cysaren.DataModel
                             {
                                 ManagementBaseObject e = watcher.WaitForNextEvent();
                                 // Every process stopping on the host raises an event, so events
-                                // are skipped until one matches our process id. The id is still 0
-                                // until Create returns, and it is read across threads without
-                                // synchronisation.
+                                // are skipped until one matches our process id. Events are only
+                                // compared after Create returns and the id is stored.
+                                createdEvent.WaitOne();
                                 if ((int)(uint)e.Properties["ProcessId"].Value != processId)
                                     continue;
                                 // WMI reports ProcessId and ExitStatus as unsigned integers. They
@@ -311,6 +312,7 @@ namespace Cysaren.DataModel
                         _log.InfoFormat("Commandline returned status '{0}'. Waiting for process '{1}' to exit.", returncode, processId);
                     else
                         _log.InfoFormat("Commandline returned status '{0}'.", returncode);
+                    createdEvent.Set();
                     // After five minutes without a matching stop event, the remote process is
                     // terminated by id and an ExecutionException is thrown. The exit code is then
                     // never set.
@@ -337,6 +339,7 @@ namespace Cysaren.DataModel
                         thread.Abort();
                     watcher.Dispose();
                     exitEvent.Close();
+                    createdEvent.Close();
                 }
             }
             return execHelperData;
