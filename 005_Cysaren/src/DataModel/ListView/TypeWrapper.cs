@@ -67,6 +67,7 @@ namespace Cysaren.DataModel.ListView
       {
       TypeWrapper  lObject;
       var    lTypeList = InstanceFactory.GetAvailableTypesForBaseTypes (InstantiableTypeFilter);
+      this.Clear();
       foreach (Type  lType in lTypeList) {
         // Types marked hidden never appear in the list.
         if (SentinelObjectAttribute.IsHidden (lType))
