@@ -189,10 +189,9 @@ namespace Cysaren.DataModel.Management
 		{
 			get
 			{
-				// Reads the id from the loaded action, not from the stored key, so it throws if
-				// the action was never set or loaded; the same holds for the condition and sensor
-				// ids.
-				return _sentinelAction.Id;
+				// Reads the id from the loaded action when there is one, else from the stored key;
+				// the same holds for the condition and sensor ids.
+				return _sentinelAction != null ? _sentinelAction.Id : _sentinelActionFK;
 			}
 			set
 			{
@@ -226,7 +225,7 @@ namespace Cysaren.DataModel.Management
 		{
 			get
 			{
-				return _sentinelCondition.Id;
+				return _sentinelCondition != null ? _sentinelCondition.Id : _sentinelConditionFK;
 			}
 			set
 			{
@@ -255,7 +254,7 @@ namespace Cysaren.DataModel.Management
 		{
 			get
 			{
-				return _sentinelSensor.Id;
+				return _sentinelSensor != null ? _sentinelSensor.Id : _sentinelSensorFK;
 			}
 			set
 			{
