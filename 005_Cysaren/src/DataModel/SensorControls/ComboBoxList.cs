@@ -19,6 +19,7 @@ namespace Cysaren.DataModel.SensorControls
         {
             // Items must be cleared before rebinding, since Items cannot be modified while a
             // DataSource is bound.
+            DataSource = null;
             Items.Clear();
             List = pList;
         }
