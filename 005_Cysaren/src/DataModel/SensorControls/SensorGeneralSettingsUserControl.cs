@@ -116,7 +116,7 @@ namespace Cysaren.DataModel.SensorControls
 
             this._cboSensorDependency.SensorsAvailable = WatchConfig.Instance.SensorRepository.ToList();
             // The dependency list is reloaded whenever the repository changes. This handler is
-            // never removed in Dispose, so the repository keeps a reference to this control.
+            // removed in Dispose.
             WatchConfig.Instance.SensorRepository.Changed += new EventHandler<SensorRepositoryChangedEventArgs>(SensorRepository_ChangedEventHandler);
         }
         #endregion
@@ -128,6 +128,11 @@ namespace Cysaren.DataModel.SensorControls
         {
             // The summary label changes only when the dialog returns OK; cancelling leaves the
             // previous text in place.
+            if (_SensorTriggerConfigurationDialog == null)
+            {
+                return;
+            }
+
             DialogResult result = _SensorTriggerConfigurationDialog.ShowDialog(this);
 
             if (result == DialogResult.OK)
@@ -240,6 +245,9 @@ namespace Cysaren.DataModel.SensorControls
             {
                 if (components != null)
                     components.Dispose();
+
+                if (!IsInDesignMode)
+                    WatchConfig.Instance.SensorRepository.Changed -= new EventHandler<SensorRepositoryChangedEventArgs>(SensorRepository_ChangedEventHandler);
             }
             base.Dispose(disposing);
         }
