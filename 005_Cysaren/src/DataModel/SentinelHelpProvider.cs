@@ -56,7 +56,10 @@ namespace Cysaren.DataModel
                         if(vPropObjectsProperty == null)
                             return vKeyword;
 
-                        object vListObj = (vPropObjectsProperty.GetValue(pControl, null) as object[])[0];
+                        object[] vObjects = vPropObjectsProperty.GetValue(pControl, null) as object[];
+                        if (vObjects == null || vObjects.Length == 0)
+                            return vKeyword;
+                        object vListObj = vObjects[0];
                         PropertyInfo vPropParentDocumentProperty = vListObj.GetType().GetProperty(@"Parent");
                         if (vPropParentDocumentProperty != null)
                         {
@@ -105,6 +108,9 @@ namespace Cysaren.DataModel
             if (vPropObjectsProperty != null)
             {
                 object ovalue = vPropObjectsProperty.GetValue(pControl, null);
+                object[] vObjects = ovalue as object[];
+                if (vObjects != null && vObjects.Length > 0)
+                    ovalue = vObjects[0];
 
                 SentinelObjectAttribute ua = ovalue.GetType().GetCustomAttribute<SentinelObjectAttribute>();
                 string vDocument = ua == null ? null : ua.HelpUrl;
