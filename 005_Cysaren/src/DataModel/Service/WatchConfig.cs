@@ -219,7 +219,7 @@ namespace Cysaren.DataModel.Service {
     public WatchConfig() {
       sLog.InfoFormat("Starting WatchConfig. Application is {0} bit.", IntPtr.Size * 8);
       sLog.InfoFormat("Application Directory:  {0}", Environment.CurrentDirectory);
-      ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls |
+      ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls |
                                              SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
     }
 
