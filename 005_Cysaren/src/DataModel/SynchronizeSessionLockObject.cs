@@ -37,9 +37,9 @@ namespace Cysaren.DataModel {
 
     public SafeEnteringCriticalSectionObject  TryEnter (int pMillisecondsTimeout)
       {
-      // Created lazily because the public constructor and Exit leave it null.
+      // Created lazily because the public constructor leaves it null.
       if (fLockObject == null)
-        fLockObject = new object();
+        System.Threading.Interlocked.CompareExchange (ref fLockObject, new object(), null);
 
       bool  lAcquiredLock = System.Threading.Monitor.TryEnter (fLockObject, pMillisecondsTimeout);
       return  new SafeEnteringCriticalSectionObject (this, lAcquiredLock);
@@ -51,8 +51,7 @@ namespace Cysaren.DataModel {
         throw new InvalidOperationException ("No object locked.");
 
       System.Threading.Monitor.Exit (fLockObject);
-      // Cleared so a second Exit throws and Dispose does not exit again.
-      fLockObject = null;
+      // Kept so that all callers of this instance keep sharing one lock object.
       }
     #endregion // ISynchronizeSession Members
 
@@ -74,7 +73,7 @@ namespace Cysaren.DataModel {
         return;
 
       // Monitor.Exit must run on the entering thread, so the finalizer path skips it.
-      if (pDisposing && fLockObject != null)
+      if (pDisposing && fLockObject != null && System.Threading.Monitor.IsEntered (fLockObject))
         System.Threading.Monitor.Exit (fLockObject);
 
       fIsDisposed = true;
