@@ -229,9 +229,9 @@ namespace Cysaren.DataModel.Time
             // begin 10, the list holds 85 quarters from 11 to 95.
             FComboBoxTimeSpanEnd.QuarterCount = (96 - FComboBoxTimeSpanBegin.SelectedQuarter - 1);
             FComboBoxTimeSpanEnd.QuarterShift = FComboBoxTimeSpanBegin.SelectedQuarter + 1;
-            // If the kept end now lies before the new begin, the combo box decides what happens to
-            // this selection.
-            FComboBoxTimeSpanEnd.SelectedQuarter = fSelectedItem;
+            // If the kept end now lies at or before the new begin, the first quarter after the
+            // begin is selected instead.
+            FComboBoxTimeSpanEnd.SelectedQuarter = Math.Max(fSelectedItem, FComboBoxTimeSpanBegin.SelectedQuarter + 1);
         }
 
 
@@ -247,7 +247,7 @@ namespace Cysaren.DataModel.Time
             FComboBoxTimeSpanBegin.SelectedQuarter = 0;
             FComboBoxTimeSpanEnd.QuarterCount = 95;
             FComboBoxTimeSpanEnd.QuarterShift = 1;
-            FComboBoxTimeSpanEnd.SelectedQuarter = 0;
+            FComboBoxTimeSpanEnd.SelectedQuarter = 1;
 
             // Unchecks every day, since the SelectedDays setter can only check days.
             FCheckBoxSunday.Checked = false;
