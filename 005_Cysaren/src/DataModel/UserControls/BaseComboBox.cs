@@ -205,6 +205,7 @@ namespace Cysaren.DataModel.UserControls
                             width = newWidth;
                         }
                     }
+                    g.Dispose();
                 }
                 // The width only grows from its current value; it never shrinks to fit shorter
                 // items.
