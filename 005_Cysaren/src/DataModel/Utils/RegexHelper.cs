@@ -16,7 +16,7 @@ namespace Cysaren.DataModel.Utils
 				// Lazy creation is not synchronised; two threads may each build a Regex, but
 				// either instance works.
 				if (s_StdNumericRgx == null)
-					s_StdNumericRgx = new Regex (@"[1-9][0-9]*[\.]?[0-9]*", RegexOptions.Compiled);
+					s_StdNumericRgx = new Regex (@"[0-9]+[\.]?[0-9]*", RegexOptions.Compiled);
 
 				return s_StdNumericRgx;
 			}
