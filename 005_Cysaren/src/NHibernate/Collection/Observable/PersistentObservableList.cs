@@ -38,8 +38,7 @@ namespace NHibernate.Collection.Observable
             // Find the position before removing, since the item can no longer be located
             // afterwards and listeners need its old index.
             int index = IndexOf(item);
-            bool removed = true;
-            base.Remove(item);
+            bool removed = base.Remove(item);
             if (removed)
                 OnCollectionChanged(NotifyCollectionChangedAction.Remove, item, index);
             return removed;
