@@ -448,9 +448,9 @@ namespace Cysaren.ServerSentinel.Actions
                 return true;
             }
             // Compares the backing field, not the Guid property, so reading it here never creates
-            // a Guid. Two instances whose Guid was never read both hold Guid.Empty and so compare
+            // a Guid. Distinct instances whose Guid was never read hold Guid.Empty and are not
             // equal.
-            return m_Guid.Equals (pOtherAction.m_Guid);
+            return m_Guid != Guid.Empty && m_Guid.Equals (pOtherAction.m_Guid);
         }
 
         public override Boolean Equals (Object pObject)
