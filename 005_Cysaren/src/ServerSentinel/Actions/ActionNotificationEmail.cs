@@ -511,10 +511,16 @@ namespace Cysaren.ServerSentinel.Actions {
 			string message = string.Empty;
 			string htmlMessage = string.Empty;
 
-			// With a fixed message the bodies stay empty strings and the base execution runs a
-			// second time.
+			// With a fixed message the template text is sent as it is, without rendering.
 			if (FixedDefinedMessage) {
-				base.Execute(pSensor, pCondition);
+				string lFixedBody = MessageTemplate ?? string.Empty;
+
+				if (lFixedBody.StartsWith(global::pg.ihs(22462), StringComparison.OrdinalIgnoreCase)) {
+					htmlMessage = lFixedBody;
+					message = Converting.HTMLToTxt(lFixedBody);
+				} else {
+					message = lFixedBody;
+				}
 			} else {
 				string lNotificationBody = PrepareTemplate(pSensor, pCondition, MessageTemplate, this, false);
 
