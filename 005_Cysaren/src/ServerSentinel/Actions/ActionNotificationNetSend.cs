@@ -223,7 +223,7 @@ namespace Cysaren.ServerSentinel.Actions
                 // Any non-zero return is thrown as an exception. Hosts after the failing one are
                 // not sent to, and the action does not return a result.
                 if (res != 0)
-                    Marshal.ThrowExceptionForHR(res);
+                    throw new Win32Exception(res);
             }
 
             return ActionResult.Successful();
