@@ -20,7 +20,7 @@ namespace Cysaren.ServerSentinel.Actions
         public static ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    ResourceManager temp = new ResourceManager("Cysaren.ServerSentinel.Actions.Action", typeof(ActionResources).Assembly);
+                    ResourceManager temp = new ResourceManager("Cysaren.ServerSentinel.Actions.ActionResources", typeof(ActionResources).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;
