@@ -33,7 +33,9 @@ namespace Cysaren.ServerSentinel.Behaviors
         {
             // Takes only the first visual child. The cast yields null when that child is not a
             // UIElement.
-            VisualChild = VisualTreeHelper.GetChild(AssociatedObject, 0) as UIElement;
+            VisualChild = VisualTreeHelper.GetChildrenCount(AssociatedObject) > 0
+                ? VisualTreeHelper.GetChild(AssociatedObject, 0) as UIElement
+                : null;
         }
     }
 }
