@@ -30,7 +30,7 @@ namespace Cysaren.ServerSentinel.Behaviors
         private static void SensorPropertyChanged(DependencyObject pSender, DependencyPropertyChangedEventArgs pDependencyPropertyChangedEventArgs)
         {
             var lThis = (SetSensorInViewModelBehavior) pSender;
-            if (lThis.AssociatedObject.DataContext is SensorTriggerConfigurationViewModel lViewModel)
+            if (lThis.AssociatedObject?.DataContext is SensorTriggerConfigurationViewModel lViewModel)
                 lViewModel.Sensor = lThis.Sensor;
         }
         #endregion
