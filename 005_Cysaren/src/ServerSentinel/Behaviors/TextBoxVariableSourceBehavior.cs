@@ -24,6 +24,7 @@ namespace Cysaren.ServerSentinel.Behaviors
 		private TextBoxVariableSourceAdorner _adorner;
 		private ContextMenu menu;
 		private bool _adornerAtTopRightCorner;
+		private bool _contextMenuInitialized;
 
 		public Func<PropertyInfo, string> ToolTipTextProvider { get; set; }
 
@@ -60,17 +61,18 @@ namespace Cysaren.ServerSentinel.Behaviors
 
 		private void AssociatedObject_Loaded(object sender, RoutedEventArgs e)
 		{
-			// Context menu setup runs on both Initialized and Loaded, so each run appends another
-			// separator and variables item to an existing context menu.
+			// Context menu setup runs on both Initialized and Loaded, but only the first run
+			// appends the separator and variables item.
 			this.InitializeContextMenu();
 
+			var adornerIsNew = _adorner == null;
 			this.InitializeDropDownButton();
-			if (_adornerAtTopRightCorner)
+			if (_adornerAtTopRightCorner && adornerIsNew)
 			{
 				// In corner mode the right padding grows by the icon width plus the same 3-unit
 				// gap used in ArrangeOverride, so typed text stops short of the icon. With a
-				// 16-wide icon and zero padding, Right becomes 19. Each Loaded event adds this
-				// again.
+				// 16-wide icon and zero padding, Right becomes 19. This is added only when the
+				// icon is first created.
 				this.AssociatedObject.Padding = new Thickness(
 					this.AssociatedObject.Padding.Left,
 					this.AssociatedObject.Padding.Top,
@@ -91,6 +93,12 @@ namespace Cysaren.ServerSentinel.Behaviors
 		
 		private void InitializeContextMenu()
 		{
+			if (_contextMenuInitialized)
+			{
+				return;
+			}
+
+			_contextMenuInitialized = true;
 			var menuItem = new MenuItem {Header = Properties.Resources.MenuItem_variables};
 			this.GenerateVariables().ForEach(x => menuItem.Items.Add(x));
 
@@ -348,7 +356,15 @@ namespace Cysaren.ServerSentinel.Behaviors
 
 		private void InitializeDropDownButton()
 		{
-			_adorner = this.CreateAdorner();
+			if (_adorner == null)
+			{
+				_adorner = this.CreateAdorner();
+			}
+			else if (VisualTreeHelper.GetParent(_adorner) == null)
+			{
+				AdornerLayer.GetAdornerLayer(this.AssociatedObject)?.Add(_adorner);
+			}
+
 			this.menu = this.CreateDropDownMenu(_adorner);
 		}
 
