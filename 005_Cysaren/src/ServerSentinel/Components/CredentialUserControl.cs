@@ -106,9 +106,9 @@ namespace Cysaren.ServerSentinel.Components {
                 this.cb_Users.SelectedItem = this.cb_Users.Items.First();
             } else {
                 // Matches by Guid so that a reloaded instance of the same credential is
-                // reselected; Single throws if the previously selected credential is no longer in
-                // the repository.
-                this.cb_Users.SelectedItem = credentials.Single(credential => credential.Guid == selected.Guid);
+                // reselected; falls back to the placeholder if the previously selected credential is
+                // no longer in the repository.
+                this.cb_Users.SelectedItem = (object) credentials.SingleOrDefault(credential => credential.Guid == selected.Guid) ?? SELECT;
             }
         }
 
