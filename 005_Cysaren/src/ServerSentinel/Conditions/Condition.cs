@@ -691,8 +691,8 @@ namespace Cysaren.ServerSentinel.Conditions
 
          pSensorDatas = GetLastPersistedSensorData(pSensor, pSensorDatas, pMatchSize);
 
-         // A failed store read leaves the list null, and this Count access then throws.
-         if (pSensorDatas.Count > 0)
+         // A failed store read leaves the list null, and then the current match decides.
+         if (pSensorDatas != null && pSensorDatas.Count > 0)
          {
             // Evaluate over all known samples
             l_match = false;
@@ -908,7 +908,7 @@ namespace Cysaren.ServerSentinel.Conditions
       #region Public methods
 
       /// <summary>
-      /// Only ConsecutiveMatches is compared. The method returns false when it differs and true
+      /// Only ConsecutiveMatches is compared. The method returns true when it differs and false
       /// when it is equal, and every other field is ignored.
       /// </summary>
       public virtual bool IsModified(Condition pOldCondition)
@@ -916,8 +916,8 @@ namespace Cysaren.ServerSentinel.Conditions
          // If fields have been added to the condition, the developer is required
          // to extend this comparison to take recognizance of the new field(s).
          if (!this.ConsecutiveMatches.Equals(pOldCondition.ConsecutiveMatches))
-            return false;
-         return true;
+            return true;
+         return false;
       }
 
       #endregion
