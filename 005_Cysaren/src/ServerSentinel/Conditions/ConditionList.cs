@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Diagnostics.CodeAnalysis;
+using System.Linq;
 using Cysaren.DataModel.Utils;
 using Cysaren.ServerSentinel.Sensors;
 using NHibernate;
@@ -173,6 +174,15 @@ namespace Cysaren.ServerSentinel.Conditions
 
                 if (lValue == null && lValue1 == null)
                     continue;
+
+                var lList = lValue as IList<Condition>;
+                var lList1 = lValue1 as IList<Condition>;
+                if (lList != null && lList1 != null)
+                {
+                    if (!lList.SequenceEqual(lList1))
+                        return false;
+                    continue;
+                }
 
                 if (!Equals(lValue, lValue1))
                     return false;
