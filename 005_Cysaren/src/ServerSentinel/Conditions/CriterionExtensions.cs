@@ -22,8 +22,8 @@ namespace Cysaren.ServerSentinel.Conditions
 			}
 			// Conditional criteria recurse into every operand; any other criterion adds nothing,
 			// and repeated names collapse in the set.
-			if (pCriterion is ConditionalCriterion) {
-				foreach(Criterion lChild in ((ConditionalCriterion)pCriterion).Operands) {
+			if (lOperand is ConditionalCriterion) {
+				foreach(Criterion lChild in ((ConditionalCriterion)lOperand).Operands) {
 					lRet.AddRange(GetUsedPropertyNames(lChild, pNormalizePropertyName));
 				}
 			}
