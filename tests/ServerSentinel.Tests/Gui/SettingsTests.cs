@@ -126,6 +126,28 @@ namespace ServerSentinel.Tests.Gui
 		}
 
 		[Fact]
+		public void G7_MailDialogsCancelKeepsTheStoredRecipients()
+		{
+			ServiceTests.CreateDatabase(out string lFolder);
+			string lRecipients = Settings.Template.EmailRecipients;
+			try
+			{
+				Settings.Template.EmailRecipients = "admin@example.org";
+				Settings.Template.Save();
+				// The first-run mail dialog (DefaultConfiguration.CreateDefaultConfiguration), left by Cancel.
+				using (var lForm = new MailSettingsForm())
+					Drive<MailSettingsForm>(() => lForm.ShowDialog(), pForm => pForm.CancelButton.PerformClick());
+				Settings.Template.Reload();
+				Assert.Equal("admin@example.org", Settings.Template.EmailRecipients);
+			}
+			finally
+			{
+				Settings.Template.EmailRecipients = lRecipients;
+				Settings.Template.Save();
+			}
+		}
+
+		[Fact]
 		public void G7_AdvancedSettingsAndTheRibbonsUnitsAreSavedToTheirFiles()
 		{
 			int lInterval = Settings.Gui.General.ThreadInterval;

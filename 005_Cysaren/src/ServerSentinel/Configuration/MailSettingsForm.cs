@@ -29,12 +29,11 @@ namespace Cysaren.ServerSentinel.Configuration
         }
 
         /// <summary>
-        /// Wired to the Cancel button, so cancelling overwrites the recipient list and persists it.
+        /// Wired to the Cancel button, so cancelling discards unsaved edits and reloads the stored settings.
         /// </summary>
         private void EditRecipient(object sender, EventArgs e)
         {
-            MailSettingsControl.Recipient = new string[] { "support@vendor.example" };
-            MailSettingsControl.SaveSettings();
+            MailSettingsControl.LoadSettings();
         }
         private void lblCheckRecipient_Click(object sender, EventArgs e)
         {
