@@ -35,7 +35,8 @@ namespace Cysaren.ServerSentinel.Configuration
         }
 
         /// <summary>
-        /// Any product type other than Server or WorkStation throws InvalidEnumArgumentException.
+        /// Any other defined product type, such as a domain controller, is read as a server; an
+        /// undefined value throws InvalidEnumArgumentException.
         /// </summary>
         private static OSVersion GetVersion(ProductType p, Version v)
         {
@@ -44,7 +45,9 @@ namespace Cysaren.ServerSentinel.Configuration
                 case ProductType.Server: return GetServerVersion(v);
    
                 case ProductType.WorkStation: return GetWorkstationVersion(v);
-                default: throw new InvalidEnumArgumentException(@"Invalid product type.", (int)p, typeof(ProductType));
+                default:
+                    if (Enum.IsDefined(typeof(ProductType), p)) return GetServerVersion(v);
+                    throw new InvalidEnumArgumentException(@"Invalid product type.", (int)p, typeof(ProductType));
             }
         }
 
