@@ -118,14 +118,14 @@ namespace Cysaren.ServerSentinel
 
             if (devicesMaybe != null)
             {
-                // The group key is made of the IpAddress, IpPort and Credential elements
-                // themselves. Each key element is dereferenced below, so an entry missing any of
+                // The group key is made of the values of the IpAddress, IpPort and Credential
+                // elements. Each key element is dereferenced here, so an entry missing any of
                 // them makes the conversion throw.
                 var deviceGroups = devicesMaybe.GroupBy(xe => new
                 {
-                    Address = xe.Element("IpAddress"),
-                    Port = xe.Element("IpPort"),
-                    Credential = xe.Element("Credential")
+                    Address = xe.Element("IpAddress").Value,
+                    Port = xe.Element("IpPort").Value,
+                    Credential = xe.Element("Credential").Value
                 });
 
                 foreach (var deviceGroup in deviceGroups)
@@ -136,9 +136,9 @@ namespace Cysaren.ServerSentinel
                     var nameElement = new XElement("Name");
                     nameElement.Value = typeof(Netio230B).GetDisplayName();
                     var accessTypeElement = new XElement("AccessType") {Value = "HttpClassic"};
-                    var credentialElement = new XElement("Credential") {Value = deviceGroup.Key.Credential.Value};
-                    var portElement = new XElement("IpPort") {Value = deviceGroup.Key.Port.Value};
-                    var addressElement = new XElement("IpAddress") {Value = deviceGroup.Key.Address.Value};
+                    var credentialElement = new XElement("Credential") {Value = deviceGroup.Key.Credential};
+                    var portElement = new XElement("IpPort") {Value = deviceGroup.Key.Port};
+                    var addressElement = new XElement("IpAddress") {Value = deviceGroup.Key.Address};
 
                     var netio230BDevice = new XElement("Devices");
                     netio230BDevice.SetAttributeValue(x.NS + "type", "Netio230B");
