@@ -1,7 +1,7 @@
 // Plain stand-in for the NETIO-230B network power socket (a device, not present here). It speaks on 127.0.0.1 the
 // TCP protocol that the core's Devices/Netio230B.cs uses, as that code shows: a greeting line on connect, then one
-// reply line per command line; a reply beginning with "E50" is success, any other reply is an error whose text the
-// code reports. Commands: "login <user> <password>", "port list get" (reply "E50 " and one flag per socket, 1 = on)
+// reply line per command line; a reply beginning with "250" is success, any other reply is an error whose text the
+// code reports. Commands: "login <user> <password>", "port list get" (reply "250 " and one flag per socket, 1 = on)
 // and "port list <a> <b> <c> <d>" (per socket: 1 on, 0 off, 2 unchanged, x interrupted: off, then on again).
 // One session at a time, as the device serves one.
 //
@@ -21,7 +21,7 @@ namespace Netio230BStandIn
 	/// </summary>
 	public static class Program
 	{
-		private const string cOk = "E50 ";
+		private const string cOk = "250 ";
 
 		private static char[] sStates;
 

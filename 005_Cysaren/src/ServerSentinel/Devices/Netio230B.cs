@@ -261,13 +261,13 @@ namespace Cysaren.ServerSentinel.Devices
 
         private void SetPortStatusByHttp(int pPortNumber, SwitchPowerOperations pPortState)
         {
-            string command = "port list " + Enumerable.Range(1, 4).Select(i1 => i1 == pPortNumber ? pPortState == SwitchPowerOperations.On ? "1" : "0" : "2").ToString(string.Empty);
-            GetRequestByHttp(command);
+            GetRequestByHttp("port.cfg?p{0}={1}".FormatString(pPortNumber, pPortState == SwitchPowerOperations.On ? '1' : '0'));
         }
 
         private void SetPortStatusByTcp(int pPortNumber, SwitchPowerOperations pPortState)
         {
-            TcpWriteRequestWithoutResponse("port.cfg?p{0}={1}".FormatString(pPortNumber, pPortState == SwitchPowerOperations.On ? '1' : '0'));
+            string command = "port list " + Enumerable.Range(1, 4).Select(i1 => i1 == pPortNumber ? pPortState == SwitchPowerOperations.On ? "1" : "0" : "2").ToString(string.Empty);
+            TcpWriteRequestWithoutResponse(command);
         }
 
         /// <summary>
@@ -339,9 +339,9 @@ namespace Cysaren.ServerSentinel.Devices
             using (var reader = new StreamReader(pClient.GetStream(), Encoding.ASCII, false, pClient.ReceiveBufferSize, true))
             {
                 var result = reader.ReadLine();
-                // Any reply not starting with "E50" throws, with the reply as the message. A null
+                // Any reply not starting with "250" throws, with the reply as the message. A null
                 // reply at end of stream throws NullReferenceException instead.
-                if (!result.StartsWith("E50", StringComparison.Ordinal))
+                if (!result.StartsWith("250", StringComparison.Ordinal))
                     throw new InvalidOperationException(result);
                 return result;
             }
