@@ -21,10 +21,8 @@ namespace Cysaren.ServerSentinel.Libraries
 			get
 			{
 				// If Icon was never set, m_RawIcon is null and this getter throws.
-				using (var stream = new MemoryStream(m_RawIcon))
-				{
-					return Image.FromStream(stream);
-				}
+				var stream = new MemoryStream(m_RawIcon);
+				return Image.FromStream(stream);
 			}
 			set
 			{
