@@ -296,8 +296,8 @@ namespace Cysaren.ServerSentinel.Management.CIMV2
             // by name rather than by position.
             var _args = new Dictionary<String, Object>
             {
-                {"pOption", pOption},
-                {"pSecurityDescriptor", pSecurityDescriptor}
+                {"Option", pOption},
+                {"SecurityDescriptor", pSecurityDescriptor}
             };
 
             _result = Session.InvokeMethod<Win32_NTEventlogFile>(this, "ChangeSecurityPermissions", _args);
@@ -358,14 +358,14 @@ namespace Cysaren.ServerSentinel.Management.CIMV2
             IDictionary<String, Object> _result;
             var _args = new Dictionary<String, Object>
             {
-                {"pRecursive", pRecursive},
-                {"pStartFileName", pStartFileName}
+                {"Recursive", pRecursive},
+                {"StartFileName", pStartFileName}
             };
 
             _result = Session.InvokeMethod<Win32_NTEventlogFile>(this, "TakeOwnerShipEx", _args);
             // Read before the return value so the out parameter is always assigned; it is null
             // when the provider reports no stop file.
-            pStopFileName = (String)(_result["pStopFileName"]);
+            pStopFileName = (String)(_result["StopFileName"]);
             return (UInt32)_result["ReturnValue"];
         }
 
@@ -374,14 +374,14 @@ namespace Cysaren.ServerSentinel.Management.CIMV2
             IDictionary<String, Object> _result;
             var _args = new Dictionary<String, Object>
             {
-                {"pSecurityDescriptor", pSecurityDescriptor},
-                {"pRecursive", pRecursive},
-                {"pStartFileName", pStartFileName},
-                {"pOption", pOption}
+                {"SecurityDescriptor", pSecurityDescriptor},
+                {"Recursive", pRecursive},
+                {"StartFileName", pStartFileName},
+                {"Option", pOption}
             };
 
             _result = Session.InvokeMethod<Win32_NTEventlogFile>(this, "ChangeSecurityPermissionsEx", _args);
-            pStopFileName = (String)(_result["pStopFileName"]);
+            pStopFileName = (String)(_result["StopFileName"]);
             return (UInt32)_result["ReturnValue"];
         }
 
@@ -390,13 +390,13 @@ namespace Cysaren.ServerSentinel.Management.CIMV2
             IDictionary<String, Object> _result;
             var _args = new Dictionary<String, Object>
             {
-                {"pRecursive", pRecursive},
+                {"Recursive", pRecursive},
                 {"FileName", pFileName},
-                {"pStartFileName", pStartFileName}
+                {"StartFileName", pStartFileName}
             };
 
             _result = Session.InvokeMethod<Win32_NTEventlogFile>(this, "CopyEx", _args);
-            pStopFileName = (String)(_result["pStopFileName"]);
+            pStopFileName = (String)(_result["StopFileName"]);
             return (UInt32)_result["ReturnValue"];
         }
 
@@ -405,11 +405,11 @@ namespace Cysaren.ServerSentinel.Management.CIMV2
             IDictionary<String, Object> _result;
             var _args = new Dictionary<String, Object>
             {
-                {"pStartFileName", pStartFileName}
+                {"StartFileName", pStartFileName}
             };
 
             _result = Session.InvokeMethod<Win32_NTEventlogFile>(this, "DeleteEx", _args);
-            pStopFileName = (String)(_result["pStopFileName"]);
+            pStopFileName = (String)(_result["StopFileName"]);
             return (UInt32)_result["ReturnValue"];
         }
 
@@ -418,12 +418,12 @@ namespace Cysaren.ServerSentinel.Management.CIMV2
             IDictionary<String, Object> _result;
             var _args = new Dictionary<String, Object>
             {
-                {"pRecursive", pRecursive},
-                {"pStartFileName", pStartFileName}
+                {"Recursive", pRecursive},
+                {"StartFileName", pStartFileName}
             };
 
             _result = Session.InvokeMethod<Win32_NTEventlogFile>(this, "CompressEx", _args);
-            pStopFileName = (String)(_result["pStopFileName"]);
+            pStopFileName = (String)(_result["StopFileName"]);
             return (UInt32)_result["ReturnValue"];
         }
 
@@ -432,12 +432,12 @@ namespace Cysaren.ServerSentinel.Management.CIMV2
             IDictionary<String, Object> _result;
             var _args = new Dictionary<String, Object>
             {
-                {"pRecursive", pRecursive},
-                {"pStartFileName", pStartFileName}
+                {"Recursive", pRecursive},
+                {"StartFileName", pStartFileName}
             };
 
             _result = Session.InvokeMethod<Win32_NTEventlogFile>(this, "UncompressEx", _args);
-            pStopFileName = (String)(_result["pStopFileName"]);
+            pStopFileName = (String)(_result["StopFileName"]);
             return (UInt32)_result["ReturnValue"];
         }
 
@@ -450,7 +450,7 @@ namespace Cysaren.ServerSentinel.Management.CIMV2
             IDictionary<String, Object> _result;
             var _args = new Dictionary<String, Object>
             {
-                {"pPermissions", pPermissions}
+                {"Permissions", pPermissions}
             };
 
             _result = Session.InvokeMethod<Win32_NTEventlogFile>(this, "GetEffectivePermission", _args);
