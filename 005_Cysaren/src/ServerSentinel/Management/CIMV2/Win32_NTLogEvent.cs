@@ -91,9 +91,8 @@ namespace Cysaren.ServerSentinel.Management.CIMV2
         
         public IEnumerable<String> InsertionStrings
         {
-            // A null InsertionStrings value makes the ReadOnlyCollection constructor throw,
-            // because events with no insertion strings leave the property empty.
-            get { return new ReadOnlyCollection<String>((String[])GetValue("InsertionStrings")); }
+            // Events with no insertion strings leave the property null; an empty sequence is returned then.
+            get { return new ReadOnlyCollection<String>((String[])GetValue("InsertionStrings") ?? new String[0]); }
         }
 
         // Event log filename from the registry for this event
