@@ -30,6 +30,7 @@ namespace Cysaren.ServerSentinel.Management
 			// marks the query disposed.
 			if (!this.disposed && pDisposing && this.cts != null)
 			{
+				this.cts.Cancel();
 				this.cts.Dispose();
 				this.cts = null;
 			}
@@ -42,8 +43,8 @@ namespace Cysaren.ServerSentinel.Management
 			if (pOnError == null) throw new ArgumentNullException(nameof(pOnError));
 			if (this.task != null) throw new InvalidOperationException("Event query already started.");
 
-			// A source is created only on first start and is kept after Stop.
-			if (this.cts == null) this.cts = new CancellationTokenSource();
+			// A source is created on first start and again after a Stop has cancelled it.
+			if (this.cts == null || this.cts.IsCancellationRequested) this.cts = new CancellationTokenSource();
 
 			CancellationToken ct = this.cts.Token;
 
@@ -55,8 +56,7 @@ namespace Cysaren.ServerSentinel.Management
 
 		public IEventQuery<TEvent> Stop()
 		{
-			// Reusing cts across a stop and restart means the token stays cancelled, so a later
-			// Start observes with an already-cancelled token; Stop also throws
+			// The cancelled source is replaced on the next Start; Stop also throws
 			// NullReferenceException if Start was never called.
 			this.cts.Cancel();
 			// Clearing task is what lets Start run again; the cancelled observation is not
