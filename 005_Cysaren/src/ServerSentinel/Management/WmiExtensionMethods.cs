@@ -36,9 +36,9 @@ namespace Cysaren.ServerSentinel.Management
          goDictionary.Add(CimType.Real32, typeof(float));
          goDictionary.Add(CimType.SInt32, typeof(int));
          goDictionary.Add(CimType.SInt8, typeof(sbyte));
-         // References are mapped to short here, so reference-typed properties go through
+         // References are mapped to string here, so reference-typed properties go through
          // Convert.ChangeType with that type.
-         goDictionary.Add(CimType.Reference, typeof(short));
+         goDictionary.Add(CimType.Reference, typeof(string));
          goDictionary.Add(CimType.UInt8, typeof(byte));
          goDictionary.Add(CimType.UInt32, typeof(uint));
       }
@@ -74,6 +74,10 @@ namespace Cysaren.ServerSentinel.Management
          {
             // WMI dates arrive as DMTF strings, and Convert.ChangeType cannot parse that format.
             return ManagementDateTimeConverter.ToDateTime(pPropertyData.Value.ToString());
+         }
+         if (goType.IsInstanceOfType(goValue))
+         {
+            return goValue;
          }
          return Convert.ChangeType(pPropertyData.Value, goType, System.Globalization.CultureInfo.InvariantCulture);
       }
