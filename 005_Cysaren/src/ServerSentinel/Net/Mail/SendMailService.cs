@@ -113,7 +113,8 @@ namespace Cysaren.ServerSentinel.Net.Mail
 
                     if (!string.IsNullOrEmpty(body.HtmlBody))
                     {
-                        var idx = body.HtmlBody.IndexOf(@"<body>", StringComparison.Ordinal);
+                        var idx = body.HtmlBody.IndexOf(@"<body", StringComparison.OrdinalIgnoreCase);
+                        idx = idx < 0 ? 0 : body.HtmlBody.IndexOf('>', idx) + 1;
                         body.HtmlBody = body.HtmlBody.Insert(idx, warning.TxtToHTML());
                     }
                 }
@@ -238,7 +239,7 @@ namespace Cysaren.ServerSentinel.Net.Mail
                         // the case on the direct delivery path.
                         if (pCredential != null)
                         {
-                            if (client.AuthenticationMechanisms.Contains(@"XOAUTH2") && pCredential.Username.Contains('@'))
+                            if (client.AuthenticationMechanisms.Contains(@"XOAUTH2") && client.AuthenticationMechanisms.Contains(@"NTLM") && pCredential.Username.Contains('@'))
                             {
                                 var ntlm = new MailKit.Security.SaslMechanismNtlm(pCredential.Username, pCredential.PasswordPlain);
                                 client.Authenticate(ntlm);
