@@ -23,7 +23,10 @@ namespace Cysaren.ServerSentinel.Net
 						// The first share in enumeration order whose path is a case-insensitive
 						// prefix wins. For share DATA on C:\\Data, C:\\Data\\x.txt on host srv
 						// becomes \\\\srv\\DATA\\x.txt.
-						if (pPath.StartsWith(shi.Path, StringComparison.OrdinalIgnoreCase)) {
+						if (pPath.StartsWith(shi.Path, StringComparison.OrdinalIgnoreCase)
+							&& (pPath.Length == shi.Path.Length
+								|| shi.Path[shi.Path.Length - 1] == '\\'
+								|| pPath[shi.Path.Length] == '\\')) {
 							rest = pPath.Substring(shi.Path.Length);
 							vpath = BuildPath(@"\\" + pHost, shi.ShareName, rest);
 							return vpath;
