@@ -192,6 +192,9 @@ namespace ServerSentinel.Tests.Persistence
 			SensorData lLoadedData = SensorDataRepository.Instance.Get(lLoaded, 10).Single();
 			Assert.Equal(SensorStatus.WARNING, lLoadedData.StatusFlag);
 			Assert.Equal(lData.Id, lLoadedData.Id);
+			// A cancelled delete of a group with content keeps the group, in memory as in the database.
+			lConfig.GroupRepository.Delete(lGroup, pGroup => DeleteGroupOperation.Cancel, (pSensor, pDependants) => true);
+			Assert.Contains(lGroup, lConfig.GroupRepository);
 		}
 
 		[Fact]

@@ -36,6 +36,7 @@ namespace Cysaren.ServerSentinel.Persistence {
 		public void Delete(SensorGroup pGroup, Func<SensorGroup, DeleteGroupOperation> pContentCallback, Func<Sensor, IEnumerable<Sensor>, Boolean> pDependencyCallback) {
 			var list1 = new List<Sensor>();
 			var list2 = new List<SensorGroup>();
+			var cancelled = false;
 
 			PerformOperation(session => {
 				var sorg = default(SensorGroup);
@@ -43,6 +44,7 @@ namespace Cysaren.ServerSentinel.Persistence {
 				if (pGroup.Sensors.Any() || pGroup.SensorGroups.Any()) {
 					switch (pContentCallback.Invoke(pGroup)) {
 					case DeleteGroupOperation.Cancel:
+						cancelled = true;
 						return;
 
 					case DeleteGroupOperation.DeleteContent:
@@ -75,8 +77,9 @@ namespace Cysaren.ServerSentinel.Persistence {
 				session.Delete(sorg);
 			});
 
-			// The in-memory list is updated only after the session operation, so a cancelled
-			// delete still reaches here and removes the group from memory.
+			// The in-memory list is updated only after the session operation, and a cancelled
+			// delete leaves it untouched.
+			if (cancelled) {return;}
 			DeleteInternal(pGroup);
 			list2.ForEach(UpdateInternal);
 			list1.ForEach(((IRepository<Sensor>) WatchConfig.Instance.SensorRepository).Update);
