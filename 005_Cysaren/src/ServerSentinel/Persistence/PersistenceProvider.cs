@@ -421,7 +421,8 @@ namespace Cysaren.ServerSentinel.Persistence
             {
                 // A failed backup is logged but does not stop the save; Debugger.Break only pauses
                 // an attached debugger.
-                Debugger.Break();
+                if (Debugger.IsAttached)
+                    Debugger.Break();
                 Logger.Error("Configuration saving failed", e);
             }
 
