@@ -76,10 +76,16 @@ namespace Cysaren.ServerSentinel.SensorControls
 			base.SuppressUiChangeEvents = true;
 
 			pathEdit.TextBox.Text = sensor.Path;
+			// The boxes are emptied only for a newly shown sensor, so text being typed in them stays.
+			if ( "LifetimeOperation".Equals( pArgs.PropertyName ) )
+			{
+				includePatternTextBox.Text = string.Empty;
+				excludePatternTextBox.Text = string.Empty;
+			}
 			if ( sensor.FilterPatterns.Any( ) )
 			{
 				// Only the last include and the last exclude pattern reach the boxes. When no
-				// pattern exists, the boxes keep their previous text.
+				// pattern of a type exists, its box is left empty.
 				foreach ( PatternBase pattern in sensor.FilterPatterns )
 				{
 					if ( pattern.Type == PatternType.Include )
