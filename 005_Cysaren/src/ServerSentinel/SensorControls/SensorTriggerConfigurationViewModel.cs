@@ -547,6 +547,10 @@ namespace Cysaren.ServerSentinel.SensorControls {
 			// least one entry is valid.
 			var cronArray = cronList.ToArray();
 
+			this.IsSecondCheckTimeActive = false;
+			this.IsThirdCheckTimeActive = false;
+			this.IsFourthCheckTimeActive = false;
+
 			this.FirstCheckTime = this.DateFromCron(cronArray[0]);
 
 			// Invalid second or third entries are skipped, leaving that check time inactive and
