@@ -208,6 +208,11 @@ namespace Cysaren.ServerSentinel.Sensors
                 // File read error.
                 return new CheckResult(ex.Message, SensorStatus.ERROR);
             }
+            catch (UnauthorizedAccessException ex)
+            {
+                // Access to the file was refused.
+                return new CheckResult(ex.Message, ex, SensorStatus.ERROR);
+            }
             catch (IOException ioe)
             {
                 var code = ioe.HResult;
@@ -232,10 +237,10 @@ namespace Cysaren.ServerSentinel.Sensors
                     return new CheckResult(ioe.Message, SensorStatus.ERROR);
                 }
 
-                // For a local path any other I/O error is treated as OK, since there is no remote
+                // For a local path any other I/O error is reported as an error, since there is no remote
                 // host to probe.
                 if (!fullpath.StartsWith(@"\\", StringComparison.Ordinal))
-                    return new CheckResult(SensorStatus.OK);
+                    return new CheckResult(ioe.Message, ioe, SensorStatus.ERROR);
 
                 // Extract host name or IP address from the provided file name. For example convert "\\192.168.2.100\share\file.dat" to "192.168.2.100".
                 var hostOrIP = fullpath.Split(new[] { @"\" }, StringSplitOptions.RemoveEmptyEntries)[0];
