@@ -29,7 +29,7 @@ namespace Cysaren.ServerSentinel.Sensors
         /// </summary>
         [DataMember]
         [ImportantProperty]
-        [TemplateEngineSource(typeof(SizeSensorData), _EventPropertyNameSP, "TemplateEngine_Group_SensorData")]
+        [TemplateEngineSource(typeof(FileSystemSensorData), _EventPropertyNameSP, "TemplateEngine_Group_SensorData")]
         [TemplateEngineToolStripIcon("book16")]
         public virtual WatcherChangeTypes Event
         {
@@ -43,7 +43,7 @@ namespace Cysaren.ServerSentinel.Sensors
         /// </summary>
         [DataMember]
         [ImportantProperty]
-        [TemplateEngineSource(typeof(SizeSensorData), _PathPropertyNameSP, "TemplateEngine_Group_SensorData")]
+        [TemplateEngineSource(typeof(FileSystemSensorData), _PathPropertyNameSP, "TemplateEngine_Group_SensorData")]
         [TemplateEngineToolStripIcon("book16")]
         public virtual string Path
         {
