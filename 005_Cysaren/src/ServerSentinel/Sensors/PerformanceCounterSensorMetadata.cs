@@ -53,7 +53,14 @@ namespace Cysaren.ServerSentinel.Sensors
                     // list.
                     OnPropertyChanged(h => h.CategoryName, value => property.ItemsSource = null);
                     OnPropertyChanged(h => h.MachineName, value => property.ItemsSource = null);
-                    property.ItemsSource = GetCounterNames(pSensor);
+                    try
+                    {
+                        property.ItemsSource = GetCounterNames(pSensor);
+                    }
+                    catch (Exception)
+                    {
+                        property.ItemsSource = null;
+                    }
                     property.UpdateItemsSourceAction = () =>
                     {
                         property.ItemsSource = GetCounterNames(pSensor);
@@ -66,7 +73,14 @@ namespace Cysaren.ServerSentinel.Sensors
                     property.IsEditable = false;
                     OnPropertyChanged(h => h.CategoryName, value => property.ItemsSource = null);
                     OnPropertyChanged(h => h.MachineName, value => property.ItemsSource = null);
-                    property.ItemsSource = GetInstanceNames(pSensor);
+                    try
+                    {
+                        property.ItemsSource = GetInstanceNames(pSensor);
+                    }
+                    catch (Exception)
+                    {
+                        property.ItemsSource = null;
+                    }
                     property.UpdateItemsSourceAction = () =>
                     {
                         property.ItemsSource = GetInstanceNames(pSensor);
@@ -116,6 +130,10 @@ namespace Cysaren.ServerSentinel.Sensors
             // The category is matched by exact, case-sensitive name against the machine's current
             // categories.
             PerformanceCounterCategory category = Array.Find(categories, h => h.CategoryName == sensor.CategoryName);
+            if (category == null)
+            {
+                return new Collection<DisplayNameValuePair<string>>();
+            }
             // An empty instance name asks for the category's counters without naming an instance.
             PerformanceCounter[] counters = category.GetCounters(string.Empty);
             return counters
@@ -134,6 +152,10 @@ namespace Cysaren.ServerSentinel.Sensors
                 ? PerformanceCounterCategory.GetCategories()
                 : PerformanceCounterCategory.GetCategories(sensor.MachineName);
             PerformanceCounterCategory category = Array.Find(categories, h => h.CategoryName == sensor.CategoryName);
+            if (category == null)
+            {
+                return new Collection<DisplayNameValuePair<string>>();
+            }
             // A category with no instances yields an empty array, so the list is empty.
             string[] instances = category.GetInstanceNames();
             return instances
