@@ -110,7 +110,7 @@ namespace Cysaren.ServerSentinel.Sensors
                      if (name == ServiceControllerStatus.Stopped)
                      {
                         sc.Start();
-                        sc.WaitForStatus(ServiceControllerStatus.Running);
+                        FWaitForRunning(sc);
                      }
                   }
                }
@@ -127,7 +127,7 @@ namespace Cysaren.ServerSentinel.Sensors
                   if (scPerf.Status == ServiceControllerStatus.Stopped)
                   {
                      scPerf.Start();
-                     scPerf.WaitForStatus(ServiceControllerStatus.Running);
+                     FWaitForRunning(scPerf);
                   }
                }
 
@@ -151,6 +151,21 @@ namespace Cysaren.ServerSentinel.Sensors
 
          // Reached only when the machine is not reachable.
          return false;
+      }
+
+      private static void FWaitForRunning(ServiceController pService)
+      {
+         pService.Refresh();
+         while (pService.Status != ServiceControllerStatus.Running)
+         {
+            if (pService.Status == ServiceControllerStatus.Stopped)
+            {
+               throw new InvalidOperationException();
+            }
+
+            Thread.Sleep(TimeSpan.FromSeconds(1));
+            pService.Refresh();
+         }
       }
 
       public static PerformanceCounterCategory[] GetCategories(string pHost)
