@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System.Globalization;
+using System.IO;
 using System.Net.Sockets;
 using System.Runtime.Serialization;
 using System.Text;
@@ -84,12 +85,12 @@ namespace Cysaren.ServerSentinel.Sensors
         /// <returns>A new <see cref="Condition"/> object.</returns>
         public override Condition CreateDefaultCondition()
         {
-            // The default condition fires the default mail action when the recorded RemotePort is
+            // The default condition fires the default mail action when the recorded ErrorCode is
             // not 0.
             ConditionRelation defaultRelation = new ConditionRelation
                                                     {
                                                         Criterion = new BinaryCriterion(
-                                                            nameof(TCPSensorData.RemotePort),
+                                                            nameof(TCPSensorData.ErrorCode),
                                                             BinaryOperator.Inequality, 0),
                                                         AssociatedActions =
                                                             {Configuration.DefaultConfiguration.DefaultMailAction},
@@ -167,11 +168,7 @@ namespace Cysaren.ServerSentinel.Sensors
 
                             //send the command and read the response of host in bytes
                             nStream.Write(byteBuffer, 0, byteBuffer.Length);
-                            // The buffer goes out twice: once through the stream and once on the
-                            // underlying socket, so the server receives the command bytes two
-                            // times in a row.
-                            tcpClient.Client.Send(byteBuffer);
-                            // The timeout is set only after both writes, so it applies to the read
+                            // The timeout is set only after the write, so it applies to the read
                             // alone: a silent server makes Read throw after 10 seconds.
                             nStream.ReadTimeout = 10000;
 
@@ -214,6 +211,13 @@ namespace Cysaren.ServerSentinel.Sensors
                         return new CheckResult(TCPSensorResources.TCPSensor_Check_OnException, ex,
                                                SensorStatus.ERROR);
                 }
+            }
+            catch (IOException ex)
+            {
+                // A failed write or read sets an error code too, so the default condition sees it.
+                TCPSensorData.ErrorCode = (ex.InnerException as SocketException)?.ErrorCode ?? ex.HResult;
+                return new CheckResult(TCPSensorResources.TCPSensor_Check_OnException, ex,
+                                       SensorStatus.ERROR);
             }
         }
 
