@@ -447,12 +447,15 @@ namespace ServerSentinel.Tests.Sensors
 			File.WriteAllText(lFile, "<status><load>17</load></status>");
 			var lSensor = new XmlSensor { XmlPath = lFile };
 			lSensor.XPaths.Add(new XPath("load", "/status/load"));
+			// A relative expression is read from the document too.
+			lSensor.XPaths.Add(new XPath("relative", "status/load"));
 
 			// The XPath's value is a property of the generated data class, which the condition reads.
 			var lData = Check<XmlSensorData>(lSensor, Warn("load", ConditionOperator.EQUAL, 17));
 
 			Assert.Contains("17", lSensor.ClassSpecification);
 			Assert.Equal(SensorStatus.WARNING, lData.StatusFlag);
+			Assert.Contains("relative", lSensor.ClassSpecification);
 		}
 
 		[Fact]

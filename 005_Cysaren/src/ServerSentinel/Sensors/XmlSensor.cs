@@ -277,6 +277,7 @@ namespace Cysaren.ServerSentinel.Sensors
             }
           }
         }
+        navigator.MoveToRoot();
         foreach (XPath xPath in XPaths)
         {
           // Only the first matching node is used; a missing match downgrades the status to WARNING
