@@ -67,7 +67,7 @@ System.ServiceModel.InstanceContextMode.Single)]
         }
         /// <summary>
         /// Synchronized on a static method locks the type, so concurrent callers never create two
-        /// COM objects at once; ReleaseApplication takes no such lock.
+        /// COM objects at once; ReleaseApplication takes the same lock.
         /// </summary>
         [ System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.Synchronized) ]
         private static SpaceObServer.Application GetApplication()
@@ -104,6 +104,7 @@ System.ServiceModel.InstanceContextMode.Single)]
         /// Runs on a thread-pool thread when the idle timeout expires; the next GetApplication call
         /// then creates a new object.
         /// </summary>
+        [ System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.Synchronized) ]
         private static void ReleaseApplication(object state)
         {
             isoSpaceObServer = null;
