@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Net;
 using System.ServiceModel;
@@ -125,31 +126,30 @@ namespace Cysaren.ServerSentinel.Wcf
 			}
 			catch (FaultException)
 			{
-				RemoveAgent(pAgentIpAddress);
+				RemoveAgent(pAgentIpAddress, agent);
 				throw;
 			}
 			catch (CommunicationException)
 			{
-				RemoveAgent(pAgentIpAddress);
+				RemoveAgent(pAgentIpAddress, agent);
 				throw;
 			}
 			catch (TimeoutException)
 			{
-				RemoveAgent(pAgentIpAddress);
+				RemoveAgent(pAgentIpAddress, agent);
 				throw;
 			}
 		}
 
 		/// <summary>
-		///     Unregister agent
+		///     Unregister agent, only if the given proxy is still the registered one
 		/// </summary>
-		private void RemoveAgent(IPAddress pAddress)
+		private void RemoveAgent(IPAddress pAddress, IAgent pAgent)
 		{
-			var agent = default(IAgent);
-			var removed = mCallbacks.TryRemove(pAddress, out agent);
+			((ICollection<KeyValuePair<IPAddress, IAgent>>)mCallbacks).Remove(new KeyValuePair<IPAddress, IAgent>(pAddress, pAgent));
 			// Abort rather than Close, because the channel has just failed and a graceful close
 			// could block or throw.
-			if (agent is ICommunicationObject communicationObject)
+			if (pAgent is ICommunicationObject communicationObject)
 			{
 				communicationObject.Abort();
 			}
