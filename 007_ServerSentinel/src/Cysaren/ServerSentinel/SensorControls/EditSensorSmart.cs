@@ -83,9 +83,9 @@ namespace Cysaren.ServerSentinel.SensorControls
                     sensor.Host = "localhost";
                 }
                 // A host stored with a leading backslash is shown without its first two
-                // characters, e.g. "\\srv01" shows as "srv01"; the check tests only the first
-                // character.
-                if (sensor.Host.StartsWith("\\", StringComparison.CurrentCultureIgnoreCase))
+                // characters, e.g. "\\srv01" shows as "srv01"; the check tests both leading
+                // characters.
+                if (sensor.Host.StartsWith("\\\\", StringComparison.CurrentCultureIgnoreCase))
                 {
                     this.m_HostComboBoxUnc.Text = sensor.Host.Substring(2, sensor.Host.Length - 2);
                 }
