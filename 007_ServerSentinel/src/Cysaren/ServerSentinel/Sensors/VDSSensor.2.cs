@@ -363,7 +363,7 @@ namespace Cysaren.ServerSentinel.Sensors
             var sensorData = SensorData as VDSSensorData;
             if (sensorData != null)
             {
-                if (health > sensorData.Health || health == Health.Healthy)
+                if (health > sensorData.Health)
                 {
                     sensorData.Health = health;
                 }
