@@ -61,7 +61,7 @@ namespace Cysaren.ServerSentinel.VDS
         }
 
         [XmlIgnore]
-        [ManyToOne(0, Name = "ParentObservable", Lazy = Laziness.Proxy, ClassType = typeof(VDSSensor_Observable), Cascade = "all")]
+        [ManyToOne(0, Name = "ParentObservable", Lazy = Laziness.Proxy, ClassType = typeof(VDSSensor_Observable), Cascade = "save-update")]
         public virtual VDSSensor_Observable ParentObservable
         {
             get
