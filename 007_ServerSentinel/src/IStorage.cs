@@ -990,7 +990,7 @@ internal interface IVdsDiskProvider
     /// Without the out keyword, the reference is only passed in; [Out] alone does not return a new
     /// interface to the caller.
     /// </summary>
-    void GetDiskEnumerator([Out] IVolumeManager enumerator);
+    void GetDiskEnumerator(out IVolumeManager enumerator);
     void SetDiskHandle(IntPtr handle);
     void GetDiskHandle(out IntPtr handle, out int size);
     void RescanDisks();
