@@ -170,8 +170,8 @@ internal class StorageInventory {
 				}
 			}
 
-			// LUNs are keyed by description. A later LUN with the same description is dropped.
-			if (!Luns.ContainsKey(ObsLun.AdditionalInformation)) Luns.Add(ObsLun.AdditionalInformation, ObsLun);
+			// LUNs are keyed by description. A later LUN with the same description replaces the earlier one.
+			Luns[ObsLun.AdditionalInformation] = ObsLun;
 		}
 	}
 
@@ -184,10 +184,9 @@ internal class StorageInventory {
 			ObsLunplex.AdditionalInformation = Controller.description;
 			ObsLunplex.FriendlyName = Controller.name;
 
-			// Controllers are keyed by name, and only the first controller with a given name is
+			// Controllers are keyed by name, and the latest controller seen with a given name is
 			// kept.
-			if (lunplexDictionary.ContainsKey(Controller.name)) continue;
-			lunplexDictionary.Add(Controller.name, ObsLunplex);
+			lunplexDictionary[Controller.name] = ObsLunplex;
 		}
 	}
 
@@ -200,8 +199,7 @@ internal class StorageInventory {
 			ObsLunplex.AdditionalInformation = Drive.path;
 			ObsLunplex.FriendlyName = Drive.name;
 			// Drives are keyed by path.
-			if (driveDictionary.ContainsKey(ObsLunplex.AdditionalInformation)) continue;
-			driveDictionary.Add(ObsLunplex.AdditionalInformation, ObsLunplex);
+			driveDictionary[ObsLunplex.AdditionalInformation] = ObsLunplex;
 		}
 	}
 
@@ -211,8 +209,8 @@ internal class StorageInventory {
 
 	/// <summary>
 	/// Nothing is added to or removed from the dictionaries other than by this method and
-	/// PopulateByType. Entries therefore persist across refreshes, and on a duplicate key the first
-	/// item seen is kept.
+	/// PopulateByType. Entries therefore persist across refreshes. On a duplicate key Volumes keep
+	/// the first item seen, and the others keep the latest.
 	/// </summary>
 	public void Refresh(Cysaren.ServerSentinel.VDS.COM.Enumerations.ObjectType objectType) {
 		if (Service == null) return;
@@ -356,6 +354,7 @@ internal class StorageInventory {
 		VDSSensor_Observable obj = null;
 		switch (observable.Type) {
 			case Cysaren.ServerSentinel.VDS.COM.Enumerations.ObjectType.Disk:
+				PopulateByType(observable.Type);
 				Disks.TryGetValue(observable.AdditionalInformation, out obj);
 				break;
 			case Cysaren.ServerSentinel.VDS.COM.Enumerations.ObjectType.Controller:
@@ -509,8 +508,7 @@ internal class StorageInventory {
 			item.Type = Cysaren.ServerSentinel.VDS.COM.Enumerations.ObjectType.Disk;
 			item.FriendlyName = vDisk.firmwareVersion;
 			item.AdditionalInformation = vDisk.pnpId;
-			if (disksDictionary.ContainsKey(item.AdditionalInformation)) continue;
-			disksDictionary.Add(item.AdditionalInformation, item);
+			disksDictionary[item.AdditionalInformation] = item;
 		}
 	}
 
