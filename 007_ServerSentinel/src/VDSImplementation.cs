@@ -50,8 +50,9 @@ internal class DiskCollection
         IVdsDiskTool tool = Root as IVdsDiskTool;
         ConnectionState state;
         // A failed query yields the default state instead of an exception; a subsystem that is not
-        // a disk tool leaves tool null, so the call throws NullReferenceException, which is not
-        // caught.
+        // a disk tool leaves tool null and also yields the default state.
+        if (tool == null)
+            return default(ConnectionState);
         try { tool.GetDiskTool(out state); }
         catch (COMException) { return default(ConnectionState); }
         return state;
