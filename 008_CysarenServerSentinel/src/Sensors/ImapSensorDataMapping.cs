@@ -14,6 +14,7 @@ namespace Cysaren.ServerSentinel.Sensors
         public ImapSensorDataMapping()
         {
             this.Property( x => x.FolderMaxMessages );
+            this.Property( x => x.FolderMaxStorage );
             this.Property( x => x.FolderMessages );
             // The column length is Int16.MaxValue / 64, which integer division makes 32767 / 64 =
             // 511 characters.

@@ -25,8 +25,6 @@ namespace Cysaren.ServerSentinel.Sensors
                 arg.DisplayName = ImapSensorDataResources.Property_FolderMaxMessages_DisplayName;
                 arg.Description = ImapSensorDataResources.Property_FolderMaxMessages_Description;
             } );
-            // FolderMaxStorage gets a label and description here even though it has no column in
-            // ImapSensorDataMapping.
             this.Member( x => x.FolderMaxStorage, delegate( IResourceConfigurator arg )
             {
                 arg.DisplayName = ImapSensorDataResources.Property_FolderMaxStorage_DisplayName;

@@ -241,6 +241,8 @@ namespace ServerSentinel.Tests.Mail
 			// dovecot's quota (.ci/run): 10 MB (counted in KB) and 1000 messages for the root "User quota".
 			Assert.Equal("User quota", (string)lData.FolderQuotaRootName);
 			Assert.Equal(10240L, (long)lData.FolderMaxStorage);
+			// The reading as saved and read back.
+			Assert.Equal(10240L, (long)((dynamic)SensorDataRepository.Instance.Get((Sensor)lSensor, 1).Single()).FolderMaxStorage);
 			Assert.Equal(1000L, (long)lData.FolderMaxMessages);
 			Assert.Equal(1L, (long)lData.FolderStorage);
 
