@@ -219,9 +219,9 @@ namespace Cysaren.ServerSentinel.Sensors
         {
             ConditionRelation relation = new ConditionRelation();
             relation.Description = string.Format(CultureInfo.CurrentCulture, Condition.DefaultConditionDescription, Name, GetType().Name);
-            // A count is never negative, so "greater than or equal to 0" is true on every reading
-            // and the default mail action runs each time the condition is checked.
-            relation.Criterion = new BinaryCriterion(nameof(Pop3SensorData.NumberOfMessagesTotal), BinaryOperator.GreaterThanOrEqual, 0);
+            // The condition holds only when the mailbox contains at least one message,
+            // so the default mail action runs only when mail is present.
+            relation.Criterion = new BinaryCriterion(nameof(Pop3SensorData.NumberOfMessagesTotal), BinaryOperator.GreaterThan, 0);
             relation.AssociatedActions.Add(DefaultConfiguration.DefaultMailAction);
             return relation;
         }

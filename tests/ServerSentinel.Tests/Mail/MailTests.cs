@@ -210,6 +210,10 @@ namespace ServerSentinel.Tests.Mail
 			Assert.Contains("USER", ((string)lData.ExtendedCapabilities).Split(new[] { Environment.NewLine }, StringSplitOptions.None));
 			Assert.Equal(1, (int)lData.NumberOfMessagesTotal);
 			Assert.Equal(lSize, (long)lData.SizeMessagesTotal);
+			// The default condition (it sends the default mail) holds while mail is in the mailbox, not for an empty one.
+			Criterion lDefault = ((ConditionRelation)lSensor.CreateDefaultCondition()).Criterion;
+			Assert.True(lDefault.IsMatch(lData));
+			Assert.False(lDefault.IsMatch(lSensor.CreateSensorData()));
 
 			// STLS asked of a server that does not offer it.
 			lSensor.Encryption = SslMode.TLS;
