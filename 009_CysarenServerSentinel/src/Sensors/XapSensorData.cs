@@ -61,7 +61,7 @@ namespace Cysaren.ServerSentinel.Sensors
           }
 
           // Stored as UTF-16 bytes; a 10-character message takes 20 bytes.
-          set { Data = Encoding.Unicode.GetBytes( value ); }
+          set { Data = value == null ? null : Encoding.Unicode.GetBytes( value ); }
       }
 
       [Visibility(Visibility.None) ]
