@@ -46,9 +46,9 @@ namespace Cysaren.ServerSentinel.Actions
         public ActionSnmp()
         {
             Port = 161;
-            Community = "public1";
+            Community = "public";
             SnmpVersion = SnmpProtocolVersion.Version2;
-            IP = "10.211.55.3";
+            IP = string.Empty;
         }
 
         /// <summary>
