@@ -59,8 +59,8 @@ namespace Cysaren.ServerSentinel.Actions
 				ActionResult retVal = base.Execute(pSensor, pActionCondition);
 				using (UdpClient sender = new UdpClient())
 				{
+					sender.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, 1);
 					sender.Connect(IPAddress.Broadcast, Port);
-					sender.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, 0);
 					int idx = 6;
 					// 102 bytes: six 0xFF bytes, then the six-byte hardware address repeated 16
 					// times (6 + 16 * 6).
