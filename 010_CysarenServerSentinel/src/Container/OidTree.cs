@@ -112,7 +112,7 @@ namespace Cysaren.ServerSentinel.Container
 					{
 						// A single OID on a single branch is not expanded, so lone leaves add no
 						// nodes.
-						if (enumerable.First().Count() <= 1)
+						if (enumerable.First().Count() <= 1 || enumerable.First().Key == null)
 							break;
 
 						// if group count == 1 then we have a path in the list, so follow on to next oid number in list
