@@ -68,13 +68,12 @@ namespace Cysaren.ServerSentinel.General
         [XmlEnum(Name = "V1Generic")]
         V1Generic = 1,
         /// <summary>
-        /// V1Specific shares value 1 with V1Generic, so the two compare equal and converting 1 back
-        /// to this enum cannot tell which was meant.
+        /// V1Specific has its own value 2, distinct from V1Generic.
         /// </summary>
         [XmlEnum(Name = "V1Specific")]
-        V1Specific = 1,
+        V1Specific = 2,
         /// <summary>
-        /// No member has value 2, so a cast from 2 yields an unnamed value.
+        /// V2 keeps value 3.
         /// </summary>
         [XmlEnum(Name = "V2")]
         V2 = 3,
