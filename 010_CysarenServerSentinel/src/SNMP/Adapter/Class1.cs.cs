@@ -445,9 +445,9 @@ namespace Cysaren.ServerSentinel.SNMP.Adapter
                     for (var i = 0; i < response.Variables.Count; ++i)
                     {
                         lastVar = response.Variables[i];
-                        // StartsWith is a plain string prefix test. For example, with Oid
-                        // 1.3.6.1.2.1.1, the OID 1.3.6.1.2.1.10 also matches.
-                        if (response.ErrorStatus == ErrorStatus.NoError && lastVar.Id.StartsWith(this.Oid) &&
+                        // The prefix test includes the arc separator. For example, with Oid
+                        // 1.3.6.1.2.1.1, the OID 1.3.6.1.2.1.10 does not match.
+                        if (response.ErrorStatus == ErrorStatus.NoError && lastVar.Id.StartsWith(this.Oid + ".") &&
                             lastVar.Value is SimpleType.EndOfMibView == false)
                         {
                             oidNodes.Add(new OidNode(lastVar.Id, SnmpTypeConverter.ToSnmpData(lastVar.Value)));
@@ -532,6 +532,8 @@ namespace Cysaren.ServerSentinel.SNMP.Adapter
                         throw new SnmpWriteException(actionResponse.ErrorStatus.ToString(), null, actionResponse.ErrorIndex,
                             actionResponse.ErrorStatus.ToString());
                     }
+
+                    results.Add(new OidNode(variable.Id, SnmpTypeConverter.ToSnmpData(variable.Value)));
 
                     // Clearing the GET request ensures that each request carries exactly one OID.
                     setRequest.Variables.Clear();
