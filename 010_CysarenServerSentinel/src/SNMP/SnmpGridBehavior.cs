@@ -117,11 +117,12 @@ namespace Cysaren.ServerSentinel.SNMP
         {
             SnmpGridBehavior behavior;
             Object metaData;
-            // Only the current MetaData is read. Its OIDs are added to whatever OidList already
-            // holds, and the HashSet drops duplicate entries.
+            // Only the current MetaData is read. OidList is emptied first and then filled with its
+            // OIDs, and the HashSet drops duplicate entries.
             if ((behavior = sender as SnmpGridBehavior) != null)
             {
                 metaData = behavior.MetaData;
+                behavior.OidList.Clear();
                 if ((metaData as MetadataBase<ActionSnmp>) != null)
                 {
                     MetadataBase<ActionSnmp> actionMetaData = metaData as MetadataBase<ActionSnmp>;
