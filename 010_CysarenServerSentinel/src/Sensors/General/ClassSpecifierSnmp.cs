@@ -62,7 +62,7 @@ namespace Cysaren.ServerSentinel.Sensors.General
                 if (type.Equals("DisplayString", StringComparison.Ordinal) ||
                      type.Equals("OctetString", StringComparison.Ordinal))
                 {
-                    tr.Datatype = typeof(int);
+                    tr.Datatype = typeof(string);
                 }
                 else if (type.Equals("Timeticks", StringComparison.Ordinal) ||
                     type.Equals("Integer", StringComparison.Ordinal) ||
