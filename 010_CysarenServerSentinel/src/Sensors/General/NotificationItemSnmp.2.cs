@@ -151,12 +151,11 @@ namespace Cysaren.ServerSentinel.Sensors.General
         }
 
         /// <summary>
-        /// Uses the reference-based hash from the base type, independent of the values compared in
-        /// Equals.
+        /// Uses the hash of Value, the value compared in Equals.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Value.GetHashCode();
         }
     }
 
@@ -278,7 +277,7 @@ namespace Cysaren.ServerSentinel.Sensors.General
 
         public static void RemoveAllEntriesWithId(long pSensor)
         {
-            if (SnmpUtils.IsTestEnvironment() == true)
+            if (SnmpUtils.IsTestEnvironment() == false)
                 throw new SnmpTestEnvironmentException("Clean database possible only in test environment");
 
             // This session is opened without the SessionAccess lock and is disposed in the finally
