@@ -224,6 +224,7 @@ namespace Cysaren.ServerSentinel.Sensors {
         /// the range pattern, both stay null and no trap source will match.
         /// </summary>
         private void CheckTrapSource() {
+            m_AddressRange = null;
             if (StringLookup.anh(18984).Equals(TrapSource)) {
                 return;
             }
