@@ -108,9 +108,8 @@ internal class TrapSession : IDisposable
     /// <summary>Останов 'прослушивателя' SNMP трапов.</summary>
     public Boolean Stop()
     {
-        // Stop returns false and leaves the Manager open when the session was never started. It
-        // does the same when neither event has any subscriber.
-        if(!mListenerState || (!IsTrapServerSubscribeOnTrapMessageReceived && !IsTrapServerSubscribeOnErrorOccured))
+        // Stop returns false and leaves the Manager open when the session was never started.
+        if(!mListenerState)
             return false;
         mManager.Close();
         mListenerState = false;
