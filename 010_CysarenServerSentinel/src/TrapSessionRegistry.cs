@@ -48,6 +48,7 @@ internal class TrapSessionRegistry
 				if (oListener.HasNoReceiver())
 				{
 					s_oDictionary.TryRemove(port, out oListener);
+					(oListener as IDisposable)?.Dispose();
 				}
 			}
 		}
