@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 using Cysaren.DataModel;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Management;
@@ -17,6 +18,10 @@ namespace Cysaren.ServerSentinel.Actions
     public class NotificationItemPlaySound : NotificationItem
     {
         private static readonly ILog logger = LogManager.GetLogger(typeof(NotificationItemPlaySound));
+
+        // Keeps the buffer of the sound currently playing pinned until the next sound replaces it.
+        private static GCHandle pinnedSound;
+        private static readonly object pinLock = new object();
 
         private ActionPlayWav associatedAction;
 
@@ -62,7 +67,16 @@ namespace Cysaren.ServerSentinel.Actions
             // waiting for playback.
             SoundFlags flags = SoundFlags.Memory | SoundFlags.ASync;
             
-            NativeWrapper.sndPlaySound(soundData, IntPtr.Zero, flags);
+            lock (pinLock)
+            {
+                GCHandle previous = pinnedSound;
+                pinnedSound = GCHandle.Alloc(soundData, GCHandleType.Pinned);
+                NativeWrapper.sndPlaySound(soundData, IntPtr.Zero, flags);
+                if (previous.IsAllocated)
+                {
+                    previous.Free();
+                }
+            }
         }
     }
 }
