@@ -98,9 +98,9 @@ namespace Cysaren.ServerSentinel
                     _BaudRate.Value = Enum.Parse(typeof(BaudRates), (_Group.Key.BaudRate?.Value ?? "128000")).ToString();
 
                     XElement _Credit = new XElement("Credit");
-                    // Credit is read without a null check, so an SMS action lacking a Credit
-                    // element throws here.
-                    _Credit.Value = _Group.Key.Credit.Value;
+                    // An SMS action lacking a Credit element leaves the device without one.
+                    if (_Group.Key.Credit != null)
+                        _Credit.Value = _Group.Key.Credit.Value;
 
                     XElement _Timeout = new XElement("Timeout");
                     _Timeout.Value = new XmlTimeSpan(TimeSpan.FromMilliseconds(300)).Default;
@@ -111,7 +111,8 @@ namespace Cysaren.ServerSentinel
                     _Device.Add(_Name);
                     _Device.Add(_ComPort);
                     _Device.Add(_BaudRate);
-                    _Device.Add(_Credit);
+                    if (_Group.Key.Credit != null)
+                        _Device.Add(_Credit);
                     _Device.Add(_Timeout);
                     // The Guid is what the rewritten actions point to through their new Device
                     // element.
