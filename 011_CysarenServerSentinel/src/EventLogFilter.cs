@@ -100,8 +100,8 @@ namespace Cysaren.ServerSentinel
 				"__InstanceCreationEvent", "TargetInstance ISA 'Win32_NTLogEvent'");
 			wmiQuery.Condition += StringizeCondition(_eventLogs, "TargetInstance.Logfile");
 			wmiQuery.Condition += StringizeCondition(_eventSources, "TargetInstance.SourceName");
-			// EventIDs must be set, since the id list is read directly without a null check.
-			wmiQuery.Condition += StringizeCondition(_eventIDs.Select(id => id.ToString(CultureInfo.InvariantCulture)).ToList(), "TargetInstance.EventIdentifier");
+			// An unset id list adds no condition, like the other lists.
+			wmiQuery.Condition += StringizeCondition((_eventIDs ?? new List<int>()).Select(id => id.ToString(CultureInfo.InvariantCulture)).ToList(), "TargetInstance.EventIdentifier");
 			wmiQuery.Condition += StringizeCondition(_eventTypes);
 			wmiQuery.Condition += StringizeCondition(_eventCategories, "TargetInstance.CategoryString");
 			wmiQuery.Condition += StringizeCondition(_usernames, "TargetInstance.User");
@@ -114,7 +114,7 @@ namespace Cysaren.ServerSentinel
 		/// </summary>
 		private static string StringizeCondition(IList<string> pItems, string pSprocAttributeName)
 		{
-			if (!pItems.Any())
+			if (pItems == null || !pItems.Any())
 			{
 				return string.Empty;
 			}
@@ -145,7 +145,7 @@ namespace Cysaren.ServerSentinel
 
 		private static string StringizeCondition(IList<EventLogEntryType> pItems)
 		{
-			if (!pItems.Any())
+			if (pItems == null || !pItems.Any())
 			{
 				return string.Empty;
 			}
@@ -187,17 +187,16 @@ namespace Cysaren.ServerSentinel
 
 		/// <summary>
 		/// Checks an entry against the types, sources, categories and user names only; logs, ids
-		/// and Exclude are not consulted. An entry type outside the list always fails the match,
-		/// even when the list is empty.
+		/// and Exclude are not consulted. An empty or unset list places no restriction.
 		/// </summary>
 		public bool IsMatch(EventLogEntry pEventLogEntry)
 		{
-			if (!_eventTypes.Contains(pEventLogEntry.EntryType))
+			if (EventTypes.Count > 0 && !_eventTypes.Contains(pEventLogEntry.EntryType))
 			{
 				return false;
 			}
 
-			if (_eventSources.Count > 0)
+			if (EventSources.Count > 0)
 			{
 				if (!_eventSources.Contains(pEventLogEntry.Source))
 				{
@@ -205,7 +204,7 @@ namespace Cysaren.ServerSentinel
 				}
 			}
 
-			if (_eventCategories.Count > 0)
+			if (EventCategories.Count > 0)
 			{
 				if (!_eventCategories.Contains(pEventLogEntry.Category))
 				{
@@ -213,7 +212,7 @@ namespace Cysaren.ServerSentinel
 				}
 			}
 
-			if (_usernames.Count > 0)
+			if (Usernames.Count > 0)
 			{
 				if (!_usernames.Contains(pEventLogEntry.UserName))
 				{
