@@ -466,6 +466,13 @@ namespace Cysaren.ServerSentinel.Sensors
             // Purge the notification sensor data
             ResetSensorData();
 
+            // With no log selected no watcher is created, so the sensor stays registered but
+            // receives nothing.
+            if (LogsString.IsNullOrEmpty())
+            {
+                return;
+            }
+
             // Get the query string
             var _QueryString = BuildQuery();
 
@@ -486,13 +493,6 @@ namespace Cysaren.ServerSentinel.Sensors
                     var _NetCred = Credential.ToNetworkCredential();
                     _EventLogQuery.Session = new EventLogSession(UncHost, _NetCred.Domain, _NetCred.UserName, _NetCred.SecurePassword, SessionAuthentication.Default);
                 }
-            }
-
-            // With no log selected no watcher is created, so the sensor stays registered but
-            // receives nothing.
-            if (LogsString.IsNullOrEmpty())
-            {
-                return;
             }
 
             m_EventLogWatcher = new EventLogWatcher(_EventLogQuery);
@@ -957,7 +957,7 @@ namespace Cysaren.ServerSentinel.Sensors
                     throw new ArgumentNullException("pSources");
                 }
 
-                var _Sources = pSources.ToList();
+                var _Sources = pSources.Select(q => q.Trim()).Where(q => q.IsNotNullOrEmpty()).ToList();
                 if (_Sources.Any())
                 {
                     // Each source becomes a provider name test, e.g. "Provider[@Name='A' or
