@@ -153,10 +153,10 @@ namespace Cysaren.ServerSentinel.Sensors
                             settingsHintsList.Add(currentHint);
 
                         var status = SettingsStatus.None;
-                        // Parsed as (host was checked and has since changed) OR (last check
-                        // failed). Otherwise the cached status is returned and base hints are left
-                        // untouched.
-                        if ((UncHostChecked.IsNotNullOrEmpty()) && (UncHostChecked.Equals(UncHost) == false) || _settingsStatus == SettingsStatus.Invalid)
+                        // Parsed as (host never checked) OR (host was checked and has since
+                        // changed) OR (last check failed). Otherwise the cached status is returned
+                        // and base hints are left untouched.
+                        if (UncHostChecked.IsNullOrEmpty() || (UncHostChecked.Equals(UncHost) == false) || _settingsStatus == SettingsStatus.Invalid)
                             {
                             // The check runs in the background. This call returns the base result
                             // immediately, and the new status is seen on a later call.
