@@ -212,6 +212,7 @@ namespace Cysaren.ServerSentinel.Actions
 
                                 if (RedSensors[Device].Count > 0)
                                 {
+                                    Device.State = AmpelStates.Red;
                                     actionResult = ActionResult.Successful();
                                     break;
                                 }
@@ -239,6 +240,7 @@ namespace Cysaren.ServerSentinel.Actions
                                 // red.
                                 if (RedSensors[Device].Count > 0)
                                 {
+                                    Device.State = AmpelStates.Red;
                                     actionResult = ActionResult.Successful();
                                     break;
                                 }
