@@ -46,7 +46,7 @@ namespace Cysaren.ServerSentinel.Device
         /// <param name="pDisplayNow">True to update the data immediately, false to update it after a short delay.</param>
         private void UpdateDataDisplayed(bool pDisplayNow = true)
         {
-            ReadValue(mHumidityValueMetadata, () => mHumidityValueTypeConverter.ConvertToString(EditObject.ReadTemperature()), pDisplayNow);
+            ReadValue(mHumidityValueMetadata, () => mHumidityValueTypeConverter.ConvertToString(EditObject.ReadHumidity()), pDisplayNow);
             // Formats the reading through the temperature converter before it is shown.
             ReadValue(mTemperatureValueMetadata, () => mTemperatureValueTypeConverter.ConvertToString(EditObject.ReadTemperature()), pDisplayNow);
         }
