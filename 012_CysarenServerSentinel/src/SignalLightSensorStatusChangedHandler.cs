@@ -115,8 +115,10 @@ namespace Cysaren.ServerSentinel
                     }
                     break;
             }
-            // The light is recomputed after any repository change, including actions not handled
-            // above.
+            // While notification is enabled, the light is recomputed after any repository change,
+            // including actions not handled above.
+            if (!Settings.Service.General.SignalLightNotification)
+                return;
             var state = GetSignalLightState();
             logMessage =
                 string.Format(CultureInfo.InvariantCulture,
@@ -147,6 +149,17 @@ namespace Cysaren.ServerSentinel
                 {
                     StatusChangedNotifier.StatusChanged += StatusChangedNotifier_OnStatusChanged;
                     s_signalLightNotificationRegistered = true;
+                    // Tracked sensors are refreshed with their current last status, since status
+                    // events were not received while notification was disabled.
+                    lock (s_lock)
+                    {
+                        var trackedSensors = s_normalSensors.Concat(s_inactiveSensors).Concat(s_failedSensors).ToList();
+                        foreach (var guid in trackedSensors)
+                        {
+                            var sensorInstance = ((IRepository<Sensor>)WatchConfig.Instance.SensorRepository)[guid];
+                            HandleSensorStatusChanged(sensorInstance, null, sensorInstance.LastStatus);
+                        }
+                    }
                     var state = GetSignalLightState();
                     var logMessage =
                         string.Format(CultureInfo.InvariantCulture,

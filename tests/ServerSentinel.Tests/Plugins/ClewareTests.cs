@@ -164,6 +164,11 @@ namespace ServerSentinel.Tests.Plugins
 				Assert.Equal(1, lGet(Alarm, Switch0));
 				Assert.Equal(new[] { 1, 0, 0 }, Lamps());
 				Assert.Equal(1, lGet(Socket, Switch0));
+				// With the setting off, a sensor added to the repository does not switch the light.
+				var lRack = new ClewareTemperatureDevice { Name = "rack", SerialNumber = Temperature };
+				mConfig.HardwareDeviceRepository.Add(lRack);
+				Add(new TemperatureSensor { Device = lRack });
+				Assert.Equal(new[] { 1, 0, 0 }, Lamps());
 			}
 			finally
 			{
@@ -201,9 +206,16 @@ namespace ServerSentinel.Tests.Plugins
 				StandIn<SetValues>("CWStandInSetValues")(Temperature, -200, -200);
 				Assert.Equal(SensorStatus.ERROR, Check(lSensor).StatusFlag);
 				Assert.Equal(new[] { 1, 0, 0 }, Lamps());
+				// Switched off, the sensor recovers; switched on again, the light shows that.
+				lSettings.SignalLightNotification = false;
+				StandIn<SetValues>("CWStandInSetValues")(Temperature, 21.5f, -200);
+				Assert.Equal(SensorStatus.OK, Check(lSensor).StatusFlag);
+				lSettings.SignalLightNotification = true;
+				Assert.Equal(new[] { 0, 0, 1 }, Lamps());
 			}
 			finally
 			{
+				lSettings.SignalLightNotification = true;
 				StandIn<SetValues>("CWStandInSetValues")(Temperature, 21.5f, -200);
 				lSettings.SensorsForSignalLight = new HashSet<Guid>();
 				lSettings.SignalLightNotificationMode = GlobalNotificationMode.AllSensors;
