@@ -185,6 +185,7 @@ namespace Cysaren.UI.Adorners
             OverlayFontSize = pOverlayFontSize;
 
             LoadFormattedText();
+            InvalidateVisual();
         }
     }
 
