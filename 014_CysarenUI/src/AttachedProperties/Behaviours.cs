@@ -36,9 +36,10 @@ namespace Cysaren.UI.AttachedProperties
             {
                 if (e.NewValue != null)
                 {
-                    // Setting a new non-null command on a row that already has one adds the same
-                    // static handler again, so one double-click can run the command more than
-                    // once.
+                    // Any existing handler is detached first so the row keeps a single handler
+                    // and one double-click runs the command once.
+                    dataGridRow.RemoveHandler(Control.MouseDoubleClickEvent,
+                        new RoutedEventHandler(OnDoubleClickEventRaised));
                     dataGridRow.AddHandler(Control.MouseDoubleClickEvent,
                         new RoutedEventHandler(OnDoubleClickEventRaised));
                 }
