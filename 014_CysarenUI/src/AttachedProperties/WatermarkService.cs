@@ -47,30 +47,51 @@ namespace Cysaren.UI.AttachedProperties
         {
             // The cast requires a Control; other elements cannot carry a watermark.
             Control control = (Control)pDependencyObject;
+            control.Loaded -= Control_Loaded;
             control.Loaded += Control_Loaded;
 
             if (pDependencyObject is ItemsControl itemsControl)
             {
-                // for Items property  
-                itemsControl.ItemContainerGenerator.ItemsChanged += ItemGeneratorItemsChanged;
-                mItemsControls.Add(itemsControl.ItemContainerGenerator, itemsControl);
-
-                // ItemsSource is watched through a descriptor because ItemsControl raises no event
-                // when it is replaced.
-                DependencyPropertyDescriptor listener = DependencyPropertyDescriptor.FromProperty(
-                    ItemsControl.ItemsSourceProperty, itemsControl.GetType());
-
-                listener.AddValueChanged(itemsControl, ItemsChanged);
+                AttachItemsControl(itemsControl);
+                itemsControl.Unloaded -= ItemsControl_Unloaded;
+                itemsControl.Unloaded += ItemsControl_Unloaded;
             }
 
             // for Text property  
             if (pDependencyObject is UIElement)
             {
+                control.GotKeyboardFocus -= Control_GotKeyboardFocus;
                 control.GotKeyboardFocus += Control_GotKeyboardFocus;
                 // Losing focus re-runs the load check, so the hint comes back if the text is still
                 // empty.
+                control.LostKeyboardFocus -= Control_Loaded;
                 control.LostKeyboardFocus += Control_Loaded;
             }
+        }
+
+        private static void AttachItemsControl(ItemsControl itemsControl)
+        {
+            // for Items property  
+            itemsControl.ItemContainerGenerator.ItemsChanged -= ItemGeneratorItemsChanged;
+            itemsControl.ItemContainerGenerator.ItemsChanged += ItemGeneratorItemsChanged;
+            mItemsControls[itemsControl.ItemContainerGenerator] = itemsControl;
+
+            // ItemsSource is watched through a descriptor because ItemsControl raises no event
+            // when it is replaced.
+            DependencyPropertyDescriptor listener = DependencyPropertyDescriptor.FromProperty(
+                ItemsControl.ItemsSourceProperty, itemsControl.GetType());
+
+            listener.RemoveValueChanged(itemsControl, ItemsChanged);
+            listener.AddValueChanged(itemsControl, ItemsChanged);
+        }
+
+        private static void ItemsControl_Unloaded(object pSender, RoutedEventArgs pRoutedEventArgs)
+        {
+            ItemsControl itemsControl = (ItemsControl)pSender;
+            itemsControl.ItemContainerGenerator.ItemsChanged -= ItemGeneratorItemsChanged;
+            mItemsControls.Remove(itemsControl.ItemContainerGenerator);
+            DependencyPropertyDescriptor.FromProperty(ItemsControl.ItemsSourceProperty, itemsControl.GetType())
+                .RemoveValueChanged(itemsControl, ItemsChanged);
         }
 
         private static void Control_GotKeyboardFocus(object pSender, RoutedEventArgs pRoutedEventArgs)
@@ -88,6 +109,11 @@ namespace Cysaren.UI.AttachedProperties
         private static void Control_Loaded(object pSender, RoutedEventArgs pRoutedEventArgs)
         {
             UIElement control = (UIElement)pSender;
+
+            if (control is ItemsControl itemsControl && GetWatermark(itemsControl) != null)
+            {
+                AttachItemsControl(itemsControl);
+            }
 
             if (ShouldShowWatermark(control))
             {
