@@ -35,6 +35,8 @@ namespace Cysaren.UI.Behaviors
         {
             base.OnAttached();
             AssociatedObject.SelectionChanged += TargetSelectionChanged;
+            var source = SelectedItems as INotifyCollectionChanged;
+            if (source != null) source.CollectionChanged += SourceCollectionChanged;
         }
 
 
@@ -42,6 +44,8 @@ namespace Cysaren.UI.Behaviors
         {
             base.OnDetaching();
             AssociatedObject.SelectionChanged -= TargetSelectionChanged;
+            var source = SelectedItems as INotifyCollectionChanged;
+            if (source != null) source.CollectionChanged -= SourceCollectionChanged;
         }
 
 
@@ -82,6 +86,7 @@ namespace Cysaren.UI.Behaviors
                 return;
             }
 
+            behavior.AssociatedObject.SelectionChanged -= behavior.TargetSelectionChanged;
             //Update Selection
             behavior.AssociatedObject.SelectedItems.Clear();
 
