@@ -325,6 +325,7 @@ namespace Cysaren.UI.Controls
         /// </summary>
         int _enumerationIndex = 0;
         private string[] _folderPaths;
+        private string _lastCompletedPath;
 
         private void FilePathTextBox_PreviewKeyDown(object sender, KeyEventArgs e)
         {
@@ -357,15 +358,17 @@ namespace Cysaren.UI.Controls
                         string check = FileFolderPath.Substring(indexLastDirSeparator);
                         if (Directory.Exists(parentFilePath))
                         {
-                            // The path ends in a separator and no cycle is under way, so every
-                            // subfolder of that folder becomes a candidate. Once a cycle wraps
-                            // back to 0, the next Tab lists the subfolders of the folder just
-                            // shown and so goes one level deeper.
-                            if (string.IsNullOrEmpty(check) && _enumerationIndex == 0)
+                            // The path ends in a separator and no cycle is under way, or the path
+                            // was changed since the last Tab, so every subfolder of that folder
+                            // becomes a candidate. Once a cycle wraps back to 0, the next Tab
+                            // lists the subfolders of the folder just shown and so goes one level
+                            // deeper.
+                            if (string.IsNullOrEmpty(check) && (_enumerationIndex == 0 || FileFolderPath != _lastCompletedPath))
                             {
                                 // e.g.  c:\temp\
                                 // e.g.  \\SharedFolder\Backup\
-                                _folderPaths = Directory.GetDirectories(parentFilePath);
+                                _enumerationIndex = 0;
+                                _folderPaths = GetDirectoriesOrEmpty(parentFilePath, "*");
                             }
 
                             // True while a partial name is typed after the last separator. The
@@ -376,7 +379,7 @@ namespace Cysaren.UI.Controls
                             {
                                 _enumerationIndex = 0;
 
-                                _folderPaths = Directory.GetDirectories(parentFilePath, check + "*");
+                                _folderPaths = GetDirectoriesOrEmpty(parentFilePath, check + "*");
                             }
 
                             // With no matches the path is left unchanged. Each match gets a
@@ -390,6 +393,8 @@ namespace Cysaren.UI.Controls
                             {
                                 _enumerationIndex = 0;
                             }
+
+                            _lastCompletedPath = FileFolderPath;
                         }
                     }
                     break;
@@ -406,6 +411,26 @@ namespace Cysaren.UI.Controls
             // Keeps the caret after the replaced text so typing continues at the end of the
             // completed path.
             FilePathTextBox.CaretIndex = FileFolderPath.Length;
+        }
+
+        private static string[] GetDirectoriesOrEmpty(string path, string searchPattern)
+        {
+            try
+            {
+                return Directory.GetDirectories(path, searchPattern);
+            }
+            catch (UnauthorizedAccessException)
+            {
+                return new string[0];
+            }
+            catch (IOException)
+            {
+                return new string[0];
+            }
+            catch (ArgumentException)
+            {
+                return new string[0];
+            }
         }
 
 
