@@ -301,6 +301,8 @@ namespace Cysaren.UI.Controls {
 
             if (!mIsLeftControlDown && !mIsRightControlDown) return;
 
+            e.Handled = true;
+
             this.AttachAdorner();
 
             // Each wheel event moves one step whatever the delta size. For example, with Value
