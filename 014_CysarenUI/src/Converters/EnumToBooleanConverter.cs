@@ -34,9 +34,12 @@ namespace Cysaren.UI.Converters
 		/// </returns>
 		public object Convert(object pValue, Type pTargetType, object pParameter, System.Globalization.CultureInfo pCulture)
 		{
-			// The result is true only when the bound value equals the parameter, which must
-			// therefore be the enum member itself and not its name as a string.
-			return object.Equals(pValue, pParameter);
+			// The result is true only when the bound value equals the parameter, which may be
+			// the enum member itself or its name as a string.
+			object lParameter = pParameter;
+			if (pValue is Enum && pParameter is string)
+				lParameter = Enum.Parse(pValue.GetType(), (string)pParameter);
+			return object.Equals(pValue, lParameter);
 		}
 
 		/// <summary>
@@ -62,9 +65,12 @@ namespace Cysaren.UI.Converters
 		/// </returns>
 		public object ConvertBack(object pValue, Type pTargetType, object pParameter, System.Globalization.CultureInfo pCulture)
 		{
-            // Only a checked state writes the parameter back; an unchecked state returns
-            // Binding.DoNothing so the source keeps the member chosen by the other button of a
-            // radio group.
+            // Only a checked state writes the member given by the parameter back; an unchecked
+            // state returns Binding.DoNothing so the source keeps the member chosen by the other
+            // button of a radio group.
+            Type lEnumType = Nullable.GetUnderlyingType(pTargetType) ?? pTargetType;
+            if (object.Equals(pValue, true) && pParameter is string && lEnumType.IsEnum)
+                return Enum.Parse(lEnumType, (string)pParameter);
             return object.Equals(pValue, true) ? pParameter : Binding.DoNothing;
 		}
 		#endregion
