@@ -36,15 +36,15 @@ namespace Cysaren.UI.Converters
         public object Convert(object pValue, Type pTargetType, object pParameter, System.Globalization.CultureInfo pCulture)
         {
             // The target type is checked first, so binding this to a property that is not
-            // FontStyles throws rather than returning a wrong value.
-            if (pTargetType == typeof(FontStyles))
+            // FontStyle throws rather than returning a wrong value.
+            if (pTargetType == typeof(FontStyle) || pTargetType == typeof(FontStyles))
             {
                 // Only null is italic; empty strings and default values still show in the normal
                 // style.
                 return pValue == null ? FontStyles.Italic : FontStyles.Normal;
             }
-            // FontStyles is only the class holding the static style values, so a target type check
-            // against it passes only when the binding reports that type.
+            // FontStyles is only the class holding the static style values, so the check also
+            // accepts FontStyle, the type that font style properties report.
             throw new InvalidOperationException("Converter can only convert to value of type FontStyles.");
 		}
 
