@@ -37,16 +37,14 @@ namespace Cysaren.UI.Converters
 			double? sum = 0;
 			for (int i = 0; i < pValues.Length; i++)
 			{
-				// Only values whose text parses as an integer count, so doubles like 12.5 are
-				// skipped silently and a null element throws at ToString. Integer parsing uses the
-				// current culture.
-				if (Int32.TryParse(pValues[i].ToString(), out int valueAsInt))
+				// Only values whose text parses as a number count, and null elements are skipped.
+				// Parsing uses the current culture.
+				if (pValues[i] != null && Double.TryParse(pValues[i].ToString(), out double valueAsDouble))
 				{
 					if (sum != null)
 					{
-						// For example, inputs 100, "20" and 12.5 sum to 120, because 12.5 is
-						// skipped.
-						sum += valueAsInt;
+						// For example, inputs 100, "20" and 12.5 sum to 132.5.
+						sum += valueAsDouble;
 					}
 				}
 			}
