@@ -15,7 +15,7 @@ namespace Cysaren.UI.Logging
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture) {
             switch ((EventLogLevel)value)
             {
-                case EventLogLevel.LogAlways:
+                case EventLogLevel.Error:
                 case EventLogLevel.Critical:
                     return Jam.Properties.Resources.Error_16x16_72.ToBitmapImage();
                 case EventLogLevel.Warning:
