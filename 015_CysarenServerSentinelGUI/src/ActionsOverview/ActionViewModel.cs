@@ -162,9 +162,10 @@ namespace Cysaren.ServerSentinel.GUI.ActionsOverview
             mActionRepository = pActionRepository;
             mActionRepository.Changed += ActionRepositoryChanged;
 
-            // Subscribed only after the initial items are added, so HasReferencingObjects stays
-            // false even when references were passed in, until the collection next changes.
+            // Subscribed only after the initial items are added, so HasReferencingObjects is set
+            // once here from the initial items.
             ReferencingObjects.CollectionChanged += ReferencingObjectsChanged;
+            HasReferencingObjects = ReferencingObjects.Any();
 
             // Icons are resolved once from the action's type; a type without an icon leaves the
             // property null.
