@@ -105,7 +105,8 @@ namespace Cysaren.ServerSentinel.GUI.Behaviors
             {
                 foreach (var item in _editValue)
                 {
-                    if (this._selectedItems.IndexOf(item) == -1)
+                    if (this._selectedItems.IndexOf(item) == -1
+                        && (_removedValue == null || !_removedValue.Contains(item)))
                     {
                         this._selectedItems.Add(item);
                     }
