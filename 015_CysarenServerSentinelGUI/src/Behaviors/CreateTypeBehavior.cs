@@ -261,6 +261,7 @@ namespace Cysaren.ServerSentinel.GUI.Behaviors
 		private void CreatePopupItems()
 		{
 			Items.Clear();
+			_typesItemCache.Clear();
 			CreateItems();
 
 			var splitButtonItem = AssociatedObject as BarSplitButtonItem;
