@@ -14,7 +14,7 @@ namespace Cysaren.ServerSentinel.GUI.Behaviors
             DependencyProperty.Register("Pattern", typeof(string), typeof(InputFilterBehavior), new PropertyMetadata(null, OnPatternChanged));
 
         /// <summary>
-        /// Null when Pattern is null or empty. The handlers call IsMatch on it without a check.
+        /// Null when Pattern is null or empty. The handlers skip filtering while it is null.
         /// </summary>
         private Regex _regex;
 
@@ -53,7 +53,7 @@ namespace Cysaren.ServerSentinel.GUI.Behaviors
             string text = (string)e.SourceDataObject.GetData(DataFormats.UnicodeText);
 
             // The whole pasted string must match, not each character.
-            if (text != null && !_regex.IsMatch(text))
+            if (text != null && _regex != null && !_regex.IsMatch(text))
             {
                 e.CancelCommand();
             }
@@ -67,7 +67,7 @@ namespace Cysaren.ServerSentinel.GUI.Behaviors
             // single " " string.
             if (key == Key.Space)
             {
-                if (!_regex.IsMatch(" "))
+                if (_regex != null && !_regex.IsMatch(" "))
                     e.Handled = true;
             }
         }
@@ -76,7 +76,7 @@ namespace Cysaren.ServerSentinel.GUI.Behaviors
         {
             // Each composition, usually one character, is matched alone. The pattern must accept
             // single characters, not the full text.
-            if (!_regex.IsMatch(e.Text))
+            if (_regex != null && !_regex.IsMatch(e.Text))
             {
                 e.Handled = true;
             }
