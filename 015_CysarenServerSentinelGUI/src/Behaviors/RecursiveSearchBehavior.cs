@@ -105,16 +105,16 @@ namespace Cysaren.ServerSentinel.GUI.Behaviors {
                 return false;
             }
 
-            // The evaluator is built with the full criteria, not the pruned result, and the
-            // content's runtime type supplies the property set.
-            var evaluator = new ExpressionEvaluator(TypeDescriptor.GetProperties(node.Content!.GetType()), criterionOperator, false);
+            // The evaluator is built with the pruned result, and the content's runtime type
+            // supplies the property set.
+            var evaluator = new ExpressionEvaluator(TypeDescriptor.GetProperties(node.Content!.GetType()), nodeCriterionOperator, false);
 
             return evaluator.Fit(node.Content);
         }
 
         /// <summary>
         /// Returns the part of the criteria whose properties exist on the item, or null when none
-        /// do. Function and group operators get rewritten in place, so the caller's criteria object
+        /// do. Function operators get rewritten in place, so the caller's criteria object
         /// changes.
         /// </summary>
         private static CriteriaOperator? GetApplicableCriteriaOperator(object item, CriteriaOperator criterionOperator) {
@@ -172,12 +172,9 @@ namespace Cysaren.ServerSentinel.GUI.Behaviors {
                         return null;
                     }
 
-                    // The group's operands are replaced in place, which removes inapplicable
-                    // branches from the shared criteria for later nodes too.
-                    groupOperator.Operands.Clear();
-                    groupOperator.Operands.AddRange(operatorsClone);
-
-                    return groupOperator;
+                    // A new group holding only the applicable operands is returned, so the
+                    // shared criteria stay intact for later nodes.
+                    return new GroupOperator(groupOperator.OperatorType, operatorsClone);
                 }
                 case InOperator inOperator: {
                     var leftPart = GetApplicableCriteriaOperator(item, inOperator.LeftOperand);
