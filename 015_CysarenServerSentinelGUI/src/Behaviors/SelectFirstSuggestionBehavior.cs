@@ -42,6 +42,7 @@ namespace Cysaren.ServerSentinel.GUI.Behaviors
         private void OnAssociatedObjectPopupClosing(object pSender, ClosePopupEventArgs pClosePopupEventArgs)
         {
             var listBox = (PopupListBox)LookUpEditHelper.GetVisualClient(AssociatedObject).InnerEditor;
+            if (listBox == null) return;
             // Unsubscribing on close keeps reopening from stacking duplicate handlers on the same
             // list box.
             listBox.ItemContainerGenerator.ItemsChanged -= listbox_ItemsChanged;
