@@ -101,7 +101,7 @@ namespace Cysaren.ServerSentinel.GUI.Configuration
 				{
 					shellListView.Path = updateItem.FullPath;
 				}
-				else if (this.selectedAssemblyPath != null)
+				else if (this.selectedAssemblyPath != null && this.buttonOk.Enabled)
 				{
 					this.DialogResult = System.Windows.Forms.DialogResult.OK;
 					this.Close();
