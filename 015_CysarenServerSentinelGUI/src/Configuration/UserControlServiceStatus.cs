@@ -235,7 +235,7 @@ namespace Cysaren.ServerSentinel.GUI.Configuration
 
 						textBoxStatus.Text = Properties.Resources.UserControlSettingsServiceStopped;
 
-						buttonAddExtension.Enabled = true;
+						buttonAddExtension.Enabled = netComputerComboBox1.Text.ToUpperInvariant().Equals( "" );
 						break;
 
 					case ServiceControllerStatus.StartPending:
@@ -262,7 +262,7 @@ namespace Cysaren.ServerSentinel.GUI.Configuration
 						buttonStartService.Enabled = false;
 						buttonStopService.Enabled = true;
 
-						buttonAddExtension.Enabled = true;
+						buttonAddExtension.Enabled = netComputerComboBox1.Text.ToUpperInvariant().Equals( "" );
 
 						textBoxStatus.Text = Properties.Resources.UserControlSettingsServiceRunning;
 						break;
@@ -290,7 +290,7 @@ namespace Cysaren.ServerSentinel.GUI.Configuration
 
 						buttonStartService.Enabled = false;
 						buttonStopService.Enabled = true;
-						buttonAddExtension.Enabled = true;
+						buttonAddExtension.Enabled = netComputerComboBox1.Text.ToUpperInvariant().Equals( "" );
 						break;
 
 					// Statuses not listed here leave the controls as they are, although the new
