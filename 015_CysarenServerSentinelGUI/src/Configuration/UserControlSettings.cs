@@ -135,8 +135,12 @@ namespace Cysaren.ServerSentinel.GUI.Configuration
             Thread.Sleep( 1000 );
             System.Windows.Application.Current.Shutdown();
           }
-        catch ( System.ComponentModel.Win32Exception )
-          { }
+        catch ( System.ComponentModel.Win32Exception ex )
+          {
+            ConfiguredObjects.ApplicationRestarted = false;
+            this.Enabled = true;
+            MessageBox.Show( this, ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error );
+          }
       }
 
     /// <summary>
