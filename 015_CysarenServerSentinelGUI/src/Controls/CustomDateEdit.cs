@@ -26,6 +26,18 @@ namespace Cysaren.ServerSentinel.GUI.Controls {
       s_RelativeDescriptionTimer.Start();
     }
 
+    public CustomDateEdit() {
+      Loaded += OnEditLoaded;
+      Unloaded += (s, e) => s_RelativeDescriptionTimer.Tick -= OnTimerTick;
+    }
+
+    private void OnEditLoaded(object pSender, RoutedEventArgs pArgs) {
+      s_RelativeDescriptionTimer.Tick -= OnTimerTick;
+      if (DisplayTextConverter is DateTimeToRelativeDescriptionConverter) {
+        s_RelativeDescriptionTimer.Tick += OnTimerTick;
+      }
+    }
+
     public static readonly DependencyProperty ShowRelativeDescriptionProperty = DependencyProperty.Register(nameof(ShowRelativeDescription), typeof(bool), typeof(CustomDateEdit), new PropertyMetadata(OnShowRelativeDescriptionChanged));
     public bool ShowRelativeDescription {
       get { return (bool) GetValue(ShowRelativeDescriptionProperty); }
@@ -78,9 +90,10 @@ namespace Cysaren.ServerSentinel.GUI.Controls {
     protected override void OnDisplayTextConverterChanged(IValueConverter pValueConverter) {
       base.OnDisplayTextConverterChanged(pValueConverter);
 
-      if (pValueConverter is DateTimeToRelativeDescriptionConverter) {
+      if (IsLoaded && pValueConverter is DateTimeToRelativeDescriptionConverter) {
         // The static timer keeps a reference to this instance while the handler is attached,
-        // keeping the editor alive until the converter is replaced.
+        // keeping the editor alive until it is unloaded or the converter is replaced.
+        s_RelativeDescriptionTimer.Tick -= OnTimerTick;
         s_RelativeDescriptionTimer.Tick += OnTimerTick;
       }
       else {
