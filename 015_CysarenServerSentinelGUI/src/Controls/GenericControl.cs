@@ -168,6 +168,9 @@ namespace Cysaren.ServerSentinel.GUI.Controls
             // Unhook before replacing, while the old metadata is still reachable; afterwards it
             // would be lost.
             UnHookChildChanges(oldClassMetadata);
+            ValidationErrors.Clear();
+            HasErrors = false;
+            OnDataErrorsChanged(new DataErrorsChangedEventArgs(null));
             // Falls back to a DefaultMetadataSelector both when no selector is set and when the
             // set one returns null.
             CurrentClassMetadata = MetadataSelector?.SelectMetadata(SelectedItem) ?? new DefaultMetadataSelector().SelectMetadata(SelectedItem);
