@@ -196,7 +196,7 @@ namespace Cysaren.ServerSentinel.GUI.Controls
 					Header  = item.Header,
 					ToolTip = item.ToolTip,
 					Command = item.Command,
-					Icon    = item.Icon,
+					Icon    = item.Icon is Image ? new Image { Source = ((Image) item.Icon).Source } : item.Icon,
 				};
 
 				children.ForEach(p => controlItem.Items.Add(p));
@@ -495,10 +495,8 @@ namespace Cysaren.ServerSentinel.GUI.Controls
 			var textbox = (TemplateEngineTextBox) d;
 			var value = e.NewValue;
 
-			// A null engine or a hidden variable button leaves the current menus in place, so
-			// turning the button back on later does not rebuild them for an engine set while it
-			// was hidden.
-			if (value == null || textbox.ShowVariableButton == false)
+			// A null engine leaves the current menus in place.
+			if (value == null)
 				return;
 
 			// BuildItems reads the new engine through the TemplateEngine property, which already
@@ -506,9 +504,11 @@ namespace Cysaren.ServerSentinel.GUI.Controls
 			var items = textbox.BuildItems().ToList();
 			
 			textbox.VariableContextMenu = BuildVariableMenu(items);
-			// BuildMenu replaces _variableButton and _variableSeparator, so the rebuilt menu shows
-			// them with default visibility regardless of earlier ShowVariableButton changes.
+			// BuildMenu replaces _variableButton and _variableSeparator, so their visibility is
+			// reapplied from ShowVariableButton.
 			textbox.ContextMenu = textbox.BuildMenu(items);
+			textbox._variableSeparator.Visibility = textbox.ShowVariableButton ? Visibility.Visible : Visibility.Collapsed;
+			textbox._variableButton.Visibility = textbox.ShowVariableButton ? Visibility.Visible : Visibility.Collapsed;
 		}
 
 		#endregion
