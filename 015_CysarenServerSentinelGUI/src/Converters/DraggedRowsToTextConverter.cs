@@ -66,6 +66,10 @@ namespace Cysaren.ServerSentinel.GUI.Converters
 
             // One description uses XOf; otherwise both descriptions are combined, so exactly two
             // must exist.
+            if (lDescriptions.Count == 0)
+            {
+                return String.Empty;
+            }
             if (lDescriptions.Count == 1)
             {
                 lResult = Resources.DraggingRowsToTextConverter.XOf.FormatStringInv(lDescriptions[0]);
