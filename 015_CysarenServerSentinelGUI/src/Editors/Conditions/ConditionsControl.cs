@@ -286,6 +286,7 @@ namespace Cysaren.ServerSentinel.GUI.Editors.Conditions
         private static void OnConditionsChanged(DependencyObject pDependencyObject, DependencyPropertyChangedEventArgs pDependencyPropertyChangedEventArgs)
         {
             var source = (ConditionsControl)pDependencyObject;
+            source.ConditionControls.Clear();
             source.ApplyConditionsToConditionControls();
         }
         #endregion
