@@ -108,6 +108,7 @@ namespace Cysaren.ServerSentinel.GUI.Editors
             // Click is handled here so validation can run before the command. The command is
             // executed from the handler, not through a Command set on the button.
             this.AssociatedObject.Click += this.AssociatedObjectClick;
+            this.UpdateSubscriptions(true);
             
             base.OnAttached();
         }
@@ -119,7 +120,45 @@ namespace Cysaren.ServerSentinel.GUI.Editors
         {
             // Removing the handler stops clicks from reaching this behavior once it is detached.
             this.AssociatedObject.Click -= this.AssociatedObjectClick;
+            this.UpdateSubscriptions(false);
             base.OnDetaching();
+        }
+
+        /// <summary>
+        /// Removes, and optionally adds again, the handlers on the current command and controls.
+        /// </summary>
+        /// <param name="subscribe">Whether the handlers are added after being removed.</param>
+        private void UpdateSubscriptions(bool subscribe)
+        {
+            ICommand command = this.Command;
+            ConditionsControl conditionsControl = this.ConditionsControl;
+            GenericControl genericControl = this.GenericControl;
+            if (command != null)
+            {
+                command.CanExecuteChanged -= this.CommandCanExecuteChanged;
+                if (subscribe)
+                {
+                    command.CanExecuteChanged += this.CommandCanExecuteChanged;
+                }
+            }
+
+            if (conditionsControl != null)
+            {
+                conditionsControl.ErrorsChanged -= this.ConditionsControlErrorsChanged;
+                if (subscribe)
+                {
+                    conditionsControl.ErrorsChanged += this.ConditionsControlErrorsChanged;
+                }
+            }
+
+            if (genericControl != null)
+            {
+                genericControl.ErrorsChanged -= this.PinControlErrorsChanged;
+                if (subscribe)
+                {
+                    genericControl.ErrorsChanged += this.PinControlErrorsChanged;
+                }
+            }
         }
 
         /// <summary>
@@ -197,8 +236,8 @@ namespace Cysaren.ServerSentinel.GUI.Editors
         /// <param name="e">The <see cref="EventArgs" /> instance containing the event data.</param>
         private void CommandCanExecuteChanged(object sender, EventArgs e)
         {
-            // CheckErrors writes AssociatedObject.IsEnabled, so this handler expects the behavior
-            // to be attached when the command raises the event.
+            // CheckErrors writes AssociatedObject.IsEnabled, and leaves it alone while the
+            // behavior is detached.
             this.CheckErrors();
         }
 
@@ -294,6 +333,11 @@ namespace Cysaren.ServerSentinel.GUI.Editors
             // The button is enabled only when no errors are reported and the command can run. A
             // null command counts as runnable, so with no command the errors alone decide.
             // Example: no errors but CanExecute returns false gives a disabled button.
+            if (this.AssociatedObject == null)
+            {
+                return;
+            }
+
             this.AssociatedObject.IsEnabled = !this.HasErrors
                 && (this.Command == null || this.Command.CanExecute(this.AssociatedObject.CommandParameter));
         }
