@@ -791,13 +791,13 @@ namespace Cysaren.ServerSentinel.GUI
 		}
 
 		/// <summary>
-		/// New sensors are added only while WatchConfig initialization is not finished. Otherwise
+		/// New sensors are added only once WatchConfig initialization is finished. Otherwise
 		/// the create menu item is disabled. The instance is cloned with the factory's
 		/// serialization data types before it is added.
 		/// </summary>
 		private void OnMenuSensorTypeCreated (object pSender, ContextCreateNewTypeEventArgs<Sensor> pArgs)
 		{
-			if (WatchConfig.Instance.InitializationFinished == true)
+			if (WatchConfig.Instance.InitializationFinished == false)
 			{
 				menuSensorCreate.Enabled = false;
 				return;
