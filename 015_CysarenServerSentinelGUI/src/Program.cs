@@ -183,7 +183,7 @@ namespace Cysaren.ServerSentinel.GUI
 
                 Int32 currentProcessId = Process.GetCurrentProcess().Id;
 
-                processStartInfo.Arguments = Application.ExecutablePath + " " + currentProcessId + " ServerSentinelService " + parameters;
+                processStartInfo.Arguments = "\"" + Application.ExecutablePath + "\" " + currentProcessId + " ServerSentinelService " + parameters;
 
                 Process.Start(processStartInfo);
                 Environment.Exit(-1);
