@@ -736,7 +736,7 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview.DataView
 			if (propInfosField.IsEmpty())
 				return 0;
 
-			return propInfosField.AsParallel().Max(pi => Convert.ToDouble(sensorData.Max(d => pi.GetValue(d)), CultureInfo.InvariantCulture));
+			return propInfosField.AsParallel().Max(pi => Convert.ToDouble(sensorData.Where(d => pi.DeclaringType.IsInstanceOfType(d)).Max(d => pi.GetValue(d)), CultureInfo.InvariantCulture));
 		}
 
 		/// <summary>
