@@ -439,6 +439,8 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview.DataView
 		private void GuiSettingsPropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
 			var genericGuiSettings = (GuiSettings)sender;
+			if (columnHeaderCollection == null)
+				return;
 			if (genericGuiSettings.GetPropertyName(x => x.SizeUnit).Equals(e.PropertyName))
 			{
 				// The backing field is read directly here, and it is null after Clear.
