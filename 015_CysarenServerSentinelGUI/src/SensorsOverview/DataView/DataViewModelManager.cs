@@ -232,12 +232,16 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview.DataView
 
 				await Task.WhenAll(ChartTask, TableTask);
 			}
+			catch (OperationCanceledException)
+			{
+				// A newer load has taken over; this one has nothing left to show.
+			}
 			catch (Database.DatabaseException pDatabaseException)
 			{
 				var NotificationEventArgs = new NotificationEventArgs(
 					"Error loading data",
 					"{0} {1}{2}{2}{3}".FormatString(
-						"Could not load the data for sensor '{0}'.".FormatString(SensorViewModel.Name),
+						"Could not load the data for sensor '{0}'.".FormatString(pSensorViewModel.Name),
 						pDatabaseException.Reason,
 						Environment.NewLine,
 						pDatabaseException.Solution),
