@@ -176,9 +176,9 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview.DataView
         private static T0 GetPropertyValueFromPath<T0>(object pObject, string pPath)
         {
             var propertyNames = pPath.Split(new[] { '.' });
-            // A one-segment path reads the property directly. It needs a non-null object that has
-            // that property, and no null check or missing-property message applies here.
-            if (propertyNames.Length == 1) return (T0)pObject.GetType().GetProperty(pPath).GetValue(pObject);
+            // A one-segment path on a non-null object reads the property directly. It needs an
+            // object that has that property, and no missing-property message applies here.
+            if (propertyNames.Length == 1 && pObject != null) return (T0)pObject.GetType().GetProperty(pPath).GetValue(pObject);
             for (var propertyNameIndex = 0; propertyNameIndex < propertyNames.Length; propertyNameIndex++)
             {
                 // On a dotted path a null anywhere along the way yields default(T0) instead of
