@@ -47,9 +47,9 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview.SensorsView
 			{
 				return;
 			}
-			// The grid is taken from the source manager because the dragged rows may come from
-			// another view; the cast assumes that manager is also a CustomCardDragDropManager.
-			GridControl gridControl = ((CustomCardDragDropManager)pSourceManager).GridControl;
+			// The grid is this view's own, because the hit row handle belongs to this view even
+			// when the dragged rows come from another view.
+			GridControl gridControl = GridControl;
 			CardViewHitInfo hitInfo = (CardViewHitInfo)GetHitInfo(visibleHitTestElement);
 			GroupViewModel targetRow = (GroupViewModel)gridControl.GetRow(hitInfo.RowHandle);
 			// Batching the moves between Begin and EndDataUpdate makes the grid refresh once, not
