@@ -219,10 +219,17 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview.SensorsView
                         var configTestService = wcfClientProxy.GetTransparentProxy();
                         // Cancel is passed to the progress notice as a callback. It runs the
                         // service call off the UI thread and is fire-and-forget, so a failure
-                        // there is not observed by this method.
+                        // there is only logged.
                         async void Cancel()
                         {
-                            await Task.Run(() => configTestService.Cancel());
+                            try
+                            {
+                                await Task.Run(() => configTestService.Cancel());
+                            }
+                            catch (Exception exception)
+                            {
+                                Log.Debug("RemoteCheckNow cancel failed", exception);
+                            }
                         }
                         arg = new ProgressEventArgs(SensorsViewResources.Notification_CheckNow_ProgressHeader.FormatString(label), Cancel);
                         RaiseNotification(arg);
