@@ -194,21 +194,24 @@ namespace Cysaren.ServerSentinel.GUI.Setup
         private void MigrateDatabase20To30(BackgroundWorker pWorker)
         {
             cLogger.Info("Migrating database from version 2.0 to 3.0");
-            using (MigrationForm migrationForm = new MigrationForm(MigrationTypes.Mig2To3))
+            Invoke((MethodInvoker)delegate
             {
-                // The form may dispose itself while it is being built, for example when no
-                // migration applies. In that case the dialog is skipped but progress still steps.
-                if (migrationForm.IsDisposed)
+                using (MigrationForm migrationForm = new MigrationForm(MigrationTypes.Mig2To3))
                 {
+                    // The form may dispose itself while it is being built, for example when no
+                    // migration applies. In that case the dialog is skipped but progress still steps.
+                    if (migrationForm.IsDisposed)
+                    {
+                        pWorker.ReportProgress(0);
+                        return;
+                    }
+                    pWorker.ReportProgress(0, String.Format(CultureInfo.CurrentCulture, cStatusText, Resources.InstallationWizardManual.Step_MigratingDatabase));
+                    // A modal dialog is opened on the UI thread with this form as owner. The
+                    // worker step blocks until the dialog is closed.
+                    migrationForm.ShowDialog(this);
                     pWorker.ReportProgress(0);
-                    return;
                 }
-                pWorker.ReportProgress(0, String.Format(CultureInfo.CurrentCulture, cStatusText, Resources.InstallationWizardManual.Step_MigratingDatabase));
-                // A modal dialog is opened from the worker thread with this form as owner. The
-                // step blocks until the dialog is closed.
-                migrationForm.ShowDialog(this);
-                pWorker.ReportProgress(0);
-            }
+            });
         }
 
         private static void UpdateAfterDatabaseInitialization(BackgroundWorker pWorker)
