@@ -60,10 +60,17 @@ namespace Cysaren.ServerSentinel.GUI
             startToolStripMenuItem.Click += (sender, eventArgs) =>
             {
                 Service.Start();
-                // WaitForStatus has no timeout and blocks the UI thread until the service reports
-                // Running.
-                Service.WaitForStatus(ServiceControllerStatus.Running);
-                Image = Properties.Resources.ServiceRunning;
+                // Polls on the UI thread until the service leaves StartPending; it may end up
+                // Running or fall back to Stopped.
+                Service.Refresh();
+                while (Service.Status == ServiceControllerStatus.StartPending)
+                {
+                    System.Threading.Thread.Sleep(500);
+                    Service.Refresh();
+                }
+                Image = Service.Status == ServiceControllerStatus.Running
+                    ? Properties.Resources.ServiceRunning
+                    : Properties.Resources.ServiceStopped;
             };
 
             stopToolStripMenuItem.Click += (sender, eventArgs) =>
@@ -75,7 +82,8 @@ namespace Cysaren.ServerSentinel.GUI
 
             restartToolStripMenuItem.Click += (sender, eventArgs) =>
             {
-                backgroundWorker.RunWorkerAsync();
+                if (!backgroundWorker.IsBusy)
+                    backgroundWorker.RunWorkerAsync();
             };
 
             backgroundWorker.DoWork += (sender, eventArgs) =>
