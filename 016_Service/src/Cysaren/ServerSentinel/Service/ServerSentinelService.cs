@@ -332,6 +332,12 @@ namespace Cysaren.ServerSentinel.Service
 					{
 						WatchConfig.DatabaseConnectionLostObject.ConnectionLost = true;
 						Thread.Sleep(MaxTotalDatabaseConnectionWaitingTimeMs);
+
+						if (isStopping)
+						{
+							break;
+						}
+
 						continue;
 					}
 				}
