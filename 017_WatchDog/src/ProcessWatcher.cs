@@ -96,6 +96,8 @@ internal class ProcessWatcher
             {
                 // If no process has this PID, an ArgumentException is thrown and the wait is
                 // skipped, so the executable is started straight away.
+                if (this.ProcessId == 0)
+                    throw new ArgumentException("No process to wait for.", "ProcessId");
                 Process proc = Process.GetProcessById(this.ProcessId);
                 bool b;
                 // The counter starts at zero and the loop continues while it is at most 60, so
