@@ -47,7 +47,7 @@ namespace Cysaren.ServerSentinel.Sensors
        [DataMember]
        [ReadOnly(true)]
        [TemplateEngineToolStripIcon("book16")]  
-       [TemplateEngineSource(typeof(SizeSensorData), cLastModification, "TemplateEngine_Group_SensorData")]
+       [TemplateEngineSource(typeof(FTPSizeSensorData), cLastModification, "TemplateEngine_Group_SensorData")]
         public virtual System.Nullable<System.DateTime> LastModification
         {
             get { return flastModification; }
@@ -59,7 +59,7 @@ namespace Cysaren.ServerSentinel.Sensors
         /// </summary>
         [DataMember]
         [TemplateEngineToolStripIcon("book16")]  
-        [TemplateEngineSource(typeof(SizeSensorData), cSize, "TemplateEngine_Group_SensorData")]
+        [TemplateEngineSource(typeof(FTPSizeSensorData), cSize, "TemplateEngine_Group_SensorData")]
         [TypeConverter(typeof(ByteUnitConverter))]
         [ReadOnly(true)]
         [ImportantProperty]
