@@ -79,11 +79,14 @@ namespace Cysaren.ServerSentinel.DatabaseMigration.Forms
                 Process.Start(watchDogAppPath);
                 Thread.Sleep(1000);
                 Thread.Sleep(1000);
-                // A Win32Exception from starting the watchdog is swallowed; the form then stays
-                // disabled and the application keeps running.
                 System.Windows.Application.Current.Shutdown();
             }
-            catch (Win32Exception) { }
+            catch (Win32Exception ex)
+            {
+                ConfiguredObjects.ApplicationRestarted = false;
+                Enabled = true;
+                MessageBox.Show(this, ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
         void HandleStartMigrationClicked(object sender, EventArgs e)
