@@ -343,6 +343,18 @@ namespace ServerSentinel.Tests.Gui
 		}
 
 		/// <summary>
+		/// G6: the data table and chart format a double reading with its property's converter (NullableNumberTypeConverter,
+		/// a WPF IValueConverter, does not load under Mono).
+		/// </summary>
+		[Fact]
+		public void G6_ConvertersFormatADoubleReading()
+		{
+			string lText = Convert.ToString(21.5);
+			Assert.Equal(lText, new FormattedNumberTypeConverter().FormatObject(21.5).Value);
+			Assert.Equal(lText, new FormattedTemperatureTypeConverter().FormatObject(21.5).Value);
+		}
+
+		/// <summary>
 		/// G6: the saved data of a sensor the service's scheduled job checked, loaded as the data view loads it
 		/// (DataViewModelManager) and shown by the data table's "details" command (DataTableViewModel.ShowDetails)
 		/// in the sensor data viewer.

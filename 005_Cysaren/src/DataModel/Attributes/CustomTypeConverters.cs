@@ -231,11 +231,10 @@ namespace Cysaren.DataModel.Attributes
             }
 
             formatObject.UnitString = "°C";
-            // The "d" format needs an integral value; a non-integer object here makes
-            // string.Format throw.
+            // The general format is used, so double readings are shown as well as integral ones.
             formatObject.Value = string.Format(
                                                 CultureInfo.CurrentCulture,
-                                                "{0:d}", pObject
+                                                "{0}", pObject
                                               );
 
             return formatObject;
@@ -251,7 +250,7 @@ namespace Cysaren.DataModel.Attributes
             return new FormattedObject(
                                         string.Format(
                                                         CultureInfo.CurrentCulture,
-                                                        "{0:d}", pObject
+                                                        "{0}", pObject
                                                       ),
                                         null
                                       );
