@@ -19,10 +19,11 @@ namespace Cysaren.DataModel.DbSettings
 
     private const string CONNECTION_STRING_SSPI = "Zero Configuration DSN=SQL Server;Server={0};Database={1};Trusted_Connection=Yes";
 
-    private const string CONNECTION_STRING_PASSWORD = "Zero Configuration DSN=SQL Server;Server={0};Database={1};Uid={2};Pwd={3}";
+    private const string CONNECTION_STRING_PASSWORD = "Zero Configuration DSN=SQL Server;Server={0};Database={1};Uid={2};Pwd=\"{3}\"";
 
     /// <summary>
-    /// Double quotes in the password are doubled before insertion, so a"b becomes a""b.
+    /// Double quotes in the password are doubled and the value is enclosed in quotes, so a"b
+    /// becomes "a""b".
     /// </summary>
     private const string ESCAPE_PASSWORD = @"""";
 
