@@ -190,13 +190,13 @@ namespace Cysaren.ServerSentinel.GUI.DbSettings
     {
       // A null database drops the Database key so the login works before the catalog exists.
       // Example: host "db1", port 3306, null database gives
-      // "MySql.Data.dll;MySql.Data.MySqlClient.MySqlConnection;Server=db1;Port=3306;Uid=u;Pwd=p".
+      // "MySql.Data.dll;MySql.Data.MySqlClient.MySqlConnection;Server=db1;Port=3306;Uid=u;Pwd="p"" (quotes in the password doubled).
       string connectionFormat = pDatabase != null
-                                  ? "{0};{1};Server={2};Port={3};Database={4};Uid={5};Pwd={6}"
-                                  : "{0};{1};Server={2};Port={3};Uid={5};Pwd={6}";
+                                  ? "{0};{1};Server={2};Port={3};Database={4};Uid={5};Pwd=\"{6}\""
+                                  : "{0};{1};Server={2};Port={3};Uid={5};Pwd=\"{6}\"";
       string connectionString = connectionFormat
                                       .FormatString("MySql.Data.dll", "MySql.Data.MySqlClient.MySqlConnection", pDatabaseHost,
-                                        pDatabasePort, pDatabase, pUsername, pPassword);
+                                        pDatabasePort, pDatabase, pUsername, pPassword.Replace("\"", "\"\""));
       // Same layout as the real string, with the password replaced by *** so it never reaches the
       // log.
       log.DebugFormat("Initializing Database link, connectionstring: {0}",
