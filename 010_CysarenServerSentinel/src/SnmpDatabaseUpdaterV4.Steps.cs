@@ -16,7 +16,7 @@ internal partial class SnmpDatabaseUpdaterV4
     /// <param name="pSnmpProtocolColumnName">The column of the old authentication credential.</param>
     /// <param name="pEncryptionsMethodColumnName">The column of the old encryption credential.</param>
     /// <returns><c>true</c> when the table and both columns exist.</returns>
-    private bool ec(string pTableName, string pSnmpProtocolColumnName, string pEncryptionsMethodColumnName)
+    private bool HasCredentialColumnsToMigrate(string pTableName, string pSnmpProtocolColumnName, string pEncryptionsMethodColumnName)
     {
         if (!TableExists(pTableName))
         {

@@ -67,7 +67,7 @@ internal partial class SnmpDatabaseUpdaterV4 : CoreDatabaseUpdaterV4
         string snmpProtocolColName, string encryptionsMethodColName)
         where T0 : IHasSnmpV3Credential
     {
-        if (!ec(tableName, snmpProtocolColName, encryptionsMethodColName))
+        if (!HasCredentialColumnsToMigrate(tableName, snmpProtocolColName, encryptionsMethodColName))
         {
             Log.InfoFormat(StringLookup.anh(28355), tableName);
             return;
@@ -90,7 +90,7 @@ internal partial class SnmpDatabaseUpdaterV4 : CoreDatabaseUpdaterV4
                 // context, 3 authentication method, 4 authentication credential id, 5 encryption
                 // method, 6 encryption credential id. Adding or moving a scalar shifts every later
                 // index.
-                IList<object[]> v3CredPerCity = session.CreateSQLQuery(query)
+                IList<object[]> v3Credentials = session.CreateSQLQuery(query)
                     .AddScalar(credentialIdColumnName, NHibernateUtil.Int64)
                     .AddScalar(StringLookup.anh(27048), NHibernateUtil.String)
                     .AddScalar(StringLookup.anh(27041), NHibernateUtil.String)
@@ -103,7 +103,7 @@ internal partial class SnmpDatabaseUpdaterV4 : CoreDatabaseUpdaterV4
                 // Select is lazy, so the casts run only when the loop enumerates; a null row id
                 // makes the (long) unbox throw inside the loop and the transaction is never
                 // committed.
-                var dataList = v3CredPerCity.Select(e =>
+                var dataList = v3Credentials.Select(e =>
                     Tuple.Create(
                         (long)e[0],
                         e[1] as string,
