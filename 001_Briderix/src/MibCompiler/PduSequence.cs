@@ -36,7 +36,7 @@ namespace MibCompiler
 		/// </summary>
 		public DecodingException DecodingException
 		{
-			get { return this.iw; }
+			get { return this.decodingError; }
 		}
 
 		internal override TagByte TagByte

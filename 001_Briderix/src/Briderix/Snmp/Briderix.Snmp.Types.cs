@@ -411,7 +411,7 @@ namespace Briderix.Snmp
   {
     internal SimpleTaggedType(byte[] buffer, ref int index)
     {
-      iz(buffer, ref index);
+      DecodeTagAndLength(buffer, ref index);
     }
 
     internal SimpleTaggedType() { }
@@ -468,12 +468,12 @@ namespace Briderix.Snmp.SimpleType
       : base(buffer, ref index)
     {
       this.Value = 0;
-      if (base.ix > 0)
+      if (base.contentLength > 0)
       {
         // The first content byte is sign-extended through sbyte so negative values decode
         // correctly. 0xFF 0x38 gives -200.
         this.Value = (sbyte)buffer[index++];
-        for (int i = 1; i < base.ix; i++)
+        for (int i = 1; i < base.contentLength; i++)
         {
           this.Value = (this.Value << 8) | buffer[index++];
         }
@@ -508,13 +508,13 @@ namespace Briderix.Snmp.SimpleType
       // output is capped at 4 bytes.
       uint test = (uint)((val < 0 ? -val : val) >> 7);
       // Bytes are written least significant first. The stream is evidently built in reverse and
-      // flipped by ja, in the same way as Opaque.EncodeValue writes Value backwards.
+      // flipped by EncodeLengthAndTag, in the same way as Opaque.EncodeValue writes Value backwards.
       memStream.WriteByte((byte) val);
       for (; test != 0 && byteCount < 4; byteCount++, test >>= 8)
       {
         memStream.WriteByte((byte) (val >>= 8));
       }
-      this.ja(memStream, byteCount);
+      this.EncodeLengthAndTag(memStream, byteCount);
     }
     /// <summary>
     /// Overrides the base <see cref="M:System.Object.ToString()"/> method, converts stored
@@ -611,9 +611,9 @@ namespace Briderix.Snmp.SimpleType
     internal Opaque(byte[] buffer, ref int index)
       : base(buffer, ref index)
     {
-      this.Value = new byte[base.ix];
-      Array.Copy(buffer, index, this.Value, 0, base.ix);
-      index += base.ix;
+      this.Value = new byte[base.contentLength];
+      Array.Copy(buffer, index, this.Value, 0, base.contentLength);
+      index += base.contentLength;
     }
     /// <summary>
     /// Constructor, constructs a new instance of the <see cref="Briderix.Snmp.SimpleType.Opaque"/> type,
@@ -672,13 +672,13 @@ namespace Briderix.Snmp.SimpleType
 
     internal override void EncodeValue(MemoryStream memStream)
     {
-      // Written last byte first, matching the reverse build order used for every type before ja
+      // Written last byte first, matching the reverse build order used for every type before EncodeLengthAndTag
       // adds the length.
       for (int byteIndex = this.Value.Length - 1; byteIndex >= 0; byteIndex--)
       {
         memStream.WriteByte(this.Value[byteIndex]);
       }
-      this.ja(memStream, this.Value.Length);
+      this.EncodeLengthAndTag(memStream, this.Value.Length);
     }
 
     internal override TaggedType CopyTagged()
@@ -1140,9 +1140,9 @@ namespace Briderix.Snmp.SimpleType
       : base(buffer, ref index)
     {
       this.Value = 0;
-      if (base.ix > 0)
+      if (base.contentLength > 0)
       {
-        for (int i = 0; i < base.ix; i++)
+        for (int i = 0; i < base.contentLength; i++)
         {
           // No sign extension here, so each byte is treated as unsigned. A 5-byte encoding with a
           // leading 0x00 still fits in Int64.
@@ -1187,7 +1187,7 @@ namespace Briderix.Snmp.SimpleType
         memStream.WriteByte((byte) val);
         val >>= 8;
       }
-      this.ja(memStream, byteCount);
+      this.EncodeLengthAndTag(memStream, byteCount);
     }
     /// <summary>
     /// Overrides the base <see cref="M:System.Object.ToString()"/> method, converts stored
@@ -1458,9 +1458,9 @@ namespace Briderix.Snmp.SimpleType
       : base(buffer, ref index)
     {
       this.Value = 0;
-      if (base.ix > 0)
+      if (base.contentLength > 0)
       {
-        for (int i = 0; i < base.ix; i++)
+        for (int i = 0; i < base.contentLength; i++)
         {
           // Decoding is big-endian and unsigned. More than 8 content bytes shift the high bytes
           // out and lose them.
@@ -1501,7 +1501,7 @@ namespace Briderix.Snmp.SimpleType
         memStream.WriteByte((byte) val);
         val >>= 8;
       }
-      this.ja(memStream, byteCount);
+      this.EncodeLengthAndTag(memStream, byteCount);
     }
     /// <summary>
     /// Overrides the base <see cref="M:System.Object.ToString()"/> method, converts stored
@@ -1665,11 +1665,11 @@ namespace Briderix.Snmp.SimpleType
     internal IpAddress(byte[] buffer, ref int index)
       : base(buffer, ref index)
     {
-      // The wrong length is recorded in iw, not thrown, so decoding can go on. ToString throws
+      // The wrong length is recorded in decodingError, not thrown, so decoding can go on. ToString throws
       // later.
       if (Value.Length != 4)
       {
-        iw = new DecodingException(ErrorCode.InvalidLength, buffer, index, (IPEndPoint)null);
+        decodingError = new DecodingException(ErrorCode.InvalidLength, buffer, index, (IPEndPoint)null);
       }
     }
     /// <summary>

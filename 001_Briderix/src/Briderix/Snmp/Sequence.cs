@@ -68,15 +68,15 @@ namespace Briderix.Snmp
 		internal void Decode(byte[] buffer, ref int index, MibNodes mib)
 		{
 			int start = index;
-			this.iz(buffer, ref index);
-			int end = index + this.ix;
+			this.DecodeTagAndLength(buffer, ref index);
+			int end = index + this.contentLength;
 			while (index < end)
 			{
 				TaggedType item = this.DecodeItem(buffer, ref index, mib);
 				this.Items.Add(item);
-				if (this.iw == null && item.iw != null)
+				if (this.decodingError == null && item.decodingError != null)
 				{
-					this.iw = item.iw;
+					this.decodingError = item.decodingError;
 				}
 			}
 			if (index != end)
@@ -100,7 +100,7 @@ namespace Briderix.Snmp
 			{
 				TaggedType.EncodeItem(memStream, this.Items[i]);
 			}
-			this.ja(memStream, (int)(memStream.Length - start));
+			this.EncodeLengthAndTag(memStream, (int)(memStream.Length - start));
 		}
 
 		/// <summary>

@@ -9,25 +9,25 @@ namespace Briderix.Snmp
 	/// </summary>
 	/// <remarks>
 	/// <para>Encoding runs backwards: <see cref="EncodeValue"/> writes the contents last byte first into a
-	/// stream, then <see cref="ja"/> appends the length and the tag, also reversed. A constructed value
+	/// stream, then <see cref="EncodeLengthAndTag"/> appends the length and the tag, also reversed. A constructed value
 	/// writes its items last to first the same way, so every length is known when it is written.
 	/// <see cref="Encode"/> turns the finished stream round into the BER octets.</para>
-	/// <para>Decoding runs forwards: <see cref="iz"/> reads the tag and the length, leaving the index at the
-	/// first content octet and the content length in <see cref="ix"/>.</para>
+	/// <para>Decoding runs forwards: <see cref="DecodeTagAndLength"/> reads the tag and the length, leaving the index at the
+	/// first content octet and the content length in <see cref="contentLength"/>.</para>
 	/// </remarks>
 	[Serializable]
 	public abstract class TaggedType
 	{
 		/// <summary>
-		/// The content length read by <see cref="iz"/> when the value was decoded.
+		/// The content length read by <see cref="DecodeTagAndLength"/> when the value was decoded.
 		/// </summary>
-		internal int ix;
+		internal int contentLength;
 
 		/// <summary>
 		/// An error found while decoding this value (or, for a constructed value, the first error
 		/// of its items); decoding goes on past it. Null when the value decoded cleanly.
 		/// </summary>
-		internal DecodingException iw;
+		internal DecodingException decodingError;
 
 		internal TaggedType() { }
 
@@ -47,14 +47,14 @@ namespace Briderix.Snmp
 		/// </summary>
 		internal virtual void EncodeValue(MemoryStream memStream)
 		{
-			this.ja(memStream, 0);
+			this.EncodeLengthAndTag(memStream, 0);
 		}
 
 		/// <summary>
 		/// Completes a backwards encoding: appends the length of the <paramref name="length"/> content
 		/// octets just written (short form below 128, long form above) and then the tag.
 		/// </summary>
-		internal void ja(MemoryStream memStream, int length)
+		internal void EncodeLengthAndTag(MemoryStream memStream, int length)
 		{
 			if (length < 0x80)
 			{
@@ -78,10 +78,10 @@ namespace Briderix.Snmp
 
 		/// <summary>
 		/// Reads the tag and the length at <paramref name="index"/>; on return the index is at the first
-		/// content octet and <see cref="ix"/> holds the content length.
+		/// content octet and <see cref="contentLength"/> holds the content length.
 		/// </summary>
 		/// <exception cref="DecodingException">The length is malformed or runs past the end of the data.</exception>
-		internal void iz(byte[] buffer, ref int index)
+		internal void DecodeTagAndLength(byte[] buffer, ref int index)
 		{
 			int start = index;
 			if (buffer == null || index + 2 > buffer.Length)
@@ -92,7 +92,7 @@ namespace Briderix.Snmp
 			int first = buffer[index++];
 			if (first < 0x80)
 			{
-				this.ix = first;
+				this.contentLength = first;
 			}
 			else
 			{
@@ -112,9 +112,9 @@ namespace Briderix.Snmp
 				{
 					throw new DecodingException(ErrorCode.InvalidLength, buffer, start, (System.Net.IPEndPoint)null);
 				}
-				this.ix = (int)length;
+				this.contentLength = (int)length;
 			}
-			if (index + this.ix > buffer.Length)
+			if (index + this.contentLength > buffer.Length)
 			{
 				throw new DecodingException(ErrorCode.InvalidLength, buffer, start, (System.Net.IPEndPoint)null);
 			}

@@ -28,8 +28,8 @@ namespace Briderix.Snmp
 		internal VariableCollection(byte[] buffer, ref int index, MibNodes mib)
 		{
 			int start = index;
-			this.iz(buffer, ref index);
-			int end = index + this.ix;
+			this.DecodeTagAndLength(buffer, ref index);
+			int end = index + this.contentLength;
 			while (index < end)
 			{
 				if ((TagByte)buffer[index] != TagByte.Sequence)
@@ -38,9 +38,9 @@ namespace Briderix.Snmp
 				}
 				Variable variable = new Variable(buffer, ref index, mib);
 				this.List.Add(variable);
-				if (this.iw == null && variable.iw != null)
+				if (this.decodingError == null && variable.decodingError != null)
 				{
-					this.iw = variable.iw;
+					this.decodingError = variable.decodingError;
 				}
 			}
 			if (index != end)
@@ -134,7 +134,7 @@ namespace Briderix.Snmp
 			{
 				this.List[i].EncodeValue(memStream);
 			}
-			this.ja(memStream, (int)(memStream.Length - start));
+			this.EncodeLengthAndTag(memStream, (int)(memStream.Length - start));
 		}
 
 		internal override TaggedType CopyTagged()
