@@ -103,12 +103,12 @@ namespace Cysaren.DataModel.ActionControls
                     m_variableContainerToolStrip.TemplateVariableContext = TemplateEngineWrapper.CreateTemplateContext(sensorClassType, sensorDataType, conditionTypeType, actionType, true);
                 }
 
-                // The cast runs before the null check below, so an Action that is not an
-                // ActionNotification throws on GetType here instead of returning.
+                // An Action that is not an ActionNotification casts to null and returns at the
+                // null check below.
                 var action = value as ActionNotification;
                 // The type is matched by full name, so a subclass of ActionNotificationOutput
                 // takes the generic branch below.
-                if(action.GetType().FullName == "Jam.ServerSentinel.Actions.ActionNotificationOutput" && sensorClassType != null)
+                if(action != null && action.GetType().FullName == "Jam.ServerSentinel.Actions.ActionNotificationOutput" && sensorClassType != null)
                 {
                     string template = action.MessageTemplate;
                     // Turns the positional placeholders into named variables before formatting;
