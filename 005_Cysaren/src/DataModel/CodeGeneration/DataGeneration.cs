@@ -44,10 +44,10 @@ namespace Cysaren.DataModel.CodeGeneration
         #region Public | Count
 
         /// <summary>
-        /// Reads the field directly, not DictValues. It is set by both constructors, so it is not
-        /// null here.
+        /// Reads DictValues, which creates the dictionary when the string constructor found no
+        /// values.
         /// </summary>
-        public int Count { get { return maDictValues.Count; } }
+        public int Count { get { return DictValues.Count; } }
 
         #endregion //Public | Count
 
