@@ -116,9 +116,6 @@ namespace Cysaren.DataModel
             int vIntValue;
             if (int.TryParse(pValue.ToString(), NumberStyles.Integer, CultureInfo.InvariantCulture, out vIntValue))
                 return typeof(int);
-            double vDblValue;
-            if (double.TryParse(pValue.ToString(), NumberStyles.Number, CultureInfo.InvariantCulture, out vDblValue))
-                return typeof(double);
             uint vUint;
             if (uint.TryParse(pValue.ToString(), out vUint))
                 return typeof(uint);
@@ -134,6 +131,9 @@ namespace Cysaren.DataModel
             ulong vUlng;
             if (ulong.TryParse(pValue.ToString(), out vUlng))
                 return typeof(ulong);
+            double vDblValue;
+            if (double.TryParse(pValue.ToString(), NumberStyles.Number, CultureInfo.InvariantCulture, out vDblValue))
+                return typeof(double);
             float vFloat;
             if (float.TryParse(pValue.ToString(), NumberStyles.Number, CultureInfo.InvariantCulture, out vFloat))
                 return typeof(float);
