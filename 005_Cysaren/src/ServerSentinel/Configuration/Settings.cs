@@ -93,7 +93,7 @@ namespace Cysaren.ServerSentinel.Configuration
             Service.Reload();
         }
         /// <summary>
-        /// Writes every group to its store, including the two that Reload resets.
+        /// Writes every group to its store.
         /// </summary>
         public static void Save()
         {
