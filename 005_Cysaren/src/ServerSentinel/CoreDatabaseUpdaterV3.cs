@@ -187,11 +187,10 @@ namespace Cysaren.ServerSentinel
             {
                 using (var transaction = tempSession.BeginTransaction(IsolationLevel.ReadCommitted))
                 {
-                    // On these engines every Comparison row is deleted before the column is added.
-                    // The update then sets the new column to 0 on an empty table.
+                    // On these engines the column is added in place, and the update sets it to 0
+                    // on the existing Comparison rows.
                     if (this.persistenceProvider.Configuration.Dialect is SQLiteDialect || this.persistenceProvider.Configuration.Dialect is MySQLDialect)
                     {
-                        tempSession.CreateSQLQuery("delete from Comparison;").ExecuteUpdate();
                         tempSession.CreateSQLQuery("alter table Comparison add ExceptionVariableReference int null;").ExecuteUpdate();
                         tempSession.CreateSQLQuery("update Comparison set ExceptionVariableReference = 0;").ExecuteUpdate();
                     }
