@@ -16,19 +16,18 @@ namespace Cysaren.ServerSentinel.Management.CIMV2
         }
 
         /// <summary>
-        /// The values are cast to short, so GetValue has to return a boxed Int16; any other type
-        /// makes the cast throw.
+        /// The values are object paths of the two services, which the provider returns as strings.
         /// </summary>
         [Key]
-        public short Antecedent
+        public string Antecedent
         {
-            get { return (short)GetValue(@"Antecedent"); }
+            get { return (string)GetValue(@"Antecedent"); }
         }
 
         [Key]
-        public short Dependent
+        public string Dependent
         {
-            get { return (short)GetValue(@"Dependent"); }
+            get { return (string)GetValue(@"Dependent"); }
         }
 
         public ushort TypeOfDependency

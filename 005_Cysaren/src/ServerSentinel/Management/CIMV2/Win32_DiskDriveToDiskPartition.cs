@@ -15,19 +15,19 @@ namespace Cysaren.ServerSentinel.Management.CIMV2
         }
 
         /// <summary>
-        /// Unboxing to short succeeds only when GetValue returns an Int16; any other runtime type
-        /// throws InvalidCastException.
+        /// The values are object paths of the drive and the partition, which the provider returns
+        /// as strings.
         /// </summary>
         [Key]
-        public short Antecedent
+        public string Antecedent
         {
-            get { return (short)GetValue(@"Antecedent"); }
+            get { return (string)GetValue(@"Antecedent"); }
         }
 
         [Key]
-        public short Dependent
+        public string Dependent
         {
-            get { return (short)GetValue(@"Dependent"); }
+            get { return (string)GetValue(@"Dependent"); }
         }
     }
 }

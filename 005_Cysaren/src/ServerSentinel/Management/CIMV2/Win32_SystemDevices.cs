@@ -15,16 +15,16 @@ namespace Cysaren.ServerSentinel.Management.CIMV2
         }
 
         [KeyAttribute]
-        public Int16 GroupComponent
+        public string GroupComponent
         {
-            // The Int16 cast throws if the provider supplies this reference as a path string.
-            get { return (Int16)GetValue("GroupComponent"); }
+            // The provider supplies this reference as an object path string.
+            get { return (string)GetValue("GroupComponent"); }
         }
 
         [KeyAttribute]
-        public Int16 PartComponent
+        public string PartComponent
         {
-            get { return (Int16)GetValue("PartComponent"); }
+            get { return (string)GetValue("PartComponent"); }
         }
     }
 }
