@@ -53,7 +53,7 @@ namespace Cysaren.ServerSentinel.Management.CIMV2
         }
 
         // Classification of the event using one of the following integers: 
-        // Error = 1, Warning = 2, Information = 3, FailureAudit = 4 and SuccessAudit = 5
+        // Error = 1, Warning = 2, Information = 3, SuccessAudit = 4 and FailureAudit = 5
 
         public EventLogEntryType EventType
         {
@@ -74,10 +74,10 @@ namespace Cysaren.ServerSentinel.Management.CIMV2
                         return EventLogEntryType.Information;
 
                     case 4:
-                        return EventLogEntryType.FailureAudit;
+                        return EventLogEntryType.SuccessAudit;
 
                     case 5:
-                        return EventLogEntryType.SuccessAudit;
+                        return EventLogEntryType.FailureAudit;
 
                     // Any value outside 1 to 5, including 0, throws instead of being mapped, so
                     // callers enumerating many records should be ready to catch this.
