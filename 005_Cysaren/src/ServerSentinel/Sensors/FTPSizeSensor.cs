@@ -213,7 +213,7 @@ namespace Cysaren.ServerSentinel.Sensors
                   return this.GetFileValues(ftpClient, items[0]);
                }
 
-               // Recursive search through all subdirectories
+               // Search through the directory, and through all subdirectories with RecursiveLookup
                return this.GetSubdirectoryValues(ftpClient);
             }
             catch (FTP_ClientException e)
@@ -273,7 +273,7 @@ namespace Cysaren.ServerSentinel.Sensors
       private CheckResult GetSubdirectoryValues(FTP_Client pFtpClient)
       {
          // Starts the walk at the configured Path and then copies the totals onto the sensor data.
-         var total = GetSubdirectoryValues(pFtpClient, this.Path);
+         var total = GetSubdirectoryValues(pFtpClient, this.Path, this.RecursiveLookup);
          this.SetSensorData(total);
          return new CheckResult(SensorStatus.OK);
       }
@@ -281,10 +281,10 @@ namespace Cysaren.ServerSentinel.Sensors
       /// <summary>
       /// Accumulated directory infos of a ftp client by path (recursive method)
       /// </summary>
-      private static FTPSizeSensorData GetSubdirectoryValues(FTP_Client pFtpClient, string pPath)
+      private static FTPSizeSensorData GetSubdirectoryValues(FTP_Client pFtpClient, string pPath, bool pRecursive)
       {
          // Results are summed bottom-up: each level returns its own counts plus those of all
-         // subdirectories.
+         // subdirectories when pRecursive is set.
          var result = new FTPSizeSensorData();
 
          // An empty path lists the current directory without changing into it.
@@ -322,9 +322,13 @@ namespace Cysaren.ServerSentinel.Sensors
             {
                result.DirectoryCount++;
 
+               // Without a recursive lookup a subdirectory is only counted.
+               if (!pRecursive)
+                  continue;
+
                // Item names are relative, so this relies on the current directory still being
                // currentDir.
-               var subDataSet = GetSubdirectoryValues(pFtpClient, item.Name);
+               var subDataSet = GetSubdirectoryValues(pFtpClient, item.Name, pRecursive);
                // Restores the working directory after the child call moved it, so the next
                // relative name resolves correctly.
                pFtpClient.SetCurrentDir(currentDir);
