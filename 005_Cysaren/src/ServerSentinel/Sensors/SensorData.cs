@@ -335,13 +335,12 @@ namespace Cysaren.ServerSentinel.Sensors {
         public virtual string Status {
             get { return mStatus; }
             set {
+                // Status is cut to 255 characters with no marker. It is stored before subscribers
+                // are notified, so a handler that reads Status in the event sees the new value.
+                mStatus = value.Truncate(255);
                 if (PropertyChanged != null) {
                     PropertyChanged(this, new PropertyChangedEventArgs(cPropertyStatus));
                 }
-                // Status is cut to 255 characters with no marker. Subscribers are notified before
-                // the new value is stored, so a handler that reads Status in the event still sees
-                // the old value.
-                mStatus = value.Truncate(255);
             }
         }
 
