@@ -79,11 +79,11 @@ namespace Cysaren.ServerSentinel.Wcf
 			}
 			transport = new TcpTransportBindingElement();
 			security = new SslStreamSecurityBindingElement();
-			// Elements are added encoding, transport, SSL stream; channel stacks expect the
+			// Elements are added SSL stream, encoding, transport; channel stacks expect the
 			// transport element to be last.
+			binding.Elements.Add(security);
 			binding.Elements.Add(encoding);
 			binding.Elements.Add(transport);
-			binding.Elements.Add(security);
 			return new CustomBinding(binding);
 		}
 	}
