@@ -107,8 +107,9 @@ namespace Cysaren.ServerSentinel.SensorControls
             system.SmartSensor pSmartSensor = base.SentinelObject as system.SmartSensor;
             if (pSmartSensor != null)
             {
-                // Raises a change with an empty property name so the editor refreshes from the
-                // sensor.
+                // The disk list cached for the old host is dropped. A change with an empty property
+                // name then makes the editor refresh from the sensor and list the new host's disks.
+                this.hardDiskComboBox.WMIObject = pSmartSensor;
                 pSmartSensor.OnPropertyChanged(string.Empty);
             }
         }
