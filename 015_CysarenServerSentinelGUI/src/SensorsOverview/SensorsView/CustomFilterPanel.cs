@@ -185,6 +185,11 @@ namespace Cysaren.ServerSentinel.GUI.SensorsOverview.SensorsView
 			var sensorsFilterPanel = ( CustomFilterPanel )sender;
 			// The filter is on exactly while a delegate is set. Null turns it off.
 			sensorsFilterPanel.IsFilterEnabled = e.NewValue != null;
+			// A filter replaced by another leaves IsFilterEnabled true, so the grid is refreshed here.
+			if( e.OldValue != null && e.NewValue != null )
+			{
+				OnIsFilterEnabledChanged( sender, e );
+			}
 		}
 
 		private static void OnGridControlChanged( DependencyObject sender, DependencyPropertyChangedEventArgs e )
