@@ -87,9 +87,10 @@ namespace Cysaren.ServerSentinel.Service.Scheduler.Quartz
 			this._ScheduleSaveSensorDataJob();
 			this._SchedulePendingDatabaseOperationsJob();
 			this._ScheduleIdentifyChangesJob();
-			// Only sensors that are already active at startup get jobs here. Sensors paused at
-			// startup are not given a reactivation job by this call.
+			// Sensors that are active at startup get their jobs here. Sensors paused at startup get
+			// a reactivation job at PausedUntilUtc, as when they are added.
 			this._ScheduleSensorJob(WatchConfig.Instance.SensorRepository.Where(as_ => as_.State == SensorState.Activated));
+			WatchConfig.Instance.SensorRepository.Where(as_ => as_.State == SensorState.Paused).ForEach(this._RescheduleSensorJob);
 
 			// The handler is attached only after the initial scheduling, so repository changes
 			// made before this point are not replayed.
