@@ -62,5 +62,57 @@ namespace Cysaren.ServerSentinel.Configuration {
                 this["ConfigTestEventbasedUrlPath"] = value;
             }
         }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.SettingsDescriptionAttribute("Gets or sets the user name of the first account that may log on with a user name to the service.")]
+        public string UserName1 {
+            get {
+                return ((string)(this["UserName1"]));
+            }
+            set {
+                this["UserName1"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.SettingsDescriptionAttribute("Gets or sets the password of the first account that may log on with a user name to the service.")]
+        public string Password1 {
+            get {
+                return ((string)(this["Password1"]));
+            }
+            set {
+                this["Password1"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.SettingsDescriptionAttribute("Gets or sets the user name of the second account that may log on with a user name to the service.")]
+        public string UserName2 {
+            get {
+                return ((string)(this["UserName2"]));
+            }
+            set {
+                this["UserName2"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.SettingsDescriptionAttribute("Gets or sets the password of the second account that may log on with a user name to the service.")]
+        public string Password2 {
+            get {
+                return ((string)(this["Password2"]));
+            }
+            set {
+                this["Password2"] = value;
+            }
+        }
     }
 }

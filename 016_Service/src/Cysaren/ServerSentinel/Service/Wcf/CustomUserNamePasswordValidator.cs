@@ -1,6 +1,7 @@
 using System;
 using System.ServiceModel;
 using System.IdentityModel.Selectors;
+using Cysaren.ServerSentinel.Configuration;
 
 namespace Cysaren.ServerSentinel.Service.Wcf
 {
@@ -18,8 +19,10 @@ namespace Cysaren.ServerSentinel.Service.Wcf
                     nameof(pPassword));
             }
 
-            if ((pUserName != "test1" || pPassword != "PASSWORD_PLACEHOLDER_1") &&
-                (pUserName != "test2" || pPassword != "PASSWORD_PLACEHOLDER_2")) {
+            // The two accounts are settings; an account whose name is not set admits no one.
+            var wcfSettings = Settings.Service.WcfSettings;
+            if ((pUserName != wcfSettings.UserName1 || pPassword != wcfSettings.Password1) &&
+                (pUserName != wcfSettings.UserName2 || pPassword != wcfSettings.Password2)) {
                 throw new FaultException(
                     "Unknown Username or Incorrect Password");
             }
