@@ -297,15 +297,21 @@ namespace ServerSentinel.Tests.Sensors
 			return lCredential;
 		}
 
-		[Fact]
-		public void C13_FtpSizeSensorReportsTheSizeOfAFolder()
+		/// <summary>
+		/// /data holds a.txt (5 bytes) and sub/b.txt (3 bytes): with RecursiveLookup the subdirectory's file is summed
+		/// too, without it only a.txt is, and sub is counted either way.
+		/// </summary>
+		[Theory]
+		[InlineData(true, 2, 8)]
+		[InlineData(false, 1, 5)]
+		public void C13_FtpSizeSensorReportsTheSizeOfAFolder(bool pRecursiveLookup, int pFileCount, long pSize)
 		{
-			var lSensor = new FTPSizeSensor { Host = "127.0.0.1", Port = 12021, Path = "/data", TransferMode = FTP_TransferMode.Passive, Credential = FtpUser() };
+			var lSensor = new FTPSizeSensor { Host = "127.0.0.1", Port = 12021, Path = "/data", TransferMode = FTP_TransferMode.Passive, Credential = FtpUser(), RecursiveLookup = pRecursiveLookup };
 
-			var lData = Check<FTPSizeSensorData>(lSensor, Warn("FileCount", ConditionOperator.EQUAL, 2));
+			var lData = Check<FTPSizeSensorData>(lSensor, Warn("FileCount", ConditionOperator.EQUAL, pFileCount));
 
 			Assert.Equal(SensorStatus.WARNING, lData.StatusFlag);
-			Assert.Equal(8, lData.Size);
+			Assert.Equal(pSize, lData.Size);
 			Assert.Equal(1, lData.DirectoryCount);
 		}
 
