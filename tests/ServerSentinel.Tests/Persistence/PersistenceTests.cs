@@ -144,6 +144,29 @@ namespace ServerSentinel.Tests.Persistence
 		}
 
 		[Fact]
+		public void C1_UpdateFrom32KeepsTheComparisonRows()
+		{
+			string lFolder = NewFolder();
+			WatchConfig lConfig = CreateWatchConfig(new ConfigurationSQLite(Path.Combine(lFolder, "serversentinel.db")), lFolder);
+			// A 3.2 database: its Comparison table (the user conditions) holds a row and has no
+			// ExceptionVariableReference yet.
+			using (NHibernate.ISession lSession = lConfig.SessionFactory.OpenSession())
+			{
+				lSession.CreateSQLQuery("create table Comparison (Id INT not null primary key, ComparisonText NVARCHAR(255) not null)").ExecuteUpdate();
+				lSession.CreateSQLQuery("insert into Comparison (Id, ComparisonText) values (1, 'CPU > 90')").ExecuteUpdate();
+				ApplicationSettings.SetDatabaseVersion(lSession, "3.2");
+			}
+
+			// As the installer runs it after the schema update.
+			new Cysaren.ServerSentinel.DatabaseUpdater(lConfig.PersistenceProvider, Cysaren.ServerSentinel.Libraries.LibraryManager.Instance).PerformUpdates();
+
+			using (NHibernate.ISession lSession = lConfig.SessionFactory.OpenSession())
+			{
+				Assert.Equal(1L, Convert.ToInt64(lSession.CreateSQLQuery("select count(*) from Comparison where Id = 1 and ExceptionVariableReference = 0").UniqueResult()));
+			}
+		}
+
+		[Fact]
 		public void C2_RepositoriesSaveAndLoad()
 		{
 			string lFolder = NewFolder();
