@@ -450,11 +450,13 @@ namespace ServerSentinel.Tests.Sensors
 		public void C20_XmlSensorReadsAnXPath()
 		{
 			string lFile = Path.Combine(NewFolder(), "status.xml");
-			File.WriteAllText(lFile, "<status><load>17</load></status>");
+			File.WriteAllText(lFile, "<status><load>17</load><id>9007199254740993</id></status>");
 			var lSensor = new XmlSensor { XmlPath = lFile };
 			lSensor.XPaths.Add(new XPath("load", "/status/load"));
 			// A relative expression is read from the document too.
 			lSensor.XPaths.Add(new XPath("relative", "status/load"));
+			// An integer beyond the range of int and of a double's exact integers (2^53 + 1).
+			lSensor.XPaths.Add(new XPath("id", "/status/id"));
 
 			// The XPath's value is a property of the generated data class, which the condition reads.
 			var lData = Check<XmlSensorData>(lSensor, Warn("load", ConditionOperator.EQUAL, 17));
@@ -462,6 +464,9 @@ namespace ServerSentinel.Tests.Sensors
 			Assert.Contains("17", lSensor.ClassSpecification);
 			Assert.Equal(SensorStatus.WARNING, lData.StatusFlag);
 			Assert.Contains("relative", lSensor.ClassSpecification);
+			// Read back, the generated class holds the integer exactly.
+			SensorData lGenerated = lData.GenerateInterface();
+			Assert.Equal(9007199254740993L, lGenerated.GetType().GetProperty("id").GetValue(lGenerated));
 		}
 
 		[Fact]
