@@ -404,12 +404,19 @@ namespace ServerSentinel.Tests.Actions
 			var lAction = NewAction<ActionSetStatus>("set status");
 			lAction.StatusToSet = SensorStatus.ERROR;
 			FileSensor lSensor = SensorWith(lAction);
+			// A subscriber of each new result (as SensorDataViewer subscribes to the sensor) that reads the status text
+			// when it changes.
+			var lStatusSeen = new List<string>();
+			lSensor.PropertySensorDataChanged += (pSender, pArgs) => lSensor.SensorData.PropertyChanged += (pData, pChange) => lStatusSeen.Add(((SensorData)pData).Status);
 
 			Fire(lSensor);
 
 			// The check reported WARNING.
-			Assert.Equal(SensorStatus.ERROR, SensorDataRepository.Instance.Get(lSensor, 10).Single().StatusFlag);
+			SensorData lSaved = SensorDataRepository.Instance.Get(lSensor, 10).Single();
+			Assert.Equal(SensorStatus.ERROR, lSaved.StatusFlag);
 			Assert.Equal(ActionResultTypes.OK, LogEntries(lSensor).Single().ResultType);
+			// The action wrote its description into the status text; the subscriber read it on the last change.
+			Assert.Equal(lSaved.Status, lStatusSeen.Last());
 		}
 
 		[Fact]
