@@ -7,6 +7,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.ServiceModel;
 using System.Threading;
 using Cysaren.DataModel.DbSettings;
 using Cysaren.DataModel.Logging;
@@ -21,6 +22,7 @@ using Cysaren.ServerSentinel.Persistence;
 using Cysaren.ServerSentinel.Sensors;
 using Cysaren.ServerSentinel.Service;
 using Cysaren.ServerSentinel.Service.Scheduler.Quartz;
+using Cysaren.ServerSentinel.Service.Wcf;
 using Xunit;
 
 namespace ServerSentinel.Tests.Service
@@ -248,6 +250,33 @@ namespace ServerSentinel.Tests.Service
 			lSensors.Initialize();
 			Assert.Equal(lKept.Guid, lSensors.Single().Guid);
 			Assert.Null(lSensors.Get(typeof(FileSensor), lDeleted.Id));
+		}
+
+		/// <summary>
+		/// The user-name validator of the service's WCF logons, called as WCF calls it; no host of the service
+		/// uses it yet. Here, beside the other tests that change the settings, none saves them meanwhile.
+		/// </summary>
+		[Fact]
+		public void S5_UserNameValidatorAdmitsOnlyTheAccountsOfTheSettings()
+		{
+			ServiceWcfSettings lSettings = Settings.Service.WcfSettings;
+			string lUserName = lSettings.UserName1;
+			string lPassword = lSettings.Password1;
+			try
+			{
+				lSettings.UserName1 = "monitor";
+				lSettings.Password1 = "secret";
+				var lValidator = new CustomUserNamePasswordValidator();
+
+				// The pair once built into the binary is no account; the pair of the settings is.
+				Assert.Throws<FaultException>(() => lValidator.Validate("test1", "PASSWORD_PLACEHOLDER_1"));
+				lValidator.Validate("monitor", "secret");
+			}
+			finally
+			{
+				lSettings.UserName1 = lUserName;
+				lSettings.Password1 = lPassword;
+			}
 		}
 
 		/// <summary>Runs the built service exe with pArgs, as a user does, and returns its exit code.</summary>
