@@ -594,7 +594,7 @@ namespace Cysaren.ServerSentinel.Sensors
                         // Any watcher left from the lost connection is released before every
                         // attempt, so each registration starts without an old watcher.
                         PerformEventLogRelease();
-                        await Task.Delay(_ReconnectWaitTime, m_CancellationTokenSource.Token);
+                        await Task.Delay(_ReconnectWaitTime, _CancellationTokenSource.Token);
 
                         try
                         {
@@ -641,7 +641,7 @@ namespace Cysaren.ServerSentinel.Sensors
                             _ReconnectWaitTime = new TimeSpan(_ReconnectWaitTime.Ticks*2);
                         }
                     }
-                }, m_CancellationTokenSource.Token);
+                }, _CancellationTokenSource.Token);
             }
             catch (TaskCanceledException)
             {
