@@ -787,8 +787,8 @@ namespace Cysaren.ServerSentinel.Sensors
                 var _Queries = new List<XElement>();
                 int _Id = 0;
 
-                // Empty conditions are skipped, and the remaining ones are joined with "or" inside
-                // one System filter, e.g. "*[System[(Level=2) or (EventID=7)]]".
+                // Empty conditions are skipped, and the remaining ones are joined with "and" inside
+                // one System filter, e.g. "*[System[(Level=2) and (EventID=7)]]".
                 var _Conditions = new List<string>
                                   {
                                       m_EventLevelsCondition,
@@ -802,7 +802,7 @@ namespace Cysaren.ServerSentinel.Sensors
                 // With no filters at all, every record of the chosen logs is selected.
                 var _Select = _Conditions.IsEmpty()
                                   ? new XElement("Select", "*")
-                                  : new XElement("Select", "*[System[" + _Conditions.ToString(" or ") + "]]");
+                                  : new XElement("Select", "*[System[" + _Conditions.ToString(" and ") + "]]");
 
                 // A null element is ignored by XElement, so without excluded numbers the queries
                 // carry no Suppress element.
