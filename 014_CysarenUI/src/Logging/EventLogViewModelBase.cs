@@ -899,9 +899,9 @@ namespace Cysaren.UI.Logging
             lock (refreshTimerLockObject)
             {
                 // The timer callback runs on a thread-pool thread, and the collection view may
-                // only be touched on its dispatcher thread. Invoke blocks until the UI work
-                // finishes, and the lock stays held for that whole time.
-                dispatcher.Invoke(DispatcherPriority.Normal,
+                // only be touched on its dispatcher thread. BeginInvoke queues the UI work and
+                // returns, so the lock is not held waiting on a UI thread that waits for it.
+                dispatcher.BeginInvoke(DispatcherPriority.Normal,
                     new Action(
                         () =>
                         {
