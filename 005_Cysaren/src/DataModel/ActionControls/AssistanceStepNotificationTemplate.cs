@@ -111,11 +111,11 @@ namespace Cysaren.DataModel.ActionControls
                 if(action != null && action.GetType().FullName == "Jam.ServerSentinel.Actions.ActionNotificationOutput" && sensorClassType != null)
                 {
                     string template = action.MessageTemplate;
-                    // Turns the positional placeholders into named variables before formatting;
-                    // the sensor and sensor data type names are inserted after the new " = " text.
+                    // Rewrites the positional placeholders before filling them; the sensor and
+                    // sensor data type names are inserted before the " = " text.
                     template = template.Replace("{0} = SensorType", "{" + Cysaren.DataModel.Helper.ProgramHints._SENSOR_TYPE + "} = ");
                     template = template.Replace("{1}", "{" + Cysaren.DataModel.Helper.ProgramHints._SENSOR_DATA + "} = ");
-                    m_variableContainerToolStrip.Text = string.Format(System.Globalization.CultureInfo.CurrentCulture, template, new object[] { sensorClassType.Name, sensorDataType.Name });
+                    m_variableContainerToolStrip.Text = template.Replace("{0}", sensorClassType.Name).Replace("{1}", sensorDataType.Name);
                     return;
                 }
 
@@ -125,9 +125,9 @@ namespace Cysaren.DataModel.ActionControls
                 if (sensorClassType != null)
                 {
                     // Positional slot {0} receives the sensor type name and {1} the sensor data
-                    // type name; any other brace in the template makes string.Format throw.
-                    m_variableContainerToolStrip.Text = string.Format(System.Globalization.CultureInfo.CurrentCulture,
-                        action.MessageTemplate, new object[] { sensorClassType.Name, sensorDataType.Name });
+                    // type name; any other brace in the template is kept as it is.
+                    m_variableContainerToolStrip.Text = action.MessageTemplate.Replace("{0}", sensorClassType.Name)
+                        .Replace("{1}", sensorDataType.Name);
                 }
             }
         }
