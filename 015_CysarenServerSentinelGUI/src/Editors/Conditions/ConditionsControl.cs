@@ -166,8 +166,8 @@ namespace Cysaren.ServerSentinel.GUI.Editors.Conditions
 
             var conditionControl = new ConditionControl(condition, DataType, AvailableActions) { DeleteCommand = m_DeleteCommand };
 
-            // The entry and the condition are appended at the same end, which keeps index i in
-            // ConditionControls matching index i in Conditions.
+            // The entry and the condition are appended at the same end, which keeps the entries
+            // in the order of their conditions.
             ConditionControls.Add(conditionControl);
             Conditions.Add(condition);
             conditionControl.MoveFocus(new TraversalRequest(FocusNavigationDirection.Down));
@@ -179,12 +179,15 @@ namespace Cysaren.ServerSentinel.GUI.Editors.Conditions
         /// </summary>
         private void ApplyConditionsToConditionControls()
         {
-            // When the counts already match, the entries are taken as built, so a later change to
-            // one of the three properties does not add a second set of entries.
+            // When the counts already match, the entries are taken as built; otherwise any entries
+            // left from an earlier build are dropped, so a later change to one of the three
+            // properties does not add a second set of entries.
             if (DataType == null || Conditions == null || AvailableActions == null || ConditionControls.Count == Conditions.Count)
             {
                 return;
             }
+
+            ConditionControls.Clear();
 
             foreach (Condition condition in Conditions)
             {
@@ -369,13 +372,16 @@ namespace Cysaren.ServerSentinel.GUI.Editors.Conditions
 
         /// <summary>
         /// Mirrors a reorder of the entries onto Conditions, so the saved order follows the order
-        /// shown on screen.
+        /// shown on screen. The moved condition takes the place of the condition whose entry it
+        /// displaced, looked up by condition, since a condition without an entry (one naming a
+        /// property the data type lacks) shifts the indices of Conditions.
         /// </summary>
         private void OnConditionsChanged(object pSender, NotifyCollectionChangedEventArgs pNotifyCollectionChangedEventArgs)
         {
             if (pNotifyCollectionChangedEventArgs.Action == NotifyCollectionChangedAction.Move)
             {
-                Conditions.Move(pNotifyCollectionChangedEventArgs.OldStartingIndex, pNotifyCollectionChangedEventArgs.NewStartingIndex);
+                Conditions.Move(Conditions.IndexOf(ConditionControls[pNotifyCollectionChangedEventArgs.NewStartingIndex].Condition),
+                    Conditions.IndexOf(ConditionControls[pNotifyCollectionChangedEventArgs.NewStartingIndex + (pNotifyCollectionChangedEventArgs.NewStartingIndex < pNotifyCollectionChangedEventArgs.OldStartingIndex ? 1 : -1)].Condition));
             }
         }
         #endregion
