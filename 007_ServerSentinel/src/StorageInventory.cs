@@ -345,8 +345,8 @@ internal class StorageInventory {
 
 	
 	/// <summary>
-	/// Disks, Drives and LUNs are matched by AdditionalInformation, while Controllers and LunPlexes
-	/// are matched by FriendlyName. These must stay the same keys the Enumerate methods use when
+	/// Disks, Drives and LUNs are matched by AdditionalInformation, while Controllers, LunPlexes and
+	/// Volumes are matched by FriendlyName. These must stay the same keys the Enumerate methods use when
 	/// they fill each dictionary.
 	/// </summary>
 	public Guid ResolveGuid(VDSSensor_Observable observable) {
@@ -368,6 +368,10 @@ internal class StorageInventory {
 				break;
 			case Cysaren.ServerSentinel.VDS.COM.Enumerations.ObjectType.LunPlex:
 				LunPlexes.TryGetValue(observable.FriendlyName, out obj);
+				break;
+			case Cysaren.ServerSentinel.VDS.COM.Enumerations.ObjectType.Volume:
+				PopulateByType(observable.Type);
+				Volumes.TryGetValue(observable.FriendlyName, out obj);
 				break;
 			default:
 				obj = null;
