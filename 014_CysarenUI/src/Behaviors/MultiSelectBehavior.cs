@@ -101,8 +101,8 @@ namespace Cysaren.UI.Behaviors
 
 
         /// <summary>
-        /// Reset carries no OldItems or NewItems, so clearing the collection leaves the selection
-        /// unchanged.
+        /// Reset carries no OldItems or NewItems, so on a Reset (e.g. clearing the collection) the
+        /// selection is rebuilt from the collection's current items.
         /// </summary>
         public void SourceCollectionChanged(object pSender, System.Collections.Specialized.NotifyCollectionChangedEventArgs pEvent)
         {
@@ -114,6 +114,15 @@ namespace Cysaren.UI.Behaviors
             try
             {
                 _isUpdatingSource = true;
+                if (pEvent.Action == NotifyCollectionChangedAction.Reset)
+                {
+                    this.AssociatedObject.SelectedItems.Clear();
+                    foreach (var item in (IEnumerable) pSender)
+                    {
+                        this.AssociatedObject.SelectedItems.Add(item);
+                    }
+                }
+
                 // Removals go before additions so that a Replace ends with the new item selected.
                 if (pEvent.OldItems != null)
                 {
