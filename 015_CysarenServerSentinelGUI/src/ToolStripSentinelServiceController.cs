@@ -98,7 +98,9 @@ namespace Cysaren.ServerSentinel.GUI
                 System.Threading.Thread.Sleep(500);
 
                 Service.Start();
-                Service.WaitForStatus(ServiceControllerStatus.Running);
+                // Waits at most 30 seconds, as the service view model does for its restart, so a
+                // service that never reaches Running ends the worker with a timeout.
+                Service.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(30));
                 
             };
 
