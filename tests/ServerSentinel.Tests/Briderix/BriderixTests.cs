@@ -110,6 +110,9 @@ namespace ServerSentinel.Tests.Briderix
 				Variable[,] lTable = lSocket.GetTable("1.3.6.1.2.1.2.2", SnmpVersion.Two, "public", null, Snmpd, 0);
 				Assert.Equal("1.3.6.1.2.1.2.2.1.1.1", lTable[0, 0].Id);
 				Assert.Equal("1.3.6.1.2.1.2.2.1.2.1", lTable[0, 1].Id);
+
+				// A value read as hex: an empty octet string gives an empty string, whatever the delimiter.
+				Assert.Equal("", new OctetString(new byte[0]).ToHexString(":"));
 			}
 		}
 

@@ -656,8 +656,8 @@ namespace Briderix.Snmp.SimpleType
     public string ToHexString(string delimiter)
     {
       // Capacity is two characters per octet plus the delimiters between them. An empty Value
-      // gives a negative delimiter term.
-      StringBuilder builder = new StringBuilder(this.Value.Length * 2 + delimiter.Length * (this.Value.Length - 1));
+      // gives no delimiter term.
+      StringBuilder builder = new StringBuilder(this.Value.Length * 2 + delimiter.Length * Math.Max(this.Value.Length - 1, 0));
       for (int i = 0; i < this.Value.Length; i++)
       {
         builder.Append(myHexChars[this.Value[i] >> 4]);
