@@ -131,6 +131,9 @@ namespace ServerSentinel.Tests.Briderix
 				Assert.Contains(".1.3.6.1.4.1.99999.1.0 42", lWalk);
 				// snmpget first discovers the agent's engine (a report), then asks with SHA and AES.
 				Assert.Equal("\"agenthost\"", Tool("snmpget", "-v3 -u shaaes -l authPriv -a SHA -A authpass123 -x AES -X privpass123 -Oqv 127.0.0.1:16171 " + SysName).Item2.Trim());
+				// An unsigned value with the top bit set gets a leading 0x00; a small one takes the fewest bytes.
+				Assert.Equal(new byte[] { 0x42, 0x05, 0x00, 0xB2, 0xD0, 0x5E, 0x00 }, new Gauge(3000000000).Encode());
+				Assert.Equal(new byte[] { 0x41, 0x02, 0x00, 0xC8 }, new Counter(200).Encode());
 			}
 			finally
 			{

@@ -1180,9 +1180,9 @@ namespace Briderix.Snmp.SimpleType
       int byteCount = 1;
       memStream.WriteByte((byte) val);
       val >>= 8;
-      // Up to 4 bytes are written. Values of 0x80 and above with the top bit set in the highest
-      // written byte have no added 0x00 pad.
-      for (; test != 0 && byteCount < 4; byteCount++)
+      // Up to 5 bytes are written: a value whose highest byte has its top bit set gets a leading
+      // 0x00 pad, so it does not read as negative.
+      for (; test != 0 && byteCount < 5; byteCount++, test >>= 8)
       {
         memStream.WriteByte((byte) val);
         val >>= 8;
