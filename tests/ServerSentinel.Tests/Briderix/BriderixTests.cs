@@ -113,6 +113,10 @@ namespace ServerSentinel.Tests.Briderix
 
 				// A value read as hex: an empty octet string gives an empty string, whatever the delimiter.
 				Assert.Equal("", new OctetString(new byte[0]).ToHexString(":"));
+				// A repeat count of zero, then octets the last hint segment formats one at a time.
+				var lHinted = System.Threading.Tasks.Task.Run(() => new OctetString(new byte[] { 0, 1, 2 }).ToString("*1x:"));
+				Assert.True(lHinted.Wait(5000));
+				Assert.Equal("01:02", lHinted.Result);
 			}
 		}
 

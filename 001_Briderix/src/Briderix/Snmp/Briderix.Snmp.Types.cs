@@ -773,12 +773,12 @@ namespace Briderix.Snmp.SimpleType
         while (octetIndex < this.Value.Length)
         {
           int startDisplayHint = displayHintIndex;
-          if (!repeat)
+          if (!repeat || count == 0)
           {
             count = 1;
           }
           // A leading '*' takes a repeat count from the next octet, but only on the first pass
-          // through the segment.
+          // through the segment; later passes keep that count, or 1 where it was zero.
           if (displayHint[displayHintIndex] == '*')
           {
             if (!repeat)
