@@ -331,6 +331,18 @@ namespace ServerSentinel.Tests.Actions
 			// The first line of the result is the action's own heading.
 			Assert.Equal(new[] { "ready", "ok hello", "ok Perform delay for|100", "ok bye" }, lAction.Result.Cast<string>().Skip(1));
 			Assert.Equal(ActionResultTypes.OK, lEntry.ResultType);
+
+			// The simple run returns the second word of the fourth line, empty when that line has none.
+			Peer(out lPort, (pReader, pWriter) =>
+			{
+				pWriter.WriteLine("ready");
+				for (string lLine; (lLine = pReader.ReadLine()) != null; )
+					pWriter.WriteLine(lLine);
+				return 0;
+			});
+			lAction.Port = lPort;
+			Assert.Equal(string.Empty, lAction.PerformSimpleTCPCommandsWithResult(new Jam.Utils.StringCollectionEx { "hello", "bye" }));
+			Assert.Equal(new[] { "ready", "hello", "bye" }, lAction.Result.Cast<string>().Skip(1));
 		}
 
 		/// <summary>

@@ -260,7 +260,7 @@ namespace Cysaren.ServerSentinel.Actions
 
         /// <summary>
         /// Runs the commands with reading on and returns the second space-separated word of
-        /// Result[3]; empty when fewer than four lines came back.
+        /// Result[3]; empty when fewer than four lines came back or that line has no second word.
         /// </summary>
         public virtual string PerformSimpleTCPCommandsWithResult( StringCollectionEx pCommandList )
         {
@@ -271,8 +271,8 @@ namespace Cysaren.ServerSentinel.Actions
             if ( Result != null && Result.Count > 3 )
             {
                 lResult = Result[3];
-                // Throws IndexOutOfRangeException if that line has no space.
-                lResult = lResult.Split( ' ' )[1];
+                // A line without a space has no second word, so the result is empty.
+                lResult = lResult.Contains( " " ) ? lResult.Split( ' ' )[1] : string.Empty;
                 return lResult;
             }
             return string.Empty;
