@@ -138,6 +138,8 @@ namespace ServerSentinel.Tests.Actions
 
 			Assert.Equal("disk is Warning (not OK) [$Unknown$]", File.ReadAllText(lAction.FilePath));
 			Assert.Equal(ActionResultTypes.OK, lEntry.ResultType);
+			// The variable of the data's full HTML form names the source that the engine fills with that form.
+			Assert.Equal("[$SensorDataHTML$]", SensorData.SensorDataHTMLVariableName);
 		}
 
 		[Fact]

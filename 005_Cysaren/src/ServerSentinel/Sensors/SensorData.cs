@@ -85,7 +85,7 @@ namespace Cysaren.ServerSentinel.Sensors {
             get {
                 // The text is a template variable, with the engine's begin and end markers around
                 // the property name. It is resolved by the template engine, not read here.
-                return TemplateEngineWrapper.TemplateEngine.VariableMarkerBegin + cPropertyShortSensorData +
+                return TemplateEngineWrapper.TemplateEngine.VariableMarkerBegin + cPropertySensorDataHTML +
                        TemplateEngineWrapper.TemplateEngine.VariableMarkerEnd;
             }
         }
