@@ -567,8 +567,8 @@ namespace Cysaren.ServerSentinel.Actions
 								}
 
 								// The text is cut to 157 characters plus "...", which is 160, the
-								// length of one 7-bit message. This only happens when a price is
-								// set.
+								// length of one 7-bit message. Without a price the same cut is made
+								// below.
 								if (__mtext.Length > 160)
 								{
 									__mtext = __mtext.Substring(0, 157);
@@ -601,9 +601,12 @@ namespace Cysaren.ServerSentinel.Actions
 								}
 							}
 
-							// A text still longer than 160 characters is not sent to this
-							// recipient, and no failure is reported for it. This can happen when
-							// the price is zero, because no cut is applied then.
+							// With the price zero no cut was applied above, so the text is cut
+							// here the same way, to 157 characters plus "...".
+							if (__mtext.Length > 160)
+							{
+								__mtext = __mtext.Substring(0, 157) + "...";
+							}
 							if (__mtext.Length <= 160)
 							{
 								SmsSubmitPdu[] __mpdu = new SmsSubmitPdu[1];

@@ -238,6 +238,18 @@ namespace ServerSentinel.Tests.Plugins
 				Assert.Equal("0011000C919471103254760000AA0AE8329BFD4697D9EC37", lModem.Pdu.Result);
 				Assert.Equal(99.91m, ((GsmDevice)mConfig.HardwareDeviceRepository.Get(typeof(GsmDevice), lDevice.Guid)).Credit);
 			}
+			// Without a price a longer text is cut to one message of 160 septets as well.
+			using (var lModem = new PtyModem())
+			{
+				var lDevice = new GsmDevice { Name = "modem", ComPort = lModem.Port };
+				mConfig.HardwareDeviceRepository.Add(lDevice);
+				var lAction = new ActionNotificationSms { Name = "sms", Device = lDevice, Recipients = "+49 170 1234567", MessageTemplate = new string('x', 200) };
+
+				Assert.Equal(ActionResultTypes.OK, lAction.Execute(lSensor, lCondition).Type);
+
+				Assert.True(lModem.Pdu.Wait(TimeSpan.FromSeconds(10)));
+				Assert.StartsWith("0011000C919471103254760000AAA0", lModem.Pdu.Result);
+			}
 		}
 
 		[Fact]
