@@ -260,6 +260,31 @@ namespace ServerSentinel.Tests.Actions
 			// The inserted values are escaped for the URL.
 			Assert.Equal("GET /alert?sensor=disk&status=not%20OK HTTP/1.1", lServer.Result);
 			Assert.Equal(ActionResultTypes.OK, lEntry.ResultType);
+
+			// A server that asks for a login gets the action's credential.
+			var lCredential = new Credential { DisplayName = "web", Username = "admin", PasswordPlain = "secret" };
+			mConfig.CredentialRepository.Add(lCredential);
+			using (var lWeb = new HttpListener { AuthenticationSchemes = AuthenticationSchemes.Basic })
+			{
+				lPort = ConfigTestTests.FreePort();
+				lWeb.Prefixes.Add("http://127.0.0.1:" + lPort + "/");
+				lWeb.Start();
+				// Only a request with a login reaches the listener's caller; the others are refused.
+				Task<string> lLogin = lWeb.GetContextAsync().ContinueWith(pContext =>
+				{
+					pContext.Result.Response.Close();
+					var lIdentity = (HttpListenerBasicIdentity)pContext.Result.User.Identity;
+					return lIdentity.Name + ":" + lIdentity.Password;
+				});
+				lAction = NewAction<ActionOpenWebsite>("website");
+				lAction.Url = "http://127.0.0.1:" + lPort + "/alert";
+				lAction.Credential = lCredential;
+
+				FireOnce(lAction);
+
+				Assert.True(lLogin.Wait(TimeSpan.FromSeconds(10)));
+				Assert.Equal("admin:secret", lLogin.Result);
+			}
 		}
 
 		[Fact]

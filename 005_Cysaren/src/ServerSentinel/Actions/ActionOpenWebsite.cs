@@ -93,6 +93,7 @@ namespace Cysaren.ServerSentinel.Actions
 				using (var httpClient = new HttpHelper())
 				{
 					httpClient.Timeout = TimeSpan.FromMinutes(1);
+					httpClient.Credential = Credential?.ToNetworkCredential();
 					// Blocks until the response headers arrive, for at most the one-minute timeout;
 					// GetResult throws the request's own exception. The body is never read; the empty
 					// using only disposes the response.
