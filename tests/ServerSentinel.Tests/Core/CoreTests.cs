@@ -96,6 +96,11 @@ namespace ServerSentinel.Tests.Core
 			lSensor.Credential = lCredential;
 			var lCondition = new ConditionRelation { PropertyName = "StatusFlag", Operator = ConditionOperator.NOT_EQUAL, Value = SensorStatus.OK.ToString() };
 			lCondition.AssociatedActions.Add(lAction);
+			// The guids written for the condition follow its actions after they have been read once.
+			Assert.Equal(new[] { lAction.Guid }, lCondition.AssociatedActionGuids);
+			lCondition.AssociatedActions.Remove(lAction);
+			Assert.Empty(lCondition.AssociatedActionGuids);
+			lCondition.AssociatedActions.Add(lAction);
 			lSensor.Rules.Add(lCondition);
 			lSensor.Triggers.Add(new IntervalTrigger(TimeSpan.FromMinutes(5)));
 			lConfig.SensorRepository.Add(lSensor);

@@ -85,6 +85,7 @@ namespace Cysaren.ServerSentinel.Conditions
 
       protected internal virtual void OnAssociatedActionsCollectionChanged(object pSender, NotifyCollectionChangedEventArgs pArgs)
       {
+         this.m_AssociatedActionGuids.Clear();
          this.OnPropertyChanged(Condition.cPropertyAssociatedActions);
       }
 
@@ -209,9 +210,9 @@ namespace Cysaren.ServerSentinel.Conditions
       {
          get
          {
-            // The guid list is filled lazily, only while it is empty. Actions added to
-            // AssociatedActions after the first read are not reflected until the list is
-            // reassigned. An empty action list is queried again on every read.
+            // The guid list is filled lazily, only while it is empty. Any change to
+            // AssociatedActions clears it, so the next read rebuilds it. An empty action list is
+            // queried again on every read.
             if (this.m_AssociatedActionGuids.IsEmpty())
             {
                this.m_AssociatedActionGuids.AddRange(this.AssociatedActions.Select(pAction => pAction.Guid));
