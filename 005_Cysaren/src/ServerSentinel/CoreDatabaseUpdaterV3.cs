@@ -144,8 +144,8 @@ namespace Cysaren.ServerSentinel
         private static void MigrateFromDatabase(IStatelessSession pSession)
         {
             var xs = pSession.CreateSQLQuery("SELECT EmailFrom, SmtpServer, SmtpPort, EmailRecipients, SmtpUserName, SmtpPassword, NotificationBodyTemplate, NotificationSubjectTemplate, SmtpRequireSsl, SmtpRequireTls FROM EmailNotification").AddScalar("EmailFrom", NHibernateUtil.String).AddScalar("SmtpServer", NHibernateUtil.String).AddScalar("SmtpPort", NHibernateUtil.Int32).AddScalar("EmailRecipients", NHibernateUtil.String).AddScalar("SmtpUserName", NHibernateUtil.String).AddScalar("SmtpPassword", NHibernateUtil.String).AddScalar("NotificationBodyTemplate", NHibernateUtil.String).AddScalar("NotificationSubjectTemplate", NHibernateUtil.String).AddScalar("SmtpRequireSsl", NHibernateUtil.Boolean).AddScalar("SmtpRequireTls", NHibernateUtil.Boolean).List<object[]>();
-            // First() throws if EmailNotification has no rows. When there are several rows, only
-            // the first returned row is used.
+            // An EmailNotification table without rows leaves the template settings as they are.
+            // When there are several rows, only the first returned row is used.
             var one = xs.Select(i => new
             {
                 EmailFrom = i[0] as string,
@@ -158,7 +158,11 @@ namespace Cysaren.ServerSentinel
                 NotificationSubjectTemplate = i[7] as string,
                 SmtpRequireSsl = (bool)i[8],
                 SmtpRequireTls = (bool)i[9]
-            }).First();
+            }).FirstOrDefault();
+            if (one == null)
+            {
+                return;
+            }
             Settings.Template.NotificationSubjectTemplate = one.NotificationSubjectTemplate;
             Settings.Template.NotificationBodyTemplate = one.NotificationBodyTemplate;
             Settings.Template.EmailRecipients = one.EmailRecipients;
