@@ -131,7 +131,7 @@ namespace Cysaren.ServerSentinel
                 var several = tempSession.Query<Actions.Action>().ToList();
                 // The check uses the runtime type name as a string, so a subclass with a different
                 // name does not trigger it.
-                if (several.Any(i => i.GetType().Name.Equals("SignalLightAction")))
+                if (several.Any(i => i.GetType().Name.Equals("ActionSignalLight")))
                 {
                     Settings.Service.General.SignalLightNotification = false;
                 }
