@@ -193,6 +193,45 @@ namespace ServerSentinel.Tests.Core
 		}
 
 		[Fact]
+		public void C1_UpdateFrom31SavesTheSettingsAndTurnsTheGlobalSignalLightOffForSignalLightActions()
+		{
+			WatchConfig lConfig = CreateWatchConfig(out _);
+			// A 3.1 database: a signal light action, its old settings rows, and no e-mail notification configured.
+			var lLight = (Cysaren.ServerSentinel.Actions.Action)WatchConfig.InstanceFactory.InstantiateByName("Cysaren.ServerSentinel.Actions.ActionSignalLight");
+			lLight.Name = "light";
+			lConfig.ActionRepository.Add(lLight);
+			using (NHibernate.ISession lSession = lConfig.SessionFactory.OpenSession())
+			{
+				lSession.CreateSQLQuery("create table GlobalSetting (Id INT not null primary key, Name NVARCHAR(255), Value NVARCHAR(255))").ExecuteUpdate();
+				lSession.CreateSQLQuery("insert into GlobalSetting (Id, Name, Value) values (1, 'LogMaxRetentionDays', '17')").ExecuteUpdate();
+				lSession.CreateSQLQuery("create table EmailNotification (EmailFrom NVARCHAR(255), SmtpServer NVARCHAR(255), SmtpPort INT, EmailRecipients NVARCHAR(255), SmtpUserName NVARCHAR(255), SmtpPassword NVARCHAR(255), NotificationBodyTemplate NVARCHAR(255), NotificationSubjectTemplate NVARCHAR(255), SmtpRequireSsl BIT, SmtpRequireTls BIT)").ExecuteUpdate();
+				ApplicationSettings.SetDatabaseVersion(lSession, "3.1");
+			}
+			// The update saves every group of settings; the values in memory are put back afterwards, as the
+			// signal light's start value is set, without the change event (the USB plug-in's handler of it looks
+			// up the sensors of another test's WatchConfig in this one).
+			var lGroups = new System.Configuration.ApplicationSettingsBase[] { Settings.Database, Settings.Gui.General, Settings.Gui.View, Settings.Gui.ValueFormatting, Settings.Service.General, Settings.Service.ValueFormatting, Settings.Template };
+			var lValues = lGroups.Select(g => g.Properties.Cast<System.Configuration.SettingsProperty>().ToDictionary(p => p.Name, p => g[p.Name])).ToList();
+			try
+			{
+				Settings.Service.General.PropertyValues["SignalLightNotification"].PropertyValue = true;
+				// As the installer runs it after the schema update.
+				new DatabaseUpdater(lConfig.PersistenceProvider, LibraryManager.Instance).PerformUpdates();
+
+				Assert.Contains(">17<", File.ReadAllText(Path.Combine(ApplicationSettings.CommonApplicationDataConfigurationPath, "Database.settings")));
+				// The global signal light would abort every signal light action (ActionSignalLight.Execute).
+				Assert.False(Settings.Service.General.SignalLightNotification);
+			}
+			finally
+			{
+				for (int i = 0; i < lGroups.Length; i++)
+					foreach (KeyValuePair<string, object> lValue in lValues[i])
+						lGroups[i].PropertyValues[lValue.Key].PropertyValue = lValue.Value;
+				Settings.Save();
+			}
+		}
+
+		[Fact]
 		public void C7_PluginsLoadAndASensorGetsAGeneratedDataClass()
 		{
 			WatchConfig lConfig = CreateWatchConfig(out string lFolder);
