@@ -109,10 +109,7 @@ namespace Cysaren.ServerSentinel
 
     public void NullSafeSet(System.Data.Common.DbCommand pCommand, object pValue, int pIndex, bool[] pSetTable, ISessionImplementor pSession)
     {
-      // A null value writes no parameters, leaving the command's slots for these columns unset.
-      if (pValue == null)
-        return;
-
+      // A null value binds null to each settable column.
       var lIndex = pIndex;
 
       for (var i = 0; i < m_MappedProperties.Count; i++)
@@ -121,7 +118,7 @@ namespace Cysaren.ServerSentinel
         if (pSetTable[i])
         {
           var lPropInfo = m_MappedProperties[i];
-          var lPropValue = lPropInfo.GetValue(pValue, null);
+          var lPropValue = pValue == null ? null : lPropInfo.GetValue(pValue, null);
 
           NHibernateUtil.GuessType(lPropInfo.PropertyType).NullSafeSet(pCommand, lPropValue, lIndex, pSession);
           lIndex++;
