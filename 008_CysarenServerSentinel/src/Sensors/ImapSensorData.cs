@@ -49,9 +49,9 @@ namespace Cysaren.ServerSentinel.Sensors
 
             set
             {
-                // The joined folder list is cut to 512 characters, so long lists lose their last
-                // names.
-                _subscribedFolders = value.Truncate(512);
+                // The joined folder list is cut to 511 characters, the length of its column, so long
+                // lists lose their last names.
+                _subscribedFolders = value.Truncate(511);
             }
         }
 
