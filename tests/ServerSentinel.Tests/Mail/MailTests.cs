@@ -242,6 +242,9 @@ namespace ServerSentinel.Tests.Mail
 			Assert.Equal(1L, (long)lData.MessagesCountUnseen);
 			Assert.Equal(lSize, (long)lData.MessagesTotalSize);
 			Assert.Equal("INBOX" + Environment.NewLine, (string)lData.SubscribedFolders);
+			// A longer list of folders is cut to the length of its column (ImapSensorDataMapping: 511).
+			lData.SubscribedFolders = string.Concat(Enumerable.Repeat("INBOX/Archive" + Environment.NewLine, 40));
+			Assert.Equal(Int16.MaxValue / 64, ((string)lData.SubscribedFolders).Length);
 			// dovecot's quota (.ci/run): 10 MB (counted in KB) and 1000 messages for the root "User quota".
 			Assert.Equal("User quota", (string)lData.FolderQuotaRootName);
 			Assert.Equal(10240L, (long)lData.FolderMaxStorage);
